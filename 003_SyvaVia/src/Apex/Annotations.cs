@@ -1,0 +1,7 @@
+namespace Apex
+{
+
+    public class Annotations
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace GarviRix.eNotas.DTO
+{
+    public class DadosAdicionaisEmailDTO
+    {
+        public string OutrosDestinatarios { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace GarviRix.eNotas.DTO
+{
+    public class ErrorDTO
+    {
+        public string Codigo { get; set; }
+        public string Mensagem { get; set; }
+    }
+}
