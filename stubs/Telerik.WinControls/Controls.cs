@@ -266,3 +266,21 @@ namespace Telerik.WinControls.UI
         public void EndInit() { }
     }
 }
+
+namespace Telerik.WinControls.UI
+{
+    /// <summary>Menu bar of a RadForm: a MenuStrip.</summary>
+    public partial class RadMenu : MenuStrip, System.ComponentModel.ISupportInitialize
+    {
+        public string ThemeName { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    /// <summary>An entry of RadMenu: a ToolStripMenuItem.</summary>
+    public partial class RadMenuItem : ToolStripMenuItem
+    {
+        public RadMenuItem() { }
+        public RadMenuItem(string text) : base(text) { }
+    }
+}

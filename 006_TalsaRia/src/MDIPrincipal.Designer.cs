@@ -1,0 +1,124 @@
+namespace TalsaRia
+{
+	partial class MDIPrincipal
+	{
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.IContainer components = null;
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		#region Windows Form Designer generated code
+
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.mnuPrincipal = new Telerik.WinControls.UI.RadMenu();
+			this.mnuCondominio = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuGerencial = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuImoveis = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuNotasFiscais = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuConfiguracoes = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuJanelas = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuSair = new Telerik.WinControls.UI.RadMenuItem();
+			((System.ComponentModel.ISupportInitialize)(this.mnuPrincipal)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
+			this.SuspendLayout();
+			// 
+			// mnuPrincipal
+			// 
+			this.mnuPrincipal.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.mnuCondominio,
+			this.mnuGerencial,
+			this.mnuImoveis,
+			this.mnuNotasFiscais,
+			this.mnuConfiguracoes,
+			this.mnuJanelas,
+			this.mnuSair});
+			this.mnuPrincipal.Location = new System.Drawing.Point(0, 0);
+			this.mnuPrincipal.MdiWindowListItem = this.mnuJanelas;
+			this.mnuPrincipal.Name = "mnuPrincipal";
+			this.mnuPrincipal.Size = new System.Drawing.Size(1024, 24);
+			this.mnuPrincipal.TabIndex = 0;
+			// 
+			// mnuCondominio
+			// 
+			this.mnuCondominio.Name = "mnuCondominio";
+			this.mnuCondominio.Text = "Condomínio";
+			// 
+			// mnuGerencial
+			// 
+			this.mnuGerencial.Name = "mnuGerencial";
+			this.mnuGerencial.Text = "Gerencial";
+			// 
+			// mnuImoveis
+			// 
+			this.mnuImoveis.Name = "mnuImoveis";
+			this.mnuImoveis.Text = "Imóveis";
+			// 
+			// mnuNotasFiscais
+			// 
+			this.mnuNotasFiscais.Name = "mnuNotasFiscais";
+			this.mnuNotasFiscais.Text = "Notas Fiscais";
+			// 
+			// mnuConfiguracoes
+			// 
+			this.mnuConfiguracoes.Name = "mnuConfiguracoes";
+			this.mnuConfiguracoes.Text = "Configurações";
+			// 
+			// mnuJanelas
+			// 
+			this.mnuJanelas.Name = "mnuJanelas";
+			this.mnuJanelas.Text = "Janelas";
+			// 
+			// mnuSair
+			// 
+			this.mnuSair.Name = "mnuSair";
+			this.mnuSair.Text = "Sair";
+			this.mnuSair.Click += new System.EventHandler(this.mnuSair_Click);
+			// 
+			// MDIPrincipal
+			// 
+			this.ClientSize = new System.Drawing.Size(1024, 700);
+			this.Controls.Add(this.mnuPrincipal);
+			this.IsMdiContainer = true;
+			this.MainMenuStrip = this.mnuPrincipal;
+			this.Name = "MDIPrincipal";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			this.Text = "SIGADM Complementos";
+			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
+			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.MDIPrincipal_FormClosed);
+			((System.ComponentModel.ISupportInitialize)(this.mnuPrincipal)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this)).EndInit();
+			this.ResumeLayout(false);
+			this.PerformLayout();
+
+		}
+
+		#endregion
+
+		private Telerik.WinControls.UI.RadMenu mnuPrincipal;
+		private Telerik.WinControls.UI.RadMenuItem mnuCondominio;
+		private Telerik.WinControls.UI.RadMenuItem mnuGerencial;
+		private Telerik.WinControls.UI.RadMenuItem mnuImoveis;
+		private Telerik.WinControls.UI.RadMenuItem mnuNotasFiscais;
+		private Telerik.WinControls.UI.RadMenuItem mnuConfiguracoes;
+		private Telerik.WinControls.UI.RadMenuItem mnuJanelas;
+		private Telerik.WinControls.UI.RadMenuItem mnuSair;
+	}
+}
