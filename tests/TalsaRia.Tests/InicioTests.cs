@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using Telerik.WinControls;
+using Xunit;
+
+namespace TalsaRia.Tests
+{
+    /// <summary>T1: Program.Main shows frmLogin; logging in to an address that answers nothing shows the error and keeps the window.</summary>
+    public class InicioTests
+    {
+        private static int PortaLivre()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int porta = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return porta;
+        }
+
+        [Fact]
+        public void Login_sem_resposta_do_servidor_mostra_erro_e_mantem_a_janela()
+        {
+            MethodInfo main = typeof(MDIPrincipal).Assembly.GetType("TalsaRia.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+            var programa = TelaUi.Inicia(() => main.Invoke(null, null));
+
+            Form login = TelaUi.Form<Form>(f => f.GetType().Name == "frmLogin");
+            TelaUi.Em(login, () =>
+            {
+                login.Controls.Find("txtEndereco", true).Single().Text = "http://127.0.0.1:" + PortaLivre() + "/sigadm";
+                login.Controls.Find("txtUsuario", true).Single().Text = "operador";
+                login.Controls.Find("txtSenha", true).Single().Text = "segredo";
+                login.Controls.Find("txtIdentifCliente", true).Single().Text = "cliente1";
+            });
+            TelaUi.Clica(login, "btnEntrar");
+
+            RadMessageBoxForm erro = TelaUi.Form<RadMessageBoxForm>();
+            Assert.Equal("Erro", (string)erro.Invoke(new Func<string>(() => erro.Text)));
+            Assert.False(string.IsNullOrWhiteSpace(erro.MessageText));
+            Assert.Equal("http://127.0.0.1:", SyraNor.Parametros.Path_AdministracaoWeb.Substring(0, 17));
+            Assert.EndsWith("/sigadm/", SyraNor.Parametros.Path_AdministracaoWeb);
+            Assert.Equal("/sigadm", SyraNor.Parametros.ApplicationName);
+            Assert.Equal("cliente1", SyraNor.Parametros.IdentifCliente);
+            Assert.EndsWith("/sigadm/wsTelmerixAutentica.asmx", MDIPrincipal._WebService);
+            TelaUi.Em(erro, () => erro.Close());
+
+            Assert.True((bool)login.Invoke(new Func<bool>(() => login.Visible && !login.IsDisposed)));
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is MDIPrincipal);
+
+            TelaUi.Em(login, () => login.Close());
+            Assert.True(programa.Join(TimeSpan.FromSeconds(20)));
+        }
+    }
+}

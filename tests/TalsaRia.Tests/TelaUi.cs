@@ -1,0 +1,54 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace TalsaRia.Tests
+{
+    /// <summary>Drives the program's windows from the test thread while their own thread runs the message loop.</summary>
+    internal static class TelaUi
+    {
+        public static T Espera<T>(Func<T> busca, int segundos = 30) where T : class
+        {
+            DateTime fim = DateTime.Now.AddSeconds(segundos);
+            while (DateTime.Now < fim)
+            {
+                T achado = busca();
+                if (achado != null) return achado;
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException("window did not appear");
+        }
+
+        public static T Form<T>(Func<T, bool> condicao = null) where T : Form
+        {
+            return Espera(() => Application.OpenForms.Cast<Form>().OfType<T>().FirstOrDefault(f => f.Visible && (condicao == null || condicao(f))));
+        }
+
+        public static Control Controle(Form form, string nome)
+        {
+            return (Control)form.Invoke(new Func<Control>(() => form.Controls.Find(nome, true).Single()));
+        }
+
+        public static void Em(Control c, Action acao)
+        {
+            c.Invoke(acao);
+        }
+
+        /// <summary>A click whose handler may open a modal window: it is posted, not waited for.</summary>
+        public static void Clica(Form form, string botao)
+        {
+            Button b = (Button)Controle(form, botao);
+            form.BeginInvoke(new Action(b.PerformClick));
+        }
+
+        /// <summary>Runs the program's entry point on its own STA thread.</summary>
+        public static Thread Inicia(Action main)
+        {
+            Thread t = new Thread(() => main()) { IsBackground = true };
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            return t;
+        }
+    }
+}
