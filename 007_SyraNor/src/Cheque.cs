@@ -67,8 +67,8 @@ namespace SyraNor
             oAutentica.Usuario = SyraNor.Parametros.Usuario;
             // The password and the control value are encrypted with SolvaDex before being
             // placed in the header. The service receives only the encrypted form.
-            oAutentica.Senha = new SolvaDex.CryptorEngine().Encrypt(SyraNor.Parametros.Senha, true);
-            oAutentica.Controle = new SolvaDex.CryptorEngine().Encrypt("CONTROLE_WS_PLACEHOLDER", true);
+            oAutentica.Senha = SolvaDex.CryptorEngine.Encrypt(SyraNor.Parametros.Senha, true);
+            oAutentica.Controle = SolvaDex.CryptorEngine.Encrypt("CONTROLE_WS_PLACEHOLDER", true);
             oAutentica.ApplicationName = SyraNor.Parametros.ApplicationName;
 
             oComplementos = new SyraNor.wsTalsaRia.wsTalsaRia();

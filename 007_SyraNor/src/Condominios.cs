@@ -44,8 +44,8 @@ namespace SyraNor
             oAutentica.Usuario = SyraNor.Parametros.Usuario;
             // The header credentials come from the global Parametros, not from the Usuario
             // argument.
-            oAutentica.Senha = new SolvaDex.CryptorEngine().Encrypt(SyraNor.Parametros.Senha, true);
-            oAutentica.Controle = new SolvaDex.CryptorEngine().Encrypt("CONTROLE_WS_PLACEHOLDER", true);
+            oAutentica.Senha = SolvaDex.CryptorEngine.Encrypt(SyraNor.Parametros.Senha, true);
+            oAutentica.Controle = SolvaDex.CryptorEngine.Encrypt("CONTROLE_WS_PLACEHOLDER", true);
             oAutentica.ApplicationName = SyraNor.Parametros.ApplicationName;
 
             oComplementos = new SyraNor.wsTalsaRia.wsTalsaRia();

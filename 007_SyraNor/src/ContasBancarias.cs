@@ -39,8 +39,8 @@ namespace SyraNor
             //---------------------------------------
             SyraNor.wsTalsaRia.AutenticaWs oAutentica = new SyraNor.wsTalsaRia.AutenticaWs();
             oAutentica.Usuario = SyraNor.Parametros.Usuario;
-            oAutentica.Senha = new SolvaDex.CryptorEngine().Encrypt(SyraNor.Parametros.Senha, true);
-            oAutentica.Controle = new SolvaDex.CryptorEngine().Encrypt("CONTROLE_WS_PLACEHOLDER", true);
+            oAutentica.Senha = SolvaDex.CryptorEngine.Encrypt(SyraNor.Parametros.Senha, true);
+            oAutentica.Controle = SolvaDex.CryptorEngine.Encrypt("CONTROLE_WS_PLACEHOLDER", true);
             oAutentica.ApplicationName = SyraNor.Parametros.ApplicationName;
 
             oComplementos = new SyraNor.wsTalsaRia.wsTalsaRia();

@@ -34,9 +34,9 @@ namespace SyraNor
 
             // The password is sent encrypted in the SOAP header rather than as the plain value
             // held in Parametros.Senha.
-            wsAuthHeader.Senha = new SolvaDex.CryptorEngine().Encrypt(Parametros.Senha, true);
+            wsAuthHeader.Senha = SolvaDex.CryptorEngine.Encrypt(Parametros.Senha, true);
 
-            wsAuthHeader.Controle =  new CryptorEngine().Encrypt("#CONTROLE_PLACEHOLDER@", true);
+            wsAuthHeader.Controle =  CryptorEngine.Encrypt("#CONTROLE_PLACEHOLDER@", true);
 
             wsAuthHeader.ApplicationName = Parametros.ApplicationName;
 

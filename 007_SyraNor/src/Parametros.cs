@@ -101,8 +101,8 @@ namespace SyraNor
 
             wsAuthHeader.Usuario = Parametros.Usuario;
 
-            wsAuthHeader.Senha = new SolvaDex.CryptorEngine().Encrypt(Parametros.Senha, true);
-            wsAuthHeader.Controle = new SolvaDex.CryptorEngine().Encrypt("#CONTROLE_PLACEHOLDER@", true);
+            wsAuthHeader.Senha = SolvaDex.CryptorEngine.Encrypt(Parametros.Senha, true);
+            wsAuthHeader.Controle = SolvaDex.CryptorEngine.Encrypt("#CONTROLE_PLACEHOLDER@", true);
             wsAuthHeader.ApplicationName = Parametros.ApplicationName;
 
             oComplementos = new wsTalsaRia.wsTalsaRia();
@@ -142,7 +142,6 @@ namespace SyraNor
 		        // The reply is expected as a flat array of key/value pairs: even positions hold a
 		        // key and odd positions hold its value.
 		        object[] ret = oComplementos.ListaParametrosValor(0, parChaves, _Sistema, Parametros.IdentifCliente, Parametros.Usuario);
-                SolvaDex.CryptorEngine criptografa = new SolvaDex.CryptorEngine();
 
                 if (ret != null)
                 {
@@ -154,15 +153,15 @@ namespace SyraNor
                         {
                             if ((string)ret[i] == _chaveChave)
                             {
-                                _Chave = criptografa.Decrypt(ret[i + 1].ToString(), true);
+                                _Chave = SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true);
                             }
                             else if ((string)ret[i] == _chaveLicenca)
                             {
-                                _Licenca = criptografa.Decrypt(ret[i + 1].ToString(), true);
+                                _Licenca = SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true);
                             }
                             else if ((string)ret[i] == _chaveCodigoCliente)
                             {
-                                _CodigoCliente = Convert.ToInt32(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _CodigoCliente = Convert.ToInt32(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveAtualizadoEm)
                             {
@@ -171,62 +170,62 @@ namespace SyraNor
                             }
                             else if ((string)ret[i] == _chaveDataAtualizacao)
                             {
-                                _DataAtualizacao = Convert.ToDateTime(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _DataAtualizacao = Convert.ToDateTime(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveVersaoDatabase)
                             {
-                                _VersaoDatabase = criptografa.Decrypt(ret[i + 1].ToString(), true);
+                                _VersaoDatabase = SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true);
                             }
                             else if ((string)ret[i] == _chaveGominio)
                             {
                                 // Module flags must decrypt to text that Convert.ToBoolean
                                 // accepts, such as "True" or "False"; anything else throws and
                                 // ends the whole read.
-                                _Gominio = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Gominio = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveFolhaweb)
                             {
-                                _Folhaweb = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Folhaweb = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveCondominioweb)
                             {
-                                _Condominioweb = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Condominioweb = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveImovelweb)
                             {
-                                _Imovelweb = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Imovelweb = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveContabilidadeweb)
                             {
-                                _Contabilidadeweb = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Contabilidadeweb = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveConciliacaoweb)
                             {
-                                _Conciliacaoweb = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Conciliacaoweb = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveCaixaweb)
                             {
-                                _Caixaweb = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Caixaweb = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveCaptacao)
                             {
-                                _Captacao = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Captacao = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveGosatiweb)
                             {
-                                _Gosatiweb = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Gosatiweb = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             } 
                             else if ((string)ret[i] == _chaveNotasFiscaisWeb)
                             {
-                                _Notasfiscaisweb = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Notasfiscaisweb = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveContabilidadedesk)
                             {
-                                _Contabilidadedesk = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Contabilidadedesk = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }
                             else if ((string)ret[i] == _chaveImoveldesk)
                             {
-                                _Imoveldesk = Convert.ToBoolean(criptografa.Decrypt(ret[i + 1].ToString(), true));
+                                _Imoveldesk = Convert.ToBoolean(SolvaDex.CryptorEngine.Decrypt(ret[i + 1].ToString(), true));
                             }                               
                         }
 		            }

@@ -23,8 +23,8 @@ namespace SyraNor
             var loReportAuth = new wsReports.AutenticaWs
             {
                 Usuario = Parametros.Usuario,
-                Senha = new SolvaDex.CryptorEngine().Encrypt(Parametros.Senha, true),
-                Controle = new SolvaDex.CryptorEngine().Encrypt("CONTROL_KEY_PLACEHOLDER", true),
+                Senha = SolvaDex.CryptorEngine.Encrypt(Parametros.Senha, true),
+                Controle = SolvaDex.CryptorEngine.Encrypt("CONTROL_KEY_PLACEHOLDER", true),
                 ApplicationName = Parametros.ApplicationName
             };
             // The service address is Path_AdministracaoWeb with the page name appended directly,
@@ -43,15 +43,15 @@ namespace SyraNor
                 // Passes empty strings for titulo and titulo_like, not null.
                 return this.Reports_Sel(id, sistema, classe, chave, SoDescricao, String.Empty, String.Empty);
             }
-            catch (LanveMex ex)
+            catch (GoException ex)
             {
                 // Only the message survives the rethrow, not the stack trace or inner exception.
-                // LanveMex and LanveMexOperacional keep their type, and anything else becomes a
+                // GoException and GoExceptionOperacional keep their type, and anything else becomes a
                 // plain Exception. The specific catches must stay ahead of the Exception catch, or
                 // they would never be reached.
-                throw new LanveMex(ex.Message);
+                throw new GoException(ex.Message);
             }
-            catch (LanveMexOperacional ex) { throw new LanveMexOperacional(ex.Message); }
+            catch (GoExceptionOperacional ex) { throw new GoExceptionOperacional(ex.Message); }
             catch (Exception ex) { throw new Exception(ex.Message); }
         }
 
@@ -61,11 +61,11 @@ namespace SyraNor
             {
                 return this.oReport.Reports_Sel(id, sistema, classe, chave, SoDescricao, titulo, titulo_like, Parametros.IdentifCliente);
             }
-            catch (LanveMex ex)
+            catch (GoException ex)
             {
-                throw new LanveMex(ex.Message);
+                throw new GoException(ex.Message);
             }
-            catch (LanveMexOperacional ex) { throw new LanveMexOperacional(ex.Message); }
+            catch (GoExceptionOperacional ex) { throw new GoExceptionOperacional(ex.Message); }
             catch (Exception ex) { throw new Exception(ex.Message); }
         }
 
@@ -75,11 +75,11 @@ namespace SyraNor
             {
                 return this.oReport.Reports_Variaveis_Sel(idReport, Parametros.IdentifCliente);
             }
-            catch (LanveMex ex)
+            catch (GoException ex)
             {
-                throw new LanveMex(ex.Message);
+                throw new GoException(ex.Message);
             }
-            catch (LanveMexOperacional ex) { throw new LanveMexOperacional(ex.Message); }
+            catch (GoExceptionOperacional ex) { throw new GoExceptionOperacional(ex.Message); }
             catch (Exception ex) { throw new Exception(ex.Message); }
         }
 
@@ -92,11 +92,11 @@ namespace SyraNor
             {
                 return this.oReport.Reports_Variaveis_Operacao(tp, id, idReport, nome, valorPadrao, descricao, tipo, obrigatorio, report ,tituloReport, versaoReport, Parametros.IdentifCliente);
             }
-            catch (LanveMex ex)
+            catch (GoException ex)
             {
-                throw new LanveMex(ex.Message);
+                throw new GoException(ex.Message);
             }
-            catch (LanveMexOperacional ex) { throw new LanveMexOperacional(ex.Message); }
+            catch (GoExceptionOperacional ex) { throw new GoExceptionOperacional(ex.Message); }
             catch (Exception ex) { throw new Exception(ex.Message); }
         }
 
@@ -110,11 +110,11 @@ namespace SyraNor
             {
                 this.oReport.CopiarVariaveis(idModeloBase, idNovoModelo, Parametros.IdentifCliente);
             }
-            catch (LanveMex ex)
+            catch (GoException ex)
             {
-                throw new LanveMex(ex.Message);
+                throw new GoException(ex.Message);
             }
-            catch (LanveMexOperacional ex) { throw new LanveMexOperacional(ex.Message); }
+            catch (GoExceptionOperacional ex) { throw new GoExceptionOperacional(ex.Message); }
             catch (Exception ex) { throw new Exception(ex.Message); }
         }
 
@@ -129,11 +129,11 @@ namespace SyraNor
             {
                 return this.oReport.RetornaDataSetModelo(classe, Parametros.IdentifCliente);
             }
-            catch (LanveMex ex)
+            catch (GoException ex)
             {
-                throw new LanveMex(ex.Message);
+                throw new GoException(ex.Message);
             }
-            catch (LanveMexOperacional ex) { throw new LanveMexOperacional(ex.Message); }
+            catch (GoExceptionOperacional ex) { throw new GoExceptionOperacional(ex.Message); }
             catch (Exception ex) { throw new Exception(ex.Message); }
         }
 
@@ -147,11 +147,11 @@ namespace SyraNor
             {
                 return this.oReport.Reports_Operacao(tp, id, sistema, classe, titulo, chave, Valor, padrao, versao, Parametros.IdentifCliente);
             }
-            catch (LanveMex ex)
+            catch (GoException ex)
             {
-                throw new LanveMex(ex.Message);
+                throw new GoException(ex.Message);
             }
-            catch (LanveMexOperacional ex) { throw new LanveMexOperacional(ex.Message); }
+            catch (GoExceptionOperacional ex) { throw new GoExceptionOperacional(ex.Message); }
             catch (Exception ex) { throw new Exception(ex.Message); }
         }
 
@@ -165,11 +165,11 @@ namespace SyraNor
             {
                 return this.Reports_Operacao('I', null, sistema, classe, titulo, chave, valor, padrao, versao);
             }
-            catch (LanveMex ex)
+            catch (GoException ex)
             {
-                throw new LanveMex(ex.Message);
+                throw new GoException(ex.Message);
             }
-            catch (LanveMexOperacional ex) { throw new LanveMexOperacional(ex.Message); }
+            catch (GoExceptionOperacional ex) { throw new GoExceptionOperacional(ex.Message); }
             catch (Exception ex) { throw new Exception(ex.Message); }
         }
 
@@ -181,11 +181,11 @@ namespace SyraNor
                 // null, and classe and chave go as empty strings.
                 return this.Reports_Operacao('U', id, null, "", titulo, "", valor, null, versao);
             }
-            catch (LanveMex ex)
+            catch (GoException ex)
             {
-                throw new LanveMex(ex.Message);
+                throw new GoException(ex.Message);
             }
-            catch (LanveMexOperacional ex) { throw new LanveMexOperacional(ex.Message); }
+            catch (GoExceptionOperacional ex) { throw new GoExceptionOperacional(ex.Message); }
             catch (Exception ex) { throw new Exception(ex.Message); }
         }
 
@@ -197,11 +197,11 @@ namespace SyraNor
                 // null.
                 return this.Reports_Operacao('D', id, null, "", "", "", null, null, null);
             }
-            catch (LanveMex ex)
+            catch (GoException ex)
             {
-                throw new LanveMex(ex.Message);
+                throw new GoException(ex.Message);
             }
-            catch (LanveMexOperacional ex) { throw new LanveMexOperacional(ex.Message); }
+            catch (GoExceptionOperacional ex) { throw new GoExceptionOperacional(ex.Message); }
             catch (Exception ex) { throw new Exception(ex.Message); }
         }
     }
