@@ -18,19 +18,21 @@ namespace GoRelatorio
 
                 if (args.Length > 0)
                 {
-                    if (args[0] != "SIGADMComplementos")
+                    if (args[0] != "SIGADMComplementos" || args.Length < 2)
+                    {
+                        FecharAplicacao();
+                    }
+                    else if (args[1] == "0" && args.Length < 10)
+                    {
+                        FecharAplicacao();
+                    }
+                    else if (args[1] == "1" && args.Length < 14)
                     {
                         FecharAplicacao();
                     }
 
-                    if (args[1] == "0" && args.Length < 6)
-                    {
-                        FecharAplicacao();
-                    }
-                    if (args[1] == "1" && args.Length < 11)
-                    {
-                        FecharAplicacao();
-                    }
+                    if (!Iniciar)
+                        return;
 
                     string[] array = null;
 
