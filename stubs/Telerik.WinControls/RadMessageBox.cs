@@ -1,5 +1,5 @@
 // Replacement for Telerik's RadMessageBox: a modal window (RadMessageBoxForm) with the caption, the text,
-// the icon kind and the buttons asked for; Show returns the DialogResult of the button pressed.
+// the icon kind and the buttons asked for (captions from the current RadMessageLocalizationProvider); Show returns the DialogResult of the button pressed.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -85,9 +85,10 @@ namespace Telerik.WinControls
         public string MessageText { get; private set; }
         public RadMessageIcon MessageIcon { get; private set; }
 
+        /// <summary>Button captions come from the program's RadMessageLocalizationProvider.</summary>
         private static string ButtonText(string id)
         {
-            return id;
+            return Telerik.WinControls.Localization.LocalizationProvider<RadMessageLocalizationProvider>.CurrentProvider.GetLocalizedString(id);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace TalsaRia.Tests
 
             RadMessageBoxForm erro = TelaUi.Form<RadMessageBoxForm>();
             Assert.Equal("Erro", (string)erro.Invoke(new Func<string>(() => erro.Text)));
-            Assert.False(string.IsNullOrWhiteSpace(erro.MessageText));
+            Assert.Contains("connect", erro.MessageText, StringComparison.OrdinalIgnoreCase);
             Assert.Equal("http://127.0.0.1:", SyraNor.Parametros.Path_AdministracaoWeb.Substring(0, 17));
             Assert.EndsWith("/sigadm/", SyraNor.Parametros.Path_AdministracaoWeb);
             Assert.Equal("/sigadm", SyraNor.Parametros.ApplicationName);
