@@ -675,7 +675,7 @@ public class SolicitacaoProcess
 
     private void GeraLog(object obj, DateTime dt_ini, string ocorrencia)
     {
-        GoStorage.GoLOG oLog = new GoLOG();
+        GoLOG oLog = new GoLOG();
 
         // The six Codigo fields are logged only for mapped processes. Unmapped processes log nulls
         // in those positions.

@@ -1,6 +1,5 @@
 using System;
 
-using Core_GDldb;
 
 /// <summary>
 /// Data holder for one row of the system-changes report; it has no logic.

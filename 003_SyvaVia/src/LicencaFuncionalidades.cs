@@ -1,6 +1,5 @@
 using System;
 
-using Core_GDldb;
 
 /// <summary>
 /// Answers licence questions from encrypted parameters whose keys are "TELMERIX" + system code + a
@@ -48,7 +47,7 @@ public class LicencaFuncionalidades
                 for (int i = 0; i < Lista.Count; i++)
                 {
                     if (Lista[i].ToString() == chave)
-                        sRetorno = Core_GDldb.SolvaDex.CryptorEngine.Decrypt((Lista[i + 1].ToString()), true);
+                        sRetorno = SolvaDex.CryptorEngine.Decrypt((Lista[i + 1].ToString()), true);
                 }
             }
 

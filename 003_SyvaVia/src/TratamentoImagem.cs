@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 
-using Core_GDldb;
 
 /// <summary>
 /// Holds the watermark settings read once at construction and applies them to photos; also shrinks
@@ -202,7 +201,7 @@ public class TratamentoImagem
 
         try
         {
-            Core_GDldb.ParamSistema oParam = new Core_GDldb.ParamSistema();
+            ParamSistema oParam = new ParamSistema();
 
             Lista = oParam.ListaParametros(0, "'MARCADAGUA_TIPO','MARCADAGUA_TEXTO','MARCADAGUA_IMAGEM'");
             // The scan starts at index 1, so a name at index 0 is never matched. An empty value

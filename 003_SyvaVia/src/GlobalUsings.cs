@@ -1,0 +1,4 @@
+// Namespaces the project's files use without a using directive (project-wide imports).
+global using SyvaVia;
+global using SaasAPI;
+global using ControlesTelmerix;

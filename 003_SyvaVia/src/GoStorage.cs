@@ -1,0 +1,4 @@
+// Namespace GoStorage: the storage providers of the document catalogue (ControleArmazenamento).
+namespace GoStorage
+{
+}
