@@ -1,0 +1,59 @@
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+using DALTelmerix;
+using Xunit;
+
+namespace SyvaVia.Tests
+{
+    // F1: acesso a dados com log de auditoria (csDALTelmerix, ParamLog, GoLOG) pelo stand-in do SQL Server.
+    public class DALTelmerixTests
+    {
+        [Fact]
+        public void Procedure_retorna_linhas_e_fica_no_commands_log()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                banco.Resposta("GLBSP_TIPOARQUIVO_LISTA", new[] { "id", "nome" }, new object[] { "1", "Contrato" }, new object[] { "2", "Boleto" });
+                var dal = new csDALTelmerix(banco.StringConexao, "System.Data.SqlClient", false);
+
+                DbCommand cmd = dal.Cria_Comando("GLBSP_TIPOARQUIVO_LISTA", CommandType.StoredProcedure);
+                cmd.Parameters.Add(dal.Cria_Parametro("@p_sistema", 85));
+                DataTable dt = new DataTable();
+                dal.ExecuteQuery(ref cmd, ref dt);
+
+                Assert.Equal(new[] { "Contrato", "Boleto" }, dt.Rows.Cast<DataRow>().Select(r => r["nome"].ToString()));
+                Assert.Contains("EXEC GLBSP_TIPOARQUIVO_LISTA | @p_sistema=85", banco.Comandos());
+            }
+        }
+
+        [Fact]
+        public void Alteracao_com_ParamLog_le_o_registro_antes_e_depois_e_grava_o_log()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                banco.Resposta("glbTipoArquivo", new[] { "id", "nome" }, new object[] { "3", "Contrato social" });
+                var dal = new csDALTelmerix(banco.StringConexao, "System.Data.SqlClient", false);
+                dal.Codigo_Sistema = 85;
+                dal.Usuario = "maria";
+                dal.ParamLog = new[] { new ParamLog("glbTipoArquivo", "id = {0}", "id,nome", "CND@CadTipoArquivo", 'U', "0", "0") };
+
+                DbCommand cmd = dal.Cria_Comando("GLBSP_TIPOARQUIVO_OPERACAO", CommandType.StoredProcedure);
+                cmd.Parameters.Add(dal.Cria_Parametro("@p_id", 3));
+                cmd.Parameters.Add(dal.Cria_Parametro("@p_nome", "Contrato social"));
+                dal.ExecuteNonQuery(ref cmd);
+
+                string[] comandos = banco.Comandos();
+                string snapshot = "SQL select id,nome from glbTipoArquivo (nolock) where id = @log_p0 | @log_p0=3";
+                int operacao = System.Array.IndexOf(comandos, "EXEC GLBSP_TIPOARQUIVO_OPERACAO | @p_id=3 | @p_nome=Contrato social");
+                Assert.True(operacao > 0);
+                Assert.Equal(snapshot, comandos.Take(operacao).Last(c => c.StartsWith("SQL select")));
+                Assert.Equal(snapshot, comandos.Skip(operacao).First(c => c.StartsWith("SQL select")));
+                string log = comandos.Single(c => c.StartsWith("EXEC GLB_LOG_OPERACAO"));
+                Assert.Contains("=maria", log);
+                Assert.Contains("=CND@CadTipoArquivo", log);
+                Assert.Contains("Contrato social", log);
+            }
+        }
+    }
+}
