@@ -1,4 +1,3 @@
-using PriveLin;
 using System;
 using System.Collections.Generic;
 

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace BancosTelmerix
 {
-    public class Bradesco : IBancos, IRemessaCobranca, ICobrancaOnline
+    public partial class Bradesco : IBancos, IRemessaCobranca, ICobrancaOnline
     {
 		#region [ LEITURA ARQUIVO RETORNO ]
 

@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web.Services;
-using PriveLin;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;

@@ -5,27 +5,8 @@ namespace BancosTelmerix
 	using System.Text;
 	using System.Collections.Generic;
 
-	public class Bradesco : IBancos, IRemessaCobranca, ICobrancaOnline
+	public partial class Bradesco : IBancos, IRemessaCobranca, ICobrancaOnline
 	{
-		#region Atributos do Bradesco para Remessa no pagamento eletrônico 
-		private DataSet		 _odsRemessaCobranca;
-
-		private StringBuilder _oRemessaCobranca;
-		private int			_SequencialCobranca;
-		private int			_idRemessa;
-
-		private DataRow		_drCobranca;
-		private DataRow		_LoteCobranca;
-		private int			_qtde_reg_lote;
-		private decimal		_tot_titulos_cobranca;
-		private int			_qtde_titulos_cobranca;
-		#endregion
-
-        #region Atributos do Bradesco para Cobrança Online
-        private string _co_cod_erro;
-        private string _cod_descr_erro;
-        #endregion
-
         #region Remessa Cobrança
         private void LoteCobranca240()
 		{
@@ -689,6 +670,17 @@ namespace BancosTelmerix
 		}
 
 
+		#endregion
+		#region Membros não suportados
+		// Layouts this bank has no implementation of here: every such member of the interface
+		// throws NotSupportedException (the library's convention, see Somapay).
+		public StringBuilder Montar_Arquivo_GPS(DataSet oDs) => throw new NotSupportedException();
+
+		public DataSet LeituraRetorno_PIX_QRCode(StringBuilder oArquivo) => throw new NotSupportedException();
+
+		public DateTime? Pega_Data_ArqRetorno_PIX(string linha) => throw new NotSupportedException();
+
+		public bool Valida_Arq_Retorno_PIX(System.IO.Stream oArquivo) => throw new NotSupportedException();
 		#endregion
 	}
 }

@@ -1,4 +1,3 @@
-using GoCerto_TriLab.GoCert.API;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

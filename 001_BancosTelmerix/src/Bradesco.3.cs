@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.IO;
 using System.Data;
-using PriveLin;
 using System.Collections.Generic;
 
 #region Classe Bradesco

@@ -7,10 +7,6 @@ namespace BancosTelmerix
 {
     public partial class Bradesco : IBancos, IRemessaCobranca, ICobrancaOnline
     {
-        #region Propriedades
-        private StringBuilder _Arquivo;
-        #endregion
-
         //########################################################### REMESSA: PAGAMENTO ELETRONICO ################################################################ //
 
         #region Pagamento_Eletronico_1000

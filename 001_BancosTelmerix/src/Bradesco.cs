@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Text;
-using _Library;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -7,7 +7,6 @@
     using System.Security.Cryptography.X509Certificates;
     using System.Net.Security;
     using Newtonsoft.Json;
-    using PriveLin;
     using System.Security.Cryptography;
 
 namespace BancosTelmerix

@@ -4,8 +4,6 @@ using System.Text;
 using System.Web;
 using System.Data;
 using System.Data.SqlClient;
-using GoTools;
-using PriveLin;
 using System.IO;
 
 namespace BancosTelmerix

@@ -375,5 +375,10 @@ namespace BancosTelmerix
             }
         }
 
+        #region Membros não suportados
+        // Layouts this bank has no implementation of here: every such member of the interface
+        // throws NotSupportedException (the library's convention, see Somapay).
+        public StringBuilder Montar_Arquivo_GPS(DataTable oDt) => throw new NotSupportedException();
+        #endregion
     }
 }

@@ -7,7 +7,6 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
-using PriveLin;
 using Newtonsoft.Json;
 
 namespace BancosTelmerix

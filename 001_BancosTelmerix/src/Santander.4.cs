@@ -453,5 +453,79 @@ namespace BancosTelmerix
             catch (Exception ex) { throw new Exception(ex.Message); }
         }
 
+        /// <summary>
+        /// Tax or utility payment with a barcode (segment O): the 44-digit barcode, the
+        /// concessionaire's name, due and payment dates and the amount paid.
+        /// </summary>
+        private void Tipo_pagto_E_H_I_J_K_M_O(DataRow RowDetalhe)
+        {
+            try
+            {
+                string sEspacos = "";
+                // A 48-digit typed line loses its check digits (positions 12, 24, 36 and 48) to
+                // give the 44-digit barcode.
+                string codigo_barras = RowDetalhe["codigo_barras"].ToString().Trim();
+                if (codigo_barras.Length == 48)
+                    codigo_barras = codigo_barras.Substring(0, 11) + codigo_barras.Substring(12, 11) + codigo_barras.Substring(24, 11) + codigo_barras.Substring(36, 11);
+                _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_banco"].ToString().PadRight(3, '0').Substring(0, 3));// 001-003 Codigo do banco na compensação
+                _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));// 004-007 Lote de serviço
+                _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));// 008-008 Tipo de registro
+                _Arquivo.AppendFormat("{0}", RowDetalhe["numero_registro"].ToString().PadRight(5, '0').Substring(0, 5));// 009-013 Número seqüencial do registro no lote
+                _Arquivo.AppendFormat("{0}", RowDetalhe["segmento"].ToString().PadRight(1, '0').Substring(0, 1));// 014-014 Código do segmento do registro detalhe
+                _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_movimento"].ToString().PadRight(1, ' ').Substring(0, 1));// 015-015 Tipo de movimento
+                _Arquivo.AppendFormat("{0}", RowDetalhe["instrucao_movimento"].ToString().PadRight(2, ' ').Substring(0, 2));// 016-017 Código da instrução para movimento
+                _Arquivo.AppendFormat("{0}", codigo_barras.PadRight(44, ' ').Substring(0, 44));// 018-061 Código de barras
+                _Arquivo.AppendFormat("{0}", Utility.RetiraCaracteresEspeciais(RowDetalhe["nome_fornecedor"].ToString().Trim()).PadRight(30, ' ').Substring(0, 30));// 062-091 Nome da concessionária
+                _Arquivo.AppendFormat("{0}", RowDetalhe["vencto_lancto"].ToString().PadRight(8, '0').Substring(0, 8));// 092-099 Data do vencimento
+                _Arquivo.AppendFormat("{0}", RowDetalhe["data_pagto"].ToString().PadRight(8, '0').Substring(0, 8));// 100-107 Data do pagamento
+                _Arquivo.AppendFormat("{0}", RowDetalhe["valor_pagto"].ToString().PadLeft(15, '0').Substring(0, 15));// 108-122 Valor do pagamento
+                _Arquivo.AppendFormat("{0}", RowDetalhe["seu_numero"].ToString().PadRight(20, ' ').Substring(0, 20));// 123-142 Seu numero
+                _Arquivo.AppendFormat("{0}", RowDetalhe["nosso_numero"].ToString().PadRight(20, ' ').Substring(0, 20));// 143-162 Nosso numero
+                _Arquivo.AppendFormat("{0}", sEspacos.PadRight(68, ' ').Substring(0, 68));// 163-230 Uso exclusivo
+                _Arquivo.AppendFormat("{0}", sEspacos.PadRight(10, ' ').Substring(0, 10));// 231-240 Ocorrências
+                _Arquivo.AppendLine();
+            }
+            catch (Exception ex) { throw new Exception(ex.Message); }
+        }
+
+        /// <summary>
+        /// Tax payment without a barcode by assessment date (segment N): as Tipo_pagto_D up to the
+        /// amount paid, then the tax data with the assessment date in place of month and year.
+        /// </summary>
+        private void Tipo_pagto_F(DataRow RowDetalhe)
+        {
+            try
+            {
+                string sEspacos = "";
+                _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_banco"].ToString().PadRight(3, '0').Substring(0, 3));// 001-003 Codigo do banco na compensação
+                _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));// 004-007 Lote de serviço
+                _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));// 008-008 Tipo de registro
+                _Arquivo.AppendFormat("{0}", RowDetalhe["numero_registro"].ToString().PadRight(5, '0').Substring(0, 5));// 009-013 Número seqüencial do registro no lote
+                _Arquivo.AppendFormat("{0}", RowDetalhe["segmento"].ToString().PadRight(1, '0').Substring(0, 1));// 014-014 Código do segmento do registro detalhe
+                _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_movimento"].ToString().PadRight(1, ' ').Substring(0, 1));// 015-015 Tipo de movimento
+                _Arquivo.AppendFormat("{0}", RowDetalhe["instrucao_movimento"].ToString().PadRight(2, ' ').Substring(0, 2));// 016-017 Código da instrução para movimento
+                _Arquivo.AppendFormat("{0}", RowDetalhe["seu_numero"].ToString().PadRight(20, ' ').Substring(0, 20));// 018-037 Seu numero
+                _Arquivo.AppendFormat("{0}", RowDetalhe["nosso_numero"].ToString().PadRight(20, ' ').Substring(0, 20));// 038-057 Nosso numero
+                _Arquivo.AppendFormat("{0}", Utility.RetiraCaracteresEspeciais(RowDetalhe["contribuinte"].ToString().Trim()).PadRight(30, ' ').Substring(0, 30));// 058-087 Contribuinte
+                _Arquivo.AppendFormat("{0}", RowDetalhe["data_pagto"].ToString().PadRight(8, '0').Substring(0, 8));// 088-095 Data de pagamento
+                _Arquivo.AppendFormat("{0}", RowDetalhe["valor_pagto"].ToString().PadLeft(15, '0').Substring(0, 15));// 096-110 Valor pago
+                _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_pagto"].ToString().PadLeft(6, '0').Substring(0, 6));// 111-116 Código da receita
+                _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_favorecido"].ToString().PadRight(2, '0').Substring(0, 2));// 117-118 Tipo de inscrição do contribuinte
+                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadLeft(14, '0').Substring(0, 14));// 119-132 Número de inscrição
+                _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_registro"].ToString().PadLeft(2, '0').Substring(0, 2));// 133-134 Código de identificação do tributo
+                _Arquivo.AppendFormat("{0}", RowDetalhe["data_apuracao"].ToString().PadRight(8, '0').Substring(0, 8));// 135-142 Período de apuração
+                _Arquivo.AppendFormat("{0}", sEspacos.PadRight(17, '0').Substring(0, 17));// 143-159 Número de referência
+                _Arquivo.AppendFormat("{0}", RowDetalhe["valor_tributo"].ToString().PadLeft(15, '0').Substring(0, 15));// 160-174 Valor principal
+                _Arquivo.AppendFormat("{0}", RowDetalhe["valor_outros"].ToString().PadLeft(15, '0').Substring(0, 15));// 175-189 Valor da multa
+                _Arquivo.AppendFormat("{0}", RowDetalhe["valor_atm"].ToString().PadLeft(15, '0').Substring(0, 15));// 190-204 Valor dos juros/encargos
+                _Arquivo.AppendFormat("{0}", RowDetalhe["vencto_lancto"].ToString().PadRight(8, '0').Substring(0, 8));// 205-212 Data de vencimento
+                _Arquivo.AppendFormat("{0}", sEspacos.PadRight(18, ' ').Substring(0, 18));// 213-230 Uso exclusivo
+                _Arquivo.AppendFormat("{0}", sEspacos.PadRight(10, ' ').Substring(0, 10));// 231-240 Ocorrências
+                _Arquivo.AppendLine();
+            }
+            catch (Exception ex) { throw new Exception(ex.Message); }
+        }
+
+
     }
 }

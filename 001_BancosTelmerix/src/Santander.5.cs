@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Text;
 using System.Linq;
 using System.Web;
 using System.IO;
@@ -15,6 +16,35 @@ namespace BancosTelmerix
         #region Remessa Cobrança
 
         #region GERAÇÃO DOS ARQUIVOS
+        /// <summary>
+        /// Collection remittance (CNAB 240) of one header: codigo_layout "1" picks the 2009 layout,
+        /// any other value the newer one, as Caixa does. The header row gets tam_linha 240.
+        /// </summary>
+        public StringBuilder Gerar_Remessa_Cobranca(ref DataSet Movimento, int id_Remessa)
+        {
+            try
+            {
+                _odsRemessaCobranca = Movimento;
+                _oRemessaCobranca = new StringBuilder();
+                _idRemessa = id_Remessa;
+                _drCobranca = _odsRemessaCobranca.Tables["Headers"].Select("id = " + _idRemessa.ToString())[0];
+
+                if (_drCobranca["codigo_layout"].ToString() == "1")
+                    Remessa_Cobranca_101_2009();
+                else
+                    Remessa_Cobranca_101();
+
+                _drCobranca["tam_linha"] = 240;
+                _odsRemessaCobranca.Tables["Headers"].AcceptChanges();
+
+                return _oRemessaCobranca;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(ex.Message);
+            }
+        }
+
         /// <summary>
         /// Generates a 2009-layout file. Record order is fixed: file header, batch header, then P,
         /// Q and R (and S when enabled) for each slip, then the batch trailer and the file trailer.

@@ -3024,5 +3024,28 @@ namespace BancosTelmerix
         }
 
         #endregion
+        #region Membros não suportados
+        // Layouts this bank has no implementation of here: every such member of the interface
+        // throws NotSupportedException (the library's convention, see Somapay).
+        public DataSet LeituraRetorno_PIX_QRCode(StringBuilder oArquivo) => throw new NotSupportedException();
+
+        public DataTable LerArquivo(Stream Arquivo) => throw new NotSupportedException();
+
+        public DataSet LerArquivo_CredSalario(Stream Arquivo) => throw new NotSupportedException();
+
+        public DataSet LerArquivo_DebitoCC(Stream Arquivo) => throw new NotSupportedException();
+
+        public List<Arquivos_Gerados> Montar_Arquivo_CredSalario(DataSet oDs) => throw new NotSupportedException();
+
+        public StringBuilder Montar_Arquivo_DebitoCC(DataSet oDs, DateTime dataremessa, string convenio, int tipo_debito) => throw new NotSupportedException();
+
+        public StringBuilder Montar_Arquivo_GPS(DataSet oDs) => throw new NotSupportedException();
+
+        public StringBuilder Montar_Arquivo_GPS(DataTable oDt) => throw new NotSupportedException();
+
+        public DateTime? Pega_Data_ArqRetorno_PIX(string linha) => throw new NotSupportedException();
+
+        public bool Valida_Arq_Retorno_PIX(Stream oArquivo) => throw new NotSupportedException();
+        #endregion
     }
 }

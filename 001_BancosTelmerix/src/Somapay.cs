@@ -1,5 +1,3 @@
-using PriveLin;
-using Library_Ferramentas;
 using System;
 using System.Collections.Generic;
 using System.Data;

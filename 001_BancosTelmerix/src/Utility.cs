@@ -161,6 +161,12 @@ namespace BancosTelmerix
                 return Origem.Substring(0, Tamanho);
         }
 
+        public enum ConverteCnpjCpfOption
+        {
+            Cnpj = 1,
+            Cpf = 2
+        }
+
         public static string ConverteCnpjCpf(string cpf_cnpj, int? tipo_pessoa)
         {
             // Empty, null and "0" come back unformatted.

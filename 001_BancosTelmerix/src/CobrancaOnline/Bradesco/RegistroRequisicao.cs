@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Security.Cryptography.X509Certificates;
-using PriveLin;
 
 namespace CobrancaOnline.Bradesco
 {
