@@ -167,7 +167,8 @@ public class Ftp : IDisposable
             _Caminho = _Caminho.Replace(@"\", "/").Replace("//", "/");
 
             // Conferindo a validade dos parametros informados e validade do diretório
-            if (!DiretorioExiste(null))
+            // (a verificação usa FtpWebRequest: só vale para FTP; o sFTP não tem URI ftp://)
+            if (!_sFtp && !DiretorioExiste(null))
             {
                 throw new Exception("Caminho do diretório FTP não encontrado");
             }
