@@ -9,7 +9,7 @@ using System.Net.Http;
 using DALTelmerix;
 using PriveLin;
 using SolvaDex;
-using ControleArmazenamento;
+using static ControleArmazenamento;
 
 namespace RenriRo
 {
@@ -375,7 +375,7 @@ namespace RenriRo
 
                 if (!Diagnostics)
                 {
-                    if (Global.ControleArquivos.Armazenamento == TipoArmazenamento.WebService)
+                    if (Global.ControleArquivos.Armazenamento == ControleArquivos.WebService)
                     {
                         this._wsReinf = new wsReinf.wsReinf();
                         if (Global.CodSistema == 85)
@@ -502,9 +502,9 @@ namespace RenriRo
 
                 string url = string.Empty;
                 if (processo.Ambiente_Reinf == Ambiente.Producao)
-                    url = "https://reinf.receita.economia.gov.br";
+                    url = Properties.Settings.Default.Reinf_Url_Producao;
                 else
-                    url = "https://pre-reinf.receita.economia.gov.br";
+                    url = Properties.Settings.Default.Reinf_Url_Restrita;
 
                 /* Assinar conexão */
                 _requestHandler = new WebRequestHandler();
@@ -565,9 +565,9 @@ namespace RenriRo
 
                 string url = string.Empty;
                 if (processo.Ambiente_Reinf == Ambiente.Producao)
-                    url = "https://reinf.receita.economia.gov.br";
+                    url = Properties.Settings.Default.Reinf_Url_Producao;
                 else
-                    url = "https://pre-reinf.receita.economia.gov.br";
+                    url = Properties.Settings.Default.Reinf_Url_Restrita;
 
                 /* Assinar conexão */
                 _requestHandler = new WebRequestHandler();

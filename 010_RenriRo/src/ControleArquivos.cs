@@ -11,6 +11,11 @@ namespace RenriRo
         public TipoArmazenamento? Armazenamento => _tpArmazenamento;
 
         /// <summary>
+        /// RE_FORM_ARMAZENAMENTO 1: os arquivos vão ao web service do sistema (wsReinf.asmx), que os grava.
+        /// </summary>
+        public const TipoArmazenamento WebService = (TipoArmazenamento)1;
+
+        /// <summary>
         /// Construtor - Busca os parâmetros no banco de dados e configura armazenamento padrão
         /// </summary>
         public ControleArquivos()
@@ -66,7 +71,7 @@ namespace RenriRo
             {
                 _caminhoArquivosDisco = rowReinf["RE_CAMINHO_ARQUIVOS"] as string;
             }
-            else if (_tpArmazenamento == TipoArmazenamento.FTP)
+            else if (_tpArmazenamento == TipoArmazenamento.Ftp)
             {
                 _pathEnderecoFtp = rowReinf["RE_PATH_ENDERECO_FTP"] as string;
             }
@@ -94,7 +99,7 @@ namespace RenriRo
             if (_tpArmazenamento != TipoArmazenamento.Disco)
             {
                 DataRow rowFW = tabParamFramework.Rows[0];
-                if (_tpArmazenamento == TipoArmazenamento.FTP)
+                if (_tpArmazenamento == TipoArmazenamento.Ftp)
                 {
                     _enderecoFtp = rowFW["ENDERECO_FTP_DOCTOS"] as string;
                     // Convert.ToInt32 throws on a DBNull port, so FTP storage needs a port value

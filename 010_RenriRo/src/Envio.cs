@@ -42,7 +42,7 @@ namespace RenriRo
                     {
                         Global.GravarLog("Processo ID: " + processo.Id + " - Recuperando informações para reenvio");
                         XmlNode xmlReenvio = null;
-                        if (Global.ControleArquivos.Armazenamento == ControleArmazenamento.TipoArmazenamento.Database)
+                        if (Global.ControleArquivos.Armazenamento == ControleArquivos.WebService)
                         {
                             // The file is looked up by the year of Envio_Data, and Envio_Data must
                             // have a value here or .Value throws. The first four characters of
@@ -229,7 +229,7 @@ namespace RenriRo
             {
                 Global.GravarLog("Processo ID: " + processo.Id + " - Gravando arquivo Xml de " + (etapa == Etapas.Envio ? "envio" : "retorno do envio") + " em disco");
 
-                if (Global.ControleArquivos.Armazenamento == ControleArmazenamento.TipoArmazenamento.Database)
+                if (Global.ControleArquivos.Armazenamento == ControleArquivos.WebService)
                 {
                     _wsReinf.Grava_Arquivo((int)processo.Ambiente_Reinf, processo.Contribuinte_Nro_Insc_Arquivo, processo.Data_Geracao.Year, etapa.ToString("F"), "R" + int.Parse(processo.Evento.ToString().Substring(0, 4)), processo.Operacao.Value, idEnvio, oXml, null, null);
                 }

@@ -1692,7 +1692,7 @@ namespace RenriRo
             try
             {
                 // This overload uses the running system code and the main connection string.
-                return MenorCodigoContribuinte(Codigo, RenriRo.BaseUtility.GetCodigoSistema(), RenriRo.BaseUtility.Retorna_StringConexao());
+                return MenorCodigoContribuinte(Codigo, BaseUtility.GetCodigoSistema(), BaseUtility.Retorna_StringConexao());
             }
             catch (GoException gex)
             {

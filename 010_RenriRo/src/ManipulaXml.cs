@@ -279,7 +279,11 @@ namespace RenriRo {
         public void IdentificaEvento(XmlDocument oXml) {
             bool encontrou = false;
             try {
+                // Desce pelo primeiro filho até o nó do evento (evt...) ou até o fim do documento.
+                XmlNode no = oXml.DocumentElement;
                 do {
+                    encontrou = no == null || no.LocalName.StartsWith("evt");
+                    if (!encontrou) no = no.FirstChild;
                 } while (!encontrou);
             } catch (Exception ex) {
                 throw new Exception("[ManipulaXml.IdentificaEvento] " + Global.errorMsg(ex));

@@ -98,13 +98,13 @@ namespace RenriRo
 				cDAL.ExecuteQuery(ref oCmd, ref oDt);
 				return oDt;
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (System.Exception ex)
 			{
@@ -152,13 +152,13 @@ namespace RenriRo
 			{
 				return Dependencias(Id, Info, Usuario);
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (System.Exception ex)
 			{
@@ -196,13 +196,13 @@ namespace RenriRo
 				cDAL.ExecuteQuery(ref oCmd, ref oDt);
 				return oDt;
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -226,13 +226,13 @@ namespace RenriRo
 			{
 				return AcompanhamentoLista('F', objAcompanhamento).Tables[0];
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -254,13 +254,13 @@ namespace RenriRo
 				};
 				return AcompanhamentoLista('D', objAcompanhamento).Tables[0];
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -294,13 +294,13 @@ namespace RenriRo
 				cDAL.ExecuteQuery(ref oCmd, ref oDt);
 				return oDt;
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -330,13 +330,13 @@ namespace RenriRo
 				};
 				return AcompanhamentoLista('C', objAcompanhamento);
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -399,13 +399,13 @@ namespace RenriRo
 				cDAL.ExecuteQuery(ref oCmd, ref oDs, "table");
 				return oDs;
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -460,13 +460,13 @@ namespace RenriRo
 				cDAL.ExecuteQuery(ref oCmd, ref oDt);
 				return oDt;
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -486,13 +486,13 @@ namespace RenriRo
 			{
 				ProcessaEtapas(Etapas.Operacao, processosEntidades);
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -514,13 +514,13 @@ namespace RenriRo
 				}
 				return sRetorno;
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -758,13 +758,13 @@ namespace RenriRo
 			{
 				ProcessaEtapas(Etapas.Fechar_Competencia, processosEntidades);
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -840,12 +840,12 @@ namespace RenriRo
 				cDAL.ExecuteQuery(ref oCmd, ref oDs, "table");
 				return oDs;
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
 				// With no global connection string set, the exception is rethrown with its own
 				// type and message; otherwise the stage name is added to the message.
 				if (string.IsNullOrWhiteSpace(Global.StringConexao))
-					throw new PriveLin.GoException(ex.Message);
+					throw new GoException(ex.Message);
 				else
 				{
 					// When Atualizacao fails under a global connection, Fim_Processamento runs for
@@ -856,10 +856,10 @@ namespace RenriRo
 					throw new System.Exception("[Processos.ProcessaEtapas." + etapa.ToString("F") + "] " + Global.errorMsg(ex));
 				}
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
 				if (string.IsNullOrWhiteSpace(Global.StringConexao))
-					throw new PriveLin.GoExceptionOperacional(ex.Message);
+					throw new GoExceptionOperacional(ex.Message);
 				else
 				{
 					if (etapa == Etapas.Atualizacao)
@@ -892,13 +892,13 @@ namespace RenriRo
 			{
 				GerarEventosMovimentacao(null, null, null, null);
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -912,13 +912,13 @@ namespace RenriRo
 			{
 				GerarEventosMovimentacao(Chave, Mes, Ano, null);
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{
@@ -955,13 +955,13 @@ namespace RenriRo
 			{
 				cDAL.ExecuteQuery(ref oCmd, ref oDt);
 			}
-			catch (PriveLin.GoException ex)
+			catch (GoException ex)
 			{
-				throw new PriveLin.GoException(ex.Message);
+				throw new GoException(ex.Message);
 			}
-			catch (PriveLin.GoExceptionOperacional ex)
+			catch (GoExceptionOperacional ex)
 			{
-				throw new PriveLin.GoExceptionOperacional(ex.Message);
+				throw new GoExceptionOperacional(ex.Message);
 			}
 			catch (Exception ex)
 			{

@@ -4,7 +4,7 @@ using System.Xml;
 
 namespace RenriRo
 {
-    public class Retorno_Processamento : Comunicacao
+    public partial class Retorno_Processamento : Comunicacao
     {
         private void AtualizaInformacoesEntidade(ManipulaXml oManipula, ProcessosEntidade processo, ref XmlNode xmlRetorno)
         {

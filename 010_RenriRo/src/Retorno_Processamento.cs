@@ -299,14 +299,14 @@ namespace RenriRo
                     // The storage mode decides whether the XML goes to the database through the
                     // web service or to a file. Both use the same key: environment, filer, current
                     // year, stage, event, operation and submission id.
-                    if (Global.ControleArquivos.Armazenamento == ControleArmazenamento.TipoArmazenamento.Banco)
+                    if (Global.ControleArquivos.Armazenamento == ControleArquivos.WebService)
                     {
                         _wsReinf.Grava_Arquivo((int)processo.Ambiente_Reinf,
                                             processo.Contribuinte_Nro_Insc_Arquivo,
                                             DateTime.Now.Year,
                                             Etapas.Retorno_Processamento.ToString("F"),
                                             "R" + processo.Evento,
-                                            (int)processo.Operacao,
+                                            processo.Operacao.Value,
                                             processo.Id_Envio,
                                             resultado, null, null);
                     }
@@ -317,7 +317,7 @@ namespace RenriRo
                                 DateTime.Now.Year,
                                 Etapas.Retorno_Processamento.ToString("F"),
                                 "R" + processo.Evento,
-                                (int)processo.Operacao,
+                                processo.Operacao.Value,
                                 processo.Id_Envio,
                                 resultado);
                     }

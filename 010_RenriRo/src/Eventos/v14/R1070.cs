@@ -25,13 +25,13 @@ namespace RenriRo.Eventos.v14
                 // ignored.
                 DataRow dataRow = dsDados.Tables[0].Rows[0];
 
-                RenriRo.evtTabProcesso.v14.Reinf r1070 = new RenriRo.evtTabProcesso.v14.Reinf();
+                evtTabProcesso.v14.Reinf r1070 = new evtTabProcesso.v14.Reinf();
 
-                RenriRo.evtTabProcesso.v14.ReinfEvtTabProcesso evtTabProcesso = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcesso();
+                evtTabProcesso.v14.ReinfEvtTabProcesso evtTabProcesso = new evtTabProcesso.v14.ReinfEvtTabProcesso();
                 evtTabProcesso.id = idEvento;
 
 
-                RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoIdeEvento ideEvento = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoIdeEvento();
+                evtTabProcesso.v14.ReinfEvtTabProcessoIdeEvento ideEvento = new evtTabProcesso.v14.ReinfEvtTabProcessoIdeEvento();
                 // Ambiente_Reinf must have a value, since reading Value on an empty nullable
                 // throws before any XML is built.
                 ideEvento.tpAmb = (uint)processo.Ambiente_Reinf.Value;
@@ -39,21 +39,21 @@ namespace RenriRo.Eventos.v14
                 ideEvento.verProc = Reinf._verProc;
                 evtTabProcesso.ideEvento = ideEvento;
 
-                RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoIdeContri ideContri = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoIdeContri();
+                evtTabProcesso.v14.ReinfEvtTabProcessoIdeContri ideContri = new evtTabProcesso.v14.ReinfEvtTabProcessoIdeContri();
                 ideContri.tpInsc = processo.Contribuinte_Tp_Insc;
                 ideContri.nrInsc = processo.Contribuinte_Nro_Insc;
                 evtTabProcesso.ideContri = ideContri;
 
-                RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcesso infoProcesso = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcesso();
+                evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcesso infoProcesso = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcesso();
 
                 // Only 'I' and 'U' are matched explicitly; every other code, including an
                 // unexpected one, falls through to exclusion.
                 switch (processo.Operacao)
                 {
                     case 'I':
-                        RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusao inclusao = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusao();
+                        evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusao inclusao = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusao();
 
-                        RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcesso ideProcesso = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcesso();
+                        evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcesso ideProcesso = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcesso();
                         // tpProc must convert to a byte; a null or non-numeric cell throws and
                         // aborts the whole event.
                         ideProcesso.tpProc = Convert.ToByte(dataRow["tpProc"]);
@@ -74,10 +74,10 @@ namespace RenriRo.Eventos.v14
 
                             // The array is sized to the row count and filled by each row's
                             // position, so every slot is set exactly once.
-                            RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcessoInfoSusp[] infoSusp = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcessoInfoSusp[dsDados.Tables[1].Rows.Count];
+                            evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcessoInfoSusp[] infoSusp = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcessoInfoSusp[dsDados.Tables[1].Rows.Count];
                             foreach (DataRow rowSusp in dsDados.Tables[1].Rows)
                             {
-                                infoSusp[dsDados.Tables[1].Rows.IndexOf(rowSusp)] = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcessoInfoSusp();
+                                infoSusp[dsDados.Tables[1].Rows.IndexOf(rowSusp)] = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcessoInfoSusp();
 
                                 infoSusp[dsDados.Tables[1].Rows.IndexOf(rowSusp)].codSusp = rowSusp["codSusp"].ToString();
 
@@ -97,7 +97,7 @@ namespace RenriRo.Eventos.v14
                         // so the cell must read exactly "2".
                         if (dataRow["tpProc"].ToString() == "2")
                         {
-                            RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcessoDadosProcJud dadosProcJud = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcessoDadosProcJud();
+                            evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcessoDadosProcJud dadosProcJud = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoInclusaoIdeProcessoDadosProcJud();
 
                             dadosProcJud.ufVara = dataRow["ufVara"].ToString();
                             dadosProcJud.codMunic = dataRow["codMunic"].ToString();
@@ -112,9 +112,9 @@ namespace RenriRo.Eventos.v14
                         break;
 
                     case 'U':
-                        RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracao alteracao = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracao();
+                        evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracao alteracao = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracao();
 
-                        RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcesso alteracaoIdeProcesso = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcesso();
+                        evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcesso alteracaoIdeProcesso = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcesso();
 
                         alteracaoIdeProcesso.tpProc = Convert.ToByte(dataRow["tpProc"]);
                         alteracaoIdeProcesso.nrProc = dataRow["nrProc"].ToString();
@@ -127,10 +127,10 @@ namespace RenriRo.Eventos.v14
 						if (dsDados.Tables.Count > 1 && dsDados.Tables[1].Rows.Count > 0)
                         {
                             
-                            RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcessoInfoSusp[] infoSusp = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcessoInfoSusp[dsDados.Tables[1].Rows.Count];
+                            evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcessoInfoSusp[] infoSusp = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcessoInfoSusp[dsDados.Tables[1].Rows.Count];
                             foreach (DataRow rowSusp in dsDados.Tables[1].Rows)
                             {
-                                infoSusp[dsDados.Tables[1].Rows.IndexOf(rowSusp)] = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcessoInfoSusp();
+                                infoSusp[dsDados.Tables[1].Rows.IndexOf(rowSusp)] = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcessoInfoSusp();
 
                                 infoSusp[dsDados.Tables[1].Rows.IndexOf(rowSusp)].codSusp = rowSusp["codSusp"].ToString();
 
@@ -146,7 +146,7 @@ namespace RenriRo.Eventos.v14
 
                         if (dataRow["tpProc"].ToString() == "2")
                         {
-                            RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcessoDadosProcJud dadosProcJud = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcessoDadosProcJud();
+                            evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcessoDadosProcJud dadosProcJud = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoIdeProcessoDadosProcJud();
 
                             dadosProcJud.ufVara = dataRow["ufVara"].ToString();
                             dadosProcJud.codMunic = dataRow["codMunic"].ToString();
@@ -161,7 +161,7 @@ namespace RenriRo.Eventos.v14
                         // fimValid_Nova is optional inside it.
                         if (!string.IsNullOrWhiteSpace(dataRow["iniValid_Nova"].ToString()))
                         {
-                            RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoNovaValidade novaValidade = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoNovaValidade();
+                            evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoNovaValidade novaValidade = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoAlteracaoNovaValidade();
                             novaValidade.iniValid = dataRow["iniValid_Nova"].ToString();
                             if (!string.IsNullOrWhiteSpace(dataRow["fimValid_Nova"].ToString()))
                             {
@@ -186,9 +186,9 @@ namespace RenriRo.Eventos.v14
 
                     default:
                         // Exclusion sends only iniValid and leaves Data_Inicial unchanged.
-                        RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusao exclusao = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusao();
+                        evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusao exclusao = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusao();
 
-                        RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso exclusaoWIdeProcesso = new RenriRo.evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso();
+                        evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso exclusaoWIdeProcesso = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso();
                         exclusaoWIdeProcesso.iniValid = dataRow["iniValid"].ToString();
                         exclusao.ideProcesso = exclusaoWIdeProcesso;
 

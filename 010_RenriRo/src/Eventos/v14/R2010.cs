@@ -27,12 +27,12 @@ namespace RenriRo.Eventos.v14
                 DataTable dtProcsAdm = dsDados.Tables[3].Copy();
 
 
-                RenriRo.evtTomadorServicos.v14.Reinf r2010 = new RenriRo.evtTomadorServicos.v14.Reinf();
+                evtTomadorServicos.v14.Reinf r2010 = new evtTomadorServicos.v14.Reinf();
 
-                RenriRo.evtTomadorServicos.v14.ReinfEvtServTom evtServTom = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTom();
+                evtTomadorServicos.v14.ReinfEvtServTom evtServTom = new evtTomadorServicos.v14.ReinfEvtServTom();
                 evtServTom.id = idEvento;
 
-                RenriRo.evtTomadorServicos.v14.ReinfEvtServTomIdeEvento ideEvento = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomIdeEvento();
+                evtTomadorServicos.v14.ReinfEvtServTomIdeEvento ideEvento = new evtTomadorServicos.v14.ReinfEvtServTomIdeEvento();
                 // Inclusion ('I') is sent as an original event (1); every other operation is sent
                 // as a rectification (2).
                 ideEvento.indRetif = Convert.ToByte(processo.Operacao == 'I' ? 1 : 2);
@@ -54,20 +54,20 @@ namespace RenriRo.Eventos.v14
                 ideEvento.verProc = Reinf._verProc;
                 evtServTom.ideEvento = ideEvento;
 
-                RenriRo.evtTomadorServicos.v14.ReinfEvtServTomIdeContri ideContri = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomIdeContri();
+                evtTomadorServicos.v14.ReinfEvtServTomIdeContri ideContri = new evtTomadorServicos.v14.ReinfEvtServTomIdeContri();
                 ideContri.tpInsc = processo.Contribuinte_Tp_Insc;
                 ideContri.nrInsc = processo.Contribuinte_Nro_Insc;
                 evtServTom.ideContri = ideContri;
 
-                RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTom infoServTom = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTom();
+                evtTomadorServicos.v14.ReinfEvtServTomInfoServTom infoServTom = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTom();
 
-                RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObra ideEstabObra = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObra();
+                evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObra ideEstabObra = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObra();
                 ideEstabObra.tpInscEstab = Convert.ToByte(dataRow["tpInscEstab"]);
                 ideEstabObra.nrInscEstab = dataRow["nrInscEstab"].ToString();
                 ideEstabObra.indObra = Convert.ToByte(dataRow["indObra"]);
 
 
-                RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServ idePrestServ = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServ();
+                evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServ idePrestServ = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServ();
                 idePrestServ.cnpjPrestador = dataRow["cnpjPrestador"].ToString();
                 idePrestServ.vlrTotalBruto = dataRow["vlrTotalBruto"].ToString();
                 idePrestServ.vlrTotalBaseRet = dataRow["vlrTotalBaseRet"].ToString();
@@ -90,10 +90,10 @@ namespace RenriRo.Eventos.v14
 
                 if (dtNotasFiscais.Rows.Count > 0)
                 {
-                    RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfs[] nfs = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfs[dtNotasFiscais.Rows.Count];
+                    evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfs[] nfs = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfs[dtNotasFiscais.Rows.Count];
                     foreach (DataRow rowNfs in dtNotasFiscais.Rows)
                     {
-                        nfs[dtNotasFiscais.Rows.IndexOf(rowNfs)] = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfs();
+                        nfs[dtNotasFiscais.Rows.IndexOf(rowNfs)] = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfs();
                         nfs[dtNotasFiscais.Rows.IndexOf(rowNfs)].serie = rowNfs["serie"].ToString();
                         nfs[dtNotasFiscais.Rows.IndexOf(rowNfs)].numDocto = rowNfs["numDocto"].ToString();
                         // Convert.ToDateTime throws when the cell is DBNull, so every invoice
@@ -107,8 +107,8 @@ namespace RenriRo.Eventos.v14
 
                         // Each invoice carries exactly one service-type entry built from columns
                         // of the same row.
-                        RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfsInfoTpServ[] infoTpServ = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfsInfoTpServ[1];
-                        infoTpServ[0] = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfsInfoTpServ();
+                        evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfsInfoTpServ[] infoTpServ = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfsInfoTpServ[1];
+                        infoTpServ[0] = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServNfsInfoTpServ();
                         infoTpServ[0].tpServico = rowNfs["tpServico"].ToString();
                         infoTpServ[0].vlrBaseRet = rowNfs["vlrBaseRet"].ToString();
                         infoTpServ[0].vlrRetencao = rowNfs["vlrRetencao"].ToString();
@@ -151,10 +151,10 @@ namespace RenriRo.Eventos.v14
                 // with a zero or blank total they are dropped even if present.
                 if (dtProcsJudComAdiDet.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dataRow["vlrTotalRetPrinc"].ToString()) && Convert.ToDecimal(dataRow["vlrTotalRetPrinc"]) > 0)
                 {
-                    RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr[] InfoProcRetPr = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr[dtProcsJudComAdiDet.Rows.Count];
+                    evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr[] InfoProcRetPr = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr[dtProcsJudComAdiDet.Rows.Count];
                     foreach (DataRow rowInfoProcRetPr in dtProcsJudComAdiDet.Rows)
                     {
-                        InfoProcRetPr[dtProcsJudComAdiDet.Rows.IndexOf(rowInfoProcRetPr)] = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr();
+                        InfoProcRetPr[dtProcsJudComAdiDet.Rows.IndexOf(rowInfoProcRetPr)] = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr();
                         InfoProcRetPr[dtProcsJudComAdiDet.Rows.IndexOf(rowInfoProcRetPr)].tpProcRetPrinc = Convert.ToByte(rowInfoProcRetPr["tpProcRetPrinc"]);
                         InfoProcRetPr[dtProcsJudComAdiDet.Rows.IndexOf(rowInfoProcRetPr)].nrProcRetPrinc = rowInfoProcRetPr["nrProcRetPrinc"].ToString();
                         if (!string.IsNullOrWhiteSpace(rowInfoProcRetPr["codSuspPrinc"].ToString()))
@@ -171,10 +171,10 @@ namespace RenriRo.Eventos.v14
                 // the same way.
                 if (dtProcsAdm.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dataRow["vlrTotalRetAdic"].ToString()) && Convert.ToDecimal(dataRow["vlrTotalRetAdic"]) > 0)
                 {
-                    RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd[] infoProcRetAds = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd[dtProcsAdm.Rows.Count];
+                    evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd[] infoProcRetAds = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd[dtProcsAdm.Rows.Count];
                     foreach (DataRow rowInfoProcRetAds in dtProcsAdm.Rows)
                     {
-                        infoProcRetAds[dtProcsAdm.Rows.IndexOf(rowInfoProcRetAds)] = new RenriRo.evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd();
+                        infoProcRetAds[dtProcsAdm.Rows.IndexOf(rowInfoProcRetAds)] = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd();
                         infoProcRetAds[dtProcsAdm.Rows.IndexOf(rowInfoProcRetAds)].tpProcRetAdic = Convert.ToByte(rowInfoProcRetAds["tpProcRetAdic"]);
                         infoProcRetAds[dtProcsAdm.Rows.IndexOf(rowInfoProcRetAds)].nrProcRetAdic = rowInfoProcRetAds["nrProcRetAdic"].ToString();
                         if (!string.IsNullOrWhiteSpace(rowInfoProcRetAds["codSuspAdic"].ToString()))

@@ -20,12 +20,12 @@ namespace RenriRo.Eventos.v14
             {
                 DataRow dataRow = dsDados.Tables[0].Rows[0];
 
-                RenriRo.evtReabreEvPer.v14.Reinf r2098 = new RenriRo.evtReabreEvPer.v14.Reinf();
+                evtReabreEvPer.v14.Reinf r2098 = new evtReabreEvPer.v14.Reinf();
 
-                RenriRo.evtReabreEvPer.v14.ReinfEvtReabreEvPer evtReabreEvPer = new RenriRo.evtReabreEvPer.v14.ReinfEvtReabreEvPer();
+                evtReabreEvPer.v14.ReinfEvtReabreEvPer evtReabreEvPer = new evtReabreEvPer.v14.ReinfEvtReabreEvPer();
                 evtReabreEvPer.id = idEvento;
 
-                RenriRo.evtReabreEvPer.v14.ReinfEvtReabreEvPerIdeEvento ideEvento = new RenriRo.evtReabreEvPer.v14.ReinfEvtReabreEvPerIdeEvento();
+                evtReabreEvPer.v14.ReinfEvtReabreEvPerIdeEvento ideEvento = new evtReabreEvPer.v14.ReinfEvtReabreEvPerIdeEvento();
                 ideEvento.perApur = dataRow["perApur"].ToString();
                 ideEvento.tpAmb = (uint)processo.Ambiente_Reinf.Value;
                 ideEvento.procEmi = Convert.ToByte(1);// Aplicativo do Contribuinte
@@ -36,7 +36,7 @@ namespace RenriRo.Eventos.v14
                 // 2022; shorter text throws.
                 processo.Data_Inicial = new DateTime(int.Parse(dataRow["perApur"].ToString().Substring(0, 4)), int.Parse(dataRow["perApur"].ToString().Substring(5, 2)), 1);
 
-                RenriRo.evtReabreEvPer.v14.ReinfEvtReabreEvPerIdeContri ideContri = new RenriRo.evtReabreEvPer.v14.ReinfEvtReabreEvPerIdeContri();
+                evtReabreEvPer.v14.ReinfEvtReabreEvPerIdeContri ideContri = new evtReabreEvPer.v14.ReinfEvtReabreEvPerIdeContri();
                 ideContri.tpInsc = processo.Contribuinte_Tp_Insc;
                 ideContri.nrInsc = processo.Contribuinte_Nro_Insc;
                 evtReabreEvPer.ideContri = ideContri;

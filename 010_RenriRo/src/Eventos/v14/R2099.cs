@@ -19,12 +19,12 @@ namespace RenriRo.Eventos.v14
             try
             {
                 DataRow dataRow = dsDados.Tables[0].Rows[0];
-                RenriRo.evtFechamento.v14.Reinf r2099 = new RenriRo.evtFechamento.v14.Reinf();
+                evtFechamento.v14.Reinf r2099 = new evtFechamento.v14.Reinf();
 
-                RenriRo.evtFechamento.v14.ReinfEvtFechaEvPer evtFechaEvPer = new RenriRo.evtFechamento.v14.ReinfEvtFechaEvPer();
+                evtFechamento.v14.ReinfEvtFechaEvPer evtFechaEvPer = new evtFechamento.v14.ReinfEvtFechaEvPer();
                 evtFechaEvPer.id = idEvento;
 
-                RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerIdeEvento ideEvento = new RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerIdeEvento();
+                evtFechamento.v14.ReinfEvtFechaEvPerIdeEvento ideEvento = new evtFechamento.v14.ReinfEvtFechaEvPerIdeEvento();
                 ideEvento.perApur = dataRow["perApur"].ToString();
                 ideEvento.tpAmb = (uint)processo.Ambiente_Reinf.Value;
                 ideEvento.procEmi = Convert.ToByte(1);// Aplicativo do Contribuinte
@@ -35,12 +35,12 @@ namespace RenriRo.Eventos.v14
                 // 2022.
                 processo.Data_Inicial = new DateTime(int.Parse(dataRow["perApur"].ToString().Substring(0, 4)), int.Parse(dataRow["perApur"].ToString().Substring(5, 2)), 1);
 
-                RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerIdeContri ideContri = new RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerIdeContri();
+                evtFechamento.v14.ReinfEvtFechaEvPerIdeContri ideContri = new evtFechamento.v14.ReinfEvtFechaEvPerIdeContri();
                 ideContri.tpInsc = processo.Contribuinte_Tp_Insc;
                 ideContri.nrInsc = processo.Contribuinte_Nro_Insc;
                 evtFechaEvPer.ideContri = ideContri;
 
-                RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerIdeRespInf ideRespInf = new RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerIdeRespInf();
+                evtFechamento.v14.ReinfEvtFechaEvPerIdeRespInf ideRespInf = new evtFechamento.v14.ReinfEvtFechaEvPerIdeRespInf();
                 ideRespInf.nmResp = dataRow["nmResp"].ToString();
                 ideRespInf.cpfResp = dataRow["cpfResp"].ToString();
                 ideRespInf.telefone = dataRow["telefone"].ToString();
@@ -52,15 +52,15 @@ namespace RenriRo.Eventos.v14
                 }
                 evtFechaEvPer.ideRespInf = ideRespInf;
 
-                RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFech infoFech = new RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFech();
+                evtFechamento.v14.ReinfEvtFechaEvPerInfoFech infoFech = new evtFechamento.v14.ReinfEvtFechaEvPerInfoFech();
                 // evtServTm must match an enum member name exactly, case included, or Enum.Parse
                 // throws. All other indicators are always sent as "N".
-                infoFech.evtServTm = (RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtServTm)Enum.Parse(typeof(RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtServTm), dataRow["evtServTm"].ToString());
-                infoFech.evtServPr = (RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtServPr)Enum.Parse(typeof(RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtServPr), "N");
-                infoFech.evtAssDespRec = (RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtAssDespRec)Enum.Parse(typeof(RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtAssDespRec), "N");
-                infoFech.evtAssDespRep = (RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtAssDespRep)Enum.Parse(typeof(RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtAssDespRep), "N");
-                infoFech.evtComProd = (RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtComProd)Enum.Parse(typeof(RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtComProd), "N");
-                infoFech.evtCPRB = (RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtCPRB)Enum.Parse(typeof(RenriRo.evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtCPRB), "N");
+                infoFech.evtServTm = (evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtServTm)Enum.Parse(typeof(evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtServTm), dataRow["evtServTm"].ToString());
+                infoFech.evtServPr = (evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtServPr)Enum.Parse(typeof(evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtServPr), "N");
+                infoFech.evtAssDespRec = (evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtAssDespRec)Enum.Parse(typeof(evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtAssDespRec), "N");
+                infoFech.evtAssDespRep = (evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtAssDespRep)Enum.Parse(typeof(evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtAssDespRep), "N");
+                infoFech.evtComProd = (evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtComProd)Enum.Parse(typeof(evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtComProd), "N");
+                infoFech.evtCPRB = (evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtCPRB)Enum.Parse(typeof(evtFechamento.v14.ReinfEvtFechaEvPerInfoFechEvtCPRB), "N");
                 evtFechaEvPer.infoFech = infoFech;
 
                 r2099.evtFechaEvPer = evtFechaEvPer;

@@ -15,23 +15,23 @@ namespace RenriRo.Eventos.v14
             {
                 DataRow dataRow = dsDados.Tables[0].Rows[0];
                 
-                RenriRo.evtExclusao.v14.Reinf r9000 = new RenriRo.evtExclusao.v14.Reinf();
+                evtExclusao.v14.Reinf r9000 = new evtExclusao.v14.Reinf();
 
-                RenriRo.evtExclusao.v14.ReinfEvtExclusao evtExclusao = new RenriRo.evtExclusao.v14.ReinfEvtExclusao();
+                evtExclusao.v14.ReinfEvtExclusao evtExclusao = new evtExclusao.v14.ReinfEvtExclusao();
                 evtExclusao.id = idEvento;
 
-                RenriRo.evtExclusao.v14.ReinfEvtExclusaoIdeEvento ideEvento = new RenriRo.evtExclusao.v14.ReinfEvtExclusaoIdeEvento();
+                evtExclusao.v14.ReinfEvtExclusaoIdeEvento ideEvento = new evtExclusao.v14.ReinfEvtExclusaoIdeEvento();
                 ideEvento.tpAmb = (uint)processo.Ambiente_Reinf.Value;
                 ideEvento.procEmi = Convert.ToByte(1);// Aplicativo do Contribuinte
                 ideEvento.verProc = Reinf._verProc;
                 evtExclusao.ideEvento = ideEvento;
 
-                RenriRo.evtExclusao.v14.ReinfEvtExclusaoIdeContri ideContri = new RenriRo.evtExclusao.v14.ReinfEvtExclusaoIdeContri();
+                evtExclusao.v14.ReinfEvtExclusaoIdeContri ideContri = new evtExclusao.v14.ReinfEvtExclusaoIdeContri();
                 ideContri.tpInsc = processo.Contribuinte_Tp_Insc;
                 ideContri.nrInsc = processo.Contribuinte_Nro_Insc;
                 evtExclusao.ideContri = ideContri;
 
-                RenriRo.evtExclusao.v14.ReinfEvtExclusaoInfoExclusao infoExclusao = new RenriRo.evtExclusao.v14.ReinfEvtExclusaoInfoExclusao();
+                evtExclusao.v14.ReinfEvtExclusaoInfoExclusao infoExclusao = new evtExclusao.v14.ReinfEvtExclusaoInfoExclusao();
                 infoExclusao.tpEvento = dataRow["tpEvento"].ToString();
                 infoExclusao.nrRecEvt = dataRow["nrRecEvt"].ToString();
                 infoExclusao.perApur = dataRow["perApur"].ToString();

@@ -12,7 +12,7 @@ namespace RenriRo.Eventos.v21
         /// Needs at least one row in table 0; otherwise the row lookup throws and the catch
         /// rethrows it as a plain Exception carrying only the formatted message.
         /// </summary>
-        public evtInfoContribuinte.v21.Reinf Gerar(DataSet dsDados, ref string idEvento, Eventos.ProcessosEntidade processo)
+        public evtInfoContribuinte.v21.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
@@ -24,7 +24,7 @@ namespace RenriRo.Eventos.v21
                 {
                     tpAmb = Convert.ToByte(processo.Ambiente_Reinf.Value),
                     procEmi = Convert.ToByte(1),
-                    verProc = processo.Remover_Contribuinte_Base_Teste == true ? "RemoverContribuinte" : renriRo.Reinf._verProc
+                    verProc = processo.Remover_Contribuinte_Base_Teste == true ? "RemoverContribuinte" : Reinf._verProc
                 }; 
                 evtInfoContri.ideEvento = ideEvento;
                 // Preencher os dados do Cabeçalho
@@ -220,7 +220,7 @@ namespace RenriRo.Eventos.v21
             }
             catch (Exception ex)
             {
-                throw new Exception(renriRo.Global.errorMsg(ex));
+                throw new Exception(Global.errorMsg(ex));
             }
         }
     }

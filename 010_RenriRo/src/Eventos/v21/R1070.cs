@@ -8,7 +8,7 @@ namespace RenriRo.Eventos.v21
     /// </summary>
     public class R1070
     {
-        public evtTabProcesso.v21.Reinf Gerar(DataSet dsDados, ref string idEvento, Eventos.ProcessosEntidade processo)
+        public evtTabProcesso.v21.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
@@ -27,7 +27,7 @@ namespace RenriRo.Eventos.v21
                 {
                     tpAmb = Convert.ToByte(processo.Ambiente_Reinf.Value),
                     procEmi = Convert.ToByte(1),
-                    verProc = renriRo.Reinf._verProc
+                    verProc = Reinf._verProc
                 };
                 tabProcesso.ideEvento               = ideEvento;
                 // ideContri
@@ -152,7 +152,7 @@ namespace RenriRo.Eventos.v21
             {
                 // The tag prefix identifies this builder in the rethrown message; the original
                 // stack trace and exception type are not kept.
-                throw new Exception("[R1070.MontaArquivo] " + renriRo.Global.errorMsg(ex));
+                throw new Exception("[R1070.MontaArquivo] " + Global.errorMsg(ex));
             }
         }
     }

@@ -1,7 +1,6 @@
 using evtFechamento.v21;
 using System;
 using System.Data;
-using static RenriRo.R1000;
 
 namespace RenriRo.Eventos.v21
 {

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using static RenriRo.R1000;
 
 namespace RenriRo.Eventos.v21
 {

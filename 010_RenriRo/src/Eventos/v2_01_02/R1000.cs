@@ -15,13 +15,13 @@ namespace RenriRo.Eventos.v2_01_02
         /// Only Rows[0] is read, so an empty table throws. processo is also an output:
         /// Data_Inicial, and in one case Data_Final, are written back onto it.
         /// </summary>
-        public Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
+        public evtInfoContribuinte.v2_01_02.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
                 DataRow dr = dsDados.Tables[0].Rows[0];
 
-                Reinf r1000 = new Reinf();
+                evtInfoContribuinte.v2_01_02.Reinf r1000 = new evtInfoContribuinte.v2_01_02.Reinf();
 
                 // EvtInfoContri
                 ReinfEvtInfoContri EvtInfoContri = new ReinfEvtInfoContri();

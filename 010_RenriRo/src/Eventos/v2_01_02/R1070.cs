@@ -15,13 +15,13 @@ namespace RenriRo.Eventos.v2_01_02
         /// processo supplies environment, inscription and operation. It receives Data_Inicial, and
         /// Data_Final when an alteration carries a new end.
         /// </summary>
-        public Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
+        public evtTabProcesso.v2_01_02.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
                 DataRow dr = dsDados.Tables[0].Rows[0];
 
-                Reinf r1070 = new Reinf();
+                evtTabProcesso.v2_01_02.Reinf r1070 = new evtTabProcesso.v2_01_02.Reinf();
 
 
                 // EvtTabProcesso

@@ -15,7 +15,7 @@ namespace RenriRo.Eventos.v2_01_02
         /// proceedings in table 2 and additional-retention proceedings in table 3. Only the first
         /// header row is read.
         /// </summary>
-        public Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
+        public evtTomadorServicos.v2_01_02.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
@@ -27,7 +27,7 @@ namespace RenriRo.Eventos.v2_01_02
 
                 var implRetAdic = dsDados.Tables[3].Copy();
 
-                var reinf = new Reinf();
+                var reinf = new evtTomadorServicos.v2_01_02.Reinf();
 
                 var evtServTm = new ReinfEvtServTom();
                 evtServTm.id = idEvento;

@@ -9,13 +9,13 @@ namespace RenriRo.Eventos.v2_01_02
     /// </summary>
     public class R2098
     {
-        public Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
+        public evtReabreEvPer.v2_01_02.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
                 var dataRow = dsDados.Tables[0].Rows[0];
 
-                var reinf = new Reinf();
+                var reinf = new evtReabreEvPer.v2_01_02.Reinf();
 
                 var evtReabreEvPer = new ReinfEvtReabreEvPer();
                 evtReabreEvPer.id = idEvento;

@@ -9,13 +9,13 @@ namespace RenriRo.Eventos.v2_01_02
     /// </summary>
     public class R2099
     {
-        public Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
+        public evtFechamento.v2_01_02.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
                 var dataRow = dsDados.Tables[0].Rows[0];
 
-                var reinf = new Reinf();
+                var reinf = new evtFechamento.v2_01_02.Reinf();
 
                 var evtFechaEvPer = new ReinfEvtFechaEvPer();
                 evtFechaEvPer.id = idEvento;

@@ -11,7 +11,7 @@ namespace RenriRo.Eventos.v2_01_02
     /// </summary>
     public class R4010
     {
-        public Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
+        public evt4010PagtoBeneficiarioPF.v2_01_02.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
@@ -21,7 +21,7 @@ namespace RenriRo.Eventos.v2_01_02
 
                 var implPagto = dsDados.Tables[2].Copy();
 
-                var reinf = new Reinf();
+                var reinf = new evt4010PagtoBeneficiarioPF.v2_01_02.Reinf();
 
                 var evtRetPF = new ReinfEvtRetPF();
                 evtRetPF.id = idEvento;

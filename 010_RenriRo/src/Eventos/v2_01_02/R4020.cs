@@ -16,7 +16,7 @@ namespace RenriRo.Eventos.v2_01_02
         /// the period. Any failure is rethrown with the "[R4020.MontaArquivo]" prefix, so only the
         /// message text of the inner exception survives.
         /// </summary>
-        public Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
+        public evt4020PagtoBeneficiarioPJ.v2_01_02.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
@@ -28,7 +28,7 @@ namespace RenriRo.Eventos.v2_01_02
                 DataTable dtIdePgtoInfoPgto = dsDados.Tables[2].Copy();
                 DataTable dtIdePgtoInfoProcRet = dsDados.Tables[3].Copy();
 
-                Reinf root = new Reinf();
+                evt4020PagtoBeneficiarioPJ.v2_01_02.Reinf root = new evt4020PagtoBeneficiarioPJ.v2_01_02.Reinf();
 
                 #region evtRetPJ
                 ReinfEvtRetPJ ReinfEvtRetPJ = new ReinfEvtRetPJ();

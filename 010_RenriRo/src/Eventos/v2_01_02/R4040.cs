@@ -14,7 +14,7 @@ namespace RenriRo.Eventos.v2_01_02
         /// table 1 has one row per income nature carrying its own payment data, and table 2 holds
         /// the suspension processes. processo.Data_Inicial is set from perApur.
         /// </summary>
-        public Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
+        public evt4040PagtoBenefNaoIdentificado.v2_01_02.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
@@ -25,7 +25,7 @@ namespace RenriRo.Eventos.v2_01_02
                 // DataSet.
                 DataTable dtInfoProcRet = dsDados.Tables[2].Copy();
 
-                Reinf root = new Reinf();
+                evt4040PagtoBenefNaoIdentificado.v2_01_02.Reinf root = new evt4040PagtoBenefNaoIdentificado.v2_01_02.Reinf();
 
                 #region evtBenefNId
                 ReinfEvtBenefNId ReinfEvtBenefNid = new ReinfEvtBenefNId();

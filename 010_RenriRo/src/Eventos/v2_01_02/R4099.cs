@@ -13,14 +13,14 @@ namespace RenriRo.Eventos.v2_01_02
         /// Builds the period-closing event from the single header row in table 0. It also sets
         /// processo.Data_Inicial from perApur.
         /// </summary>
-        public Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
+        public evt4099FechamentoDirf.v2_01_02.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
                 //Cabeçalho (1-1)
                 DataRow dr = dsDados.Tables[0].Rows[0];
 
-                Reinf root = new Reinf();
+                evt4099FechamentoDirf.v2_01_02.Reinf root = new evt4099FechamentoDirf.v2_01_02.Reinf();
 
                 #region evtFech
                 ReinfEvtFech ReinfEvtFech = new ReinfEvtFech();

@@ -12,14 +12,14 @@ namespace RenriRo.Eventos.v2_01_02
         /// Builds the deletion event from the single header row in table 0. tpEvento and nrRecEvt
         /// identify the earlier report to delete.
         /// </summary>
-        public Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
+        public evtExclusao.v2_01_02.Reinf Gerar(DataSet dsDados, ref string idEvento, ProcessosEntidade processo)
         {
             try
             {
                 //Cabeçalho (1-1)
                 DataRow dr = dsDados.Tables[0].Rows[0];
 
-                Reinf root = new Reinf();
+                evtExclusao.v2_01_02.Reinf root = new evtExclusao.v2_01_02.Reinf();
 
                 #region evtExclusao
                 ReinfEvtExclusao ReinfEvtExclusaoType = new ReinfEvtExclusao();
