@@ -12,8 +12,8 @@ namespace retornoLoteEventosAssincrono.v2_01_02 {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v2_01_02")]
-    [System.Xml.Serialization.XmlRootAttribute(Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v2_01_02", IsNullable=false)]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v1_00_00")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v1_00_00", IsNullable=false)]
     public partial class Reinf {
         
         private ReinfRetornoLoteEventosAssincrono retornoLoteEventosAssincronoField;
@@ -34,7 +34,7 @@ namespace retornoLoteEventosAssincrono.v2_01_02 {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v2_01_02")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v1_00_00")]
     public partial class ReinfRetornoLoteEventosAssincrono {
         
         private ReinfRetornoLoteEventosAssincronoIdeContribuinte ideContribuinteField;
@@ -91,7 +91,7 @@ namespace retornoLoteEventosAssincrono.v2_01_02 {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v2_01_02")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v1_00_00")]
     public partial class ReinfRetornoLoteEventosAssincronoIdeContribuinte {
         
         private byte tpInscField;
@@ -124,7 +124,7 @@ namespace retornoLoteEventosAssincrono.v2_01_02 {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v2_01_02")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v1_00_00")]
     public partial class ReinfRetornoLoteEventosAssincronoStatus {
         
         private int cdRespostaField;
@@ -157,7 +157,7 @@ namespace retornoLoteEventosAssincrono.v2_01_02 {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v2_01_02")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v1_00_00")]
     public partial class ReinfRetornoLoteEventosAssincronoDadosRecepcaoLote {
         
         private string dhRecepcaoField;
@@ -190,7 +190,7 @@ namespace retornoLoteEventosAssincrono.v2_01_02 {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v2_01_02")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v1_00_00")]
     public partial class ReinfRetornoLoteEventosAssincronoRetornoEventos {
         
         private ReinfRetornoLoteEventosAssincronoRetornoEventosEvento[] eventoField;
@@ -212,7 +212,7 @@ namespace retornoLoteEventosAssincrono.v2_01_02 {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v2_01_02")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.reinf.esocial.gov.br/schemas/retornoLoteEventosAssincrono/v1_00_00")]
     public partial class ReinfRetornoLoteEventosAssincronoRetornoEventosEvento {
         
         private System.Xml.XmlElement retornoEventoField;
