@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using GarviRix.wsTalsaRia;
+using SyraNor.wsTalsaRia;
 using System.Collections;
 using System.Data;
 using System.Xml;

@@ -5,8 +5,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Xml;
 using SyvaVia;
 using PriveLin;
-using GoCert.Assinatura;
-using GoCert.Formatos.Implementação;
 using Newtonsoft.Json;
 using String = System.String;
 

@@ -16,13 +16,6 @@ using System.Windows.Forms;
     public partial class GerarNfse
 {
 
-    protected internal System.Data.DataSet _Ds;
-    protected internal System.Xml.XmlDocument _Xml;
-    protected internal Int32 _Lote;
-    protected internal string _RpsProcessadas;
-       
-
-    protected internal DataTable _Dsf_Valores;
 
     #region Gerar_Sefaz_RS
     protected string Gerar_Sefaz_RS()

@@ -7,20 +7,12 @@ using System.Text.RegularExpressions;
 using System.Drawing.Imaging;
 using System.Xml.Schema;
 using System.Windows.Forms;
-using AlvanoLibrary.Certificado;
-using AlvanoLibrary.Rps;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using SSLRequest.Models;
 using NFSe;
 using PriveLin;
 using System.Net.Http;
-using System.Text.Encodings.Web;
-using Gerar_NFSeV2;
-using TributosWebservice;
 using SyvaVia;
-using Classes.Funcoes;
-using RestSharp;
 using System.Security.Cryptography.X509Certificates;
 
 public partial class GerarNfse
@@ -147,7 +139,7 @@ public partial class GerarNfse
                 //
                 //  Dados do Servico
                 //
-                string nDisc = Recupera_Discriminacoes(_Row, 1);
+                string nDisc = Recupera_Discriminacoes(_Row, 1, false);
                 VitoriaES.tcDadosServico td = new VitoriaES.tcDadosServico();
                 ti.Servico = td;
                 // An empty description is replaced with "R$" so the element is never empty.
@@ -442,7 +434,7 @@ public partial class GerarNfse
                 //
                 //  Dados do Servico
                 //
-                string nDisc1 = Recupera_Discriminacoes(_Row, 1);
+                string nDisc1 = Recupera_Discriminacoes(_Row, 1, false);
                 LimeiraSP.tcDadosServico td = new LimeiraSP.tcDadosServico();
                 ti.Servico = td;
                 td.Discriminacao = NFSeHelper.RetiraCaracteresEspeciais(nDisc1.Trim() == "" ? "R$" : nDisc1.Trim());

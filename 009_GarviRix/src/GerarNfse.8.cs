@@ -840,7 +840,7 @@ public partial class GerarNfse
 
             // This URL is fixed here, unlike Ginfes and IssNetOnline, which read theirs from a
             // parameter.
-            oWsFortaleza.Url = "http://isshomo.sefin.fortaleza.ce.gov.br/grpfor-iss/ServiceGinfesImplService";
+            oWsFortaleza.Url = global::GarviRix.Properties.Settings.Default.UrlFortalezaHomologacao;
 
             oWsFortaleza.ClientCertificates.Add(this._Certificado);
             oWsFortaleza.Timeout = -1;

@@ -36,7 +36,7 @@ public partial class GerarNfse
 		if (oWsFortaleza == null)
 		{
 			oWsFortaleza = new ServiceGinfesImplServiceService();
-			oWsFortaleza.Url = "http://isshomo.sefin.fortaleza.ce.gov.br/grpfor-iss/ServiceGinfesImplService";
+			oWsFortaleza.Url = global::GarviRix.Properties.Settings.Default.UrlFortalezaHomologacao;
 			oWsFortaleza.ClientCertificates.Add(_Certificado);
 			oWsFortaleza.Timeout = -1;
 			oWsFortaleza.CookieContainer = new CookieContainer();

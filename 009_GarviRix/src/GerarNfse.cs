@@ -51,7 +51,7 @@ public partial class GerarNfse
     protected internal int _LoteId;
     protected internal string _StringConexao;
 
-    private GarviRix.wsTalsaRia.wsTalsaRia oComplementos;
+    private SyraNor.wsTalsaRia.wsTalsaRia oComplementos;
     private string _UrlWebService;
     private string _Senha;
     private string _Controle;
@@ -175,7 +175,7 @@ public partial class GerarNfse
     {
         // This header carries the credentials on every companion service call made through
         // oComplementos.
-        GarviRix.wsTalsaRia.AutenticaWs oWS = new GarviRix.wsTalsaRia.AutenticaWs();
+        SyraNor.wsTalsaRia.AutenticaWs oWS = new SyraNor.wsTalsaRia.AutenticaWs();
         oWS.Usuario = UsuarioX;
         oWS.Senha = Senha;
         oWS.Controle = Controle;
@@ -191,7 +191,7 @@ public partial class GerarNfse
         _Controle = Controle;
         _ApplicationName = ApplicationName;
 
-        oComplementos = new GarviRix.wsTalsaRia.wsTalsaRia();
+        oComplementos = new SyraNor.wsTalsaRia.wsTalsaRia();
         // The companion service address is the base URL plus "wsTalsaRia.asmx", so the base must end
         // with a slash.
         oComplementos.Url = UrlWebService + "wsTalsaRia.asmx";
@@ -232,7 +232,7 @@ public partial class GerarNfse
     /// </summary>
     public GerarNfse(int Empresa, DateTime? DtIni, DateTime? DtFin, int? RpsIni, int? RpsFin, string Usuario, string StringConexao, string UrlWebService, string Senha, string Controle, string ApplicationName, string UsuarioX, string IdentifCliente)
     {
-        GarviRix.wsTalsaRia.AutenticaWs oWS = new GarviRix.wsTalsaRia.AutenticaWs();
+        SyraNor.wsTalsaRia.AutenticaWs oWS = new SyraNor.wsTalsaRia.AutenticaWs();
         oWS.Usuario = UsuarioX;
         oWS.Senha = Senha;
         oWS.Controle = Controle;
@@ -254,7 +254,7 @@ public partial class GerarNfse
         _ApplicationName = ApplicationName;
         _IdentifCliente = IdentifCliente;
 
-        oComplementos = new GarviRix.wsTalsaRia.wsTalsaRia();
+        oComplementos = new SyraNor.wsTalsaRia.wsTalsaRia();
         oComplementos.Url = UrlWebService + "wsTalsaRia.asmx";
         oComplementos.AutenticaWsValue = oWS;
 

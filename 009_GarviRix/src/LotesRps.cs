@@ -14,7 +14,7 @@ public class LotesRps
     protected internal string _Usuario;
     protected internal String _IdentifCliente;
     #endregion
-    private GarviRix.wsTalsaRia.wsTalsaRia oComplementos;
+    private SyraNor.wsTalsaRia.wsTalsaRia oComplementos;
     private String _UrlWebService;
 
     public LotesRps(string StringConexao)
@@ -28,7 +28,7 @@ public class LotesRps
     /// </summary>
     public LotesRps(String UrlWebService, String Usuario, String Senha, String Controle, String ApplicationName, String IdentifCliente)
     {
-        var wsautentica = new GarviRix.wsTalsaRia.AutenticaWs();
+        var wsautentica = new SyraNor.wsTalsaRia.AutenticaWs();
         wsautentica.Usuario = Usuario;
         wsautentica.Senha = Senha;
         wsautentica.Controle = Controle;
@@ -36,7 +36,7 @@ public class LotesRps
         _IdentifCliente = IdentifCliente;
 
         _UrlWebService = UrlWebService;
-        oComplementos = new GarviRix.wsTalsaRia.wsTalsaRia();
+        oComplementos = new SyraNor.wsTalsaRia.wsTalsaRia();
         oComplementos.Url = UrlWebService + "wsTalsaRia.asmx";
         oComplementos.AutenticaWsValue = wsautentica;
     }

@@ -22,7 +22,7 @@ public class NotasFiscaisNfse
 	protected internal string _StringConexao;
 	protected internal string _Usuario;
 	protected internal object _ObjAux;
-	private GarviRix.wsTalsaRia.wsTalsaRia oComplementos;
+	private SyraNor.wsTalsaRia.wsTalsaRia oComplementos;
 	private string _UrlWebService;
 	protected internal string _IdentifCliente;
 
@@ -42,7 +42,7 @@ public class NotasFiscaisNfse
 	public NotasFiscaisNfse(int Empresa, string Usuario, string StringConexao, System.Object objAux, string UrlWebService, string Senha, string Controle, string ApplicationName, string UsuarioX)
 	{
 
-		GarviRix.wsTalsaRia.AutenticaWs Aut = new GarviRix.wsTalsaRia.AutenticaWs();
+		SyraNor.wsTalsaRia.AutenticaWs Aut = new SyraNor.wsTalsaRia.AutenticaWs();
 		Aut.Usuario = UsuarioX;
 		Aut.Senha = Senha;
 		Aut.Controle = Controle;
@@ -54,7 +54,7 @@ public class NotasFiscaisNfse
 		this._ObjAux = objAux;
 		this._UrlWebService = UrlWebService;
 
-		this.oComplementos = new GarviRix.wsTalsaRia.wsTalsaRia();
+		this.oComplementos = new SyraNor.wsTalsaRia.wsTalsaRia();
 		// The file name is appended directly, so UrlWebService must already end with a path
 		// separator.
 		this.oComplementos.Url = UrlWebService + "wsTalsaRia.asmx";
@@ -76,7 +76,7 @@ public class NotasFiscaisNfse
 
 	public NotasFiscaisNfse(int Empresa, DateTime? DtIni, DateTime? DtFin, int? RpsIni, int? RpsFin, int? MunicipioIbge, string Usuario, string StringConexao, System.Object objAux, string UrlWebService, string Senha, string Controle, string ApplicationName, string UsuarioX, string IdentifCliente)
 	{
-		GarviRix.wsTalsaRia.AutenticaWs Aut = new GarviRix.wsTalsaRia.AutenticaWs();
+		SyraNor.wsTalsaRia.AutenticaWs Aut = new SyraNor.wsTalsaRia.AutenticaWs();
 		Aut.Usuario = UsuarioX;
 		Aut.Senha = Senha;
 		Aut.Controle = Controle;
@@ -94,7 +94,7 @@ public class NotasFiscaisNfse
 		this._IdentifCliente = IdentifCliente;
 		this._UrlWebService = UrlWebService;		
 
-		this.oComplementos = new GarviRix.wsTalsaRia.wsTalsaRia();
+		this.oComplementos = new SyraNor.wsTalsaRia.wsTalsaRia();
 		// The file name is appended directly, so UrlWebService must end with a path separator here
 		// too.
 		this.oComplementos.Url = UrlWebService + "wsTalsaRia.asmx";

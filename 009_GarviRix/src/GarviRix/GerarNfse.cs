@@ -4,8 +4,6 @@ using System.Xml;
 using System.Security.Cryptography.X509Certificates;
 using System.Net;
 
-namespace GarviRix
-{
     public partial class GerarNfse
     {
 
@@ -17,12 +15,12 @@ namespace GarviRix
         /// </summary>
         protected string EnviarXml_Bh(string sXml)
         {
-            GarviRix.bh.cabecalho oCabec = new GarviRix.bh.cabecalho();
+            bh.cabecalho oCabec = new bh.cabecalho();
             oCabec.versao = "1.00";
             oCabec.versaoDados = "1.00";
 
             //CABECALHO
-            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(GarviRix.bh.cabecalho));
+            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(bh.cabecalho));
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             System.IO.TextWriter tw = new System.IO.StreamWriter(ms);
 
@@ -119,12 +117,12 @@ namespace GarviRix
             teste_antes_cab.LoadXml(sXml);
             teste_antes_cab.Save(sCaminho + @"\testeSemfaz_semacento.xml");
 
-            GarviRix.semfaz.cabecalho oCabec = new GarviRix.semfaz.cabecalho();
+            semfaz.cabecalho oCabec = new semfaz.cabecalho();
             oCabec.versao = "2.00";
             oCabec.versaoDados = "2.00";
 
             //CABECALHO
-            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(GarviRix.semfaz.cabecalho));
+            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(semfaz.cabecalho));
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             System.IO.TextWriter tw = new System.IO.StreamWriter(ms);
 
@@ -138,7 +136,7 @@ namespace GarviRix
             //WEB SERVICE
             if (oWsSemfaz == null)
             {
-                GarviRix.ParamSistemaNfse sisNfse = new GarviRix.ParamSistemaNfse();
+                ParamSistemaNfse sisNfse = new ParamSistemaNfse();
 
                 oWsSemfaz = new GarviRix.wsSemfaz.NfseWSService();
 
@@ -202,7 +200,7 @@ namespace GarviRix
             //WEB SERVICE
             if (oWsSaoLuiz_MA == null)
             {
-                GarviRix.ParamSistemaNfse sisNfse = new GarviRix.ParamSistemaNfse();
+                ParamSistemaNfse sisNfse = new ParamSistemaNfse();
 
                 oWsSaoLuiz_MA = new GarviRix.wsSaoLuiz_MA.LoteRpsService();
                 oWsSaoLuiz_MA.ClientCertificates.Add(_Certificado);
@@ -242,7 +240,7 @@ namespace GarviRix
             if (oWsTaboao == null)
             {
                 oWsTaboao = new GarviRix.wsTaboaoDaSerra.ws_nfe();
-                GarviRix.ParamSistemaNfse sisNfse = new GarviRix.ParamSistemaNfse();
+                ParamSistemaNfse sisNfse = new ParamSistemaNfse();
             }
 
             try
@@ -298,7 +296,7 @@ namespace GarviRix
 
             if (oWsSaoPaulo == null)
             {
-                GarviRix.ParamSistemaNfse sisNfse = new GarviRix.ParamSistemaNfse();
+                ParamSistemaNfse sisNfse = new ParamSistemaNfse();
 
                 oWsSaoPaulo = new GarviRix.wsSaoPaulo.LoteNFe();
 
@@ -343,7 +341,7 @@ namespace GarviRix
         {
             if (oWsBelemPA == null)
             {
-                GarviRix.ParamSistemaNfse sisNfse = new GarviRix.ParamSistemaNfse();
+                ParamSistemaNfse sisNfse = new ParamSistemaNfse();
 
                 oWsBelemPA = new GarviRix.wsBelemPA.LoteRpsService();
 
@@ -399,7 +397,7 @@ namespace GarviRix
         {
             if (oWsSorocabaSP == null)
             {
-                GarviRix.ParamSistemaNfse sisNfse = new GarviRix.ParamSistemaNfse();
+                ParamSistemaNfse sisNfse = new ParamSistemaNfse();
 
                 oWsSorocabaSP = new GarviRix.wsSorocabaSP.LoteRpsService();
 
@@ -450,7 +448,7 @@ namespace GarviRix
         {
             if (oWsVitoriaES == null)
             {
-                GarviRix.ParamSistemaNfse sisNfse = new GarviRix.ParamSistemaNfse();
+                ParamSistemaNfse sisNfse = new ParamSistemaNfse();
 
                 oWsVitoriaES = new GarviRix.wsVitoria.NotaFiscalService();
 
@@ -521,7 +519,7 @@ namespace GarviRix
             // where that selection happens.
             SelecionarCertificadoDigital();
             
-            GarviRix.ParamSistemaNfse sisNfse = new GarviRix.ParamSistemaNfse();
+            ParamSistemaNfse sisNfse = new ParamSistemaNfse();
 
             string sWebSer = RecuperarURL_WebService("WEBSERVICE_GINFES");
             if (!string.IsNullOrWhiteSpace(sWebSer))
@@ -531,7 +529,7 @@ namespace GarviRix
 
             // This fixed URL is assigned after the configured WEBSERVICE_GINFES value, so it
             // always overrides that value.
-            oWsLimeiraSP.Url = "https://limeira.iibr.com.br/api/soap/homologacao_notafiscal.php?wsdl";
+            oWsLimeiraSP.Url = global::GarviRix.Properties.Settings.Default.UrlLimeiraHomologacao;
 
             // Because this runs on every call, the same certificate is added to ClientCertificates
             // once per call and the collection keeps growing. A new cookie container and
@@ -575,7 +573,7 @@ namespace GarviRix
         {
             if (oWsSefazRS == null)
             {
-                GarviRix.ParamSistemaNfse sisNfse = new GarviRix.ParamSistemaNfse();
+                ParamSistemaNfse sisNfse = new ParamSistemaNfse();
 
                 oWsSefazRS = new GarviRix.wsSefazRS.NFeAutorizacao4();
 
@@ -788,11 +786,11 @@ namespace GarviRix
         protected string EnviarXmlConsultaInfoRps_Ginfes(string sXml)
         {
             //CABECALHO
-            GarviRix.ginfes.cabecalho oCabec = new GarviRix.ginfes.cabecalho();
+            ginfes.cabecalho oCabec = new ginfes.cabecalho();
             oCabec.versao = "3";
             oCabec.versaoDados = "3";
 
-            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(GarviRix.ginfes.cabecalho));
+            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(ginfes.cabecalho));
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             System.IO.TextWriter tw = new System.IO.StreamWriter(ms);
             sx.Serialize(tw, oCabec);
@@ -842,11 +840,11 @@ namespace GarviRix
         protected string EnviarXmlConsultaInfoRps_FortalezaCE(string sXml)
         {
             //CABECALHO
-            GarviRix.Fortaleza_EnvioRps.cabecalho oCabec = new GarviRix.Fortaleza_EnvioRps.cabecalho();
+            Fortaleza_EnvioRps.cabecalho oCabec = new Fortaleza_EnvioRps.cabecalho();
             oCabec.versao = "3";
             oCabec.versaoDados = "3";
 
-            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(GarviRix.Fortaleza_EnvioRps.cabecalho));
+            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(Fortaleza_EnvioRps.cabecalho));
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             System.IO.TextWriter tw = new System.IO.StreamWriter(ms);
             sx.Serialize(tw, oCabec);
@@ -861,7 +859,7 @@ namespace GarviRix
             {
                 oWsFortaleza = new GarviRix.wsFortaleza.ServiceGinfesImplServiceService();
 
-                oWsFortaleza.Url = "http://isshomo.sefin.fortaleza.ce.gov.br/grpfor-iss/ServiceGinfesImplService";
+                oWsFortaleza.Url = global::GarviRix.Properties.Settings.Default.UrlFortalezaHomologacao;
 
                 oWsFortaleza.ClientCertificates.Add(_Certificado);
                 oWsFortaleza.Timeout = -1;
@@ -894,7 +892,7 @@ namespace GarviRix
             if (oWsIssNetOnline == null)
             {
 
-                oWsIssNetOnline = new wsIssNetOnline.Servicos();
+                oWsIssNetOnline = new GarviRix.wsIssNetOnline.Servicos();
 
                 string sWebSer = RecuperarURL_WebService("WEBSERVICE_RIBEIRAOPRETO");
                 if (!string.IsNullOrWhiteSpace(sWebSer))
@@ -945,11 +943,11 @@ namespace GarviRix
         protected string EnviarXmlConsultaInfoRps_Bh(string sXml)
         {
             //CABECALHO
-            GarviRix.bh.cabecalho oCabec = new GarviRix.bh.cabecalho();
+            bh.cabecalho oCabec = new bh.cabecalho();
             oCabec.versao = "1.00";
             oCabec.versaoDados = "1.00";
 
-            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(GarviRix.bh.cabecalho));
+            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(bh.cabecalho));
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             System.IO.TextWriter tw = new System.IO.StreamWriter(ms);
             sx.Serialize(tw, oCabec);
@@ -999,11 +997,11 @@ namespace GarviRix
         protected string EnviarXmlConsultaNfse_Ginfes(string sXml)
         {
             //CABECALHO
-            GarviRix.ginfes.cabecalho oCabec = new GarviRix.ginfes.cabecalho();
+            ginfes.cabecalho oCabec = new ginfes.cabecalho();
             oCabec.versao = "3";
             oCabec.versaoDados = "3";
 
-            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(GarviRix.ginfes.cabecalho));
+            System.Xml.Serialization.XmlSerializer sx = new System.Xml.Serialization.XmlSerializer(typeof(ginfes.cabecalho));
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             System.IO.TextWriter tw = new System.IO.StreamWriter(ms);
             sx.Serialize(tw, oCabec);
@@ -1046,4 +1044,3 @@ namespace GarviRix
         }
 
     }
-}

@@ -7,18 +7,11 @@ using System.Security.Cryptography;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using GoAdmin.GarviRix.wsWSMaior;
-using GoAdmin.GarviRix.wsNFSeDecom_v_1_0;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
 using System.IO.IsolatedStorage;
-using GoAdmin.GarviRix.GoNfse;
-using GoAdmin.GarviRix.GoNfse.Ginfes;
-using GoAdmin.GarviRix.Cutabatan;
 
-namespace GoAdmin.GarviRix.GoNfse
-{
     public partial class GerarNfse
     {
         protected string Gerar_TaboaoDaSerra()
@@ -502,10 +495,10 @@ namespace GoAdmin.GarviRix.GoNfse
                 // _Efetuado is reset before the call, and nothing in this method sets it back to
                 // true.
                 _Efetuado = false;
-                WebService ws = new WebService("https://notahml.salvador.ba.gov.br/rps/ENVIOLOTERPS/EnvioLoteRPS.svc", "EnviarLoteRPS",
+                WebService ws = new WebService(global::GarviRix.Properties.Settings.Default.UrlSalvadorHomologacao, "EnviarLoteRPS",
                         "http://tempuri.org/IEnvioLoteRPS/EnviarLoteRPS", _Certificado);
 
-                string xml_resp = ws.Call("https://notahml.salvador.ba.gov.br/rps/ENVIOLOTERPS/EnvioLoteRPS.svc", _Xml.InnerXml.ToString(), _Certificado);
+                string xml_resp = ws.Call(global::GarviRix.Properties.Settings.Default.UrlSalvadorHomologacao, _Xml.InnerXml.ToString(), _Certificado);
                 // The service response in xml_resp is not returned, and the method always returns
                 // an empty string when no exception is thrown.
                 return "";
@@ -516,4 +509,3 @@ namespace GoAdmin.GarviRix.GoNfse
             }
         }
     }
-}
