@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Data.Common;
 using System.Windows.Forms;
+using SyvaVia;
 
 /// <summary>
 /// Data access for invoice export and issue. Only the constructors that take a web service URL
