@@ -153,7 +153,8 @@ public class IntegracaoPacto
 
         try
         {
-            _UrlServico = "https://www.sppost.com.br/api/envio/";
+            // UrlPacto (configuração) aponta o serviço para outro endereço
+            _UrlServico = System.Configuration.ConfigurationManager.AppSettings["UrlPacto"] ?? "https://www.sppost.com.br/api/envio/";
             Ambiente();
 
             if (_ambiente_producao)
@@ -911,7 +912,12 @@ public class IntegracaoPacto
         httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Authorization", _Token);
         string url = string.Empty;
 
-        if (_ambiente_producao)
+        // UrlRegistroPacto (configuração) aponta o registro para outro endereço
+        if (!string.IsNullOrWhiteSpace(System.Configuration.ConfigurationManager.AppSettings["UrlRegistroPacto"]))
+        {
+            url = System.Configuration.ConfigurationManager.AppSettings["UrlRegistroPacto"];
+        }
+        else if (_ambiente_producao)
         {
             url = "https://api.registro.example/producao/RegistroPacto/InsereProcesso";
         }
