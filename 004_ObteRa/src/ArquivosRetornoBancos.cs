@@ -4,7 +4,6 @@ using System.Data;
 using System.Text;
 using System.Data.Common;
 using System.Web.Security;
-using PersonalizadosTelmerix;
 using DALTelmerix;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.Common;
 using DALTelmerix;
-using ComuTelmerix;
 
 /// <summary>
 /// Data access for the billing portfolios (carteiras) of bank accounts. Every call builds its own

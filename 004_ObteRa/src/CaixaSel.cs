@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using DALTelmerix;
 using System.Data.Common;
-using ComuTelmerix;
 
 /// <summary>
 /// Read-only lookups of cash-register terminals.

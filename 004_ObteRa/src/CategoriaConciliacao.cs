@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using DALGlobal;
 
     /// <summary>
     /// Business layer for reconciliation categories; every call goes through one stored procedure,

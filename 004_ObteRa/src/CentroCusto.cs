@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using DALTelmerix;
 using System.Data.Common;
-using ComuTelmerix;
 
 /// <summary>
 /// Data access for cost centers: two listings and a private write path used by the insert, update

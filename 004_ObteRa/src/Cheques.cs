@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data.Common;
 using DALTelmerix;
 using SyvaVia;
-using ProjetoTelmerix;
 using System.Data;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Linq;
-using DALGlobal;
 
    /// <summary>
    /// Business layer for bank history classifications used in reconciliation, keyed by bank and

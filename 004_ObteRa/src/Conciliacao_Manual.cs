@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using DALGlobal;
 
     /// <summary>
     /// Manual reconciliation for one bank account. It validates the account, clears its temporary

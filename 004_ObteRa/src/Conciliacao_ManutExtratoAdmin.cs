@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using DALGlobal;
 
     /// <summary>
     /// Maintenance of administrative statement entries (table cbextadm) and of the account's

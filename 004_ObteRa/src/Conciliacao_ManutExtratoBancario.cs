@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Text;
 
 using DALTelmerix;
-using HabTelmerix.HabAtributos;
 
 /// <summary>
 /// Classe de manutenção do Extrato Bancário da Conciliação

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.Common;
 using BancosTelmerix;
-using BaseUtility;
 using DALTelmerix;
 /// <summary>
 /// Descri칞칚o resumida de Dirf

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Collections.Generic;
 using DALTelmerix;
-using LICENCA;
 
 public class EmpresaGerencial
 {

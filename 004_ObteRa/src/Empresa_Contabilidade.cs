@@ -8,9 +8,7 @@ using System.Web.Security;
 
 using SyvaVia;
 using BancosTelmerix;
-using BaseUtility;
 using DALTelmerix;
-using ArquivoTelmerix;
 /// <summary>
 /// Descri칞칚o resumida de Empresa_Contabilidade
 /// </summary>

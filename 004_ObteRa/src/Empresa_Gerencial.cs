@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 
 using System.Web.Security;
-using BaseUtility;
 
 using DALTelmerix;
 using System.Data.Common;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.Web;
 using System.Web.Security;
-using BaseUtility;
 using DALTelmerix;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using BaseUtility = SyvaVia.ncBaseUtility.BaseUtility;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -1844,7 +1843,7 @@ public class FornecedorContas
         param[2].Value = idProcesso;
         // The procedure also receives the running system code, so results can differ between
         // systems for the same filters.
-        param[3].Value = SyvaVia.ncBaseUtility.BaseUtility.GetCodigoSistema();
+        param[3].Value = BaseUtility.GetCodigoSistema();
 
         cmd.Parameters.AddRange(param);
         try
@@ -1994,7 +1993,7 @@ public class FornecedorContas
         System.Text.StringBuilder strSQLValues = new System.Text.StringBuilder();
         // One key groups every row of this batch in sglista. The same key is returned so the
         // procedure can pick up exactly these rows.
-        int chaveLista = SyvaVia.BaseUtility.ChaveLista();
+        int chaveLista = BaseUtility.ChaveLista();
 
         DALTelmerix.csDALTelmerix exeSQL;
         System.Data.Common.DbCommand cmd;

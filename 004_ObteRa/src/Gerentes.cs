@@ -2,7 +2,6 @@ using DALTelmerix;
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using Global;
 using System.Data.Common;
 
 public class Gerentes

@@ -3,13 +3,13 @@ using System.Data;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using GarvirixRepository;
 using System.Data.SqlClient;
 using System.Data.Common;
 using System.Collections;
 using System.IO;
 using System.Data.OleDb;
 using Stimulsoft.Report;
+using SyvaVia;
 
 public class ImportacaoCadastroFornecedores_Xls
 {

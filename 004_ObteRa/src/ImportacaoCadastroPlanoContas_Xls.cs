@@ -8,7 +8,6 @@ using System.Linq;
 using System.Data.Common;
 using System.Text;
 using System.IO;
-using DalSql;
 using Stimulsoft.Report;
 using ObteRa.Properties;
 

@@ -7,6 +7,7 @@ using System.Data.Common;
 using DALTelmerix;
 using ObteRa.Properties;
 using System.Web.Security;
+using SyvaVia;
 
 /// <summary>
 /// - Número: Serial Number

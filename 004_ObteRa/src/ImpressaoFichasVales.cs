@@ -6,7 +6,6 @@ using System.Web.Security;
 
 using ObteRa.Properties;
 
-using GlobalUI.Application.Classes;
 
 using DALTelmerix;
 

@@ -7,11 +7,10 @@ using System.Web.UI.WebControls;
 
 using ObteRa.Properties;
 
-using GlobalUI.Application.Classes;
 using Stimulsoft.Report;
 
-using GlobalUI.Application.Utils;
 using DALTelmerix;
+using SyvaVia;
 
 /// <summary>
 /// Builds the voucher-card report for one ImpressaoFichasVales request. It can write the PDF to

@@ -5,8 +5,6 @@ using System.Data;
 using System.Text;
 
 using DALTelmerix;
-using SyvaVia.Compiladores;
-using ObteRa.DAO;
 using System.Data.Common;
 
 /// <summary>

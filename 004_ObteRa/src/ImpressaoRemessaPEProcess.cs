@@ -10,8 +10,7 @@ using Stimulsoft.Report.Export;
 using Stimulsoft.Base;
 
 using DALTelmerix;
-using ObteRa.DAO;
-using ObteRa.Servicos;
+using SyvaVia;
 
 /// <summary>
 /// Builds the remittance report as an in-memory Stimulsoft report. The PDF bytes come later from
@@ -316,7 +315,7 @@ public class ImpressaoRemessaPEProcess : IRelatorioObjProcess, IRelatoriosApp, I
                 {
                     if (Convert.ToInt32(dtaRow["tem_docto"]) > 0)
                     {
-                        dtaRow["link"] = SyvaVia.BaseUtility.AddIdentifClienteUrl
+                        dtaRow["link"] = BaseUtility.AddIdentifClienteUrl
                             (dtaRow["link"].ToString()
                             + "AbrirDoctos.aspx?LANCTO="
                             + Uri.EscapeUriString(SolvaDex.CryptorEngine.Encrypt(dtaRow["nrolancto"].ToString(), true))
@@ -387,7 +386,7 @@ public class ImpressaoRemessaPEProcess : IRelatorioObjProcess, IRelatoriosApp, I
 
             // A CodigoSistema of 0 means "not set", and the current system code is used instead.
             arParametros = objParamSistema.ListaParametros(0, chaveSet,
-                this._CodigoSistema == 0 ? SyvaVia.BaseUtility.GetCodigoSistema() : this._CodigoSistema);
+                this._CodigoSistema == 0 ? BaseUtility.GetCodigoSistema() : this._CodigoSistema);
 
             // Keys not in the list leave their field at the default (false, or 0 for
             // Classificacao).
@@ -460,7 +459,7 @@ public class ImpressaoRemessaPEProcess : IRelatorioObjProcess, IRelatoriosApp, I
         // The same rule as for the settings applies: an explicit connection string wins, otherwise
         // the context default is used.
         if (string.IsNullOrWhiteSpace(this._StringConexao))
-            StringConexao = SyvaVia.BaseUtility.Retorna_StringConexao();
+            StringConexao = BaseUtility.Retorna_StringConexao();
         else
             StringConexao = this._StringConexao;
 
@@ -501,7 +500,7 @@ public class ImpressaoRemessaPEProcess : IRelatorioObjProcess, IRelatoriosApp, I
         dbParameters[3].Value = this._nomearquivo;
         dbParameters[4].Value = this._banco;
         // The same fallback applies: 0 means the current system code.
-        dbParameters[5].Value = this._CodigoSistema == 0 ? SyvaVia.BaseUtility.GetCodigoSistema() : this._CodigoSistema;
+        dbParameters[5].Value = this._CodigoSistema == 0 ? BaseUtility.GetCodigoSistema() : this._CodigoSistema;
         dbParameters[6].Value = licFuncionalidades.Tem_Sistema((int)SyvaVia.CodigosSistema.Gerencial);
         dbParameters[7].Value = this._nroRemessa;
         dbParameters[8].Value = this._CobrancaOnline;

@@ -7,6 +7,7 @@ using DALTelmerix;
 using ObteRa.Properties;
 using Stimulsoft.Report;
 using System.Xml.Serialization;
+using SyvaVia;
 
 /// <summary>
 /// Builds PDF reports of loaded bank statement files and writes statement files and their lines to

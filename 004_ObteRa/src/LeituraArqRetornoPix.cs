@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using BancosTelmerix;
-using GoAppException;
 
 #pragma warning disable CS1591
 

@@ -7,7 +7,8 @@ using System.Data;
 using System.Data.Common;
 using Stimulsoft.Report;
 using BancosTelmerix;
-using GoAppException;
+using ZENRERIX.Class.Processo;
+using SyvaVia;
 
 #pragma warning disable CS1591
 #pragma warning disable 1591

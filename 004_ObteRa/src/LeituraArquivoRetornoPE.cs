@@ -6,8 +6,7 @@ using System.Data.Common;
 using System.Text;
 
 using DALTelmerix;
-using ObteRa.DAO;
-using SyvaVia.Compiladores;
+using SyvaVia;
 
 /// <summary>
 /// A serializable job description for reading a bank return file of electronic payments. It runs
@@ -173,7 +172,7 @@ public class LeituraArquivoRetornoPE : Processo
     // Lista os comprovantes padrões gerenciais
     public DataTable Modelos_Comprovantes_Lista()
     {
-        string diretorioSistema = SyvaVia.BaseUtility.GetSiglaSistema();
+        string diretorioSistema = BaseUtility.GetSiglaSistema();
         // Accounting shares the management templates, so CTB is looked up as GER.
         if (diretorioSistema == "CTB")
             diretorioSistema = "GER";
@@ -222,7 +221,7 @@ public class LeituraArquivoRetornoPE : Processo
 
         // Recebe e armazena em memoria a String de Conexão atual com o database caso esta venha nula
         if (String.IsNullOrWhiteSpace(StringConexao))
-            StringConexao = SyvaVia.BaseUtility.Retorna_StringConexao();
+            StringConexao = BaseUtility.Retorna_StringConexao();
 
         // Cria objeto Telmerix
         csDALTelmerix objTelmerix = new csDALTelmerix(StringConexao, "System.Data.SqlClient", false);
@@ -314,13 +313,13 @@ public class LeituraArquivoRetornoPE : Processo
         String _Database = String.Empty;
 
         // Caso seja gerencial
-        if (SyvaVia.BaseUtility.GetSiglaSistema() == "CND")
+        if (BaseUtility.GetSiglaSistema() == "CND")
             _Database = "paramsistema_condo";
         // Caso seja imoveis
-        else if (SyvaVia.BaseUtility.GetSiglaSistema() == "IMV")
+        else if (BaseUtility.GetSiglaSistema() == "IMV")
             _Database = "paramsistema_imoveis";
         // Caso seja contabil
-        else if (SyvaVia.BaseUtility.GetSiglaSistema() == "CTB")
+        else if (BaseUtility.GetSiglaSistema() == "CTB")
             _Database = "paramsistema_contabil";
 
         // Cria Ojeto Telmerix e DataTable

@@ -7,6 +7,8 @@ using System.Text;
 using DALTelmerix;
 using BancosTelmerix;
 using SyvaVia;
+using ZENRERIX.Class.Processo;
+using ObteRa;
 
 /// <summary>
 /// Importação Leitura de Débito Automatico

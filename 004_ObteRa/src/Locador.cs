@@ -6,9 +6,6 @@ using DALTelmerix;
 using System.Data;
 using System.Data.Common;
 using System.Web.Security;
-using GoOperation;
-using ZalvaTra.Exceptions;
-using GoExceptions;
 
 /// <summary>
 /// Data access for the rental back office. Every listing that takes a user name is narrowed to that

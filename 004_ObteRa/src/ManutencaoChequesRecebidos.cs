@@ -5,7 +5,6 @@ using System.Web.Security;
 
 using DALTelmerix;
 
-using ObteRa.Classes.Dato_Cadastros;
 
 /// <summary>
 /// Lists, looks up and changes received cheques. Each call opens its own DAL and command.

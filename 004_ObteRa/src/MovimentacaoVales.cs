@@ -5,16 +5,13 @@ using System.Web.Security;
 
 using ObteRa.Properties;
 
-using GlobalUI.Application.Classes;
 using System.Web;
 using System.Web.UI.WebControls;
 using Stimulsoft.Report;
 
-using GlobalUI.Application.Utils;
 
 using DALTelmerix;
 using System.Runtime.CompilerServices;
-using ObteRa.Classes;
 
 /// <summary>
 /// Request for the voucher movement report; the constructor points NomeClasse at

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Data;
-using Telmerix.Exceptions;
 
 public class MovimentoContabilLayoutsTxt
 {

@@ -1,6 +1,5 @@
 using SolvaDex;
 using GoPJBank;
-using GoUI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SIGADMProcessos_SyvaVia;

@@ -1,7 +1,6 @@
 using GoPJBank.Enums;
 using GoPJBank.Models.Requests;
 using GoPJBank.Models.Responses;
-using GoUI.Components;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;

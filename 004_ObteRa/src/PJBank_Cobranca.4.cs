@@ -4,7 +4,6 @@ using System.Web.Script.Serialization;
 using System.Xml;
 using System.Xml.Serialization;
 using Newtonsoft.Json.Linq;
-using static GestaoAdministrativa.GestaoAdm.Transmissao.GRFVar;
 using System.Linq;
 using System.Web;
 using System.Net.Http;

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 
 using SyvaVia;
-using SyvaVia.Respostas;
 using System.Data.OleDb;
 using System.Net.Http;
 
-using GlobalADM;
-using AssinaturaTelmerix;
 using Newtonsoft.Json.Linq;
 using System.Net.Http.Headers;
 using System.Globalization;

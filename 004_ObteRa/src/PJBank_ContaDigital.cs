@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using GlobalSEG;
-using GlobalCTE;
 using GoPJBank;
 using Newtonsoft.Json.Linq;
 

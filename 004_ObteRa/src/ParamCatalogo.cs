@@ -4,9 +4,7 @@ using System.Collections;
 using System.Xml.Serialization;
 
 using SyvaVia;
-using static GlobalUtility.BaseUtility;
-using GlobalTypes;
-using ICSharpCode.SharpZipLib;
+using static BaseUtility;
 /// <summary>
 /// FrameWork Generico - Nivel Negocio
 /// </summary>

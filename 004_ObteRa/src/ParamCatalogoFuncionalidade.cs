@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using SyvaVia;
-using static GlobalUtility.BaseUtility;
-using ICSharpCode.SharpZipLib;
-using GlobalTypes;
-using GlobalUI;
+using static BaseUtility;
 /// <summary>
 /// FrameWork Generico - Nivel Negocio
 /// </summary>

@@ -1,6 +1,5 @@
 using System;
 using DALTelmerix;
-using SyvaVia.ClassesBasicas;
 using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;

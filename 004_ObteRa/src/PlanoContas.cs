@@ -1,5 +1,4 @@
 using System;
-using GoExceptions;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;

@@ -5,6 +5,7 @@ using System;
 using System.Data;
 using System.Web;
 using ObteRa.Properties;
+using SyvaVia;
 
 /// <summary>
 /// Produces the chart of accounts report as a Stimulsoft report object or a PDF file; nothing is

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DALTelmerix;
-using DALSQL;
 using System.Data;
 using System.Data.Common;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DALTelmerix;
-using DALSQL;
 using System.Data;
 using System.Data.Common;
 

@@ -5,6 +5,7 @@ using System.Data.Common;
 using DALTelmerix;
 
 using Stimulsoft.Report;
+using SyvaVia;
 
 /// <summary>
 /// Runs the yearly withholding processing directly and builds the exception report from whatever

@@ -1,5 +1,4 @@
 using DALTelmerix;
-using TelmerixUtility;
 
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using DALTelmerix;
-using GoUI;
 using System.Web.Security;
 
 /// <summary>

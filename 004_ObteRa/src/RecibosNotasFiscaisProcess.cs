@@ -2,6 +2,8 @@ using System;
 using System.Data.Common;
 using System.Data;
 using DALTelmerix;
+using SyvaVia;
+using ObteRa;
 
 /// <summary>
 /// Builds the service invoice receipt report from one RecibosNotasFiscais request; the same

@@ -6,6 +6,7 @@ using DALTelmerix;
 using System.Data;
 using System.Data.Common;
 using System.Web.UI.WebControls;
+using SyvaVia;
 
 /// <summary>
 /// Loads one stored return file by id and exposes its text as the report output.

@@ -5,6 +5,8 @@ using System.Data.Common;
 using System.Resources;
 using DALTelmerix;
 using Stimulsoft.Report;
+using SyvaVia;
+using ObteRa;
 /// <summary>
 /// Builds the received-cheques report from one stored-procedure call and hands it out as a report
 /// object, PDF bytes or a PDF file.

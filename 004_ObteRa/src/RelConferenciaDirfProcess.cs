@@ -5,6 +5,7 @@ using System.Data.Common;
 using DALTelmerix;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Print;
+using SyvaVia;
 
 
 /// <summary>

@@ -3,6 +3,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using Stimulsoft.Report;
+using SyvaVia;
 
 public class RelDirfProcess : IRelatorioObjProcess, IRelatoriosApp, IDisposable
 {

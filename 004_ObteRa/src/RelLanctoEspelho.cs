@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System;
 using System.Text;
-using GoUI;
+using SyvaVia;
 
 [Serializable]
 public class RelLanctoEspelho : Processo

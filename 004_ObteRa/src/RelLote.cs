@@ -1,5 +1,4 @@
 using System;
-using Commons;
 using System.Text;
 
 [Serializable]

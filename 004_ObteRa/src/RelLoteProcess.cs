@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
 using DALTelmerix;
+using SyvaVia;
 
 public class RelLoteProcess : IRelatorioObjProcess
 {

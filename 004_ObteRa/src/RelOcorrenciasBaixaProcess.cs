@@ -8,9 +8,10 @@ using DALTelmerix;
 
 using Stimulsoft.Report;
 
-using GoAdmCondominio.DataAccess;
 
 using Stimul = ObteRa.Properties.Resource_Stimul;
+using ZENRERIX.Class.Processo;
+using SyvaVia;
 
 /// <summary>
 /// Builds the batch-return occurrence report, the general batch summary, or both, and hands them

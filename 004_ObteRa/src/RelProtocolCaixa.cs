@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using SyvaVia;
 
 /// <summary>
 /// Serializable so the request can be stored and later rebuilt; NomeClasse names the process type

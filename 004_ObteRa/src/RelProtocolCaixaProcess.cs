@@ -5,6 +5,7 @@ using System.Data.Common;
 using System.Resources;
 using DALTelmerix;
 using Stimulsoft.Report;
+using SyvaVia;
 
 
     /// <summary>

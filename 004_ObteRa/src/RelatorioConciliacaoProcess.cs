@@ -6,6 +6,7 @@ using Stimulsoft.Report;
 using ObteRa.Properties;
 using DALTelmerix;
 using System.Xml.Serialization;
+using SyvaVia;
 
 /// <summary>
 /// Builds the bank reconciliation report for an account range and period, either from the normal

@@ -4,11 +4,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using DALTelmerix;
-using GoExceptions;
 
 using Stimulsoft.Report;
-using StimulCross;
-using DALSoft;
+using SyvaVia;
 
  /// <summary>
  /// Builds the payee report from CNDSP_Relatorio_Favorecidos and exports it through Stimulsoft, as

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 
-using DALSoft;
 
 /// <summary>
 /// Parameters for the supplier report. Codes are strings; an empty code means no bound, and

@@ -2,11 +2,9 @@ using System;
 using System.Data;
 using System.Data.Common;
 using DALTelmerix;
-using GoExceptions;
 
 using Stimulsoft.Report;
-using StimulCross;
-using DALSoft;
+using SyvaVia;
 
  /// <summary>
  /// Builds the supplier report with federal tax, municipal tax and payee sub-tables, and adds

@@ -1,4 +1,3 @@
-using GoAdmCondominio.DataAccess;
 
 using System;
 using System.Data;
@@ -11,6 +10,7 @@ using ObteRa.Properties;
 using DALTelmerix;
 
 using Stimulsoft.Report;
+using SyvaVia;
 
 /// <summary>
 /// Request parameters for the general batch summary; the null filters are sent to the procedure as

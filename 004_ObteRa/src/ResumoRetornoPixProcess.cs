@@ -1,12 +1,12 @@
 using Stimulsoft.Report;
 using DALTelmerix;
 using BancosTelmerix;
-using TelmerixDataQuery;
 using System;
 using System.Collections;
 using System.Data;
 using System.IO;
 using System.Collections.Generic;
+using SyvaVia;
 
 /// <summary>
 /// Builds the instant-payment return summary report from a parsed return DataSet; the printed or

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Data.Common;
 
-using DALSoft;
 using DALTelmerix;
 
 /// <summary>

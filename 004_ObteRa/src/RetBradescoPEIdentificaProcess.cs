@@ -6,8 +6,7 @@ using System.Data.Common;
 using System.IO;
 
 using DALTelmerix;
-using GoUI;
-using GoExceptions;
+using SyvaVia;
 
 /// <summary>
 /// Reads a return file, keeps only paid items, fills in shipment and entry numbers found in the

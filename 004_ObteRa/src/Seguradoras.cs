@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Diagnostics.CodeAnalysis;
+using SyvaVia;
 
 /// <summary>
 /// Data access and report building for insurance companies; every call opens its own csDALTelmerix,
@@ -142,9 +143,9 @@ public class Seguradoras
             string ParamLOG = String.Empty;
             // The log key depends on the system code: 85 gives the CND key, 90 the IMV key, and
             // any other code leaves it empty.
-            if (SyvaVia.GlobalsSig4.BaseUtility.GetCodigoSistema() == 85)
+            if (BaseUtility.GetCodigoSistema() == 85)
                 ParamLOG = "CND@Seguradoras";
-            else if (SyvaVia.GlobalsSig4.BaseUtility.GetCodigoSistema() == 90)
+            else if (BaseUtility.GetCodigoSistema() == 90)
                 ParamLOG = "IMV@Seguradoras";
             // The log entry is set on the DAL before the command runs, so the DAL can record the
             // row matched by "codigo = {0}" with CNPJ and CEP formatted for display.

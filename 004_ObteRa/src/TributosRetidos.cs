@@ -6,7 +6,6 @@ using DALTelmerix;
 using System.Web.Security;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using SyvaVia.ClassesBasicas;
 
 /// <summary>
 /// Lists and updates the ledger accounts used for withheld taxes. The stored procedure is chosen
@@ -24,7 +23,7 @@ public class TributosRetidos
     { 
         _StringConexao = BaseUtility.Retorna_StringConexao();
 
-        _sistema = SyvaVia.ClassesBasicas.BaseUtility.GetCodigoSistema();
+        _sistema = BaseUtility.GetCodigoSistema();
     }
     /// <summary>
     /// Takes the connection string and the system code as given, so a caller can point this at

@@ -1,5 +1,3 @@
-using CndSistema;
-using Estruturas;
 using SolvaDex;
 using GoPJBank;
 using Newtonsoft.Json;
@@ -12,6 +10,7 @@ using System.Data.Common;
 using System.Net;
 using System.Net.Http;
 using System.Text;
+using SyvaVia;
 
 namespace LiqCnd
 {

@@ -1,9 +1,9 @@
-using Renrotix;
 using Stimulsoft.Report;
 using System;
 using System.Data;
 using System.Data.Common;
 using System.Web;
+using SyvaVia;
 
 
 namespace ObteRa

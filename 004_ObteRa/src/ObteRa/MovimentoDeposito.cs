@@ -1,4 +1,3 @@
-using Renrotix;
 using Stimulsoft.Report;
 using System;
 using System.Data;

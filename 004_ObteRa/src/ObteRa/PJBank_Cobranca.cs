@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.Globalization;
 using GoPJBank;
-using HtmlAgilityPack;
 using Newtonsoft.Json;
 using SIGADMProcessos_SyvaVia;
 using System.Linq;

@@ -1,5 +1,4 @@
 using DALTelmerix;
-using Renrotix;
 using System;
 using System.Data.Common;
 

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using DALTelmerix;
+using SyvaVia;
 namespace ObteRa {
     /// <summary>
     /// Builds the blocked payments report either from direct arguments or from a stored

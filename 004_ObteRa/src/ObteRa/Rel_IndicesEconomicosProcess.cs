@@ -1,4 +1,3 @@
-using BaseObjects;
 using DALTelmerix;
 using ObteRa.Properties;
 using Stimulsoft.Report;
@@ -7,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using SyvaVia;
 
 namespace ObteRa
 {

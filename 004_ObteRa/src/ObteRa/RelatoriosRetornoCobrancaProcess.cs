@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Data.Common;
 using DALTelmerix;
+using SyvaVia;
 namespace ObteRa
 {
     /// <summary>

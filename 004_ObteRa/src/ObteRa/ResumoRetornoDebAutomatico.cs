@@ -7,9 +7,7 @@ using System.Text;
 using System.Data; 
 using System.Web;
 using System.Web.Services;
-using GoUIServer; 
 using SyvaVia;
-using SyvaVia.FuncoesOracle; 
 using Stimulsoft.Report;
 using BancosTelmerix;
  
@@ -164,11 +162,11 @@ namespace ObteRa
             }
             catch (GoException gex)
             {
-                throw new ObteRa.GoException(gex.Message);
+                throw new GoException(gex.Message);
             }
             catch (GoExceptionOperacional goex)
             {
-                throw new ObteRa.GoExceptionOperacional(goex.Message); 
+                throw new GoExceptionOperacional(goex.Message); 
             }
             catch (Exception ex)
             {
@@ -191,11 +189,11 @@ namespace ObteRa
             }
             catch (GoException gex)
             {
-                throw new ObteRa.GoException(gex.Message);
+                throw new GoException(gex.Message);
             }
             catch (GoExceptionOperacional goex)
             {
-                throw new ObteRa.GoExceptionOperacional(goex.Message); 
+                throw new GoExceptionOperacional(goex.Message); 
             }
             catch (Exception ex)
             {
@@ -230,11 +228,11 @@ namespace ObteRa
             }
             catch (GoException gex)
             {
-                throw new ObteRa.GoException(gex.Message);
+                throw new GoException(gex.Message);
             }
             catch (GoExceptionOperacional goex)
             {
-                throw new ObteRa.GoExceptionOperacional(goex.Message); 
+                throw new GoExceptionOperacional(goex.Message); 
             }
             catch (Exception ex)
             {
@@ -269,19 +267,19 @@ namespace ObteRa
             }
             catch (BancosTelmerix.GoException bgx)
             {
-                throw new ObteRa.GoException(bgx.Message);
+                throw new GoException(bgx.Message);
             }
             catch (BancosTelmerix.GoExceptionOperacional bgox)
             {
-                throw new ObteRa.GoExceptionOperacional(bgox.Message);  
+                throw new GoExceptionOperacional(bgox.Message);  
             }
             catch (GoException gex)
             {
-                throw new ObteRa.GoException(gex.Message); 
+                throw new GoException(gex.Message); 
             }
             catch (GoExceptionOperacional goex)
             {
-                throw new ObteRa.GoExceptionOperacional(goex.Message); 
+                throw new GoExceptionOperacional(goex.Message); 
             }
             catch (Exception ex)
             {
@@ -313,11 +311,11 @@ namespace ObteRa
             }
             catch (GoException gex)
             {
-                throw new ObteRa.GoException(gex.Message);
+                throw new GoException(gex.Message);
             }
             catch (GoExceptionOperacional goex)
             {
-                throw new ObteRa.GoExceptionOperacional(goex.Message); 
+                throw new GoExceptionOperacional(goex.Message); 
             }
             catch (Exception ex)
             {
@@ -344,11 +342,11 @@ namespace ObteRa
             }
             catch (GoException gex)
             {
-                throw new ObteRa.GoException(gex.Message);
+                throw new GoException(gex.Message);
             }
             catch (GoExceptionOperacional goex)
             {
-                throw new ObteRa.GoExceptionOperacional(goex.Message); 
+                throw new GoExceptionOperacional(goex.Message); 
             }
             catch (Exception ex)
             {
@@ -442,11 +440,11 @@ namespace ObteRa
             }
             catch (GoException gex)
             {
-                throw new ObteRa.GoException(gex.Message);
+                throw new GoException(gex.Message);
             }
             catch (GoExceptionOperacional goex)
             {
-                throw new ObteRa.GoExceptionOperacional(goex.Message); 
+                throw new GoExceptionOperacional(goex.Message); 
             }
             catch (Exception ex)
             {

@@ -44,11 +44,11 @@ namespace ObteRa
             }
             catch (GoException gex)
             {
-                throw new ObteRa.GoException(gex.Message);
+                throw new GoException(gex.Message);
             }
             catch (GoExceptionOperacional goex)
             {
-                throw new ObteRa.GoExceptionOperacional(goex.Message); 
+                throw new GoExceptionOperacional(goex.Message); 
             }
             catch (Exception ex)
             {

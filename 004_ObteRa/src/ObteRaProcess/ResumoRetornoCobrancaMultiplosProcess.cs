@@ -5,10 +5,10 @@ using System.Text;
 using DALTelmerix;
 using System.Data.Common;
 using BancosTelmerix;
-using SchemaTelmerix;
 using System.IO;
 using Newtonsoft.Json;
 using GoPJBank;
+using SyvaVia;
 
 namespace ObteRaProcess
 {

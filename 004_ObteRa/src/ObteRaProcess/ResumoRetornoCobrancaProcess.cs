@@ -6,7 +6,6 @@ using System.Data.Common;
 using System.IO;
 using BancosTelmerix;
 using DALTelmerix;
-using SchemaTelmerix;
 using Stimulsoft.Report; 
 
 namespace ObteRaProcess

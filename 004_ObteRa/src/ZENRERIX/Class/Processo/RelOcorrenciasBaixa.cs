@@ -1,5 +1,3 @@
-using ZENRERIX.Class.Enum;
-using ZENRERIX.Class.Script;
 using System;
 using System.Text;
 using ZENRERIX.Class;
@@ -14,7 +12,7 @@ namespace ZENRERIX.Class.Processo
 	/// with the requesting user.
 	/// </summary>
 	[Serializable]
-	public class RelOcorrenciasBaixa : Processos.Processo
+	public class RelOcorrenciasBaixa : global::Processo
 	{
 		protected internal int _TipoRelatorio;
 		protected internal int? _iLoteInicial;
