@@ -7,6 +7,7 @@ using System.IO;
 using BancosTelmerix;
 using DALTelmerix;
 using Stimulsoft.Report; 
+using SyvaVia;
 
 namespace ObteRaProcess
 {
