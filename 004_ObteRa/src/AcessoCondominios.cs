@@ -5,6 +5,7 @@ using System.Data.Common;
 using DALTelmerix;
 using System.Collections;
 using System.Web.Security;
+using SyvaVia;
 
 
 /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Text;
+using SyvaVia;
 
 /// <summary>
 /// Summary description for AcompCobrancaBancariaOnline

@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Text;
 using System.Web.Security;
 using DALTelmerix;
+using SyvaVia;
 
 /// <summary>
 /// CLASSE Administradoras

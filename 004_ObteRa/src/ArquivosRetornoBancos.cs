@@ -5,6 +5,7 @@ using System.Text;
 using System.Data.Common;
 using System.Web.Security;
 using DALTelmerix;
+using SyvaVia;
 
 /// <summary>
 /// Classe para tratar os arquivos de retorno dos Bancos

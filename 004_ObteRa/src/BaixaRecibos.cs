@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using DALTelmerix;
+using SyvaVia;
 
 /// <summary>
 /// Baixa de recibos em lotes: abre o lote (sglotbxa), grava os recibos do lote (sgrecbxa)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using SyvaVia;
 
     /// <summary>
     /// Business layer for reconciliation categories; every call goes through one stored procedure,

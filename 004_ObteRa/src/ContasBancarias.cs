@@ -9,6 +9,7 @@ using System.Data.SqlClient;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Web.Security;
+using SyvaVia;
 
 /// <summary>
 /// Descrição resumida de ContasBancarias

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using System.Data.Common;
+using SyvaVia;
 
 public abstract class ContasPagar_Global
 {

@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.Common;
 using System.Web.Security;
 using DALTelmerix;
+using SyvaVia;
 
 /// <summary>
 /// Classe para listar dados para o Dashboard do SIGADM

@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Collections.Generic;
 using DALTelmerix;
+using SyvaVia;
 
 public class EmpresaGerencial
 {

@@ -6,6 +6,7 @@ using System.Web.Security;
 
 using DALTelmerix;
 using System.Data.Common;
+using SyvaVia;
 public class Empresa_Gerencial
 {
     string _StringConexao = string.Empty;

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using SyvaVia;
 
 #region Códigos dos sistemas
 /// <summary>

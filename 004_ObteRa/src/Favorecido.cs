@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data;
 using DALTelmerix;
+using SyvaVia;
 
 /// <summary>
 /// Data access for payees. Every method builds its own csDALTelmerix, so no connection or command

@@ -3,6 +3,7 @@ using System.Data;
 using System.Web.Security;
 using System.Text;
 using System.Data.Common;
+using SyvaVia;
 
 public class Feriados
 {

@@ -3,6 +3,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
+using SyvaVia;
 
 public class Gerentes
 {

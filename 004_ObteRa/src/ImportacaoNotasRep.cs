@@ -7,6 +7,7 @@ using System.Data;
 
 using DALTelmerix;
 using RenriRo;
+using SyvaVia;
 
 public class ImportacaoNotasRep
 {

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Common;
 using DALTelmerix;
 using System.Data.SqlClient;
+using SyvaVia;
 
 #endregion
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data;
 using System.Web.Security;
+using SyvaVia;
 
 /// <summary>
 /// Gestor

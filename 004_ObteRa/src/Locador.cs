@@ -6,6 +6,7 @@ using DALTelmerix;
 using System.Data;
 using System.Data.Common;
 using System.Web.Security;
+using SyvaVia;
 
 /// <summary>
 /// Data access for the rental back office. Every listing that takes a user name is narrowed to that

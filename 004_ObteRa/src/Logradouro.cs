@@ -4,6 +4,7 @@ using System.Data.Common;
 using System.Web;
 
 using DALTelmerix;
+using SyvaVia;
 
 /// <summary>
 /// Data access for street types: lists them through a stored procedure and runs inserts, updates

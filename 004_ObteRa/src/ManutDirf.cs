@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using DALTelmerix;
+using SyvaVia;
 
 public class ManutDirf
 {

@@ -4,6 +4,7 @@ using System.Data.Common;
 using System.Web.Security;
 
 using DALTelmerix;
+using SyvaVia;
 
 
 /// <summary>

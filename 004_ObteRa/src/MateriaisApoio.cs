@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using SyvaVia;
 
 /// <summary>
 /// Classe de negócio dos Materiais de Apoio.

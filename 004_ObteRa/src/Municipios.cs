@@ -5,6 +5,7 @@ using DALTelmerix;
 using System;
 
 using System.Web;
+using SyvaVia;
 
 /// <summary>
 /// Municipality data access: listing, city and state lookup by code or IBGE code, settings update

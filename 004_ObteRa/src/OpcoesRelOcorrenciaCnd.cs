@@ -4,6 +4,7 @@ using System.Data;
 using System.Text;
 using System.Web;
 using System.Web.Security;
+using SyvaVia;
 
 /// <summary>
 /// Holds one user's saved checkbox choices for the incident report, read from the system parameter

@@ -12,6 +12,7 @@ using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Web;
 using System.Web.Script.Serialization;
+using SyvaVia;
 
 /// <summary>
 /// Descrição resumida de PJBank

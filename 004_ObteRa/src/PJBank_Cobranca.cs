@@ -5,6 +5,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Net.Http;
+using SyvaVia;
 
 public partial class PJBank_Cobranca : IDisposable
 {

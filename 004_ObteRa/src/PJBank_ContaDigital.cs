@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Common;
 using GoPJBank;
 using Newtonsoft.Json.Linq;
+using SyvaVia;
 
 public partial class PJBank_ContaDigital : IDisposable
 {

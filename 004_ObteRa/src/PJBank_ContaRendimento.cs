@@ -10,6 +10,7 @@ using GoPJBank;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SIGADMProcessos_SyvaVia;
+using SyvaVia;
 
 public class PJBank_ContaRendimento
 {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using SyvaVia;
 
 public class PJBank_Pagamento : IDisposable
 {

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Xml.Serialization;
 
 using SyvaVia;
-using static BaseUtility;
+using static SyvaVia.BaseUtility;
 /// <summary>
 /// FrameWork Generico - Nivel Negocio
 /// </summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using SyvaVia;
-using static BaseUtility;
+using static SyvaVia.BaseUtility;
 /// <summary>
 /// FrameWork Generico - Nivel Negocio
 /// </summary>

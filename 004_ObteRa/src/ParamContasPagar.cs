@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
 using System.Web.Security;
+using SyvaVia;
 
 /// <summary>
 /// Accounts-payable parameters kept as string key/value pairs. prm holds the global set saved under

@@ -4,6 +4,7 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using DALTelmerix;
+using SyvaVia;
 
 /// <summary>
 /// Data access for account plans and their accounts. Each call opens its own csDALTelmerix and

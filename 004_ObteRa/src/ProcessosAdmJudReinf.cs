@@ -7,6 +7,7 @@ using System.Data.Common;
 using System.Linq;
 using System.Web;
 using System.Web.Configuration;
+using SyvaVia;
 
 
 /// <summary>

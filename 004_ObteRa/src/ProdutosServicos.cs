@@ -8,6 +8,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using DALTelmerix;
 using System.Web.Security;
+using SyvaVia;
 
 /// <summary>
 /// Data access for supplier products and services, covering two variants selected by the system

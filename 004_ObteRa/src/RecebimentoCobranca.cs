@@ -5,6 +5,7 @@ using System.Data.Common;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using SyvaVia;
 
 /// <summary>
 /// Records bank-return payments: stages return rows, generates settlement batches, processes them,

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using SyvaVia;
 
 /// <summary>
 /// Maintains contact types through stored procedures, with changes logged for auditing.

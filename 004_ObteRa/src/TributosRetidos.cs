@@ -6,6 +6,7 @@ using DALTelmerix;
 using System.Web.Security;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
+using SyvaVia;
 
 /// <summary>
 /// Lists and updates the ledger accounts used for withheld taxes. The stored procedure is chosen

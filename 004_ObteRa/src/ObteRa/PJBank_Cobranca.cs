@@ -7,6 +7,7 @@ using GoPJBank;
 using Newtonsoft.Json;
 using SIGADMProcessos_SyvaVia;
 using System.Linq;
+using SyvaVia;
 
 namespace ObteRa
 {

@@ -3,6 +3,7 @@ namespace ObteRa
     using System;
     using System.Data;
     using DALTelmerix;
+    using SyvaVia;
 
     /// <summary>
     /// Classe responsável pelo tratamento de dados entre o Banco de Dados e a Camada Objeto
