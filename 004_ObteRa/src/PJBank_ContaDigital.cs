@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using GlobalSEG;
-using GlobalCTE;
 using GoPJBank;
 using Newtonsoft.Json.Linq;
+using SyvaVia;
 
 public partial class PJBank_ContaDigital : IDisposable
 {

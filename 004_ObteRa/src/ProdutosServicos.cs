@@ -7,8 +7,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using DALTelmerix;
-using GoUI;
 using System.Web.Security;
+using SyvaVia;
 
 /// <summary>
 /// Data access for supplier products and services, covering two variants selected by the system
