@@ -8,8 +8,5 @@ namespace Stimulsoft.Report
 {
     public partial class StiReport : IDisposable
     {
-        public void Dispose()
-        {
-        }
     }
 }
