@@ -4,8 +4,8 @@ using System.Data;
 using System.Text;
 using System.Data.Common;
 using System.Web.Security;
-using PersonalizadosTelmerix;
 using DALTelmerix;
+using SyvaVia;
 
 /// <summary>
 /// Classe para tratar os arquivos de retorno dos Bancos

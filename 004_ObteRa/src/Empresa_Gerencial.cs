@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 
 using System.Web.Security;
-using BaseUtility;
 
 using DALTelmerix;
 using System.Data.Common;
+using SyvaVia;
 public class Empresa_Gerencial
 {
     string _StringConexao = string.Empty;

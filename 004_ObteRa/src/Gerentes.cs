@@ -2,8 +2,8 @@ using DALTelmerix;
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using Global;
 using System.Data.Common;
+using SyvaVia;
 
 public class Gerentes
 {
