@@ -73,6 +73,8 @@ namespace Telerik.WinControls.UI
             set { text = value ?? string.Empty; base.Text = displayStyle == DisplayStyle.Image ? string.Empty : text; }
         }
 
+        public ContentAlignment ImageAlignment { get { return ImageAlign; } set { ImageAlign = value; } }
+
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -81,6 +83,7 @@ namespace Telerik.WinControls.UI
     {
         public RadLabel() { AutoSize = true; }
         public string ThemeName { get; set; }
+        public ContentAlignment ImageAlignment { get { return ImageAlign; } set { ImageAlign = value; } }
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -189,6 +192,8 @@ namespace Telerik.WinControls.UI
         public RadListDataItem(string text, object value) { Text = text; Value = value; }
         public string Text { get; set; }
         public object Value { get; set; }
+        /// <summary>An item the designer marks Selected is the list's selection once the list is initialised.</summary>
+        public bool Selected { get; set; }
         public override string ToString() { return Text; }
     }
 
@@ -225,7 +230,15 @@ namespace Telerik.WinControls.UI
         }
 
         public void BeginInit() { }
-        public void EndInit() { }
+
+        public void EndInit()
+        {
+            for (int i = 0; i < Items.Count; i++)
+            {
+                RadListDataItem item = Items[i] as RadListDataItem;
+                if (item != null && item.Selected) { SelectedIndex = i; break; }
+            }
+        }
     }
 
     public partial class RadGroupBox : GroupBox, ISupportInitialize
@@ -258,6 +271,7 @@ namespace Telerik.WinControls.UI
         private readonly RadWaitingBarElement element = new RadWaitingBarElement();
         public RadWaitingBar() { Style = ProgressBarStyle.Continuous; }
         public string ThemeName { get; set; }
+        public bool ShowText { get; set; }
         public Size WaitingIndicatorSize { get { return element.WaitingIndicatorSize; } set { element.WaitingIndicatorSize = value; } }
         public RadElement GetChildAt(int index) { return element; }
         public void StartWaiting() { Style = ProgressBarStyle.Marquee; }

@@ -1,4 +1,7 @@
+extern alias SyvaVia;
 using System;
+using SyraNor;
+using StimulReportProcess = SyvaVia::SyvaVia.StimulReportProcess;
 
 namespace TalsaRia.App_Code
 {

@@ -1,4 +1,5 @@
 using System;
+using SyraNor;
 
 namespace TalsaRia.App_Code
 {

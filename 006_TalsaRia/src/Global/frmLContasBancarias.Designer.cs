@@ -1,6 +1,4 @@
-using ObteRa;
 using SyraNor;
-using TelmerixGlobal;
 
 namespace TalsaRia.Global
 {

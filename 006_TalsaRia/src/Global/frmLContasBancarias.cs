@@ -1,9 +1,7 @@
-using ObteRa;
 using TalsaRia.Condominio.Global;
 using TalsaRia.Gerencial.Global;
 using TalsaRia.Imoveis.Global;
 using SyraNor;
-using TelmerixGlobal;
 using System;
 using System.Data;
 using System.Data.SqlClient;

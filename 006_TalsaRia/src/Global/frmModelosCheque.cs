@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
+using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Stimulsoft.Report;
 using TalsaRia;

@@ -3,6 +3,7 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
+using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using SyraNor;
 using TalsaRia.Global;

@@ -1,4 +1,3 @@
-using TelmeRix.Classes;
 
 namespace TalsaRia.Imoveis.Global
 {

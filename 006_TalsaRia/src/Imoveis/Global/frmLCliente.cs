@@ -1,5 +1,4 @@
 using TalsaRia.App_Code;
-using TelmeRix.Classes;
 using System;
 using System.Data;
 using System.Windows.Forms;

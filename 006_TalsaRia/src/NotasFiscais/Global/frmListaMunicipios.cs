@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using SyraNor;
-using SyraNor.DAO.Global;
-using SyraNor.HELPER.Globais;
 using Telerik.WinControls.UI;
 
 namespace TalsaRia.NotasFiscais.Global

@@ -8,14 +8,10 @@ using System.Xml.Serialization;
 
 
 using Stimulsoft.Report;
-using Stimulsoft.Base.Serializing;
-using Stimulsoft.Report.Export;
-using Stimulsoft.Base.Drawing;
 
 using TalsaRia;
 using TalsaRia.NotasFiscais.Global;
 using TalsaRia.NotasFiscais.Relatorio;
-using ObteRa;
 using Telerik.WinControls.UI;
 using System.Security.Cryptography.X509Certificates;
 

@@ -4,14 +4,11 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
 using TalsaRia.Condominio.Global;
-using TalsaRia.Condominio.Pagar.Modelos;
 using SyraNor.wsTalsaRia;
 using SyraNor;
 using Stimulsoft.Report;
 using GoCheque;
 using Telerik.WinControls.UI;
-using GoSigadm;
-using Stimulsoft.Report.Controls;
 
 
 namespace TalsaRia.Condominio.Pagar.Pagamentos

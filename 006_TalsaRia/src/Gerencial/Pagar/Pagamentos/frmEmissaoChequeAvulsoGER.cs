@@ -507,7 +507,7 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
             }
             catch (Exception _Erro)
             {
-                RadMessageBox.Show(Utility.Erro(_Erro.Message), "Erro", MessageBoxButtons.OK, RadMessageIcon.Error);
+                RadMessageBox.Show(SyraNor.Utility.Erro(_Erro.Message), "Erro", MessageBoxButtons.OK, RadMessageIcon.Error);
                 return;
             }
             finally

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using GoCheque;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Engine;
-using Stimulsoft.Report.Export;
 using TalsaRia.Gerencial.Global;
 
 namespace TalsaRia.Gerencial.Pagar.Pagamentos

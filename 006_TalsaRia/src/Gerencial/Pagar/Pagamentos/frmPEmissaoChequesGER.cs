@@ -199,7 +199,7 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
                 // open the same dialog object.
                 if (oContasBancarias == null)
                     oContasBancarias 
-                        = new frmLContasBancarias((int)SQLServerLookupTable.gocheque_contabancaria);
+                        = new frmLContasBancarias((int)SyraNor.AreaFormulario.MenuPagamentosGerencial);
 
                 oContasBancarias.ShowDialog();
             }
@@ -222,7 +222,7 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
             {
                 if (oContasBancarias == null)
                     oContasBancarias
-                        = new frmLContasBancarias((int)SQLServerLookupTable.gocheque_contabancaria);
+                        = new frmLContasBancarias((int)SyraNor.AreaFormulario.MenuPagamentosGerencial);
 
                 oContasBancarias.ShowDialog();
             }
@@ -375,7 +375,7 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
                     Boolean _Continuo = txtImpressora.Text.Trim().Contains(Impressoras.OutraImpressoraTextoPuro.ToString());
                     // The layout is looked up for the paying account typed in txtContaBancaria,
                     // not for the drawee account.
-                    bool check = c.VerificaModeloCheque(Convert.ToInt32(txtContaBancaria.Text), _Continuo, (int)SQLServerLookupTable.gocheque_contabancaria);
+                    bool check = c.VerificaModeloCheque(Convert.ToInt32(txtContaBancaria.Text), _Continuo, (int)SyraNor.AreaFormulario.MenuPagamentosGerencial);
 
                     if (!check)
                     {
@@ -432,14 +432,14 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
                 dt
                 = c.ProcessaEmissaoCheque_GER
                     (
-                        DataVigenciaInicial : dataInicial, 
-                        DataVigenciaFinal   : dataFinal, 
-                        cod_ContaBancaria   : contaBancaria, 
-                        cod_ContraContaBancaria : contraContaBancaria, 
-                        cod_Empre               : cod_Empresa,  
-                        pNome_Favor             : nomeFavorecido, 
-                        pTipo_Pagamento         : tipoPagamento, 
-                        dtEmissao               : dataEmissao
+                        DataInicial : dataInicial, 
+                        DataFinal   : dataFinal, 
+                        ContaBancariaLancamentos : contaBancaria, 
+                        ContaBancariaEmissao : contraContaBancaria, 
+                        Empresa                 : cod_Empresa,  
+                        Favorecido              : nomeFavorecido, 
+                        TipoPagto               : tipoPagamento, 
+                        Data_Emissao            : dataEmissao
                     );
 
                 // The printing screen opens only when processing returned at least one check. A

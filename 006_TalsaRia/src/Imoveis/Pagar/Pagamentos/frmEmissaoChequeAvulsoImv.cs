@@ -40,9 +40,9 @@ namespace TalsaRia.Imoveis.Pagar.Pagamentos
             AutenticaWs Autenticacao = new AutenticaWs();
             Autenticacao.Usuario = SyraNor.Parametros.Usuario;
             // The password is encrypted before it goes into the SOAP header.
-            Autenticacao.Senha = new SyraNor.CryptorEngine().Encrypt(SyraNor.Parametros.Senha, true);
+            Autenticacao.Senha = new CryptorEngine().Encrypt(SyraNor.Parametros.Senha, true);
             // The control value goes through the same encryption.
-            Autenticacao.Controle = new SyraNor.CryptorEngine().Encrypt("CONTROL_SECRET_PLACEHOLDER", true);
+            Autenticacao.Controle = new CryptorEngine().Encrypt("CONTROL_SECRET_PLACEHOLDER", true);
             Autenticacao.ApplicationName = SyraNor.Parametros.ApplicationName;
 
             //---------------------------------------------
@@ -77,7 +77,7 @@ namespace TalsaRia.Imoveis.Pagar.Pagamentos
 
         private void LeConfig()
         {
-            TalsaRia.Condominio.Global.Config c = new TalsaRia.Condominio.Global.Config();
+            GoCheque.Config c = new GoCheque.Config();
             this.Config = c.LeConfig_Impressora();
             // Imp is cleared first so a printer from an earlier read does not remain when the
             // config no longer names one.

@@ -1,0 +1,85 @@
+using System;
+using System.Windows.Forms;
+using TalsaRia.App_Code;
+
+namespace TalsaRia.Condominio.Global
+{
+    /// <summary>
+    /// Look-up of the managers: returns the code and name of the row whose header is clicked.
+    /// </summary>
+    public partial class frmLGerentes : Telerik.WinControls.UI.RadForm
+    {
+        #region Declarações
+        private int iCodigo_Retorno;
+        private string sDescricao_Retorno;
+        private System.Data.DataTable dtTable;
+        #endregion
+
+        #region Construtor
+        public frmLGerentes()
+        {
+            InitializeComponent();
+        }
+        #endregion
+
+        #region Propriedades
+        public int pCodigo_Retorno
+        {
+            get { return iCodigo_Retorno; }
+        }
+
+        public string pDescricao_Retorno
+        {
+            get { return sDescricao_Retorno; }
+        }
+        #endregion
+
+        #region Métodos
+        private void CarregaDados()
+        {
+            try
+            {
+                dtTable = new Gerentes().ListarGerentes(null, null, txtNome.Text.Trim());
+                // Keeps only the designer columns, which the cell click reads by position.
+                rgGerentes.AutoGenerateColumns = false;
+                rgGerentes.DataSource = dtTable;
+            }
+            catch (Exception exc)
+            {
+                Telerik.WinControls.RadMessageBox.Show(exc.Message, "Erro", MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Error);
+            }
+        }
+        #endregion
+
+        #region Eventos
+        private void btnFiltrar_Click(object sender, EventArgs e)
+        {
+            CarregaDados();
+        }
+
+        private void rgGerentes_CellClick(object sender, Telerik.WinControls.UI.GridViewCellEventArgs e)
+        {
+            if (dtTable == null)
+            {
+                return;
+            }
+
+            // ColumnIndex -1 is the row header: the code and the name are the first two columns.
+            if (e.ColumnIndex == -1 && e.Row != null)
+            {
+                iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
+                sDescricao_Retorno = e.Row.Cells[1].Value.ToString();
+                this.Close();
+            }
+        }
+
+        private void frmLGerentes_Activated(object sender, EventArgs e)
+        {
+            // Reset on each activation so a caller sees no choice when the form closes without a
+            // header click.
+            iCodigo_Retorno = 0;
+            sDescricao_Retorno = string.Empty;
+        }
+        #endregion
+    }
+}
