@@ -36,6 +36,8 @@ namespace TalsaRia
 			this.mnuConfiguracoes = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuJanelas = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuSair = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuModelosCheque = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuImpressoraCheques = new Telerik.WinControls.UI.RadMenuItem();
 			((System.ComponentModel.ISupportInitialize)(this.mnuPrincipal)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
 			this.SuspendLayout();
@@ -78,6 +80,8 @@ namespace TalsaRia
 			// 
 			// mnuConfiguracoes
 			// 
+			this.mnuConfiguracoes.DropDownItems.Add(this.mnuImpressoraCheques);
+			this.mnuConfiguracoes.DropDownItems.Add(this.mnuModelosCheque);
 			this.mnuConfiguracoes.Name = "mnuConfiguracoes";
 			this.mnuConfiguracoes.Text = "Configurações";
 			// 
@@ -91,6 +95,18 @@ namespace TalsaRia
 			this.mnuSair.Name = "mnuSair";
 			this.mnuSair.Text = "Sair";
 			this.mnuSair.Click += new System.EventHandler(this.mnuSair_Click);
+			// 
+			// mnuImpressoraCheques
+			// 
+			this.mnuImpressoraCheques.Name = "mnuImpressoraCheques";
+			this.mnuImpressoraCheques.Text = "Impressora de cheques";
+			this.mnuImpressoraCheques.Click += new System.EventHandler(this.mnuImpressoraCheques_Click);
+			// 
+			// mnuModelosCheque
+			// 
+			this.mnuModelosCheque.Name = "mnuModelosCheque";
+			this.mnuModelosCheque.Text = "Modelos de cheque";
+			this.mnuModelosCheque.Click += new System.EventHandler(this.mnuModelosCheque_Click);
 			// 
 			// MDIPrincipal
 			// 
@@ -120,5 +136,7 @@ namespace TalsaRia
 		private Telerik.WinControls.UI.RadMenuItem mnuConfiguracoes;
 		private Telerik.WinControls.UI.RadMenuItem mnuJanelas;
 		private Telerik.WinControls.UI.RadMenuItem mnuSair;
+		private Telerik.WinControls.UI.RadMenuItem mnuModelosCheque;
+		private Telerik.WinControls.UI.RadMenuItem mnuImpressoraCheques;
 	}
 }

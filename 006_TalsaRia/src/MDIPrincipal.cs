@@ -76,6 +76,16 @@ namespace TalsaRia
         #endregion
 
         #region Eventos
+        private void mnuImpressoraCheques_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.Condominio.Global.frmLConfigurarImpressora());
+        }
+
+        private void mnuModelosCheque_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.Global.frmModelosCheque());
+        }
+
         private void mnuSair_Click(object sender, EventArgs e)
         {
             this.Close();

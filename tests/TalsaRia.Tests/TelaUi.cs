@@ -42,6 +42,40 @@ namespace TalsaRia.Tests
             form.BeginInvoke(new Action(b.PerformClick));
         }
 
+        /// <summary>Shows a screen on its own STA thread with its own message loop; returns it once shown.</summary>
+        public static T Abre<T>(Func<T> cria) where T : Form
+        {
+            T form = null;
+            Exception erro = null;
+            ManualResetEvent pronto = new ManualResetEvent(false);
+            Thread t = new Thread(() =>
+            {
+                try
+                {
+                    form = cria();
+                    form.Shown += (s, e) => pronto.Set();
+                    Application.Run(form);
+                }
+                catch (Exception ex) { erro = ex; pronto.Set(); }
+            }) { IsBackground = true };
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            if (!pronto.WaitOne(TimeSpan.FromSeconds(30))) throw new TimeoutException("screen did not open");
+            if (erro != null) throw new Exception("screen failed to open", erro);
+            return form;
+        }
+
+        /// <summary>Reads a value on the screen's thread.</summary>
+        public static R Le<R>(Control c, Func<R> leitura)
+        {
+            return (R)c.Invoke(leitura);
+        }
+
+        public static void Fecha(Form form)
+        {
+            if (!form.IsDisposed) form.Invoke(new Action(form.Close));
+        }
+
         /// <summary>Runs the program's entry point on its own STA thread.</summary>
         public static Thread Inicia(Action main)
         {
