@@ -17,7 +17,9 @@ namespace TalsaRia.Tests
                 if (achado != null) return achado;
                 Thread.Sleep(100);
             }
-            throw new TimeoutException("window did not appear");
+            string abertas = string.Join(" | ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name
+                + (f is Telerik.WinControls.RadMessageBoxForm ? ": " + ((Telerik.WinControls.RadMessageBoxForm)f).MessageText : "")));
+            throw new TimeoutException("window did not appear; open: " + abertas);
         }
 
         public static T Form<T>(Func<T, bool> condicao = null) where T : Form
