@@ -2,7 +2,7 @@
 // an HttpListener on 127.0.0.1 (free port) that answers the SOAP calls of GarviRix's proxies in each
 // provider's protocol, from what is sent: a lot is checked (XML signature), gets a protocol, and its
 // RPS come back as numbered NFS-e. The provider is chosen by the first segment of the path
-// (/ginfes, /dsf, /sefazan); nothing is canned.
+// (/ginfes, /dsf, /sefazan; /enotas is the eNotas REST API); nothing is canned.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -93,6 +93,12 @@ namespace servers
 
         private void Responder(HttpListenerContext contexto)
         {
+            if (contexto.Request.Url.AbsolutePath.StartsWith("/enotas/"))
+            {
+                ResponderENotas(contexto);
+                return;
+            }
+
             string corpo;
             using (StreamReader leitor = new StreamReader(contexto.Request.InputStream, contexto.Request.ContentEncoding ?? Encoding.UTF8))
                 corpo = leitor.ReadToEnd();

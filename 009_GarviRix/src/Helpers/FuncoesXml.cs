@@ -59,13 +59,11 @@ public static class FuncoesXml
     }
 
     /// <summary>
-    /// Grava a string XML no arquivo informado.
+    /// Grava o texto XML, como está, no arquivo informado.
     /// </summary>
     public static void SalvarStringXmlParaArquivoXml(string sXml, string sArquivo)
     {
-        XmlDocument oXml = new XmlDocument();
-        oXml.LoadXml(sXml);
-        oXml.Save(sArquivo);
+        File.WriteAllText(sArquivo, sXml, Encoding.UTF8);
     }
 
     /// <summary>

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading;
+
+namespace GarviRix.Tests
+{
+    /// <summary>
+    /// What a test runs against: the SQL Server stand-in answering from a temp folder, the NFS-e
+    /// stand-ins on 127.0.0.1, a self-signed A1 certificate, and the company and RPS rows of one lot.
+    /// </summary>
+    public sealed class AmbienteNfse : IDisposable
+    {
+        public const int Empresa = 7;
+        public const string CnpjPrestador = "11444777000161";
+        public const string CcmPrestador = "1234567";
+
+        public readonly string Pasta;
+        public readonly servers.NfseServidor Servidor = new servers.NfseServidor();
+        public readonly X509Certificate2 Certificado;
+
+        public string StringConexao { get { return "Data Source=" + Pasta; } }
+
+        public AmbienteNfse()
+        {
+            // The product reads amounts as the machine's culture does (pt-BR, "150,00").
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("pt-BR");
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+
+            Pasta = Path.Combine(Path.GetTempPath(), "garvirix_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Pasta);
+            SqlServer.SqlServerFactory.Registrar();
+            Certificado = CriarCertificado();
+        }
+
+        public void Dispose()
+        {
+            Servidor.Dispose();
+            try { Directory.Delete(Pasta, true); } catch (Exception) { }
+        }
+
+        #region Certificado
+
+        private X509Certificate2 CriarCertificado()
+        {
+            string pem = Path.Combine(Pasta, "prestador");
+            Executar("openssl", "req -x509 -newkey rsa:2048 -nodes -sha256 -days 30 -subj \"/CN=PRESTADOR TESTE:" + CnpjPrestador + "\" -addext keyUsage=critical,digitalSignature,nonRepudiation -keyout \"" + pem + ".key\" -out \"" + pem + ".crt\"");
+            Executar("openssl", "pkcs12 -export -legacy -passout pass:1234 -inkey \"" + pem + ".key\" -in \"" + pem + ".crt\" -out \"" + pem + ".pfx\"");
+            return new X509Certificate2(pem + ".pfx", "1234", X509KeyStorageFlags.Exportable);
+        }
+
+        private static void Executar(string programa, string argumentos)
+        {
+            ProcessStartInfo info = new ProcessStartInfo(programa, argumentos) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true };
+            using (Process processo = Process.Start(info))
+            {
+                string erro = processo.StandardError.ReadToEnd();
+                processo.WaitForExit();
+                if (processo.ExitCode != 0)
+                    throw new InvalidOperationException(programa + " " + argumentos + ": " + erro);
+            }
+        }
+
+        #endregion
+
+        #region Banco (SQL Server stand-in)
+
+        /// <summary>Answer of a procedure: the tables written as DataSet XML with schema.</summary>
+        public void Tabelas(string procedure, params DataTable[] tabelas)
+        {
+            DataSet ds = new DataSet("NewDataSet");
+            foreach (DataTable t in tabelas)
+                ds.Tables.Add(t);
+            ds.WriteXml(Path.Combine(Pasta, procedure + ".xml"), XmlWriteMode.WriteSchema);
+        }
+
+        public static DataTable Tabela(string nome, string[] colunas, params object[][] linhas)
+        {
+            DataTable t = new DataTable(nome);
+            foreach (string c in colunas)
+            {
+                string[] p = c.Split(':');
+                t.Columns.Add(p[0], p.Length > 1 && p[1] == "int" ? typeof(int) : typeof(string));
+            }
+            foreach (object[] l in linhas)
+                t.Rows.Add(l);
+            return t;
+        }
+
+        public string[] Comandos()
+        {
+            string log = Path.Combine(Pasta, "commands.log");
+            return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+        }
+
+        /// <summary>The company (its city decides the provider) and the address of each provider service.</summary>
+        public void Empresa_(int codIbge, string codDimob = "0427")
+        {
+            Tabelas("NFSSP_EMPRESASDADOS_LISTA", Tabela("empresa", new[] { "codigo", "cod_ibge", "cnpj", "ccm", "razao_social" },
+                new object[] { Empresa.ToString(), codIbge.ToString(), CnpjPrestador, CcmPrestador, "PRESTADORA DE SERVICOS LTDA" }));
+
+            Tabelas("NFSSP_PARAMSISTEMA_LISTA", Tabela("param", new[] { "codigo", "chave", "valor" },
+                new object[] { "0", "WEBSERVICE_GINFES", FenvaNor.CryptorEngine.Encrypt(Servidor.Url + "ginfes", true) },
+                new object[] { "0", "WEBSERVICE_DSFBELEM", FenvaNor.CryptorEngine.Encrypt(Servidor.Url + "dsf", true) }));
+
+            // Lot operation: the new lot id comes back in @p_OUT.
+            Tabelas("NFSSP_LOTESRPS_OPERACAO", Tabela("lote", new[] { "p_OUT:int" }, new object[] { 55 }));
+        }
+
+        /// <summary>The RPS of the lot (one row each), their service items, and the lot totals.</summary>
+        public void Notas(int lote, params string[][] rps)
+        {
+            string[] colunas = {
+                "numero", "nro_fiscal:int", "talao_serie", "data", "lote", "cancelado", "simples", "tipo_opt", "outromunicipio",
+                "empresa_cnpj", "empresa_ccm", "razao_social", "empresa_cidade", "cod_ibge", "cod_dimob_prestador",
+                "tomador", "tipo_pessoa", "cnpj_cpf", "inscr_ccm", "logradouro", "endereco", "nro_end", "complemento", "bairro", "cidade", "estado", "cep",
+                "cod_ibge_tomador", "cod_dimob_tomador", "email", "valor", "valor_deducoes", "valor_menos_deducoes", "perc_iss", "perc_issSN", "valor_iss",
+                "tem_iss_retido", "iss_retido", "iss_retido_ginfes", "valor_liq_nfse_ginfes", "pis_retido", "cofins_retido", "inss_retido", "ir_retido", "csll_retido",
+                "aliquota_pis", "aliquota_cofins", "aliquota_Inss", "aliquota_Ir", "aliquota_Csll",
+                "cod_servico", "cod_tributacao", "cod_ativ_eco", "descricao_servico", "observacao", "qtde_itens" };
+            DataTable notas = Tabela("notas", colunas);
+            DataTable itens = Tabela("itens", new[] { "nro_fiscal:int", "descricao", "valor" });
+            decimal total = 0;
+            foreach (string[] r in rps)
+            {
+                // r = numero, tomador, cnpj/cpf do tomador, valor, descrição do serviço
+                int nroFiscal = 9000 + int.Parse(r[0]);
+                total += decimal.Parse(r[3]);
+                notas.Rows.Add(r[0], nroFiscal, "A", DateTime.Today.ToString("dd/MM/yyyy"), lote.ToString(), "", "0", "0", "0",
+                    CnpjPrestador, CcmPrestador, "PRESTADORA DE SERVICOS LTDA", "Cidade do Prestador", "3548807", "0427",
+                    r[1], r[2].Length == 14 ? "J" : "F", r[2], "", "Rua", "das Flores", "100", "", "Centro", "Cidade do Tomador", "SP", "09510-000",
+                    "3548807", "0427", "tomador@exemplo.com.br", r[3], "0,00", r[3], "2,00", "0,00", "0,00",
+                    "0", "0,00", "0,00", "0,00", "0,00", "0,00", "0,00", "0,00", "0,00",
+                    "0,00", "0,00", "0,00", "0,00", "0,00",
+                    "1.05", "0105", "6201501", r[4], "", "1");
+                itens.Rows.Add(nroFiscal, r[4], r[3]);
+            }
+            DataTable vazia = Tabela("vazia", new[] { "x" });
+            DataTable totais = Tabela("totais", new[] { "data_ini", "data_fin", "valor", "valor_deducoes", "valor_iss", "iss_retido" },
+                new object[] { DateTime.Today.ToString("dd/MM/yyyy"), DateTime.Today.ToString("dd/MM/yyyy"), total.ToString("0.00"), "0,00", "0,00", "0,00" });
+            DataTable mensagem = Tabela("mensagem", new[] { "MensagemRPS_Prefeitura" });
+            Tabelas("NFSSP_EXPORTACAO_DADOS_LISTA", notas, itens, vazia, totais, mensagem);
+        }
+
+        /// <summary>Pending lots: the lot id, the protocol the prefecture gave and the city's DIMOB code.</summary>
+        public void LotesPendentes(params object[][] lotes)
+        {
+            Tabelas("NFSSP_LOTESRPS_LISTA", Tabela("lotes", new[] { "id:int", "protocolo", "cod_dimob" }, lotes));
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// GerarNfse as the program builds it, with the certificate the user picks in the selection
+    /// dialog already chosen (the dialog itself is interactive).
+    /// </summary>
+    public class GerarNfseTeste : GerarNfse
+    {
+        private readonly X509Certificate2 _escolhido;
+
+        public GerarNfseTeste(AmbienteNfse ambiente)
+            : base(AmbienteNfse.Empresa, "", ambiente.StringConexao)
+        {
+            _escolhido = ambiente.Certificado;
+            _Certificado = _escolhido;
+        }
+
+        /// <summary>Runs a call with the chosen certificate in place (each call drops it at the end).</summary>
+        public T ComCertificado<T>(Func<GerarNfse, T> chamada)
+        {
+            _Certificado = _escolhido;
+            return chamada(this);
+        }
+    }
+}
