@@ -4,8 +4,8 @@ using System.Data.Common;
 using System.Web.Security;
 
 using DALTelmerix;
+using SyvaVia;
 
-using ObteRa.Classes.Dato_Cadastros;
 
 /// <summary>
 /// Lists, looks up and changes received cheques. Each call opens its own DAL and command.

@@ -4,10 +4,10 @@ using System.Data;
 using System.Data.Common;
 using System.Globalization;
 using GoPJBank;
-using HtmlAgilityPack;
 using Newtonsoft.Json;
 using SIGADMProcessos_SyvaVia;
 using System.Linq;
+using SyvaVia;
 
 namespace ObteRa
 {
