@@ -8,6 +8,7 @@ using System.Web;
 using System.Web.Services;
 using System.Security.Cryptography.X509Certificates;
 using DALTelmerix;
+using SyvaVia;
 using GoCert.Properties;
 
 namespace PriveLin
