@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 
 namespace PriveLin.Tests
@@ -20,6 +21,8 @@ namespace PriveLin.Tests
         public X509Certificate2 Certificado { get; }
 
         readonly string _confiavel;
+        readonly string _chaves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "keypairs");
+        readonly string[] _chavesAntes;
 
         public CertificadoTeste()
         {
@@ -36,6 +39,7 @@ namespace PriveLin.Tests
                     " -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
             Certificado = new X509Certificate2(ArquivoPfx, SenhaPfx, X509KeyStorageFlags.Exportable);
 
+            _chavesAntes = Directory.Exists(_chaves) ? Directory.GetFiles(_chaves) : new string[0];
             Executa("certmgr", "-add -c -p " + SenhaPfx + " My " + ArquivoPfx);
             Executa("cert-sync", "--user " + pem);
             _confiavel = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "new-certs", "Trust",
@@ -57,6 +61,12 @@ namespace PriveLin.Tests
                 catch (Exception) { }
             }
             try { File.Delete(_confiavel); } catch (Exception) { }
+            // the key certmgr stored for the certificate
+            if (Directory.Exists(_chaves))
+            {
+                foreach (string arquivo in Directory.GetFiles(_chaves).Except(_chavesAntes))
+                    try { File.Delete(arquivo); } catch (Exception) { }
+            }
             try { Directory.Delete(Pasta, true); } catch (Exception) { }
         }
 
