@@ -34,7 +34,6 @@ namespace Tamir.SharpSsh
 
         public string Password
         {
-            get { return m_pass; }
             set { m_pass = value; }
         }
 
