@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace BancosTelmerix.Tests
+{
+    /// <summary>B1 collection remittance and B2 the receipts inside one, through Bancos.</summary>
+    public class RemessaCobrancaTests
+    {
+        public RemessaCobrancaTests() { Dados.Cultura(); }
+
+        private static DataSet Movimento()
+        {
+            // Sicoob and Santander (CNAB 240), Banco do Brasil (CNAB 240 under its own code),
+            // Safra (CNAB 400, two-digit inscription types).
+            DataSet ds = Cobranca.Movimento(756, 1, 33, 422);
+            ds.Tables["Recibos"].Rows[2]["nro_bancario"] = "0000000123456";
+            ds.Tables["Headers"].Rows[3]["tipo_inscricao_cedente"] = "02";
+            ds.Tables["Headers"].Rows[3]["cod_agencia"] = "03069";
+            ds.Tables["Recibos"].Rows[3]["tipo_inscricao_sacado"] = "01";
+            return ds;
+        }
+
+        [Fact]
+        public void B1_Remessa_de_cobranca_um_arquivo_por_header_no_layout_do_banco()
+        {
+            DataSet ds = Movimento();
+
+            List<StringBuilder> arquivos = new Bancos().Montar_Arquivo_Cobranca(ds);
+
+            Assert.Equal(4, arquivos.Count);
+            string[] sicoob = Dados.Linhas(arquivos[0].ToString());
+            string[] bb = Dados.Linhas(arquivos[1].ToString());
+            string[] santander = Dados.Linhas(arquivos[2].ToString());
+            string[] safra = Dados.Linhas(arquivos[3].ToString());
+
+            // File header, batch header, P, Q, R, batch trailer, file trailer.
+            Assert.Equal(7, sicoob.Length);
+            Assert.All(sicoob.Concat(bb).Concat(santander), l => Assert.Equal(240, l.Length));
+            Assert.All(safra, l => Assert.Equal(400, l.Length));
+            Assert.Equal(new object[] { 240, 240, 240, 400 }, ds.Tables["Headers"].Rows.Cast<DataRow>().Select(r => r["tam_linha"]).ToArray());
+
+            // Segment P: nosso número, document number, due date and amount (FEBRABAN positions).
+            string p = sicoob[2];
+            Assert.Equal("756", p.Campo(1, 3));
+            Assert.Equal("P", p.Campo(14, 14));
+            Assert.StartsWith("0000123456", p.Campo(38, 57));
+            Assert.Equal("000000000004521", p.Campo(63, 77));
+            Assert.Equal("20122026", p.Campo(78, 85));
+            Assert.Equal("000000000015075", p.Campo(86, 100));
+            Assert.Equal("Joao da Silva", sicoob[3].Campo(34, 73).Trim());
+            Assert.Equal("01310100", sicoob[3].Campo(129, 136));
+
+            // The banks with no layout of their own write the same file under their code and name.
+            Assert.All(bb, l => Assert.Equal("001", l.Campo(1, 3)));
+            Assert.Equal("BANCO DO BRASIL", bb[0].Campo(103, 132).Trim());
+            Assert.Equal("000000000004522", bb[2].Campo(63, 77));
+
+            Assert.Equal("033", santander[2].Campo(1, 3));
+            Assert.Equal("0000000123456", santander[2].Campo(38, 50));
+            Assert.Equal("000000000004523", santander[2].Campo(63, 77));
+            Assert.Equal("000000000015075", santander[2].Campo(86, 100));
+
+            Assert.Equal("0000004524", safra[1].Campo(111, 120));
+            Assert.Equal("201226", safra[1].Campo(121, 126));
+            Assert.Equal("0000000015075", safra[1].Campo(127, 139));
+            Assert.Equal("JOAO DA SILVA", safra[1].Campo(235, 274).Trim());
+        }
+            [Fact]
+        public void B2_Recibos_remetidos_le_de_volta_o_que_a_remessa_gravou()
+        {
+            // The company's field carries wallet, occurrence, a parcel code and the receipt, which
+            // the reader takes back from the file (240: positions 196-220; 400: 38-62).
+            DataSet ds = Cobranca.Movimento(756, 422);
+            ds.Tables["Headers"].Rows[1]["tipo_inscricao_cedente"] = "02";
+            ds.Tables["Headers"].Rows[1]["cod_agencia"] = "03069";
+            ds.Tables["Recibos"].Rows[1]["tipo_inscricao_sacado"] = "01";
+            ds.Tables["Recibos"].Rows[0]["uso_empresa"] = "000101" + " " + "01" + "    " + "0201" + "00004521";
+            ds.Tables["Recibos"].Rows[1]["uso_empresa"] = "000101" + " " + "01" + "    " + "0201" + "00004522";
+            List<StringBuilder> arquivos = new Bancos().Montar_Arquivo_Cobranca(ds);
+
+            List<string[]> sicoob = Assert.IsType<List<string[]>>(new Bancos().Recibos_Remetidos(arquivos[0].ToString()));
+            List<string[]> safra = Assert.IsType<List<string[]>>(new Bancos().Recibos_Remetidos(arquivos[1].ToString()));
+
+            Assert.Single(sicoob);
+            Assert.Equal(new[] { "0201", "00004521" }, sicoob[0].Take(2).ToArray());
+            Assert.Equal("Joao da Silva", sicoob[0][5].Trim());
+            Assert.Equal("000101", sicoob[0][8]);
+
+            Assert.Single(safra);
+            Assert.Equal(new[] { "0201", "00004522", "000123456" }, safra[0].Take(3).ToArray());
+            Assert.Equal("0000000015075", safra[0][3]);
+            Assert.Equal("20/12/2026", safra[0][7]);
+        }
+
+        [Fact]
+        public void B2_Remessa_so_com_parcelas_zeradas_devolve_a_lista_de_recibos()
+        {
+            // Code "0000" marks a receipt the list keeps apart: with no other, the result is the
+            // plain list of those receipts.
+            DataSet ds = Cobranca.Movimento(756);
+            ds.Tables["Recibos"].Rows[0]["uso_empresa"] = "000101" + " " + "01" + "    " + "0000" + "00004521";
+            string arquivo = new Bancos().Montar_Arquivo_Cobranca(ds)[0].ToString();
+
+            object recibos = new Bancos().Recibos_Remetidos(arquivo);
+
+            Assert.Equal("00004521", Assert.IsType<List<string>>(recibos)[0]);
+        }
+    }
+}
