@@ -83,7 +83,7 @@ namespace BancosTelmerix
         public Daycoval()
         {
             _Codigo_Banco = 707;
-            _Nome_Banco = "Banco Itaú S.A.";
+            _Nome_Banco = "Banco Daycoval S.A.";
         }
 
         #region [MÉTODOS DA FOLHA DE PAGAMENTO]
