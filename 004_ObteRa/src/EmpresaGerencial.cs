@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Collections.Generic;
 using DALTelmerix;
-using LICENCA;
+using SyvaVia;
 
 public class EmpresaGerencial
 {

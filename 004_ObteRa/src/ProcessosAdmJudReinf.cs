@@ -1,5 +1,4 @@
 using DALTelmerix;
-using TelmerixUtility;
 
 using System;
 using System.Collections.Generic;
@@ -8,6 +7,7 @@ using System.Data.Common;
 using System.Linq;
 using System.Web;
 using System.Web.Configuration;
+using SyvaVia;
 
 
 /// <summary>
