@@ -85,7 +85,7 @@ namespace RenriRo
         /// </summary>
         private DataTable ParametrosCondominiosListar(char Tp, int? Condo_Inicial, int? Condo_Final, bool Incluir_Baixadas, bool Habilita, int? Certificado, int? Ambiente, string Usuario, int? habilitados, int? sincronizados)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando("CNDSP_REINF_PARAMETROS_LISTA");
             Cmd.CommandType = CommandType.StoredProcedure;
@@ -204,7 +204,7 @@ namespace RenriRo
 
         private DataTable ParametrosOperacao(string Condominios, bool Habilita, Ambiente Ambiente, int Modelo, bool Cert_Padrao, int? Certificado, string CaminhoArq, string UsuarioLogado, string Usuario, bool? condoEscrituracao, int? situacao, int? classificacao, string cliResponsavel, int? metodo_gravacao, int? dia_gravacao, int? mes_inicio, int? ano_inicio, string formaArmazenamento = null, string pathFtp = null, string pathDownloadFtp = null, string containerAzure = null, string bucketAmazon = null, string regiaoAmazon = null, string diasCache = null, string bucketGoogle = null, string bucketOracle = null, int? arredondarRetInss = null)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando("CNDSP_REINF_PARAMETROS_OPERACAO");
             Cmd.CommandType = CommandType.StoredProcedure;
@@ -370,7 +370,7 @@ namespace RenriRo
 
         private DataTable ParametrosImoveisListar(char Tp, int? Locador_Inicial, int? Locador_Final, bool Incluir_Baixadas, bool Habilita, int? Certificado, int? Ambiente, string Usuario, int? habilitados, int? sincronizados)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando("IMVSP_REINF_PARAMETROS_LISTA");
             Cmd.CommandType = CommandType.StoredProcedure;
@@ -481,7 +481,7 @@ namespace RenriRo
         /// </summary>
         private DataTable ParametrosImoveisOperacao(string Locadores, bool Habilita, Ambiente Ambiente, int Modelo, bool Cert_Padrao, int? Certificado, string CaminhoArq, string UsuarioLogado, string Usuario, bool? condoEscrituracao, int? situacao, int? classificacao, string cliResponsavel, int? metodo_gravacao, int? dia_gravacao, string telefone_cliente, decimal? nro_inscri_responsavel, string celular_cliente, string email_cliente, int? mes_inicio, int? ano_inicio, string formaArmazenamento = null, string pathFtp = null, string pathDownloadFtp = null, string containerAzure = null, string bucketAmazon = null, string regiaoAmazon = null, string diasCache = null, string bucketGoogle = null, string bucketOracle = null)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando("IMVSP_REINF_PARAMETROS_OPERACAO");
             Cmd.CommandType = CommandType.StoredProcedure;
@@ -653,7 +653,7 @@ namespace RenriRo
         /// </summary>
         private DataTable ParametrosGerencialListar(char Tp, int? Empresa_Inicial, int? Empresa_Final, bool Habilita, int? Certificado, int? Ambiente, string Usuario, int? habilitados, int? sincronizados)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando("GERSP_REINF_PARAMETROS_LISTA");
             Cmd.CommandType = CommandType.StoredProcedure;
@@ -757,7 +757,7 @@ namespace RenriRo
 
         private DataTable ParametrosGerencialOperacao(string Empresas, bool Habilita, Ambiente Ambiente, int Modelo, bool Cert_Padrao, int? Certificado, string CaminhoGerencialWeb, string CaminhoArq, string UsuarioLogado, string Usuario, bool? condoEscrituracao, int? situacao, int? classificacao, string cliResponsavel, int? metodo_gravacao, int? dia_gravacao, string telefone_cliente, decimal? nro_inscri_responsavel, string celular_cliente, string email_cliente, int? mes_inicio, int? ano_inicio, string formaArmazenamento = null, string pathFtp = null, string pathDownloadFtp = null, string containerAzure = null, string bucketAmazon = null, string regiaoAmazon = null, string diasCache = null, string bucketGoogle = null, string bucketOracle = null)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando("GERSP_REINF_PARAMETROS_OPERACAO");
             Cmd.CommandType = CommandType.StoredProcedure;
@@ -1301,7 +1301,7 @@ namespace RenriRo
 
                 // Global.StringConexao, when it is set, is used to recover the connection string.
                 // When it is blank, the default connection string is used.
-                csDALTelmerix DAL = new csDALTelmerix(string.IsNullOrWhiteSpace(Global.StringConexao) ? BaseUtility.Retorna_StringConexao_eSocial() : BaseUtility.Recupera_StringConexao_eSocial(Global.StringConexao), "System.Data.SqlClient");
+                csDALTelmerix DAL = new csDALTelmerix(string.IsNullOrWhiteSpace(Global.StringConexao) ? BaseUtility.Retorna_StringConexao_eSocial() : BaseUtility.Recupera_StringConexao_eSocial(Global.StringConexao), "System.Data.SqlClient", false);
 
                 DbCommand Cmd = DAL.Cria_Comando("CND_REINF_RECUPERA_CONDOMINIO_EVENTO_LAYOUT");
                 Cmd.CommandType = CommandType.StoredProcedure;
@@ -1352,7 +1352,7 @@ namespace RenriRo
 
             string Funcao = string.Empty;
 
-            csDALTelmerix DAL = new csDALTelmerix(StringConexao, "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(StringConexao, "System.Data.SqlClient", false);
 
             // This is inline SQL with parameters. It returns a single value, and the result is
             // left as an empty string when the DAL finds no row.
@@ -1474,7 +1474,7 @@ namespace RenriRo
         /// </summary>
         public static DataTable InfoSincronizacao(int Condominio)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando(Properties.Resources.info_sincronizacao.ToString());
             Cmd.CommandType = CommandType.Text;
@@ -1524,7 +1524,7 @@ namespace RenriRo
         /// </summary>
         public static bool InfoSincCliente(int CodCliente)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando(Properties.Resources.info_sinc_cliente.ToString());
             Cmd.CommandType = CommandType.Text;
@@ -1571,7 +1571,7 @@ namespace RenriRo
 
         public static bool CompetenciaContribuinteFechada(int Condominio, int Mes, int Ano)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando(Properties.Resources.info_comp_fechada.ToString());
             Cmd.CommandType = CommandType.Text;
@@ -1630,7 +1630,7 @@ namespace RenriRo
 
         public static bool CompetenciaContribuinteFechada_Renda(int Condominio, int Mes, int Ano)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando(Properties.Resources.info_comp_fechada_renda.ToString());
             Cmd.CommandType = CommandType.Text;
@@ -1710,7 +1710,7 @@ namespace RenriRo
 
         public int MenorCodigoContribuinte(int Codigo, int Sistema, string StringConexao)
         {
-            csDALTelmerix DAL = new csDALTelmerix(StringConexao, "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(StringConexao, "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando(Properties.Resources.info_cod_matriz.ToString());
             Cmd.CommandType = CommandType.Text;
@@ -1764,7 +1764,7 @@ namespace RenriRo
 
         public static bool MovimentacaoProcessada(decimal NroInscricao, string Funcao)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando(Properties.Resources.info_movimentacao_processada.ToString());
             Cmd.CommandType = CommandType.Text;
@@ -1875,7 +1875,7 @@ namespace RenriRo
 
         public bool VisualizadorOperacao(char Operacao, int Condominio, int Sistema, int Evento, int? MesInicio, int? AnoInicio, int? NovoMesInicio, int? NovoAnoInicio, int? NovoMesFinal, int? NovoAnoFinal, int? Id_Controle, int? Escrit_Cont_Ecb, int? Situacao_Juridica, int? Classif_Tributaria, string Nome_Cliente, decimal? Cpf_Cliente, string Telefone, string Celular, string Email, decimal? SoftHouse_Cnpj, string SoftHouse_Razao_Social, string SoftHouse_Contato, string SoftHouse_Telefone, string SoftHouse_Email)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando("RESP_VISUALIZADOR_EVENTOS_OPERACAO");
             Cmd.CommandType = CommandType.StoredProcedure;
@@ -1986,7 +1986,7 @@ namespace RenriRo
         /// </summary>
         private DataSet VisualizarEventos(string Funcao, int? Evento, int Condominio, string Codigo, int CodSistema)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando("CND_REINF_VISUALIZADOR_EVENTOS");
             Cmd.CommandType = CommandType.StoredProcedure;
@@ -2044,7 +2044,7 @@ namespace RenriRo
 
         public DataSet VisualizadorEventos_Lista(char tipo, int Condominio, int? MesInicio, int? AnoInicio)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando("RESP_VISUALIZADOR_EVENTOS_LISTA");
             Cmd.CommandType = CommandType.StoredProcedure;
@@ -2190,7 +2190,7 @@ namespace RenriRo
         /// </summary>
         private void VisualizadorNovaIntegracao(string Condominios, string Codigo, int Evento, int? MesInicial, int? AnoInicial, int? MesFinal, int? AnoFinal, string Recibo, Ambiente Ambiente)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao_eSocial(), "System.Data.SqlClient", false);
 
             DbCommand Cmd = DAL.Cria_Comando("CND_REINF_VISUALIZADOR_OPERACAO");
             Cmd.CommandType = CommandType.StoredProcedure;
@@ -2257,7 +2257,7 @@ namespace RenriRo
 
         public DataSet AdminAnterior_Listar(int Condominio, int Sistema)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient", false);
 
             DbCommand CommandText = DAL.Cria_Comando("RESP_ADMIN_ANTERIOR_LISTA");
             CommandText.CommandType = CommandType.StoredProcedure;
@@ -2305,7 +2305,7 @@ namespace RenriRo
 
         public void AdminAnterior_Operacao(int? Id, int Condominio, int Sistema, int MesInicio, int AnoInicio, int MesFinal, int AnoFinal, string Ultimo_Recibo, int Escrit_Cont_Ecb, int Situacao_Juridica, int Classif_Tributaria, string Nome_Contato, decimal Cpf_Contato, string Telefone, string Celular, string Email, decimal? SoftHouse_Cnpj, string SoftHouse_Razao_Social, string SoftHouse_Contato, string SoftHouse_Telefone, string SoftHouse_Email, string Usuario)
         {
-            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient");
+            csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient", false);
 
             DbCommand CommandText = DAL.Cria_Comando("RESP_ADMIN_ANTERIOR_OPERACAO");
             CommandText.CommandType = CommandType.StoredProcedure;
@@ -2388,11 +2388,11 @@ namespace RenriRo
                     new DALTelmerix.ParamLog(
                             tabela      : "Cnd_Reinf_Processos_Info_Conds",
                             where       : "id = {0}",
-                            campos      : "*",
-                            titulo      : "Parâmetros EFD-Reinf - Administração Anterior",
+                            colunas     : "*",
+                            funcao      : "Parâmetros EFD-Reinf - Administração Anterior",
                             operacao    : Id.HasValue ? 'U' : 'I',
-                            sistema     : "0",
-                            indLog      : "22")
+                            param_update_delete : "0",
+                            param_insert : "22")
                 };
 
                 DAL.ParamLog = oParamLog;

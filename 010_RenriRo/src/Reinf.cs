@@ -258,7 +258,7 @@ namespace RenriRo
         /// </summary>
         private void RegistrarMensagensSistema()
         {
-            var BancoDados = new DALTelmerix.csDALTelmerix(BaseUtility.Recupera_StringConexao_eSocial(Global.StringConexao), "System.Data.SqlClient");
+            var BancoDados = new DALTelmerix.csDALTelmerix(BaseUtility.Recupera_StringConexao_eSocial(Global.StringConexao), "System.Data.SqlClient", false);
 
             var Comando = BancoDados.Cria_Comando(RenriRo.Properties.Resources.system_messages);
             Comando.CommandType = System.Data.CommandType.Text;
@@ -284,7 +284,7 @@ namespace RenriRo
         /// </summary>
         private void RecuperarCliente()
         {
-            var BancoDados = new DALTelmerix.csDALTelmerix(Global.StringConexao, "System.Data.SqlClient");
+            var BancoDados = new DALTelmerix.csDALTelmerix(Global.StringConexao, "System.Data.SqlClient", false);
 
             var Comando = BancoDados.Cria_Comando("SELECT valor FROM dbo.paramsistema_adm WHERE chave = 'TELMERIX5007'");
             Comando.CommandType = System.Data.CommandType.Text;
@@ -664,7 +664,7 @@ namespace RenriRo
         /// </summary>
         private void GeraCargaInicial(bool idHasValue)
         {
-            var BancoDados = new DALTelmerix.csDALTelmerix(Global.StringConexao, "System.Data.SqlClient");
+            var BancoDados = new DALTelmerix.csDALTelmerix(Global.StringConexao, "System.Data.SqlClient", false);
             var Comando = BancoDados.Cria_Comando("SELECT codigo FROM paramsistema_" + (Global.CodSistema == 85 ? "condo" : (Global.CodSistema == 90 ? "imoveis" : "contabil")) + " WHERE chave = 'RE_CARGA_INICIAL' OR chave = 'RE_CARGA_INICIAL_TABELAS' OR chave = 'RE_CARGA_INICIAL_NAO_PERIODICOS' OR chave = 'RE_CARGA_INICIAL_PERIODICOS' GROUP BY codigo, valor ORDER BY valor ASC");
             Comando.CommandType = CommandType.Text;
             var dtCargaInicial = new DataTable();
@@ -697,7 +697,7 @@ namespace RenriRo
                     }
                 }
 
-                BancoDados = new DALTelmerix.csDALTelmerix(BaseUtility.Recupera_StringConexao_eSocial(Global.StringConexao), "System.Data.SqlClient");
+                BancoDados = new DALTelmerix.csDALTelmerix(BaseUtility.Recupera_StringConexao_eSocial(Global.StringConexao), "System.Data.SqlClient", false);
                 Comando = BancoDados.Cria_Comando("RESP_CARGA_INICIAL");
                 Comando.CommandType = CommandType.StoredProcedure;
                 // Timeout is 1800 seconds (30 minutes), because these procedures process whole
@@ -734,7 +734,7 @@ namespace RenriRo
         private void GeraMovimentacaoAutomatica()
         {
             Global.GravarLog("Gerando movimentação das retenções de impostos - INSS");
-            var BancoDados = new DALTelmerix.csDALTelmerix(Global.StringConexao, "System.Data.SqlClient");
+            var BancoDados = new DALTelmerix.csDALTelmerix(Global.StringConexao, "System.Data.SqlClient", false);
 
             var Comando = BancoDados.Cria_Comando("GLBSP_GERACAO_MOVIMENTOS_PROCESSAR");
             Comando.CommandType = CommandType.StoredProcedure;
@@ -763,7 +763,7 @@ namespace RenriRo
         private void GeraMovimentacaoAutomatica_Renda()
         {
             Global.GravarLog("Gerando movimentação das retenções de impostos - IRRF/CSLL/PIS/COFINS");
-            var BancoDados = new DALTelmerix.csDALTelmerix(Global.StringConexao, "System.Data.SqlClient");
+            var BancoDados = new DALTelmerix.csDALTelmerix(Global.StringConexao, "System.Data.SqlClient", false);
 
             var Comando = BancoDados.Cria_Comando("GLBSP_GERACAO_MOVIMENTOS_PROCESSAR_RENDA");
             Comando.CommandType = CommandType.StoredProcedure;
@@ -809,7 +809,7 @@ namespace RenriRo
         private DataTable RecuperaPendentesEnvio(int? ComplCertificadoId, int? Condominio)
         {
             var arr = new DataTable();
-            var BancoDados = new DALTelmerix.csDALTelmerix(BaseUtility.Recupera_StringConexao_eSocial(Global.StringConexao), "System.Data.SqlClient");
+            var BancoDados = new DALTelmerix.csDALTelmerix(BaseUtility.Recupera_StringConexao_eSocial(Global.StringConexao), "System.Data.SqlClient", false);
 
             var Comando = BancoDados.Cria_Comando("RESP_RECUPERA_PENDENTES");
             Comando.CommandType = CommandType.StoredProcedure;
