@@ -5,9 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Stimulsoft.Report;
-using Stimulsoft.Report.Export;
 
-using Stimulsoft.Base;
 
 using DALTelmerix;
 using SyvaVia;

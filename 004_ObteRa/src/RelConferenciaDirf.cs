@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Text;
 using DALTelmerix;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Print;
 
 
 

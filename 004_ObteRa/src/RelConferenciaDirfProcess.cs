@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using DALTelmerix;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Print;
 using SyvaVia;
 
 

@@ -2,8 +2,6 @@ using DALTelmerix;
 using SyvaVia;
 using ObteRa;
 using SolvaDex;
-using Stimulsoft.Base;
-using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report;
 using System;
 using System.Collections.Generic;

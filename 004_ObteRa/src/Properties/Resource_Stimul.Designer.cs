@@ -191,6 +191,11 @@ namespace ObteRa.Properties
             get { return Modelo("ResumoContabilDiario"); }
         }
 
+        internal static byte[] ResumoMovimentoDiarioCaixa
+        {
+            get { return Modelo("ResumoMovimentoDiarioCaixa"); }
+        }
+
         internal static byte[] ResumoRetorno
         {
             get { return Modelo("ResumoRetorno"); }
