@@ -55,7 +55,7 @@ namespace SefazRS_Enviar {
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.portalfiscal.inf.br/nfe")]
     public enum TCListServ {
         
-        [System.Xml.Serialization.XmlEnumAttribute("1719")]
+        [System.Xml.Serialization.XmlEnumAttribute("17.19")]
         Item1719,
     }
 
