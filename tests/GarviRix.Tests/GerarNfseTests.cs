@@ -90,7 +90,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N1_GerarNfse_LoteSemInscricaoMunicipal_NaoEnvia()
+        public void N1_GerarNfse_LoteSemInscricaoOuSemNotas_NaoEnvia()
         {
             using (AmbienteNfse a = new AmbienteNfse())
             {
@@ -102,6 +102,12 @@ namespace GarviRix.Tests
                 GerarNfseTeste nfse = new GerarNfseTeste(a);
                 Exception erro = Assert.Throws<Exception>(() => nfse.ComCertificado(g => g.Gerar_Nfse()));
                 Assert.Equal("Inscrição municipal não encontrada", erro.Message);
+                Assert.Empty(a.Servidor.Requisicoes);
+
+                // No RPS in the period: nothing is sent and Registro tells the caller.
+                a.Notas(15);
+                Assert.Equal("Nenhum registro encontrado.", nfse.ComCertificado(g => g.Gerar_Nfse()));
+                Assert.True(nfse.Registro);
                 Assert.Empty(a.Servidor.Requisicoes);
             }
         }
