@@ -1,5 +1,4 @@
 using System;
-using GoExceptions;
 
 /// <summary>
 /// Record of one device trusted for two-factor sign-in; DiaHoraVencimento is nullable, so a device

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Web.Security;
-using GoExceptions;
 using GoStorage;
 using System.Collections;
 

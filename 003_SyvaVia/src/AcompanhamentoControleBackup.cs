@@ -1,4 +1,3 @@
-using BaseTelmerix;
 using DALTelmerix;
 using System;
 using System.Data;

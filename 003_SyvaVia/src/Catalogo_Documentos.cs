@@ -14,7 +14,6 @@ using SyvaVia;
 using System.Web.Security;
 using Foxit.PDF.Rasterizer;
 using MailKit.Net.Smtp;
-using SyvaVia.ConciliacaoWeb;
 using System.Threading;
 
 public class Catalogo_Documentos

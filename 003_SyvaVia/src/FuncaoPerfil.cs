@@ -31,7 +31,7 @@ public class FuncaoPerfil
     {
         try
         {
-            return FuncaoPerfil_Operacao(stipo, PerfilID, PaginaId, FuncaoID, GoFolha.Classes.BaseUtility.GetCodigoSistema());
+            return FuncaoPerfil_Operacao(stipo, PerfilID, PaginaId, FuncaoID, BaseUtility.GetCodigoSistema());
         }
         catch (Exception ex) { throw new Exception(ex.Message.ToString()); }
     }
@@ -76,7 +76,7 @@ public class FuncaoPerfil
     {
         try
         {
-            return ListarFuncoes(funcao, GoFolha.Classes.BaseUtility.GetCodigoSistema());
+            return ListarFuncoes(funcao, BaseUtility.GetCodigoSistema());
         }
         catch (Exception ex) { throw new Exception(ex.Message.ToString()); }
     }

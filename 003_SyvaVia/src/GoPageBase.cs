@@ -15,7 +15,6 @@ using System.Web.Profile;
 using DALTelmerix;
 using System.Data.Common;
 using Telerik.Web.UI;
-using TelmeRixLicensing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using System.Data.SqlClient;
@@ -24,7 +23,6 @@ using System.IO.Compression;
 using System.Reflection;
 using System.Web.Security.AntiXss;
 using System.Security.Principal;
-using GoFtp;
 using Newtonsoft.Json;
 
 public class GoPageBase : Page, IGoPage

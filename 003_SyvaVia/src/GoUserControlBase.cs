@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using ControlesTelmerix;
 using Telerik.Web.UI;
-using GoFunctions;
 using System.Web;
 
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using GoFolha.Classes;
 
 public class InformeAtualiza
 {
@@ -138,7 +137,7 @@ public class InformeAtualiza
         Param[4] = objDados.Cria_Parametro("@p_versao");
         for (int i = 0; i < Param.Length; i++) { Param[i].IsNullable = true; }
 
-        Param[0].Value = GoFolha.Classes.BaseUtility.GetCodigoSistema();
+        Param[0].Value = BaseUtility.GetCodigoSistema();
         Param[1].Value = !string.IsNullOrWhiteSpace(nomeClasse) ? nomeClasse : "NAO_RETORNAR";
         Param[2].Value = ultimoID;
         Param[3].Value = nroLinhas > 0 ? nroLinhas : 10;

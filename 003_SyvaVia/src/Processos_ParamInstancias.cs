@@ -53,13 +53,13 @@ public class Processos_ParamInstancias
             lBD.ExecuteQuery(ref dbCom, ref data, "table1");
             return data;
         }
-        catch (DALTelmerix.GoException erro)
+        catch (GoException erro)
         {
-            throw new DALTelmerix.GoException(erro.Message);
+            throw new GoException(erro.Message);
         }
-        catch (DALTelmerix.GoExceptionOperacional erro)
+        catch (GoExceptionOperacional erro)
         {
-            throw new DALTelmerix.GoExceptionOperacional(erro.Message);
+            throw new GoExceptionOperacional(erro.Message);
         }
         catch (Exception erro)
         {
@@ -122,13 +122,13 @@ public class Processos_ParamInstancias
             int.TryParse(dbPars[6].Value.ToString(), out iidret);
             return iidret;
         }
-        catch (DALTelmerix.GoException erro)
+        catch (GoException erro)
         {
-            throw new DALTelmerix.GoException(erro.Message);
+            throw new GoException(erro.Message);
         }
-        catch (DALTelmerix.GoExceptionOperacional erro)
+        catch (GoExceptionOperacional erro)
         {
-            throw new DALTelmerix.GoExceptionOperacional(erro.Message);
+            throw new GoExceptionOperacional(erro.Message);
         }
         catch (Exception erro)
         {
@@ -184,13 +184,13 @@ public class Processos_ParamInstancias
         {
             lBD.ExecuteNonQuery(ref dbCom);
         }
-        catch (DALTelmerix.GoException erro)
+        catch (GoException erro)
         {
-            throw new DALTelmerix.GoException(erro.Message);
+            throw new GoException(erro.Message);
         }
-        catch (DALTelmerix.GoExceptionOperacional erro)
+        catch (GoExceptionOperacional erro)
         {
-            throw new DALTelmerix.GoExceptionOperacional(erro.Message);
+            throw new GoExceptionOperacional(erro.Message);
         }
         catch (Exception erro)
         {
@@ -221,13 +221,13 @@ public class Processos_ParamInstancias
         {
             lBD.ExecuteNonQuery(ref dbCom);
         }
-        catch (DALTelmerix.GoException erro)
+        catch (GoException erro)
         {
-            throw new DALTelmerix.GoException(erro.Message);
+            throw new GoException(erro.Message);
         }
-        catch (DALTelmerix.GoExceptionOperacional erro)
+        catch (GoExceptionOperacional erro)
         {
-            throw new DALTelmerix.GoExceptionOperacional(erro.Message);
+            throw new GoExceptionOperacional(erro.Message);
         }
         catch (Exception erro)
         {

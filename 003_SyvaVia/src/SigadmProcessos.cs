@@ -6,7 +6,6 @@ using System.Data.Common;
 using System.Web;
 using System.Web.Security;
 using DALTelmerix;
-using ControleAcesso;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Linq;

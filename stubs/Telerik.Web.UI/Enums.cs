@@ -5,7 +5,7 @@ namespace Telerik.Web.UI
     public enum SelectionOnFocus { None, CaretToBeginning, CaretToEnd, SelectAll }
     public enum GridPagerPosition { Bottom, Top, TopAndBottom }
     public enum GridItemType { Header, Item, AlternatingItem, Footer, Pager, NoRecordsItem }
-    public enum UpdatePanelRenderMode { Block, Inline }
+
 }
 
 namespace Telerik.Web.UI.Calendar

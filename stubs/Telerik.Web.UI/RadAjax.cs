@@ -75,10 +75,10 @@ namespace Telerik.Web.UI
 
         public void AddAjaxSetting(Control ajaxifiedControl, Control updatedControl, RadAjaxLoadingPanel loadingPanel)
         {
-            AddAjaxSetting(ajaxifiedControl, updatedControl, loadingPanel, UpdatePanelRenderMode.Block);
+            AddAjaxSetting(ajaxifiedControl, updatedControl, loadingPanel, System.Web.UI.UpdatePanelRenderMode.Block);
         }
 
-        public void AddAjaxSetting(Control ajaxifiedControl, Control updatedControl, RadAjaxLoadingPanel loadingPanel, UpdatePanelRenderMode renderMode)
+        public void AddAjaxSetting(Control ajaxifiedControl, Control updatedControl, RadAjaxLoadingPanel loadingPanel, System.Web.UI.UpdatePanelRenderMode renderMode)
         {
             AjaxSetting setting = Find(s => s.AjaxControlID == ajaxifiedControl.ID);
             if (setting == null)
@@ -107,7 +107,7 @@ namespace Telerik.Web.UI
         public AjaxUpdatedControl(string controlId, string loadingPanelId) { ControlID = controlId; LoadingPanelID = loadingPanelId; }
         public string ControlID { get; set; }
         public string LoadingPanelID { get; set; }
-        public UpdatePanelRenderMode UpdatePanelRenderMode { get; set; }
+        public System.Web.UI.UpdatePanelRenderMode UpdatePanelRenderMode { get; set; }
     }
 
     public partial class RadScriptManager : ScriptManager

@@ -107,6 +107,13 @@ namespace Telerik.Web.UI
         public bool ShowOtherMonthsDays { get; set; } = true;
         public bool EnableMonthYearFastNavigation { get; set; } = true;
 
+        /// <summary>The month shown (Calendar.VisibleDate; today when not set).</summary>
+        public DateTime FocusedDate
+        {
+            get { return VisibleDate == DateTime.MinValue ? TodaysDate : VisibleDate; }
+            set { VisibleDate = value; }
+        }
+
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
@@ -137,5 +144,12 @@ namespace Telerik.Web.UI
     {
         public string Skin { get; set; }
         public RenderMode RenderMode { get; set; }
+
+        /// <summary>Telerik's check box state is nullable; null reads as unchecked.</summary>
+        public new bool? Checked
+        {
+            get { return base.Checked; }
+            set { base.Checked = value.GetValueOrDefault(); }
+        }
     }
 }

@@ -23,6 +23,19 @@ namespace DALTelmerix
         public int? _origem;
         private bool _disposed = false;
 
+        /// <summary>
+        /// Alteração de um registro identificado pelo primeiro parâmetro do comando ({0} = parâmetro 0).
+        /// </summary>
+        public ParamLog(string tabela, string where, string colunas, string funcao)
+        {
+            CarregarPropriedades(tabela, where, colunas, funcao, 'U', "0", "0", null, null, null, null, null);
+        }
+
+        public ParamLog(string tabela, string where, string colunas, string funcao, char operacao, string param_update_delete, string param_insert, int origem)
+        {
+            CarregarPropriedades(tabela, where, colunas, funcao, operacao, param_update_delete, param_insert, origem, null, null, null, null);
+        }
+
         public ParamLog(string tabela, string where, string colunas, string funcao, char operacao, string param_update_delete, string param_insert)
         {
             CarregarPropriedades(tabela, where, colunas, funcao, operacao, param_update_delete, param_insert, null, null, null, null, null);

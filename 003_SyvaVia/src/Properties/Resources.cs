@@ -99,5 +99,8 @@ namespace SyvaVia.Properties
 
         public string SyvaVia_pribelia_WsAtualizacao =>
             System.Configuration.ConfigurationManager.AppSettings["SyvaVia_pribelia_WsAtualizacao"] ?? "http://127.0.0.1/wsatualizacao/WsAtualizacao.asmx";
+
+        public string SyvaVia_wsCorreios_AtendeClienteService =>
+            System.Configuration.ConfigurationManager.AppSettings["SyvaVia_wsCorreios_AtendeClienteService"] ?? "https://apps.correios.com.br/SigepMasterJPA/AtendeClienteService/AtendeCliente";
     }
 }

@@ -1,4 +1,3 @@
-using BaseUtilityTelmerix;
 using DALTelmerix;
 using Newtonsoft.Json;
 using System;

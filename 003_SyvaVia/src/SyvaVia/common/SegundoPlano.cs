@@ -1,5 +1,4 @@
 using DALTelmerix;
-using FuncoesGlobaisGlobalG.common;
 using SyvaVia.Properties;
 using System;
 using System.Data;

@@ -1,4 +1,0 @@
-// Namespace GoStorage: the storage providers of the document catalogue (ControleArmazenamento).
-namespace GoStorage
-{
-}

@@ -1,0 +1,4 @@
+// Namespace GoStorage: configuration and providers of the document storage (ControleArmazenamento).
+namespace GoStorage
+{
+}
