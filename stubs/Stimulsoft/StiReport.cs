@@ -27,54 +27,56 @@ namespace Stimulsoft.Report
         Csv
     }
 
-    public partial class StiReport : IDisposable
+    /// <summary>
+    /// The engine part of the stand-in report (StiReport.SyraNor.cs holds the template, RegData and
+    /// Render): pages and components of the template, export of the rendered lines, compile.
+    /// </summary>
+    public partial class StiReport
     {
-        public StiReport()
+        private StiPagesCollection pages;
+
+        /// <summary>The pages of the template read by Load(Stream)/Load(string), with their components.</summary>
+        public StiPagesCollection Pages
         {
-            Dictionary = new StiDictionary(this);
-            Pages = new StiPagesCollection { new StiPage { Name = "Page1" } };
-            DataStore = new List<DataTable>();
-            RenderedLines = new List<string>();
+            get
+            {
+                if (pages == null)
+                    pages = new StiPagesCollection { new StiPage { Name = "Page1" } };
+                return pages;
+            }
         }
 
-        public string ReportName { get; set; } = "Report";
-        public string ReportAlias { get; set; }
-        public StiDictionary Dictionary { get; private set; }
-        public StiPagesCollection Pages { get; private set; }
-        public bool IsRendered { get; private set; }
+        /// <summary>True once Render has laid out lines.</summary>
+        public bool IsRendered
+        {
+            get { return RenderedLines != null && RenderedLines.Count > 0; }
+        }
+
         public bool IsCompiled { get; private set; }
-
-        /// <summary>The data registered with RegData (tables in registration order).</summary>
-        public List<DataTable> DataStore { get; private set; }
-
-        /// <summary>The text lines produced by the last Render.</summary>
-        public List<string> RenderedLines { get; private set; }
 
         #region Template
 
-        public StiReport Load(byte[] template)
+        public void Load(string path)
         {
-            using (var ms = new MemoryStream(template))
-                return Load(ms);
+            Load(File.ReadAllBytes(path));
+            LerPaginas(XDocument.Load(path).Root);
         }
 
-        public StiReport Load(string path)
+        public void Load(Stream stream)
         {
-            using (var fs = File.OpenRead(path))
-                return Load(fs);
+            using (var ms = new MemoryStream())
+            {
+                stream.CopyTo(ms);
+                byte[] bytes = ms.ToArray();
+                Load(bytes);
+                LerPaginas(XDocument.Load(new MemoryStream(bytes)).Root);
+            }
         }
 
-        /// <summary>Reads the template XML: ReportName, Dictionary (DataSources, Variables) and the pages' components.</summary>
-        public StiReport Load(Stream stream)
+        /// <summary>Reads the pages' components (Name, type="Text|RichText|Panel|DataBand", Text).</summary>
+        private void LerPaginas(XElement raiz)
         {
-            XDocument doc = XDocument.Load(stream);
-            XElement raiz = doc.Root;
-            ReportName = (string)raiz.Element("ReportName") ?? ReportName;
-            ReportAlias = (string)raiz.Element("ReportAlias");
-            XElement dicionario = raiz.Element("Dictionary");
-            if (dicionario != null)
-                Dictionary.Ler(dicionario);
-            Pages.Clear();
+            pages = new StiPagesCollection();
             XElement paginas = raiz.Element("Pages");
             if (paginas != null)
             {
@@ -82,13 +84,9 @@ namespace Stimulsoft.Report
                 {
                     var pagina = new StiPage { Name = (string)p.Element("Name") ?? p.Name.LocalName };
                     LerComponentes(p, pagina.Components);
-                    Pages.Add(pagina);
+                    pages.Add(pagina);
                 }
             }
-            if (Pages.Count == 0)
-                Pages.Add(new StiPage { Name = "Page1" });
-            IsRendered = false;
-            return this;
         }
 
         private static void LerComponentes(XElement origem, StiComponentsCollection destino)
@@ -115,40 +113,6 @@ namespace Stimulsoft.Report
 
         #endregion
 
-        #region Data
-
-        public void RegData(DataSet dataSet)
-        {
-            RegData(dataSet, true);
-        }
-
-        public void RegData(DataSet dataSet, bool clearDataStore)
-        {
-            if (clearDataStore)
-                DataStore.Clear();
-            foreach (DataTable tabela in dataSet.Tables)
-                RegData(tabela.TableName, tabela);
-        }
-
-        public void RegData(string name, DataTable table)
-        {
-            DataStore.RemoveAll(t => t.TableName == name);
-            if (table.TableName != name)
-            {
-                table = table.Copy();
-                table.TableName = name;
-            }
-            DataStore.Add(table);
-        }
-
-        public void RegData(string name, DataSet dataSet)
-        {
-            foreach (DataTable tabela in dataSet.Tables)
-                RegData(tabela.TableName, tabela);
-        }
-
-        #endregion
-
         #region Engine
 
         /// <summary>No script to compile in the stand-in; the report is only marked compiled.</summary>
@@ -160,40 +124,6 @@ namespace Stimulsoft.Report
         public void Render()
         {
             Render(false);
-        }
-
-        /// <summary>
-        /// Lays out the report as text lines: the report name, each variable with its value, then
-        /// for each data source bound by the template (every registered table when it binds none)
-        /// its name, the column names and one line per row, and the text components.
-        /// </summary>
-        public void Render(bool showProgress)
-        {
-            var linhas = new List<string> { ReportAlias ?? ReportName, string.Empty };
-            foreach (StiVariable v in Dictionary.Variables)
-            {
-                if (v.ValueObject != null && !(v.ValueObject is System.Drawing.Image))
-                    linhas.Add(v.Name + ": " + Convert.ToString(v.ValueObject, CultureInfo.CurrentCulture));
-            }
-            foreach (StiComponent c in GetComponents())
-            {
-                if (c is StiText t && !string.IsNullOrEmpty(t.Text))
-                    linhas.Add(t.Text);
-            }
-
-            IEnumerable<DataTable> tabelas = Dictionary.DataSources.Count == 0
-                ? DataStore
-                : Dictionary.DataSources.Select(ds => DataStore.FirstOrDefault(t => string.Equals(t.TableName, ds.NameInSource ?? ds.Name, StringComparison.OrdinalIgnoreCase))).Where(t => t != null);
-            foreach (DataTable tabela in tabelas)
-            {
-                linhas.Add(string.Empty);
-                linhas.Add(tabela.TableName);
-                linhas.Add(string.Join(" | ", tabela.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
-                foreach (DataRow r in tabela.Rows)
-                    linhas.Add(string.Join(" | ", r.ItemArray.Select(i => Convert.ToString(i, CultureInfo.CurrentCulture))));
-            }
-            RenderedLines = linhas;
-            IsRendered = true;
         }
 
         public StiComponentsCollection GetComponents()
@@ -239,6 +169,7 @@ namespace Stimulsoft.Report
             ExportDocument(format, stream, null);
         }
 
+        /// <summary>Writes the rendered lines (rendering first when needed) in the format asked.</summary>
         public void ExportDocument(StiExportFormat format, Stream stream, StiExportSettings settings)
         {
             if (!IsRendered)
@@ -273,10 +204,6 @@ namespace Stimulsoft.Report
         }
 
         #endregion
-
-        public void Dispose()
-        {
-        }
     }
 
     public partial class StiPagesCollection : List<StiPage>
@@ -313,14 +240,6 @@ namespace Stimulsoft.Report
                     Texts[e.Parent == null ? e.Name.LocalName : e.Parent.Name.LocalName + "." + e.Name.LocalName] = e.Value;
             }
         }
-    }
-}
-
-namespace Stimulsoft.Base
-{
-    public static partial class StiLicense
-    {
-        public static string Key { get; set; }
     }
 }
 
