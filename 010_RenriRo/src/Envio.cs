@@ -348,7 +348,7 @@ namespace RenriRo
             catch (Exception ex) { throw new Exception("[Envio.Reenviar] " + Global.errorMsg(ex)); }
         }
 
-        private XmlElement GeraArquivo(object oEvento, ProcessosEntidade processo)
+        private XmlElement GeraArquivo(dynamic oEvento, ProcessosEntidade processo)
         {
             try
             {
