@@ -219,10 +219,10 @@ public class RetBradescoPEIdentificaProcess: IMultiplosRelatoriosProcess
                                 // matches copy the line through unchanged.
                                 if (dt.Rows.Count == 1)
                                 {
-                                    // Columns 120-135 are replaced by two 8-digit zero-padded
-                                    // numbers. 120 + 16 + 364 = 500, so a longer input line is cut
-                                    // back to 500 columns.
-                                    _tmpLin = linha.Substring(0, 120) + dt.Rows[0]["nro_remessa"].ToString().Trim().PadLeft(8, '0') + dt.Rows[0]["nrolancto"].ToString().Trim().PadLeft(8, '0') + linha.Substring(135, 364);
+                                    // Columns 119-134 (the payment number) are replaced by two
+                                    // 8-digit zero-padded numbers. 119 + 16 + 365 = 500, so a longer
+                                    // input line is cut back to 500 columns.
+                                    _tmpLin = linha.Substring(0, 119) + dt.Rows[0]["nro_remessa"].ToString().Trim().PadLeft(8, '0') + dt.Rows[0]["nrolancto"].ToString().Trim().PadLeft(8, '0') + linha.Substring(135, 365);
                                 }
                                 else
                                 {

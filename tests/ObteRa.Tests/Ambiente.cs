@@ -20,24 +20,38 @@ namespace ObteRa.Tests
         public string Pasta { get; }
         public string StringConexao => "Data Source=" + Pasta;
 
-        public Ambiente(int codigoSistema = 85)
+        // Sempre a mesma pasta (a configuração lida fica em cache no processo); cada teste começa com ela vazia.
+        private static readonly string PastaExecucao = Path.Combine(Path.GetTempPath(), "obtera_tests");
+        private static bool _configurado;
+
+        public Ambiente()
         {
-            SqlServer.SqlServerFactory.Registrar();
-            Pasta = Path.Combine(Path.GetTempPath(), "obtera_" + Guid.NewGuid().ToString("N"));
+            Pasta = PastaExecucao;
+            if (Directory.Exists(Pasta))
+                Directory.Delete(Pasta, true);
             Directory.CreateDirectory(Pasta);
-            Configurar("Provider", "System.Data.SqlClient");
-            Configurar("ManterConexao", "false");
-            Configurar("StringConexao", StringConexao);
-            Configurar("CodigoSistema", codigoSistema.ToString());
+            if (!_configurado)
+            {
+                Configurar("Provider", "System.Data.SqlClient");
+                Configurar("ManterConexao", "false");
+                Configurar("StringConexao", StringConexao);
+                Configurar("CodigoSistema", "85");
+                _configurado = true;
+            }
+            SqlServer.SqlServerFactory.Registrar();
         }
 
-        /// <summary>Altera uma configuração (AppSettings) do processo de teste.</summary>
+        /// <summary>
+        /// Altera uma configuração (AppSettings) do processo de teste: grava o arquivo de
+        /// configuração do domínio e recarrega a seção.
+        /// </summary>
         public static void Configurar(string chave, string valor)
         {
-            NameValueCollection settings = ConfigurationManager.AppSettings;
-            PropertyInfo somenteLeitura = typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
-            somenteLeitura.SetValue(settings, false, null);
-            settings.Set(chave, valor);
+            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            config.AppSettings.Settings.Remove(chave);
+            config.AppSettings.Settings.Add(chave, valor);
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("appSettings");
         }
 
         /// <summary>Grava a resposta (DataSet XML com esquema) de uma procedure ou tabela.</summary>
