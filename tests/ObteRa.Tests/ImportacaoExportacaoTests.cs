@@ -1,0 +1,91 @@
+using System;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+namespace ObteRa.Tests
+{
+    // O11: plano referencial (CSV) e exportação contábil em TXT nos quatro layouts.
+    public class ImportacaoExportacaoTests
+    {
+        [Fact]
+        public void Plano_referencial_vira_um_lote_de_insercoes_numa_transacao()
+        {
+            using (var amb = new Ambiente())
+            {
+                string csv = "Código;Descrição;DT_INI;DT_FIM;Tipo;Conta Superior;Nível;Natureza\r\n" +
+                             "1.01;Ativo Circulante;01012020;;S;1;2;01\r\n" +
+                             "1.01.01;Caixa d'água;;31122024;A;1.01;3;01\r\n";
+                var arquivo = new MemoryStream(Encoding.GetEncoding(1252).GetBytes(csv));
+
+                new ImpPlanoReferencial().LerArquivo(arquivo);
+
+                string sql = amb.Comandos().Single(c => c.StartsWith("SQL BEGIN TRANSACTION"));
+                Assert.Contains("Delete spdplref", sql);
+                Assert.Contains("Values ('1.01','Ativo Circulante','01/01/2020',null,'S','1','2','01')", sql);
+                Assert.Contains("Values ('1.01.01','Caixa d''água',null,'31/12/2024','A','1.01','3','01')", sql);
+                Assert.Contains("COMMIT TRANSACTION", sql);
+            }
+        }
+
+        [Fact]
+        public void Plano_referencial_sem_o_titulo_e_recusado_sem_ir_ao_banco()
+        {
+            using (var amb = new Ambiente())
+            {
+                var arquivo = new MemoryStream(Encoding.GetEncoding(1252).GetBytes("1.01;Ativo;;;S;1;2;01\r\n"));
+                var erro = Assert.Throws<GoExceptionOperacional>(() => new ImpPlanoReferencial().LerArquivo(arquivo));
+                Assert.Equal("Arquivo informado é inválido", erro.Message);
+                Assert.Empty(amb.Comandos());
+            }
+        }
+
+        private static DataSet Movimento()
+        {
+            var ds = new DataSet();
+            DataTable cab = ds.Tables.Add("cab");
+            cab.Columns.Add("nro_lcto", typeof(int));
+            cab.Columns.Add("data", typeof(DateTime));
+            cab.Columns.Add("historico");
+            cab.Columns.Add("valor", typeof(decimal));
+            cab.Rows.Add(15, new DateTime(2026, 3, 10), "Pagamento água ", 150.25m);
+
+            DataTable lan = ds.Tables.Add("lan");
+            foreach (string c in new[] { "sinal", "conta_exportacao", "historico", "centro_custo_externo", "nro_identificacao",
+                                         "data_njs", "cta_debito_njs", "cta_credito_njs", "centro_custo_njs", "historico_njs", "valor_njs" })
+                lan.Columns.Add(c);
+            lan.Columns.Add("nro_lcto", typeof(int));
+            lan.Columns.Add("data", typeof(DateTime));
+            lan.Columns.Add("valor", typeof(decimal));
+            lan.Rows.Add("D", "3.1.02", "Água", "CC1", "42", "1003", "3102", "", "CC1", "Agua", "150.25", 15, new DateTime(2026, 3, 10), 150.25m);
+            lan.Rows.Add("C", "1.1.01", "Banco", "", "42", "1003", "", "1101", "", "Banco", "150.25", 15, new DateTime(2026, 3, 10), 150.25m);
+            return ds;
+        }
+
+        [Fact]
+        public void Movimento_contabil_nos_quatro_layouts()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            var txt = new MovimentoContabilLayoutsTxt();
+
+            string[] ahreas = txt.MontarArquivoTxt(0, Movimento()).ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(new[] { "L|15|10/03/2026|Pagamento água|150.25|", "P|15|3.1.02||Água|150.25|CC1|", "P|15||1.1.01|Banco|150.25||" }, ahreas);
+
+            string[] contmatic = txt.MontarArquivoTxt(1, Movimento()).ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.StartsWith("000001510/03M      M      00000000000150.25", contmatic[0]);
+            Assert.StartsWith("000001510/0303.1.02T      00000000000150.25     Água ", contmatic[1]);
+            Assert.Equal(contmatic[1].Length, contmatic[2].Length);
+
+            string nasajon = txt.MontarArquivoTxt(2, Movimento()).ToString();
+            Assert.StartsWith("10033102                            CC1       Agua" + new string(' ', 46) + "        150,25", nasajon);
+
+            string[] alterdata = txt.MontarArquivoTxt(3, Movimento()).ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal("\"\",\"3102\",\"\",\"10/03/2026\",\"150,25\",\"CC1\",\"\",\"Água\",\"00042\"", alterdata[0]);
+            Assert.Equal("\"\",\"\",\"1101\",\"10/03/2026\",\"150,25\",\"\",\"\",\"Banco\",\"00042\"", alterdata[1]);
+        }
+    }
+}
