@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data;
 using System.Data.Common;
 using System.Net.Http;
@@ -8,12 +7,13 @@ using System.Text;
 using DALTelmerix;
 using Newtonsoft.Json;
 using ObteRa.JALDATIX_MODEL;
+using SyvaVia;
 
 /// <summary>
 /// Integração do condomínio com o portal Jaldatix.
 /// As alterações de unidades, contatos e membros ficam na fila das tabelas Jaldatix_* ("Aguardando envio"),
 /// enviada pelo processo de integração (GRV); as reservas são atualizadas direto no portal.
-/// O endereço do portal vem da configuração UrlJaldatix e a chave de acesso de ChaveJaldatix.
+/// O endereço do portal e a chave de acesso são os parâmetros [JDX]URL e [JDX]CHAVE do condomínio.
 /// </summary>
 public class JaldatixCondo
 {
@@ -99,9 +99,10 @@ public class JaldatixCondo
     /// </summary>
     public void Requisicao_ReservaJaldatixPost(string json, string idReserva, string metodo, int codigoCliente)
     {
-        using (HttpClient client = Cliente(codigoCliente))
+        string url;
+        using (HttpClient client = Cliente(codigoCliente, out url))
         {
-            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, UrlServico() + "reservations/" + idReserva + "/" + metodo)
+            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url + "reservations/" + idReserva + "/" + metodo)
             {
                 Content = new StringContent(json, Encoding.UTF8, "application/json")
             };
@@ -117,10 +118,11 @@ public class JaldatixCondo
     /// </summary>
     public CancelamentoReservaRetorno Requisicao_ReservaJaldatixDelete(string motivo, string idReserva, int codigoCliente)
     {
-        using (HttpClient client = Cliente(codigoCliente))
+        string url;
+        using (HttpClient client = Cliente(codigoCliente, out url))
         {
             string json = JsonConvert.SerializeObject(new BoletoErro { reason = motivo });
-            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Delete, UrlServico() + "reservations/" + idReserva)
+            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Delete, url + "reservations/" + idReserva)
             {
                 Content = new StringContent(json, Encoding.UTF8, "application/json")
             };
@@ -134,27 +136,44 @@ public class JaldatixCondo
         }
     }
 
-    private static string UrlServico()
+    /// <summary>
+    /// Endereço do portal e chave de acesso (parâmetros [JDX]URL e [JDX]CHAVE do condomínio).
+    /// </summary>
+    private static void Parametros(out string url, out string chave)
     {
-        string url = ConfigurationManager.AppSettings["UrlJaldatix"];
+        url = null;
+        chave = null;
+        System.Collections.ArrayList lstParam = new ParamSistema().ListaParametrosValor(0, "'[JDX]URL','[JDX]CHAVE'", 85);
+        // A lista vem como nome, valor, nome, valor.
+        for (int i = 0; i + 1 < lstParam.Count; i += 2)
+        {
+            if (lstParam[i].ToString() == "[JDX]URL" && !Convert.IsDBNull(lstParam[i + 1]))
+                url = lstParam[i + 1].ToString();
+            if (lstParam[i].ToString() == "[JDX]CHAVE" && !Convert.IsDBNull(lstParam[i + 1]))
+                chave = lstParam[i + 1].ToString();
+        }
         if (string.IsNullOrWhiteSpace(url))
-            throw new GoExceptionOperacional("Endereço do Jaldatix (UrlJaldatix) não configurado.");
-        return url.EndsWith("/") ? url : url + "/";
+            throw new GoExceptionOperacional("Endereço do Jaldatix ([JDX]URL) não configurado.");
+        if (!url.EndsWith("/"))
+            url += "/";
     }
 
     /// <summary>
-    /// Cliente HTTP com o token de acesso do cliente (licença).
+    /// Cliente HTTP com o token de acesso do cliente (licença); devolve também o endereço do portal.
     /// </summary>
-    private static HttpClient Cliente(int codigoCliente)
+    private static HttpClient Cliente(int codigoCliente, out string url)
     {
+        string chave;
+        Parametros(out url, out chave);
+
         HttpClient client = new HttpClient();
         FormUrlEncodedContent credenciais = new FormUrlEncodedContent(new Dictionary<string, string>
         {
             { "grant_type", "client_credentials" },
             { "client_id", codigoCliente.ToString() },
-            { "client_secret", ConfigurationManager.AppSettings["ChaveJaldatix"] ?? string.Empty }
+            { "client_secret", chave ?? string.Empty }
         });
-        HttpResponseMessage response = client.PostAsync(UrlServico() + "auth/token", credenciais).Result;
+        HttpResponseMessage response = client.PostAsync(url + "auth/token", credenciais).Result;
         string retorno = response.Content.ReadAsStringAsync().Result;
         if (!response.IsSuccessStatusCode)
         {

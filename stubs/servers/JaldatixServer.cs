@@ -9,7 +9,6 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
-using System.Web;
 
 public partial class JaldatixServer : IDisposable
 {
@@ -54,7 +53,14 @@ public partial class JaldatixServer : IDisposable
 
         if (path == "auth/token" && ctx.Request.HttpMethod == "POST")
         {
-            NameValueCollection form = HttpUtility.ParseQueryString(body);
+            // Parsed here: System.Web's HttpUtility would switch the process to the web configuration.
+            NameValueCollection form = new NameValueCollection();
+            foreach (string par in body.Split('&'))
+            {
+                int i = par.IndexOf('=');
+                if (i > 0)
+                    form[Uri.UnescapeDataString(par.Substring(0, i).Replace('+', ' '))] = Uri.UnescapeDataString(par.Substring(i + 1).Replace('+', ' '));
+            }
             if (form["grant_type"] != "client_credentials" || string.IsNullOrEmpty(form["client_id"]) || string.IsNullOrEmpty(form["client_secret"]))
             {
                 Reply(ctx, 401, "{\"error\":\"invalid_client\"}");

@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Specialized;
 using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -20,38 +18,25 @@ namespace ObteRa.Tests
         public string Pasta { get; }
         public string StringConexao => "Data Source=" + Pasta;
 
-        // Sempre a mesma pasta (a configuração lida fica em cache no processo); cada teste começa com ela vazia.
-        private static readonly string PastaExecucao = Path.Combine(Path.GetTempPath(), "obtera_tests");
-        private static bool _configurado;
-
         public Ambiente()
         {
-            Pasta = PastaExecucao;
+            // A pasta é a da configuração (App.config): lida uma só vez pelo processo.
+            Pasta = ConfigurationManager.AppSettings["StringConexao"].Substring("Data Source=".Length);
             if (Directory.Exists(Pasta))
                 Directory.Delete(Pasta, true);
             Directory.CreateDirectory(Pasta);
-            if (!_configurado)
-            {
-                Configurar("Provider", "System.Data.SqlClient");
-                Configurar("ManterConexao", "false");
-                Configurar("StringConexao", StringConexao);
-                Configurar("CodigoSistema", "85");
-                _configurado = true;
-            }
             SqlServer.SqlServerFactory.Registrar();
         }
 
-        /// <summary>
-        /// Altera uma configuração (AppSettings) do processo de teste: grava o arquivo de
-        /// configuração do domínio e recarrega a seção.
-        /// </summary>
-        public static void Configurar(string chave, string valor)
+        /// <summary>Parâmetros do sistema (xxxSP_PARAMSISTEMA_VALOR_LISTA): chave, valor.</summary>
+        public void Parametros(string sigla, params string[] chaveValor)
         {
-            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            config.AppSettings.Settings.Remove(chave);
-            config.AppSettings.Settings.Add(chave, valor);
-            config.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("appSettings");
+            var t = new System.Data.DataTable("t");
+            t.Columns.Add("chave");
+            t.Columns.Add("valor");
+            for (int i = 0; i < chaveValor.Length; i += 2)
+                t.Rows.Add(chaveValor[i], chaveValor[i + 1]);
+            Resposta(sigla + "SP_PARAMSISTEMA_VALOR_LISTA", t);
         }
 
         /// <summary>Grava a resposta (DataSet XML com esquema) de uma procedure ou tabela.</summary>
