@@ -274,5 +274,35 @@ namespace TalsaRia.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] FichasPagamentos {
+            get {
+                object obj = ResourceManager.GetObject("FichasPagamentos", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] FichasPagamentosGer {
+            get {
+                object obj = ResourceManager.GetObject("FichasPagamentosGer", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] FichasPagamentosImv {
+            get {
+                object obj = ResourceManager.GetObject("FichasPagamentosImv", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
     }
 }
