@@ -36,6 +36,12 @@ namespace TalsaRia
 			this.mnuConfiguracoes = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuJanelas = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuSair = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuChequeAvulsoImv = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuEmissaoChequesImv = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuChequeAvulsoGER = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuEmissaoChequesGER = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuChequeAvulso = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuEmissaoCheques = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuModelosCheque = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuImpressoraCheques = new Telerik.WinControls.UI.RadMenuItem();
 			((System.ComponentModel.ISupportInitialize)(this.mnuPrincipal)).BeginInit();
@@ -60,16 +66,22 @@ namespace TalsaRia
 			// 
 			// mnuCondominio
 			// 
+			this.mnuCondominio.DropDownItems.Add(this.mnuEmissaoCheques);
+			this.mnuCondominio.DropDownItems.Add(this.mnuChequeAvulso);
 			this.mnuCondominio.Name = "mnuCondominio";
 			this.mnuCondominio.Text = "Condomínio";
 			// 
 			// mnuGerencial
 			// 
+			this.mnuGerencial.DropDownItems.Add(this.mnuEmissaoChequesGER);
+			this.mnuGerencial.DropDownItems.Add(this.mnuChequeAvulsoGER);
 			this.mnuGerencial.Name = "mnuGerencial";
 			this.mnuGerencial.Text = "Gerencial";
 			// 
 			// mnuImoveis
 			// 
+			this.mnuImoveis.DropDownItems.Add(this.mnuEmissaoChequesImv);
+			this.mnuImoveis.DropDownItems.Add(this.mnuChequeAvulsoImv);
 			this.mnuImoveis.Name = "mnuImoveis";
 			this.mnuImoveis.Text = "Imóveis";
 			// 
@@ -108,6 +120,42 @@ namespace TalsaRia
 			this.mnuModelosCheque.Text = "Modelos de cheque";
 			this.mnuModelosCheque.Click += new System.EventHandler(this.mnuModelosCheque_Click);
 			// 
+			// mnuEmissaoCheques
+			// 
+			this.mnuEmissaoCheques.Name = "mnuEmissaoCheques";
+			this.mnuEmissaoCheques.Text = "Emissão de cheques";
+			this.mnuEmissaoCheques.Click += new System.EventHandler(this.mnuEmissaoCheques_Click);
+			// 
+			// mnuChequeAvulso
+			// 
+			this.mnuChequeAvulso.Name = "mnuChequeAvulso";
+			this.mnuChequeAvulso.Text = "Cheque avulso";
+			this.mnuChequeAvulso.Click += new System.EventHandler(this.mnuChequeAvulso_Click);
+			// 
+			// mnuEmissaoChequesGER
+			// 
+			this.mnuEmissaoChequesGER.Name = "mnuEmissaoChequesGER";
+			this.mnuEmissaoChequesGER.Text = "Emissão de cheques";
+			this.mnuEmissaoChequesGER.Click += new System.EventHandler(this.mnuEmissaoChequesGER_Click);
+			// 
+			// mnuChequeAvulsoGER
+			// 
+			this.mnuChequeAvulsoGER.Name = "mnuChequeAvulsoGER";
+			this.mnuChequeAvulsoGER.Text = "Cheque avulso";
+			this.mnuChequeAvulsoGER.Click += new System.EventHandler(this.mnuChequeAvulsoGER_Click);
+			// 
+			// mnuEmissaoChequesImv
+			// 
+			this.mnuEmissaoChequesImv.Name = "mnuEmissaoChequesImv";
+			this.mnuEmissaoChequesImv.Text = "Emissão de cheques";
+			this.mnuEmissaoChequesImv.Click += new System.EventHandler(this.mnuEmissaoChequesImv_Click);
+			// 
+			// mnuChequeAvulsoImv
+			// 
+			this.mnuChequeAvulsoImv.Name = "mnuChequeAvulsoImv";
+			this.mnuChequeAvulsoImv.Text = "Cheque avulso";
+			this.mnuChequeAvulsoImv.Click += new System.EventHandler(this.mnuChequeAvulsoImv_Click);
+			// 
 			// MDIPrincipal
 			// 
 			this.ClientSize = new System.Drawing.Size(1024, 700);
@@ -136,6 +184,12 @@ namespace TalsaRia
 		private Telerik.WinControls.UI.RadMenuItem mnuConfiguracoes;
 		private Telerik.WinControls.UI.RadMenuItem mnuJanelas;
 		private Telerik.WinControls.UI.RadMenuItem mnuSair;
+		private Telerik.WinControls.UI.RadMenuItem mnuChequeAvulsoImv;
+		private Telerik.WinControls.UI.RadMenuItem mnuEmissaoChequesImv;
+		private Telerik.WinControls.UI.RadMenuItem mnuChequeAvulsoGER;
+		private Telerik.WinControls.UI.RadMenuItem mnuEmissaoChequesGER;
+		private Telerik.WinControls.UI.RadMenuItem mnuChequeAvulso;
+		private Telerik.WinControls.UI.RadMenuItem mnuEmissaoCheques;
 		private Telerik.WinControls.UI.RadMenuItem mnuModelosCheque;
 		private Telerik.WinControls.UI.RadMenuItem mnuImpressoraCheques;
 	}

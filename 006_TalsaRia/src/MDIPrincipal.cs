@@ -86,6 +86,36 @@ namespace TalsaRia
             AbrirTela(new TalsaRia.Global.frmModelosCheque());
         }
 
+        private void mnuEmissaoCheques_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.Condominio.Pagar.Pagamentos.frmPEmissaoCheques());
+        }
+
+        private void mnuChequeAvulso_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.Condominio.Pagar.Pagamentos.frmEmissaoChequeAvulso());
+        }
+
+        private void mnuEmissaoChequesGER_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.Gerencial.Pagar.Pagamentos.frmPEmissaoChequesGER());
+        }
+
+        private void mnuChequeAvulsoGER_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.Gerencial.Pagar.Pagamentos.frmEmissaoChequeAvulsoGER());
+        }
+
+        private void mnuEmissaoChequesImv_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.Imoveis.Pagar.Pagamentos.frmPEmissaoChequesImv());
+        }
+
+        private void mnuChequeAvulsoImv_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.Imoveis.Pagar.Pagamentos.frmEmissaoChequeAvulsoImv());
+        }
+
         private void mnuSair_Click(object sender, EventArgs e)
         {
             this.Close();

@@ -21,7 +21,7 @@ namespace TalsaRia.Tests
 
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) TelaUi.Fecha(f);
+            foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray()) TelaUi.Fecha(f);
             servico.Dispose();
         }
 

@@ -8,6 +8,9 @@ namespace TalsaRia.Tests
     /// <summary>Drives the program's windows from the test thread while their own thread runs the message loop.</summary>
     internal static class TelaUi
     {
+        /// <summary>The program is used in Brazil: its screens run in pt-BR (dates, amounts).</summary>
+        public static readonly System.Globalization.CultureInfo PtBr = new System.Globalization.CultureInfo("pt-BR");
+
         public static T Espera<T>(Func<T> busca, int segundos = 30) where T : class
         {
             DateTime fim = DateTime.Now.AddSeconds(segundos);
@@ -59,12 +62,24 @@ namespace TalsaRia.Tests
                     Application.Run(form);
                 }
                 catch (Exception ex) { erro = ex; pronto.Set(); }
-            }) { IsBackground = true };
+            }) { IsBackground = true, CurrentCulture = PtBr, CurrentUICulture = PtBr };
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
             if (!pronto.WaitOne(TimeSpan.FromSeconds(30))) throw new TimeoutException("screen did not open");
             if (erro != null) throw new Exception("screen failed to open", erro);
             return form;
+        }
+
+        /// <summary>Clicks an entry of the main window's menu.</summary>
+        public static void Menu(Form principal, string item)
+        {
+            principal.Invoke(new Action(() =>
+            {
+                ToolStripItem i = principal.MainMenuStrip.Items.Cast<ToolStripItem>().OfType<ToolStripMenuItem>()
+                    .SelectMany(m => m.DropDownItems.Cast<ToolStripItem>()).Single(x => x.Name == item);
+                // The entry's drop-down is closed: the click goes to the entry itself.
+                typeof(ToolStripItem).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(i, new object[] { EventArgs.Empty });
+            }));
         }
 
         /// <summary>Reads a value on the screen's thread.</summary>
@@ -78,10 +93,47 @@ namespace TalsaRia.Tests
             if (!form.IsDisposed) form.Invoke(new Action(form.Close));
         }
 
+        /// <summary>
+        /// Answers every RadMessageBox the screens show while it runs (the answer chosen from its text) and
+        /// keeps the texts shown; disposing it stops answering.
+        /// </summary>
+        public sealed class Respostas : IDisposable
+        {
+            private readonly Control tela;
+            private System.Windows.Forms.Timer timer;
+            public readonly System.Collections.Generic.List<string> Textos = new System.Collections.Generic.List<string>();
+
+            /// <summary>The answers are given on the screen's own thread (a timer ticks in the modal loops too).</summary>
+            public Respostas(Control tela, Func<string, DialogResult> resposta)
+            {
+                this.tela = tela;
+                tela.Invoke(new Action(() =>
+                {
+                    timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
+                    {
+                        foreach (Telerik.WinControls.RadMessageBoxForm m in Application.OpenForms.Cast<Form>().OfType<Telerik.WinControls.RadMessageBoxForm>().ToArray())
+                        {
+                            if (!m.Visible || m.Tag != null) continue;
+                            m.Tag = "respondida";
+                            lock (Textos) Textos.Add(m.MessageText);
+                            m.DialogResult = resposta(m.MessageText);
+                        }
+                    };
+                    timer.Start();
+                }));
+            }
+
+            public void Dispose()
+            {
+                if (!tela.IsDisposed) tela.Invoke(new Action(() => timer.Dispose()));
+            }
+        }
+
         /// <summary>Runs the program's entry point on its own STA thread.</summary>
         public static Thread Inicia(Action main)
         {
-            Thread t = new Thread(() => main()) { IsBackground = true };
+            Thread t = new Thread(() => main()) { IsBackground = true, CurrentCulture = PtBr, CurrentUICulture = PtBr };
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
             return t;
