@@ -217,7 +217,7 @@ public partial class PJBank_ContaDigital : IDisposable
             ParamSistema _ps = new ParamSistema(this._stringConexao);
             // Written only after all accounts were read. If any exception occurs, this is skipped
             // and the next run queries again. It is stored as a dd/MM/yyyy string.
-            _ps.GravaParametros("U", 0, "[PJB]PJBank_dt_ult_consulta_extrato", DateTime.Now.ToString("dd/MM/yyyy"));
+            _ps.GravaParametros("U", 0, "[PJB]PJBank_dt_ult_consulta_extrato", DateTime.Now.ToString("dd/MM/yyyy"), null, 50);
             GravarLog("Fim da contingência de extrato bancário");
         }
         catch (Exception ex)
@@ -241,7 +241,7 @@ public partial class PJBank_ContaDigital : IDisposable
 
     private void Grava_Saldo_CtaDigital(int id_cta_digital, decimal saldo)
     {
-        csDALTelmerix __DALTelmerix = new csDALTelmerix(this._stringConexao, "System.Data.SqlClient");
+        csDALTelmerix __DALTelmerix = new csDALTelmerix(this._stringConexao, "System.Data.SqlClient", false);
 
         DbCommand _comando = __DALTelmerix.Cria_Comando("Update atbconta_pjbank Set saldo = @p_Saldo Where id = @p_Id");
         _comando.CommandType = CommandType.Text;
@@ -273,7 +273,7 @@ public partial class PJBank_ContaDigital : IDisposable
     {
         // A null set leaves every row of that day unchanged.
         if (idsPresentes == null) return;
-        csDALTelmerix DALTelmerix = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DALTelmerix = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
         DataTable dt = new DataTable();
         DbCommand comando = DALTelmerix.Cria_Comando("Select id_pjbank From cbextrat (nolock) Where conta_bancaria = @p_Conta and Convert(VarChar(10), data, 103) = @p_Data and id_pjbank is not null");
         comando.CommandType = CommandType.Text;
@@ -313,7 +313,7 @@ public partial class PJBank_ContaDigital : IDisposable
     public DataTable Contas_Digitais_Extrato_Lista()
     {
         DataTable _dtContasDigitais = new DataTable();
-        csDALTelmerix __DALTelmerix = new csDALTelmerix(this._stringConexao, "System.Data.SqlClient");
+        csDALTelmerix __DALTelmerix = new csDALTelmerix(this._stringConexao, "System.Data.SqlClient", false);
         // Digital accounts and yield accounts are merged into one list. is_cta_digital is 1 for
         // the first and 0 for the second, and it drives whether the balance is saved and whether
         // non-deposit entries are kept. Rows without a bank account are left out.
@@ -385,7 +385,7 @@ public partial class PJBank_ContaDigital : IDisposable
 
     private DataTable Consulta_Webhook_Pendente()
     {
-        csDALTelmerix __DALTelmerix = new csDALTelmerix(this._stringConexao, "System.Data.SqlClient");
+        csDALTelmerix __DALTelmerix = new csDALTelmerix(this._stringConexao, "System.Data.SqlClient", false);
         DataTable __tabela = new DataTable();
         // Pending means the flag is 0 or null and a bank account is linked.
         DbCommand __comando = __DALTelmerix.Cria_Comando("Select id, credencial_codif, chave_codif From Atbconta_Pjbank Where isnull(conta_bancaria,0) <> 0 and ISNULL(webhook_link_ok,0) = 0");
@@ -396,7 +396,7 @@ public partial class PJBank_ContaDigital : IDisposable
 
     private void Grava_Atualiza_Link_Webhook(int id)
     {
-        csDALTelmerix __DALTelmerix = new csDALTelmerix(this._stringConexao, "System.Data.SqlClient");
+        csDALTelmerix __DALTelmerix = new csDALTelmerix(this._stringConexao, "System.Data.SqlClient", false);
         string __strSql = String.Empty;
 
         __strSql = "Update atbconta_pjbank SET webhook_link_ok = 1 Where id = @p_id";

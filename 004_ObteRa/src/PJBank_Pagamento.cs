@@ -428,7 +428,7 @@ public class PJBank_Pagamento : IDisposable
     public void Pagamentos_Lista()
     {
         oDtPagamentos = new DataSet();
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
         DbCommand oCmd = DAL.Cria_Comando("GLBSP_PJBANK_PAGAMENTOS_LISTA");
         oCmd.CommandType = CommandType.StoredProcedure;
         DAL.ExecuteQuery(ref oCmd, ref oDtPagamentos, "pagamentos_lista");
@@ -437,7 +437,7 @@ public class PJBank_Pagamento : IDisposable
 
     private void Grava_Pagamento(int id, string id_operacao, int? cod_ocorrencia, string msg_ocorrencia, string detalhes, string json_envio)
     {
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         DbCommand oCmd = DAL.Cria_Comando("GLBSP_PJBANK_PAGAMENTOS_ENVIADOS");
 
@@ -474,7 +474,7 @@ public class PJBank_Pagamento : IDisposable
     {
         DataTable dt = new DataTable();
 
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         DbCommand oCmd = DAL.Cria_Comando("Update  Sgpagamentos_Online_Lanctos_Doctos  set enviado=@p_enviado,data_envio = @p_Data_Envio , msg_ocorrencia = @p_Msg_Ocorrencia where id_lcto_online = @p_Id_Lcto and id_docto_cat = @p_id_docto_cat");
         oCmd.CommandType = CommandType.Text;
@@ -496,7 +496,7 @@ public class PJBank_Pagamento : IDisposable
     {
         // This log goes to the log database derived from the main connection string, not to the
         // main database.
-        csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Recupera_StringConexao_Log(_stringConexao), "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(BaseUtility.Recupera_StringConexao_Log(_stringConexao), "System.Data.SqlClient", false);
 
         DbCommand oCmd = DAL.Cria_Comando("Insert Into Sgpagamentos_Online_Log (id_acomp, nrolancto, data, flag, arquivo) Select @p_Id_Acomp, @p_NroLancto, GetDate(), @p_Flag, @p_Arquivo");
 
@@ -592,7 +592,7 @@ public class PJBank_Pagamento : IDisposable
     {
         DataTable dt = new DataTable();
 
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         var vQuery = " Select l.id, l.id_processo, isnull(l.msg_ocorrencia,'') as msg_ocorrencia, pj.credencial_codif, pj.chave_codif";
         vQuery += " From Sgpagamentos_Online_Lancamentos as l (nolock)";
@@ -609,7 +609,7 @@ public class PJBank_Pagamento : IDisposable
 
     private void Atualiza_Status_Pagamentos(int id, string msg, string detalhes)
     {
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
         // One batch both updates the current message and inserts a history row with the same
         // message and details.
         DbCommand oCmd = DAL.Cria_Comando(" Update Sgpagamentos_Online_Lancamentos Set msg_ocorrencia = @p_Msg Where id = @p_Id Insert Into sgpagamentos_online_ocorrencias (idLanctoOnline, data, msg_ocorrencia, detalhes) Values (@p_Id, GetDate(), @p_Msg, @p_Detalhes)");
@@ -683,7 +683,7 @@ public class PJBank_Pagamento : IDisposable
 
     private void Pagamentos_Cancelar_Lista()
     {
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         oDtPagamentos = new DataSet();
         DbCommand oCmd = DAL.Cria_Comando("GLBSP_PJBANK_PAGAMENTOS_CANCELAR_LISTA");
@@ -695,7 +695,7 @@ public class PJBank_Pagamento : IDisposable
 
     private void Grava_Pagamento_Cancelado(int id_remessa, int id_lcto)
     {
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         // DateFormat DMY is set in the same batch, before the procedure runs. The remaining
         // positional arguments are fixed values passed as they are.
@@ -719,7 +719,7 @@ public class PJBank_Pagamento : IDisposable
     private void Grava_Ocorr_Cancelado(int id_lcto, string msg_ocorrencia)
     {
         //Vou manter a Query aqui pois alguns campia nao sao referentes ao cancelamento do pagamento
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         DbCommand oCmd = DAL.Cria_Comando("Update Sgpagamentos_Online_Lancamentos Set cancelar = 0, ocorrencia = 99, msg_ocorrencia = @p_Msg_Ocorrencia Where id = @p_Id");
         oCmd.CommandType = CommandType.Text;
@@ -759,7 +759,7 @@ public class PJBank_Pagamento : IDisposable
     /// </summary>
     private void Processamento_Baixa()
     {
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         DbCommand oCmd = DAL.Cria_Comando("GLBSP_PJBANK_PAGAMENTOS_BAIXA");
         oCmd.CommandType = CommandType.StoredProcedure;
@@ -865,7 +865,7 @@ public class PJBank_Pagamento : IDisposable
     {
         DataTable dt = new DataTable();
 
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         DbCommand oCmd = DAL.Cria_Comando("GLBSP_PJBANK_VINCULA_COMPROVANTES");
         oCmd.CommandType = CommandType.StoredProcedure;
@@ -878,7 +878,7 @@ public class PJBank_Pagamento : IDisposable
 
     private void Atualiza_Status_Catalogo(int id_lcto, bool catalogado, string msg_ocorrencia)
     {
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         // Every call adds one attempt. A success clears the catalog message, and a failure stores
         // the given one.
@@ -901,7 +901,7 @@ public class PJBank_Pagamento : IDisposable
 
     private void Grava_Comprovante_Tabela(int id_lcto, string nome_arquivo, string extensao, byte[] arquivo)
     {
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         DbCommand oCmd = DAL.Cria_Comando("Insert Into Sgpagamentos_Online_Comprovantes (idLanctoOnline, nome_arquivo, extensao, arquivo) Values (@p_idLanctoOnline, @p_nome_arquivo, @p_extensao, @p_arquivo)");
         oCmd.CommandType = CommandType.Text;
@@ -1011,7 +1011,7 @@ public class PJBank_Pagamento : IDisposable
     {
         DataTable dt = new DataTable();
 
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         DbCommand oCmd = DAL.Cria_Comando("GLBSP_PJBANK_VINCULA_COMPROVANTES_DOCUMENTOS");
         oCmd.CommandType = CommandType.StoredProcedure;
@@ -1029,7 +1029,7 @@ public class PJBank_Pagamento : IDisposable
     {
         var sqlComprovanteCatalogo = "Update glbCatalogo_Docto Set comprovante = 1 Where id_catalogo = @p_idCatalogo and id = @p_idDocumento";
 
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
         DbCommand oCmd = DAL.Cria_Comando(sqlComprovanteCatalogo);
         oCmd.CommandType = CommandType.Text;
         DbParameter[] oParm = new DbParameter[2];
@@ -1052,7 +1052,7 @@ public class PJBank_Pagamento : IDisposable
                         , tentativas_doc = isnull(tentativas_doc,0) + 1
                     Where id = @p_IdLcto";
 
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
         DbCommand oCmd = DAL.Cria_Comando(vSql);
         oCmd.CommandType = CommandType.Text;
         DbParameter[] oParm = new DbParameter[3];
@@ -1069,7 +1069,7 @@ public class PJBank_Pagamento : IDisposable
     public void Grava_Comprovante_Documento_Tabela(int id_lcto, string url_arquivo, int id_aquivo)
     {
         //Registrar o ID do documento na tabela de debito_conta_pjbank_arquivos
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
         DbCommand oCmd = DAL.Cria_Comando("Insert Into debito_conta_pjbank_arquivos (id_debito, arquivo, id_arquivo) Values (@p_idDebito, @p_arquivo, @p_idArquivo)");
         oCmd.CommandType = CommandType.Text;
 
@@ -1093,7 +1093,7 @@ public class PJBank_Pagamento : IDisposable
     {
         DataTable dt = new DataTable();
 
-        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient");
+        csDALTelmerix DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
 
         var sql = "";
         if (_temControleDoctos)

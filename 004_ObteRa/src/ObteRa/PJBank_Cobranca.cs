@@ -9,8 +9,6 @@ using SIGADMProcessos_SyvaVia;
 using System.Linq;
 using SyvaVia;
 
-namespace ObteRa
-{
     public partial class PJBank_Cobranca : IDisposable
     {
         DateTime _dataBaixa;
@@ -939,4 +937,3 @@ namespace ObteRa
             }
         }
     }
-}

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-namespace PJBankC
-{
     public partial class PJBank_ContaDigital : IDisposable
     {
         /// <summary>
@@ -316,4 +314,3 @@ namespace PJBankC
             GC.SuppressFinalize(this);
         }
     }
-}
