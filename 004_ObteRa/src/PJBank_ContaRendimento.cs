@@ -537,7 +537,7 @@ public class PJBank_ContaRendimento
                     // second table.
                     foreach (DataRow rowCatalogo in dsComprovantes.Tables[1].Rows)
                     {
-                        oCatalogo.Inserir_Documento_Catalogo(Convert.ToDecimal(rowCatalogo["id_catalogo"]), row["nome_arquivo"].ToString(), obj.Documento, strExtensao, 1, null, false, null, null, null, null, null, null);
+                        oCatalogo.Inserir_Documento_Catalogo(Convert.ToDecimal(rowCatalogo["id_catalogo"]), row["nome_arquivo"].ToString(), obj.Documento, strExtensao, 1, null, false, null, null, null, null);
                     }
                     // A receipt is marked as catalogued only after all its inserts. A failed
                     // download leaves it pending for the next run.

@@ -72,6 +72,12 @@ namespace GoPJBank
             return Cliente.SendAsync(req).Result;
         }
 
+        /// <summary>Consulta (GET) ao middleware com um cabeçalho (ex.: X-CHAVE).</summary>
+        public HttpResponseMessage Requisicao_Consulta(string caminho, string cabecalho, string valor)
+        {
+            return Requisicao_Dinamica(HttpMethod.Get, caminho, null, cabecalho, valor, null, null);
+        }
+
         /// <summary>
         /// Requisição ao middleware (caminho relativo a urlServ) com corpo JSON opcional e até dois
         /// cabeçalhos (nome/valor; nulos são ignorados).
