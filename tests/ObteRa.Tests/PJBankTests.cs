@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using SIGADMProcessos_SyvaVia;
+using Xunit;
+
+namespace ObteRa.Tests
+{
+    // O7: integração PJBank (jobs do PJBank.Processamento) contra o stand-in (stubs/servers PJBankServer).
+    public class PJBankTests
+    {
+        private static readonly object[] ColunasConta =
+        {
+            "idRemessa", typeof(int), "sistema", typeof(int), "codigo_titular", typeof(int), "conta_bancaria", typeof(int), "inscricao", typeof(decimal),
+            "credencial_codif", typeof(string), "chave_codif", typeof(string), "id_credencial", typeof(int), "tarifa_boleto", typeof(decimal),
+            "empresa", typeof(string), "conta_corrente", typeof(string), "cod_agencia", typeof(string), "banco", typeof(string), "tipo_conta", typeof(string),
+            "endereco", typeof(string), "bairro", typeof(string), "cidade", typeof(string), "estado", typeof(string), "cep", typeof(string),
+            "dados_repasse", typeof(string), "nome_repasse", typeof(string), "inscricao_repasse", typeof(string)
+        };
+
+        private static readonly object[] ColunasRecibo =
+        {
+            "idRemessa", typeof(int), "recibo", typeof(int), "conta_bancaria", typeof(int), "id_credencial", typeof(int), "condominio", typeof(int),
+            "sistema", typeof(int), "inscricao", typeof(decimal), "protesto", typeof(bool), "id_reserva_jaldatix", typeof(string), "isento", typeof(string),
+            "vencimento", typeof(DateTime), "valor_titulo", typeof(decimal), "vr_juros", typeof(decimal), "dias_multa", typeof(int), "vr_multa", typeof(decimal),
+            "vr_desconto", typeof(decimal), "dias_desconto", typeof(int), "vr_desconto2", typeof(decimal), "dias_desconto2", typeof(int),
+            "nome_pagador", typeof(string), "email_pagador", typeof(string), "telefone_pagador", typeof(string), "celular_pagador", typeof(string),
+            "cnpjcpf_pagador", typeof(string), "endereco_pagador", typeof(string), "complemento_pagador", typeof(string), "numero_pagador", typeof(string),
+            "bairro_pagador", typeof(string), "cidade_pagador", typeof(string), "estado_pagador", typeof(string), "cep_pagador", typeof(string),
+            "data_limite_pjbank", typeof(bool), "dias_limite", typeof(string)
+        };
+
+        private static object[] Recibo(int recibo, decimal valor)
+        {
+            return new object[]
+            {
+                40, recibo, 3, DBNull.Value, 12, 88, 12345678000199m, false, "", "0",
+                DateTime.Today.AddDays(10), valor, 0.5m, 1, 2m, 0m, 0, 0m, 0,
+                "Maria da Silva", "maria@exemplo.com.br", "1133334444", "11999998888", "12345678909", "Rua das Flores", "ap 12", "100",
+                "Centro", "Sao Paulo", "SP", "01001-000", false, ""
+            };
+        }
+
+        private static Log LogProcesso(PJBankAmbiente amb)
+        {
+            return new Log(amb.Banco.StringConexao, "glbSigadmProcesso", 1047);
+        }
+
+        /// <summary>Valor do parâmetro gravado no comando (commands.log) que contém o texto dado.</summary>
+        private static string Parametro(IEnumerable<string> comandos, string contem, string parametro)
+        {
+            string linha = comandos.Last(c => c.Contains(contem));
+            string campo = linha.Split(new[] { " | " }, StringSplitOptions.None).First(p => p.StartsWith(parametro + "="));
+            return campo.Substring(parametro.Length + 1);
+        }
+
+        [Fact]
+        public void Boleto_registrado_consultado_pago_e_cancelado()
+        {
+            using (var amb = new PJBankAmbiente())
+            {
+                // Conta sem credencial ainda: o processamento cria a credencial no banco e registra os dois recibos da remessa
+                amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_REGISTRAR_LISTA",
+                    PJBankAmbiente.Tabela("Remessas", new object[] { "idRemessa", typeof(int) }, new object[] { 40 }),
+                    PJBankAmbiente.Tabela("ContaCorrente", ColunasConta, new object[]
+                    {
+                        40, 88, 12, 3, 12345678000199m, "", "", DBNull.Value, DBNull.Value, "Condominio Jardim", "12345-6", "0001", "341", "corrente",
+                        "Rua A 10", "Centro", "Sao Paulo", "SP", "01001000", "False", "", ""
+                    }),
+                    PJBankAmbiente.Tabela("Recibos", ColunasRecibo, Recibo(501, 150m), Recibo(502, 80m)));
+                amb.Banco.Resposta("credenciais_pjbank", PJBankAmbiente.Tabela("t", new object[] { "p_ID_Inserido", typeof(int) }, new object[] { 7 }));
+                amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_ENVIADOS", PJBankAmbiente.Tabela("t", new object[] { "p_ID_Inserido", typeof(int) }, new object[] { 90 }));
+
+                new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(true);
+
+                var credencial = amb.Servidor.Credenciais.Single();
+                Assert.Equal("12345678000199", credencial.Value.Dados["cnpj"]);
+                List<Dictionary<string, object>> boletos = credencial.Value.Boletos;
+                Assert.Equal(new[] { "501", "502" }, boletos.Select(b => (string)b["pedido_numero"]));
+                Assert.Equal("150", boletos[0]["valor"]);
+                Assert.Equal(DateTime.Today.AddDays(10).ToString("MM/dd/yyyy"), boletos[0]["vencimento"]);
+                // Consultado depois do registro (QR Code) e gravado com o id único do banco
+                string id501 = (string)boletos[0]["id_unico"];
+                Assert.Contains(amb.Servidor.Requisicoes, r => r == "GET /api/v1/recebimentos/" + credencial.Key + "/transacoes/" + id501);
+                string[] comandos = amb.Banco.Comandos();
+                Assert.Equal(id501, Parametro(comandos.Where(c => c.Contains("@p_recibo=501")), "GLBSP_PJBANK_BOLETOS_ENVIADOS", "@p_id_unico"));
+                Assert.Equal((string)boletos[0]["qrcode"], Parametro(comandos.Where(c => c.Contains("@p_recibo=501")), "GLBSP_PJBANK_BOLETOS_ENVIADOS", "@p_link_qr_code"));
+
+                // O pagador paga o 501 no banco; o 502 é pedido para cancelar
+                string credencialCodif = Parametro(comandos, "Insert Into credenciais_pjbank", "@p_credencial_codif");
+                string chaveCodif = Parametro(comandos, "Insert Into credenciais_pjbank", "@p_chave_codif");
+                Assert.Equal(credencial.Key, SolvaDex.CryptorEngine.Decrypt(credencialCodif, true));
+                amb.Servidor.MarcarPago(credencial.Key, 501, 150m, DateTime.Today);
+                amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_REGISTRAR_LISTA",
+                    PJBankAmbiente.Tabela("Remessas", new object[] { "idRemessa", typeof(int) }),
+                    PJBankAmbiente.Tabela("ContaCorrente", ColunasConta), PJBankAmbiente.Tabela("Recibos", ColunasRecibo));
+                amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_CANCELAR_LISTA", PJBankAmbiente.Tabela("t",
+                    new object[] { "id", typeof(int), "recibo", typeof(int), "credencial_codif", typeof(string), "chave_codif", typeof(string), "id_reserva_jaldatix", typeof(string) },
+                    new object[] { 91, 502, credencialCodif, chaveCodif, "" }));
+                amb.Banco.Resposta("GLBSP_PJBANK_RECIBOS_ABERTO_LISTA",
+                    PJBankAmbiente.Tabela("Credenciais", new object[] { "credencial_codif", typeof(string), "chave_codif", typeof(string) }, new object[] { credencialCodif, chaveCodif }),
+                    PJBankAmbiente.Tabela("Recibos", new object[] { "nossonumero", typeof(int) }, new object[] { int.Parse((string)boletos[0]["nosso_numero"]) }, new object[] { int.Parse((string)boletos[1]["nosso_numero"]) }));
+
+                new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
+
+                Assert.True(boletos[1].ContainsKey("cancelado"));
+                Assert.False(boletos[0].ContainsKey("cancelado"));
+                comandos = amb.Banco.Comandos();
+                string recebimento = comandos.Single(c => c.Contains("GLBSP_PJBANK_BOLETOS_RECEBIMENTO"));
+                Assert.Contains("@p_id_Unico=" + id501, recebimento);
+                Assert.Contains("@p_recibo=501", recebimento);
+                Assert.Contains("@p_valor_pago=150", recebimento);
+                Assert.Contains(comandos, c => c.StartsWith("EXEC GSG_ACOMP_COBRANCA_BANCARIA_ONLINE_CANCELAMENTO_PROC") && c.Contains("@p_Id_Recibo=91") && c.Contains("@p_Confirm_Banco=True"));
+            }
+        }
+    }
+}
