@@ -157,6 +157,17 @@ public partial class PJBankServer : IDisposable
         }
     }
 
+    /// <summary>A digital account that already exists at the bank, with the balance given.</summary>
+    public string[] NovaContaDigital(string cnpj, decimal saldo)
+    {
+        lock (_trava)
+        {
+            string credencial = Hex(), chave = Hex();
+            ContasDigitais[credencial] = new ContaDigital { Chave = chave, Saldo = saldo, Dados = new Dictionary<string, object> { ["cnpj"] = cnpj } };
+            return new[] { credencial, chave };
+        }
+    }
+
     /// <summary>The payer pays the boleto (pedido_numero) on the date given with the amount given.</summary>
     public void MarcarPago(string credencial, int pedidoNumero, decimal valorPago, DateTime data)
     {

@@ -114,5 +114,64 @@ namespace ObteRa.Tests
                 Assert.Contains(comandos, c => c.StartsWith("EXEC GSG_ACOMP_COBRANCA_BANCARIA_ONLINE_CANCELAMENTO_PROC") && c.Contains("@p_Id_Recibo=91") && c.Contains("@p_Confirm_Banco=True"));
             }
         }
+        [Fact]
+        public void Pagamento_enviado_aprovado_e_comprovante_baixado()
+        {
+            using (var amb = new PJBankAmbiente())
+            {
+                string[] conta = amb.Servidor.NovaContaDigital("12345678000199", 1000m);
+                string credencialCodif = SolvaDex.CryptorEngine.Encrypt(conta[0], true), chaveCodif = SolvaDex.CryptorEngine.Encrypt(conta[1], true);
+                string lista = System.IO.Path.Combine(amb.Banco.Pasta, "GLBSP_PJBANK_PAGAMENTOS_LISTA.xml");
+                amb.Banco.Resposta("GLBSP_PJBANK_PAGAMENTOS_LISTA",
+                    PJBankAmbiente.Tabela("Pagamentos", new object[]
+                    {
+                        "id", typeof(int), "nrolancto", typeof(int), "valor", typeof(decimal), "data_pagamento", typeof(DateTime), "vencimento", typeof(DateTime),
+                        "favorecido", typeof(string), "cnpj_favorecido", typeof(string), "historico", typeof(string), "notificacao_imediata", typeof(string),
+                        "tipo_pagto", typeof(string), "tipo_chave_pix", typeof(string), "chave_pix", typeof(string), "credencial_codif", typeof(string),
+                        "chave_codif", typeof(string), "id_operacao", typeof(string)
+                    }, new object[] { 7, 3301, 250.75m, DateTime.Today, DateTime.Today, "Limpeza Ltda", "98765432000110", "Servico de limpeza - dezembro", "True",
+                                      "P", "03", "limpeza@exemplo.com.br", credencialCodif, chaveCodif, "" }),
+                    PJBankAmbiente.Tabela("Documentos", new object[] { "nrolancto", typeof(int) }));
+                // O procedimento deixa de listar o pagamento quando ele é enviado
+                amb.Servidor.AoAtender = r => { if (r.StartsWith("POST") && r.EndsWith("/transacoes")) System.IO.File.Delete(lista); };
+
+                new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
+
+                var pagamento = amb.Servidor.Pagamentos.Single();
+                Assert.Equal(conta[0], pagamento.Value.Credencial);
+                Assert.Equal("250.75", pagamento.Value.Dados["valor"]);
+                Assert.Equal("limpeza@exemplo.com.br", pagamento.Value.Dados["pix_chave"]);
+                Assert.Equal("3301", pagamento.Value.Dados["identificador"]);
+                Assert.Equal(pagamento.Key, Parametro(amb.Banco.Comandos(), "GLBSP_PJBANK_PAGAMENTOS_ENVIADOS", "@p_id_processo"));
+
+                // Aprovado no banco: a consulta grava a nova situação e o comprovante é baixado para a tabela do lançamento
+                amb.Servidor.AprovarPagamento(pagamento.Key);
+                amb.Banco.Resposta("Sgpagamentos_Online_Lancamentos", PJBankAmbiente.Tabela("t", new object[]
+                    { "id", typeof(int), "id_processo", typeof(string), "msg_ocorrencia", typeof(string), "credencial_codif", typeof(string), "chave_codif", typeof(string) },
+                    new object[] { 7, pagamento.Key, "Pagamento aguardando aprovação", credencialCodif, chaveCodif }));
+                amb.Banco.Resposta("GLBSP_PJBANK_VINCULA_COMPROVANTES", PJBankAmbiente.Tabela("t", new object[]
+                    {
+                        "id_processo", typeof(string), "credencial_codif", typeof(string), "chave_codif", typeof(string), "comprovante_ficha", typeof(string),
+                        "Id_Lcto", typeof(int), "usuario", typeof(string), "nro_copia", typeof(int), "Id_Catalogo", typeof(int), "Id_Docto", typeof(int)
+                    }, new object[] { pagamento.Key, credencialCodif, chaveCodif, "0", 3301, "teste", 1, 0, 0 }));
+
+                new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
+
+                string[] comandos = amb.Banco.Comandos();
+                Assert.Contains(comandos, c => c.Contains("Update Sgpagamentos_Online_Lancamentos Set msg_ocorrencia") && c.Contains("@p_Msg=Pagamento efetivado"));
+                string comprovante = comandos.Single(c => c.Contains("Insert Into Sgpagamentos_Online_Comprovantes"));
+                Assert.Contains("@p_idLanctoOnline=3301", comprovante);
+                Assert.Contains("@p_nome_arquivo=comprovante_" + pagamento.Key + ".pdf", comprovante);
+                string pdf = System.Text.Encoding.GetEncoding(28591).GetString(Hex(Parametro(new[] { comprovante }, "Insert", "@p_arquivo")));
+                Assert.StartsWith("%PDF", pdf);
+                Assert.Contains("Limpeza Ltda", pdf);
+            }
+        }
+
+        private static byte[] Hex(string valor)
+        {
+            string h = valor.Substring(2);
+            return Enumerable.Range(0, h.Length / 2).Select(i => Convert.ToByte(h.Substring(i * 2, 2), 16)).ToArray();
+        }
     }
 }
