@@ -168,6 +168,13 @@ public partial class PJBankServer : IDisposable
         }
     }
 
+    /// <summary>A transfer received into the digital account.</summary>
+    public void Depositar(string credencial, decimal valor)
+    {
+        lock (_trava)
+            ContasDigitais[credencial].Saldo += valor;
+    }
+
     /// <summary>The payer pays the boleto (pedido_numero) on the date given with the amount given.</summary>
     public void MarcarPago(string credencial, int pedidoNumero, decimal valorPago, DateTime data)
     {

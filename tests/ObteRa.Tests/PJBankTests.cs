@@ -168,6 +168,88 @@ namespace ObteRa.Tests
             }
         }
 
+        [Fact]
+        public void Conta_digital_e_conta_rendimento_criadas_e_consultadas()
+        {
+            using (var amb = new PJBankAmbiente())
+            {
+                object[] colDocs = { "id", typeof(int), "documento", typeof(byte[]), "credencial_codif", typeof(string), "chave_codif", typeof(string), "tipo_doc", typeof(string), "nome_doc", typeof(string) };
+                object[] colAdms = { "id", typeof(int), "excluir", typeof(int), "email", typeof(string), "credencial_codif", typeof(string), "chave_codif", typeof(string) };
+                object[] colContas =
+                {
+                    "id", typeof(int), "nome_empresa", typeof(string), "nome_condo", typeof(string), "administradora", typeof(string), "cnpj", typeof(string),
+                    "cep", typeof(string), "endereco", typeof(string), "numero", typeof(string), "bairro", typeof(string), "complemento", typeof(string),
+                    "cidade", typeof(string), "estado", typeof(string), "ddd", typeof(string), "telefone", typeof(string), "email", typeof(string),
+                    "credencial_codif", typeof(string), "chave_codif", typeof(string)
+                };
+                amb.Banco.Resposta("GLBSP_PJBANK_CONTAS_DIGITAIS_LISTA",
+                    PJBankAmbiente.Tabela("ContasDigitais", colContas, new object[]
+                    {
+                        5, "Condominio Jardim", "", "False", "12345678000199", "01001-000", "Rua A", "10", "Centro", "", "Sao Paulo", "SP", "11", "30303030",
+                        "sindico@exemplo.com.br", "", ""
+                    }),
+                    PJBankAmbiente.Tabela("Documentos", colDocs), PJBankAmbiente.Tabela("Admins", colAdms));
+
+                // 1ª passada: a conta digital é aberta no banco e a credencial gravada (cifrada) na conta 5
+                new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
+
+                var digital = amb.Servidor.ContasDigitais.Single();
+                Assert.Equal("Condominio Jardim", digital.Value.Dados["nome_empresa"]);
+                Assert.Equal("1311", digital.Value.Dados["agencia"]);
+                string[] comandos = amb.Banco.Comandos();
+                string credencialCodif = Parametro(comandos, "Set credencial_codif = @p_credencial_codif", "@p_credencial_codif");
+                string chaveCodif = Parametro(comandos, "Set credencial_codif = @p_credencial_codif", "@p_chave_codif");
+                Assert.Equal(digital.Key, SolvaDex.CryptorEngine.Decrypt(credencialCodif, true));
+                Assert.Equal(digital.Value.Chave, SolvaDex.CryptorEngine.Decrypt(chaveCodif, true));
+
+                // 2ª passada: a conta digital é consultada; a conta rendimento pedida para ela é aberta
+                amb.Banco.Resposta("GLBSP_PJBANK_CONTAS_DIGITAIS_LISTA", PJBankAmbiente.Tabela("ContasDigitais", colContas),
+                    PJBankAmbiente.Tabela("Documentos", colDocs), PJBankAmbiente.Tabela("Admins", colAdms));
+                amb.Banco.Resposta("atbconta_pjbank", PJBankAmbiente.Tabela("t", new object[]
+                    {
+                        "id", typeof(int), "credencial", typeof(string), "chave", typeof(string), "chave_webhook", typeof(string), "credencial_codif", typeof(string),
+                        "chave_codif", typeof(string), "cod_banco", typeof(int)
+                    }, new object[] { 5, "", "", "", credencialCodif, chaveCodif, 0 }));
+                amb.Banco.Resposta("Atbconta_Pjbank_Rendimento", PJBankAmbiente.Tabela("t", new object[]
+                    { "id", typeof(int), "id_cta_digital", typeof(int), "nome", typeof(string), "cnpj", typeof(string), "credencial_codif", typeof(string) },
+                    new object[] { 8, 5, "Reserva de obras", "12345678000199", credencialCodif }));
+
+                new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
+
+                comandos = amb.Banco.Comandos();
+                string status = comandos.Last(c => c.Contains("Set cod_banco = @p_banco"));
+                Assert.Contains("@p_Id=5", status);
+                Assert.Contains("@p_banco=301", status);
+                Assert.Contains("@p_conta_corrente=" + digital.Value.Dados["conta"], status);
+                var rendimento = amb.Servidor.ContasRendimento.Single();
+                Assert.Equal(digital.Key, rendimento.Value.ContaDigital);
+                Assert.Equal("Reserva de obras", rendimento.Value.Dados["nome"]);
+                string credRendCodif = Parametro(comandos, "Update Atbconta_Pjbank_Rendimento Set credencial = @p_Credencial", "@p_Credencial");
+                Assert.Equal(rendimento.Key, SolvaDex.CryptorEngine.Decrypt(credRendCodif, true));
+
+                // 3ª passada: a conta digital recebe 1.000,00; um aporte de 100,00 é enviado e o saldo da conta rendimento é consultado
+                amb.Servidor.Depositar(digital.Key, 1000m);
+                amb.Banco.Resposta("Atbconta_Pjbank_Rend_Lctos", PJBankAmbiente.Tabela("t", new object[]
+                    {
+                        "id", typeof(int), "valor", typeof(decimal), "operacao", typeof(string), "email_solicitante", typeof(string),
+                        "credencial_cta_digital", typeof(string), "credencial_cta_rend", typeof(string)
+                    }, new object[] { 1, 100m, "A", "sindico@exemplo.com.br", credencialCodif, credRendCodif }));
+                amb.Banco.Resposta("Atbconta_Pjbank_Rendimento", PJBankAmbiente.Tabela("t", new object[]
+                    { "id", typeof(int), "credencial_cta_digital", typeof(string), "credencial_cta_rend", typeof(string) },
+                    new object[] { 8, credencialCodif, credRendCodif }));
+
+                new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
+
+                Assert.Equal(100m, rendimento.Value.Saldo);
+                Assert.Equal(900m, digital.Value.Saldo);
+                comandos = amb.Banco.Comandos();
+                Assert.Contains(comandos, c => c.Contains("Update Atbconta_Pjbank_Rend_Lctos Set id_operacao") && c.Contains("@p_Id=1"));
+                string saldo = comandos.Last(c => c.Contains("Update atbconta_pjbank_rendimento Set saldo"));
+                Assert.Contains("@p_Saldo=100", saldo);
+                Assert.Contains("@p_Id_Cta_Rend=8", saldo);
+            }
+        }
+
         private static byte[] Hex(string valor)
         {
             string h = valor.Substring(2);
