@@ -1,0 +1,137 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using SyraNor;
+using Telmerix.Tests;
+using Xunit;
+
+namespace SyraNor.Tests
+{
+    // S1: the SyraNor helpers the screens use.
+    public class SyraNorTests
+    {
+        private static void Conectar(SoapLocal ws)
+        {
+            Parametros.Path_AdministracaoWeb = ws.Url;
+            Parametros.Usuario = "joao";
+            Parametros.Senha = "segredo";
+            Parametros.ApplicationName = "SIGADM";
+            Parametros.IdentifCliente = "cliente01";
+        }
+
+        [Fact]
+        public void Extenso_Valor_escreve_o_valor_por_extenso()
+        {
+            var u = new Utility();
+            Assert.Equal("Um Mil, Duzentos e Trinta e Quatro Reais e Cinquenta e Seis Centavos", u.Extenso_Valor(1234.56M));
+            Assert.Equal("Um Real e Um Centavo", u.Extenso_Valor(1.01M));
+            Assert.ThrowsAny<Exception>(() => u.Extenso_Valor(0M));
+        }
+
+        [Fact]
+        public void ValidarCpfCnpj_confere_os_digitos_pelo_tipo_de_pessoa()
+        {
+            var u = new Utility();
+            Assert.True(u.ValidarCpfCnpj("529.982.247-25", 'F'));
+            Assert.False(u.ValidarCpfCnpj("529.982.247-24", 'F'));
+            Assert.False(u.ValidarCpfCnpj("111.111.111-11", 'F'));
+            Assert.True(u.ValidarCpfCnpj("11.222.333/0001-81", 'J'));
+            Assert.False(u.ValidarCpfCnpj("11.222.333/0001-80", 'J'));
+            Assert.False(u.ValidarCpfCnpj("11.222.333/0001-81", 'X'));
+            Assert.True(u.ValidarCpfCnpj("11222333000181"));
+        }
+
+        [Fact]
+        public void Licenca_sem_parametros_recusa_todos_os_modulos()
+        {
+            using (var ws = new SoapLocal())
+            {
+                Conectar(ws);
+                ws.Responder("ListaParametrosValor", p => new object[0]);
+
+                var licenca = new Licenca(85);
+                licenca.LeLicenca();
+
+                SoapLocal.Pedido pedido = ws.Pedidos.Single();
+                Assert.Equal("/wsTalsaRia.asmx", pedido.Caminho);
+                Assert.Equal("85", pedido.Parametro("Sistema"));
+                Assert.Contains("'TELMERIX8510'", pedido.Parametro("Chave"));
+                Assert.Equal("cliente01", pedido.Parametro("identifCliente"));
+                Assert.False(licenca.Condominioweb);
+                Assert.False(licenca.Imovelweb);
+                Assert.False(licenca.Gominio);
+                Assert.Equal("", licenca.LicenciadoPara);
+            }
+        }
+
+        [Fact]
+        public void GoLOG_Gravar_envia_o_registro_ao_wsTalsaRia()
+        {
+            using (var ws = new SoapLocal())
+            {
+                Conectar(ws);
+                ws.Responder("GravarLog", p => 7);
+
+                int id = new GoLOG().Gravar(true, 50, "joao", "ADM@ModeloCheque", 'U', "<b>antes</b>", "depois");
+
+                Assert.Equal(7, id);
+                SoapLocal.Pedido pedido = ws.Pedidos.Single();
+                Assert.Equal("GravarLog", pedido.Operacao);
+                Assert.Equal("50", pedido.Parametro("Sistema"));
+                Assert.Equal("ADM@ModeloCheque", pedido.Parametro("Funcao"));
+                Assert.Equal(((int)'U').ToString(), pedido.Parametro("Operacao"));
+                Assert.Equal("depois", pedido.Parametro("Valor_atual"));
+                Assert.Equal("joao", pedido.Autenticacao("Usuario"));
+                Assert.NotEqual("segredo", pedido.Autenticacao("Senha"));
+                Assert.Equal("SIGADM", pedido.Autenticacao("ApplicationName"));
+            }
+        }
+
+        [Fact]
+        public void PegaUrlSAAS_resolve_o_endereco_do_cliente_pela_api()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            string host = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            string corpo = null, autorizacao = null;
+            using (var http = new HttpListener())
+            {
+                http.Prefixes.Add(host + "/");
+                http.Start();
+                var t = new Thread(() =>
+                {
+                    for (int i = 0; i < 2; i++)
+                    {
+                        HttpListenerContext ctx = http.GetContext();
+                        string resposta;
+                        if (ctx.Request.HttpMethod == "GET" && ctx.Request.Url.AbsolutePath == "/saas/cliente01/Api/urlwebapi")
+                            resposta = "{\"hostwebapi\":\"" + host + "/webapi\"}";
+                        else
+                        {
+                            autorizacao = ctx.Request.Headers["Authorization"];
+                            corpo = new System.IO.StreamReader(ctx.Request.InputStream).ReadToEnd();
+                            resposta = ctx.Request.Url.AbsolutePath == "/webapi/cliente/connectioninfo"
+                                ? "{\"code\":1,\"name\":\"Cliente 01\",\"urladm\":\"http://adm.local/cliente01/\"}" : "{}";
+                        }
+                        byte[] b = Encoding.UTF8.GetBytes(resposta);
+                        ctx.Response.ContentType = "application/json";
+                        ctx.Response.OutputStream.Write(b, 0, b.Length);
+                        ctx.Response.Close();
+                    }
+                }) { IsBackground = true };
+                t.Start();
+
+                string url = Utility.PegaUrlSAAS(host + "/saas/cliente01");
+
+                Assert.Equal("http://adm.local/cliente01/", url);
+                Assert.Equal("GOSOFTINFORMATICA", autorizacao);
+                Assert.Contains("identifCliente=cliente01", corpo);
+            }
+        }
+    }
+}
