@@ -1,6 +1,5 @@
 using SolvaDex;
 using GoPJBank;
-using GoUI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SIGADMProcessos_SyvaVia;
@@ -13,6 +12,7 @@ using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Web;
 using System.Web.Script.Serialization;
+using SyvaVia;
 
 /// <summary>
 /// Descrição resumida de PJBank

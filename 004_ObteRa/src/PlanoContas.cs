@@ -1,10 +1,10 @@
 using System;
-using GoExceptions;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using DALTelmerix;
+using SyvaVia;
 
 /// <summary>
 /// Data access for account plans and their accounts. Each call opens its own csDALTelmerix and

@@ -6,8 +6,8 @@ using System.Data.Common;
 using System.IO;
 using BancosTelmerix;
 using DALTelmerix;
-using SchemaTelmerix;
 using Stimulsoft.Report; 
+using SyvaVia;
 
 namespace ObteRaProcess
 {

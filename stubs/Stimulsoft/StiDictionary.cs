@@ -1,0 +1,31 @@
+// Stand-in for Stimulsoft Reports.Net: dictionary members used by SyvaVia (the dictionary itself is in
+// StiReport.SyraNor.cs).
+using System.Linq;
+
+namespace Stimulsoft.Report.Dictionary
+{
+    public partial class StiDictionary
+    {
+        /// <summary>
+        /// Binds the registered data to the dictionary. The stand-in binds it at Render (the first
+        /// registered table serves when no data source of the template matches), so nothing is left
+        /// to do here.
+        /// </summary>
+        public void Synchronize()
+        {
+        }
+    }
+
+    public partial class StiVariablesCollection
+    {
+        public bool Contains(string name)
+        {
+            return this[name] != null;
+        }
+
+        public int Count
+        {
+            get { return this.Cast<StiVariable>().Count(); }
+        }
+    }
+}
