@@ -61,7 +61,7 @@ namespace SyraNor.wsReports {
         /// <remarks/>
         [System.Web.Services.Protocols.SoapHeaderAttribute("AutenticaWsValue")]
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/Reports_Variaveis_Operacao", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public int Reports_Variaveis_Operacao(char tp, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> id, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> idReport, string nome, string valorPadrao, string descricao, string tipo, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<bool> obrigatorio, byte[] report, string tituloReport, string versaoReport, string identifCliente) {
+        public int Reports_Variaveis_Operacao(char tp, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> id, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> idReport, string nome, string valorPadrao, string descricao, string tipo, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<bool> obrigatorio, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] report, string tituloReport, string versaoReport, string identifCliente) {
             object[] results = this.Invoke("Reports_Variaveis_Operacao", new object[] {
                         tp,
                         id,
@@ -101,7 +101,7 @@ namespace SyraNor.wsReports {
         /// <remarks/>
         [System.Web.Services.Protocols.SoapHeaderAttribute("AutenticaWsValue")]
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/Reports_Operacao", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public int Reports_Operacao(char tp, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> id, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> sistema, string classe, string titulo, string chave, byte[] Valor, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<bool> padrao, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> versao, string identifCliente) {
+        public int Reports_Operacao(char tp, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> id, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> sistema, string classe, string titulo, string chave, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] Valor, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<bool> padrao, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> versao, string identifCliente) {
             object[] results = this.Invoke("Reports_Operacao", new object[] {
                         tp,
                         id,

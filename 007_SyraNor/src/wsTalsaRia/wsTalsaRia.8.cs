@@ -137,7 +137,7 @@ namespace SyraNor.wsTalsaRia {
         /// <remarks/>
         [System.Web.Services.Protocols.SoapHeaderAttribute("AutenticaWsValue")]
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/Inserir_Documento_Catalogo", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public void Inserir_Documento_Catalogo(string usuario, int sistema, decimal id_catalogo, string NomeArquivo, byte[] documento, string Extensao, int Sequencia, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<decimal> id_docto, bool regravar, string nomeOriginal, string identifCliente) {
+        public void Inserir_Documento_Catalogo(string usuario, int sistema, decimal id_catalogo, string NomeArquivo, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] documento, string Extensao, int Sequencia, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<decimal> id_docto, bool regravar, string nomeOriginal, string identifCliente) {
             this.Invoke("Inserir_Documento_Catalogo", new object[] {
                         usuario,
                         sistema,
@@ -212,7 +212,7 @@ namespace SyraNor.wsTalsaRia {
         /// <remarks/>
         [System.Web.Services.Protocols.SoapHeaderAttribute("AutenticaWsValue")]
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/LotesRps_Operacao", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public int LotesRps_Operacao(string tp, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> id, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> empresa, string protocolo, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> lote, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> situacao, string descricao, byte[] ArqXML, string Lista_Rps, string identifCliente, string usuario) {
+        public int LotesRps_Operacao(string tp, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> id, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> empresa, string protocolo, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> lote, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> situacao, string descricao, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] ArqXML, string Lista_Rps, string identifCliente, string usuario) {
             object[] results = this.Invoke("LotesRps_Operacao", new object[] {
                         tp,
                         id,
