@@ -21,7 +21,10 @@ namespace SqlServer
             set { _connectionString = value ?? string.Empty; }
         }
 
-        /// <summary>Folder from "Data Source=" (or "Server=").</summary>
+        /// <summary>
+        /// Folder from "Data Source=" (or "Server="); "|DataDirectory|" is the application domain's
+        /// DataDirectory, as with SqlClient's file names.
+        /// </summary>
         public string Pasta
         {
             get
@@ -29,7 +32,7 @@ namespace SqlServer
                 var builder = new DbConnectionStringBuilder { ConnectionString = _connectionString };
                 object valor;
                 if (builder.TryGetValue("Data Source", out valor) || builder.TryGetValue("Server", out valor))
-                    return Convert.ToString(valor);
+                    return Convert.ToString(valor).Replace("|DataDirectory|", Convert.ToString(AppDomain.CurrentDomain.GetData("DataDirectory")));
                 return string.Empty;
             }
         }

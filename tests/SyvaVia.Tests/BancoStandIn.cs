@@ -15,6 +15,8 @@ namespace SyvaVia.Tests
             SqlServer.SqlServerFactory.Registrar();
             Pasta = Path.Combine(Path.GetTempPath(), "syvavia_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Pasta);
+            // The product's default connection (ConnectionStrings StringConexao in App.config) points here.
+            AppDomain.CurrentDomain.SetData("DataDirectory", Pasta);
         }
 
         /// <summary>Grava &lt;nome&gt;.xml com uma tabela (colunas e linhas dadas).</summary>
@@ -25,8 +27,15 @@ namespace SyvaVia.Tests
                 tabela.Columns.Add(c, typeof(string));
             foreach (object[] l in linhas)
                 tabela.Rows.Add(l);
+            Resposta(nome, tabela);
+        }
+
+        /// <summary>Grava &lt;nome&gt;.xml com as tabelas dadas (DataSet XML com esquema).</summary>
+        public void Resposta(string nome, params DataTable[] tabelas)
+        {
             var ds = new DataSet("NewDataSet");
-            ds.Tables.Add(tabela);
+            foreach (DataTable t in tabelas)
+                ds.Tables.Add(t);
             ds.WriteXml(Path.Combine(Pasta, nome + ".xml"), XmlWriteMode.WriteSchema);
         }
 

@@ -1,0 +1,81 @@
+using System;
+using System.Data;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace SyvaVia.Tests
+{
+    // F6: fila de solicitações e o seu executor: um Processo (Perfil) gravado na fila e executado
+    // pelo SolicitacaoProcess (PerfilProcess), que gera o PDF compactado.
+    public class SolicitacaoProcessTests
+    {
+        [Fact]
+        public void Perfil_na_fila_e_executado_pelo_SolicitacaoProcess_e_gera_o_pdf_compactado()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                var funcoes = new DataTable("table");
+                funcoes.Columns.Add("executa", typeof(int));
+                funcoes.Columns.Add("nivel", typeof(int));
+                funcoes.Columns.Add("titulo", typeof(string));
+                funcoes.Rows.Add(1, 0, "Cadastros");
+                funcoes.Rows.Add(1, 1, "Condominios");
+                funcoes.Rows.Add(0, 1, "Bloqueada");
+                var usuarios = new DataTable("table1");
+                usuarios.Columns.Add("login", typeof(string));
+                usuarios.Rows.Add("maria");
+                banco.Resposta("FOLSP_FUNCOESPERFIL_LISTA", funcoes, usuarios);
+
+                // Grava as solicitações como a página de relatório faz: o objeto serializado.
+                // Com mais de uma solicitação cada relatório vai para um PDF, e os PDFs para um zip.
+                var fila = new DataTable("table");
+                fila.Columns.Add("objeto", typeof(byte[]));
+                fila.Columns.Add("id", typeof(int));
+                fila.Columns.Add("GOMINIO", typeof(bool));
+                foreach (int idPerfil in new[] { 7, 8 })
+                {
+                    var perfil = new Perfil(idPerfil, 85, "Sindicos");
+                    new Solicitacao().Solicitacao_Operacao("I", null, "maria", "PerfilProcess", Serializa.SerializaObjeto(perfil), false, "");
+
+                    // A fila do stand-in devolve o objeto gravado (lido do commands.log).
+                    string insercao = banco.Comandos().Last(c => c.StartsWith("EXEC FOLSP_solicitacao_Operacao | @p_Tp=I"));
+                    string hex = insercao.Split('|').Select(p => p.Trim()).Single(p => p.StartsWith("@p_OBJETO=0x")).Substring("@p_OBJETO=0x".Length);
+                    byte[] objeto = Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
+                    fila.Rows.Add(objeto, 40 + idPerfil, false);
+                }
+                banco.Resposta("FOLSP_SolicitacaoObj_lista", fila);
+
+                Directory.CreateDirectory(Path.Combine(banco.Pasta, "temp"));
+                var processo = new SolicitacaoProcess("maria", "PerfilProcess", banco.Pasta + "/");
+                processo.NaoGerarLOG = true; // o log de execução lê o usuário logado (Membership)
+                processo.LeSolicitacoes();
+                processo.ProcessaLista();
+
+                string zip = Path.Combine(banco.Pasta, "temp", processo.ArquivoZipGerado);
+                using (ZipArchive arquivo = ZipFile.OpenRead(zip))
+                {
+                    Assert.NotEmpty(arquivo.Entries);
+                    foreach (ZipArchiveEntry pdf in arquivo.Entries)
+                    {
+                        Assert.StartsWith("Perfil-", pdf.Name);
+                        string conteudo;
+                        using (var leitor = new StreamReader(pdf.Open(), Encoding.GetEncoding(1252)))
+                            conteudo = leitor.ReadToEnd();
+                        Assert.StartsWith("%PDF", conteudo);
+                        Assert.Contains("( +  Cadastros) Tj", conteudo);
+                        Assert.Contains(" -  Condominios) Tj", conteudo);
+                        Assert.DoesNotContain("Bloqueada", conteudo);
+                    }
+                }
+                string[] comandos = banco.Comandos();
+                Assert.Contains("EXEC FOLSP_FUNCOESPERFIL_LISTA | @P_SISTEMA=85 | @P_PERFILID=7", comandos);
+                Assert.Contains("EXEC FOLSP_FUNCOESPERFIL_LISTA | @P_SISTEMA=85 | @P_PERFILID=8", comandos);
+                Assert.Contains(comandos, c => c.StartsWith("EXEC FOLSP_solicitacao_Operacao | @p_Tp=D | @p_ID=47"));
+                Assert.Contains(comandos, c => c.StartsWith("EXEC FOLSP_solicitacao_Operacao | @p_Tp=D | @p_ID=48"));
+            }
+        }
+    }
+}
