@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Specialized;
 using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -20,24 +18,25 @@ namespace ObteRa.Tests
         public string Pasta { get; }
         public string StringConexao => "Data Source=" + Pasta;
 
-        public Ambiente(int codigoSistema = 85)
+        public Ambiente()
         {
-            SqlServer.SqlServerFactory.Registrar();
-            Pasta = Path.Combine(Path.GetTempPath(), "obtera_" + Guid.NewGuid().ToString("N"));
+            // A pasta é a da configuração (App.config): lida uma só vez pelo processo.
+            Pasta = ConfigurationManager.AppSettings["StringConexao"].Substring("Data Source=".Length);
+            if (Directory.Exists(Pasta))
+                Directory.Delete(Pasta, true);
             Directory.CreateDirectory(Pasta);
-            Configurar("Provider", "System.Data.SqlClient");
-            Configurar("ManterConexao", "false");
-            Configurar("StringConexao", StringConexao);
-            Configurar("CodigoSistema", codigoSistema.ToString());
+            SqlServer.SqlServerFactory.Registrar();
         }
 
-        /// <summary>Altera uma configuração (AppSettings) do processo de teste.</summary>
-        public static void Configurar(string chave, string valor)
+        /// <summary>Parâmetros do sistema (xxxSP_PARAMSISTEMA_VALOR_LISTA): chave, valor.</summary>
+        public void Parametros(string sigla, params string[] chaveValor)
         {
-            NameValueCollection settings = ConfigurationManager.AppSettings;
-            PropertyInfo somenteLeitura = typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
-            somenteLeitura.SetValue(settings, false, null);
-            settings.Set(chave, valor);
+            var t = new System.Data.DataTable("t");
+            t.Columns.Add("chave");
+            t.Columns.Add("valor");
+            for (int i = 0; i < chaveValor.Length; i += 2)
+                t.Rows.Add(chaveValor[i], chaveValor[i + 1]);
+            Resposta(sigla + "SP_PARAMSISTEMA_VALOR_LISTA", t);
         }
 
         /// <summary>Grava a resposta (DataSet XML com esquema) de uma procedure ou tabela.</summary>
