@@ -177,11 +177,7 @@ namespace SyvaVia
         public static string Retorna_StringConexao()
         {
             if (AplicacaoNuvem())
-            {
-                string conexao = null;
-                StringConexaoNuvem(ref conexao);
-                return conexao;
-            }
+                return DadosLicenca.StringConexao;
             var cs = ConfigurationManager.ConnectionStrings["StringConexao"];
             return cs != null ? cs.ConnectionString : ConfigurationManager.AppSettings["StringConexao"];
         }
@@ -311,18 +307,13 @@ namespace SyvaVia
         {
             if (!AplicacaoNuvem() || string.IsNullOrEmpty(url))
                 return url;
-            string identif = null;
-            IdentifClienteNuvem(ref identif);
+            string identif = DadosLicenca.IdentifCliente;
             if (string.IsNullOrEmpty(identif))
                 return url;
             return url + (url.Contains("?") ? "&" : "?") + "identifcliente=" + HttpUtility.UrlEncode(identif);
         }
 
         #endregion
-
-        // Dados da licença do cliente na nuvem (DadosLicenca), em BaseUtility.Nuvem.cs.
-        static partial void StringConexaoNuvem(ref string conexao);
-        static partial void IdentifClienteNuvem(ref string identif);
 
         #region Arquivos
 

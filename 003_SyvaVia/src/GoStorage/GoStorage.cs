@@ -1,4 +1,0 @@
-// Namespace GoStorage: configuration and providers of the document storage (ControleArmazenamento).
-namespace GoStorage
-{
-}
