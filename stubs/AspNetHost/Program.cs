@@ -1,2 +1,30 @@
-// Stand-in entry point; filled in by the part that needs it.
-internal static class Program { private static int Main(string[] args) { return 0; } }
+// Stand-in for IIS (plain stand-in, see shared/design.md §2): serves an ASP.NET application folder
+// (pages, .asmx services, handlers of its web.config) on 127.0.0.1. The application domain is made by
+// System.Web.Hosting.ApplicationHost.CreateApplicationHost; the HttpListener runs inside it and hands
+// each request to HttpRuntime through ListenerWorkerRequest.
+// Usage: mono AspNetHost.exe <application folder> [port] ; prints the base URL, stops on Enter/EOF.
+using System;
+using System.IO;
+
+namespace AspNetHost
+{
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            if (args.Length < 1)
+            {
+                Console.Error.WriteLine("usage: AspNetHost.exe <application folder> [port]");
+                return 2;
+            }
+            int porta = args.Length > 1 ? int.Parse(args[1]) : 0;
+            using (AspNetServer servidor = AspNetServer.Start(Path.GetFullPath(args[0]), porta))
+            {
+                Console.WriteLine(servidor.Url);
+                Console.Out.Flush();
+                Console.In.ReadLine();
+            }
+            return 0;
+        }
+    }
+}

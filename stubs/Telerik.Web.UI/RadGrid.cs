@@ -90,8 +90,6 @@ namespace Telerik.Web.UI
 
         protected override void OnPreRender(EventArgs e)
         {
-            if (_masterTableView.NoRecordsTemplate != null && EmptyDataTemplate == null)
-                EmptyDataTemplate = _masterTableView.NoRecordsTemplate;
             base.PagerSettings.Visible = true;
             base.PagerSettings.Position = _masterTableView.PagerStyle.Position == GridPagerPosition.TopAndBottom ? PagerPosition.TopAndBottom
                 : _masterTableView.PagerStyle.Position == GridPagerPosition.Top ? PagerPosition.Top : PagerPosition.Bottom;
@@ -113,7 +111,12 @@ namespace Telerik.Web.UI
             RowIndicatorColumn = new GridRowIndicatorColumn();
         }
 
-        public ITemplate NoRecordsTemplate { get; set; }
+        /// <summary>Shown when the grid has no rows (the GridView's empty-data template).</summary>
+        public ITemplate NoRecordsTemplate
+        {
+            get { return _grid.EmptyDataTemplate; }
+            set { _grid.EmptyDataTemplate = value; }
+        }
         public GridColumn ExpandCollapseColumn { get; private set; }
         public GridColumn RowIndicatorColumn { get; private set; }
         public GridPagerStyle PagerStyle { get; private set; }
