@@ -1,0 +1,26 @@
+-- Atualiza a situação, a exceção, o início e o agendamento de uma tarefa (parâmetros nulos mantêm o valor atual).
+UPDATE ProcSegPlano
+   SET situacao = @p_status,
+       excecao = @p_Excecao,
+       iniciar_em = ISNULL(@p_iniciarEm, iniciar_em),
+       inicio = CASE WHEN @p_status = 1 THEN GETDATE() ELSE inicio END,
+       fim = CASE WHEN @p_status IN (2, 3) THEN GETDATE() ELSE fim END,
+       ag_agendamento = ISNULL(@p_agendamento, ag_agendamento),
+       ag_habilitado = ISNULL(@p_ag_habilitado, ag_habilitado),
+       ag_expira_em = ISNULL(@p_ag_expira_em, ag_expira_em),
+       ag_domingo = ISNULL(@p_ag_domingo, ag_domingo),
+       ag_segunda = ISNULL(@p_ag_segunda, ag_segunda),
+       ag_terca = ISNULL(@p_ag_terca, ag_terca),
+       ag_quarta = ISNULL(@p_ag_quarta, ag_quarta),
+       ag_quinta = ISNULL(@p_ag_quinta, ag_quinta),
+       ag_sexta = ISNULL(@p_ag_sexta, ag_sexta),
+       ag_sabado = ISNULL(@p_ag_sabado, ag_sabado),
+       ag_repetir = ISNULL(@p_ag_repetir, ag_repetir),
+       ag_meses = ISNULL(@p_ag_meses, ag_meses),
+       ag_dias = ISNULL(@p_ag_dias, ag_dias),
+       objeto = ISNULL(@p_objeto, objeto),
+       ag_identificacao = ISNULL(@p_ag_identificacao, ag_identificacao),
+       ag_descricao = ISNULL(@p_ag_descricao, ag_descricao),
+       id_processo_win = ISNULL(@p_id_processo_win, id_processo_win),
+       inicio_processo_win = ISNULL(@p_inicio_processo_win, inicio_processo_win)
+ WHERE id_ProcSegPlano = @p_id;

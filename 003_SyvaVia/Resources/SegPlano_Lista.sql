@@ -1,0 +1,2 @@
+-- Uma tarefa.
+SELECT * FROM ProcSegPlano (nolock) WHERE id_ProcSegPlano = @p_id;
