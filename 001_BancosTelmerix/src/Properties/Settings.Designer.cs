@@ -23,11 +23,11 @@ namespace BancosTelmerix.Properties {
         }
         
         // The services' addresses come from the account row (url_servico, url_registro), which
-        // the callers set on the proxy before every call; no default address is kept here.
+        // the callers set on the proxy before every call; the defaults point at this machine.
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/santander/cobranca")]
         public string BancosTelmerix_Santander_YMB_Cobranca_CobrancaV2EndpointService {
             get {
                 return ((string)(this["BancosTelmerix_Santander_YMB_Cobranca_CobrancaV2EndpointService"]));
@@ -37,7 +37,7 @@ namespace BancosTelmerix.Properties {
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/santander/ticket")]
         public string BancosTelmerix_Santander_DBL_Ticket_TicketEndpointService {
             get {
                 return ((string)(this["BancosTelmerix_Santander_DBL_Ticket_TicketEndpointService"]));
