@@ -10,9 +10,11 @@ namespace BancosTelmerix
     /// The pieces of Daycoval that its collection and direct-debit readers (Daycoval.5) call:
     /// the 400-position return checks and the totalling/rejection helpers, as in Itau (Daycoval's
     /// readers are Itau's). Daycoval keeps no description table for collection occurrences, so
-    /// those codes are written the way Itau writes a code it does not know.
+    /// those codes are written the way Itau writes a code it does not know. Bancos offers Daycoval
+    /// for collection remittances, but no remittance layout of it is here: IRemessaCobranca follows
+    /// the library's convention for unsupported members.
     /// </summary>
-    public partial class Daycoval : IBancos
+    public partial class Daycoval : IBancos, IRemessaCobranca
     {
         #region Retorno Cobrança CNAB 400
 
@@ -176,6 +178,10 @@ namespace BancosTelmerix
         public DateTime Retorna_DataArquivo_Arq_Retorno(string linhaHeader) => throw new NotSupportedException();
 
         public bool Valida_Ret_Pagto_Eletronico(Stream oArquivo) => throw new NotSupportedException();
+
+        public StringBuilder Gerar_Remessa_Cobranca(ref DataSet Movimento, int id_Remessa) => throw new NotSupportedException();
+
+        public object Recibos_Remetidos(string arq_remessa) => throw new NotSupportedException();
         #endregion
     }
 }
