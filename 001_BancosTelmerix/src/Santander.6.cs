@@ -797,6 +797,22 @@ namespace BancosTelmerix
         }
 
         #endregion
+
+        /// <summary>
+        /// Descriptions of a return's occurrence codes, two characters each, joined with " ; " as
+        /// the payroll return reader joins them.
+        /// </summary>
+        public string Descricao_Ocorrencias_Arq_Retorno(string ocorrencias)
+        {
+            string descricao = string.Empty;
+            string codigos = ocorrencias.Trim();
+            for (int i = 0; i + 2 <= codigos.Length; i += 2)
+            {
+                descricao += (i == 0 ? string.Empty : " ; ") + Retorna_Ocorrencias(codigos.Substring(i, 2));
+            }
+            return descricao;
+        }
+
         #region Membros não suportados
         // Layouts this bank has no implementation of here: every such member of the interface
         // throws NotSupportedException (the library's convention, see Somapay).
@@ -819,8 +835,6 @@ namespace BancosTelmerix
         public DataSet LeituraRetorno_PIX_QRCode(StringBuilder oArquivo) => throw new NotSupportedException();
 
         public DataTable LeDetalhes_Arq_Retorno(Stream Arquivo, int id_Arquivo_Retorno) => throw new NotSupportedException();
-
-        public string Descricao_Ocorrencias_Arq_Retorno(string ocorrencias) => throw new NotSupportedException();
         #endregion
     }
 }
