@@ -293,20 +293,20 @@ public class AcompCobrancaBancariaOnline
 
             sbMensagem.Append("<br />");
 
-            log.Gravar(Classe: sClasse,
-                        Tipo: 'P',
-                        Mensagem: sbMensagem.ToString(),
-                        NomeArquivo: null,
-                        Identificador: 0,
-                        arquivoProp1: null,
-                        arquivoProp2: null,
-                        BDNomeArquivo: null,
-                        dadosDe: null,
-                        dadosAte: null,
-                        prop1: null,
-                        DTInicio: dtInicio,
-                        DTFim: DateTime.Now,
-                        Ocorrencia: ocorrencia);
+            log.Gravar(Funcao: sClasse,
+                        Operacao: 'P',
+                        Valor_anterior: sbMensagem.ToString(),
+                        Valor_atual: null,
+                        origem: 0,
+                        codigo1: null,
+                        codigo2: null,
+                        codigo3: null,
+                        codigo4: null,
+                        codigo5: null,
+                        codigo6: null,
+                        data_ini: dtInicio,
+                        data_fin: DateTime.Now,
+                        ocorrencia: ocorrencia);
         }
         catch (GoException err)
         {

@@ -18,7 +18,7 @@ public class Dashboard_ObteRa
     /// <summary>
     /// A null code is sent as null, leaving the procedure to decide what a missing code lists.
     /// </summary>
-    public DataTable ListarCodigoDashboard(int? codigo)
+    public DataTable ListarCodigoDashboard(int? codigo = null)
     {
         DALTelmerix.csDALTelmerix oDal = new DALTelmerix.csDALTelmerix();
         DataTable Tabela = new DataTable();

@@ -4062,7 +4062,7 @@ public class ImportacaoNotasRep
                                                 null,
                                                 null,
                                                 null,
-                                                dtInicio, DateTime.Now);
+                                                dtInicio, DateTime.Now, null);
 
         }
         catch (GoException ex)
@@ -4116,7 +4116,7 @@ public class ImportacaoNotasRep
                                                 null,
                                                 null,
                                                 null,
-                                                dtInicio, DateTime.Now);
+                                                dtInicio, DateTime.Now, null);
 
         }
         catch (GoException ex)

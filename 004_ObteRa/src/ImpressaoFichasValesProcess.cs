@@ -77,7 +77,7 @@ public class ImpressaoFichasValesProcess : IRelatorioObjProcess, IRelatoriosApp
     }
     public int TipoArquivoSaida()
     {
-        return (int)TipoArquivo.Pdf;
+        return (int)TipoArquivoSaidaSolicitacao.Pdf;
     }
     public byte[] Relatorio()
     {

@@ -1,7 +1,6 @@
 using BancosTelmerix;
 using DALTelmerix;
 using SyvaVia;
-using GoPJBank;
 using System;
 using System.Data;
 using System.Data.Common;

@@ -55,7 +55,7 @@ public class ResumoLotesBaixa : Processo
 		this._Usuario = usuario;
 		this._iBanco = iBanco;
 
-		base.ProcessoTipo = Processo.ProcessoTipo.Geracao;
+		base.ProcessoTipo = ProcessoTipo.Geracao;
 		base.NomeClasse = "ResumoLotesBaixaProcess";
 	}
 

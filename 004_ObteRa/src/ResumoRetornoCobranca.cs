@@ -34,7 +34,7 @@ public class ResumoRetornoCobranca : Processo
 
 		// The default enum value is used as the process type here, while the other request classes
 		// set Geracao explicitly.
-		base.ProcessoTipo = default(Processo.ProcessoTipo);
+		base.ProcessoTipo = default(ProcessoTipo);
 		base.NomeClasse = "ResumoRetornoCobrancaProcess";
 		base.Zipar = true;
 	}

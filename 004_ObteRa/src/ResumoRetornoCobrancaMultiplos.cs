@@ -25,7 +25,7 @@ public class ResumoRetornoCobrancaMultiplos : Processo
 		this._id_cobranca = id_cobranca;
 		this._parametro = parametro;
 
-		base.ProcessoTipo = Processo.ProcessoTipo.Geracao;
+		base.ProcessoTipo = ProcessoTipo.Geracao;
 		base.NomeClasse = "ResumoRetornoCobrancaMultiplosProcess";
 		base.Zipar = true;
 	}

@@ -141,6 +141,72 @@ namespace SyvaVia
         {
             File.WriteAllBytes(Path, Imagem ?? new byte[0]);
         }
-        #endregion
+            /// <summary>
+        /// Lê a planilha (xls ou xlsx) num DataSet: uma tabela por folha, com o nome da folha, e a
+        /// primeira linha como nomes das colunas. Um arquivo que não é planilha é lido como texto,
+        /// com as colunas separadas por Separador.
+        /// </summary>
+        public static System.Data.DataSet Excel_to_DataSet(Stream Arquivo, char Separador)
+        {
+            System.Data.DataSet ds = new System.Data.DataSet();
+            ExcelLibrary.SpreadSheet.Workbook livro;
+            Arquivo.Position = 0;
+            try
+            {
+                livro = ExcelLibrary.SpreadSheet.Workbook.Load(Arquivo);
+            }
+            catch (ExcelDataReader.Exceptions.HeaderException)
+            {
+                Arquivo.Position = 0;
+                System.Data.DataTable texto = new System.Data.DataTable("Planilha1");
+                using (StreamReader leitor = new StreamReader(Arquivo, Encoding.UTF8, true, 1024, true))
+                {
+                    string linha;
+                    while ((linha = leitor.ReadLine()) != null)
+                    {
+                        string[] campos = linha.Split(Separador);
+                        if (texto.Columns.Count == 0)
+                            foreach (string campo in campos)
+                                texto.Columns.Add(campo);
+                        else
+                            texto.Rows.Add(campos);
+                    }
+                }
+                ds.Tables.Add(texto);
+                return ds;
+            }
+
+            foreach (ExcelLibrary.SpreadSheet.Worksheet folha in livro.Worksheets)
+            {
+                System.Data.DataTable tabela = FileConverter.SheetToTable(folha);
+                tabela.TableName = folha.Name;
+                ds.Tables.Add(tabela);
+            }
+            return ds;
+        }
+        /// <summary>
+        /// Grava no diretório cada arquivo da lista (TipoArquivo: nome e conteúdo em bytes ou texto).
+        /// </summary>
+        public static void GravarArquivoDisco(ref System.Collections.ArrayList Lista, string Diretorio)
+        {
+            if (Lista == null)
+                return;
+
+            if (!Directory.Exists(Diretorio))
+                Directory.CreateDirectory(Diretorio);
+
+            foreach (object item in Lista)
+            {
+                TipoArquivo arquivo = item as TipoArquivo;
+                if (arquivo == null || arquivo.Arquivo == null)
+                    continue;
+                string caminho = Path.Combine(Diretorio, arquivo.Nome);
+                if (arquivo.Arquivo is byte[])
+                    File.WriteAllBytes(caminho, (byte[])arquivo.Arquivo);
+                else
+                    File.WriteAllText(caminho, arquivo.Arquivo.ToString());
+            }
+        }
+    #endregion
     }
 }

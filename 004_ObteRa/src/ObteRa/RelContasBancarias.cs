@@ -37,7 +37,7 @@ namespace ObteRa
 
             this._Usuario = usuario;
 
-            base.ProcessoTipo = ObteRa.ProcessoTipo.Relatorio_SQL_p;
+            base.ProcessoTipo = ProcessoTipo.Relatorio_SQL_p;
             base.NomeClasse = "RelContasBancariasProcess,ObteRa";
 
             // Only a chosen condominium maps the request, with the same code as both Codigo1 and
