@@ -3,6 +3,7 @@ using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,8 +19,22 @@ namespace ObteRa.Tests
         public string Pasta { get; }
         public string StringConexao => "Data Source=" + Pasta;
 
+        // Configuração do processo de teste (App.config). Quando o System.Web se inicia (Membership,
+        // HttpUtility), o Mono troca a configuração pela da aplicação web, que aqui não existe:
+        // cada teste volta à do processo.
+        private static readonly FieldInfo CampoConfiguracao = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+        private static readonly object ConfiguracaoProcesso = LerConfiguracao();
+
+        private static object LerConfiguracao()
+        {
+            string provider = ConfigurationManager.AppSettings["Provider"];
+            return CampoConfiguracao?.GetValue(null);
+        }
+
         public Ambiente()
         {
+            if (CampoConfiguracao != null && ConfiguracaoProcesso != null)
+                CampoConfiguracao.SetValue(null, ConfiguracaoProcesso);
             // A pasta é a da configuração (App.config): lida uma só vez pelo processo.
             Pasta = ConfigurationManager.AppSettings["StringConexao"].Substring("Data Source=".Length);
             if (Directory.Exists(Pasta))
