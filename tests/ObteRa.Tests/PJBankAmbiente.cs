@@ -76,3 +76,40 @@ namespace ObteRa.Tests
         }
     }
 }
+
+namespace ObteRa.Tests
+{
+    /// <summary>
+    /// Provedor de papéis dos testes: nenhum usuário tem papel. Fora do ASP.NET o Mono não lê a
+    /// seção system.web/roleManager do arquivo de configuração; Ativar() põe em Roles a seção que
+    /// o host web teria lido.
+    /// </summary>
+    public class PapeisTeste : System.Web.Security.RoleProvider
+    {
+        public static void Ativar()
+        {
+            var secao = new System.Web.Configuration.RoleManagerSection { Enabled = true, DefaultProvider = "PapeisTeste" };
+            secao.Providers.Add(new System.Configuration.ProviderSettings("PapeisTeste", typeof(PapeisTeste).AssemblyQualifiedName));
+            var provedores = new System.Web.Security.RoleProviderCollection();
+            var provedor = new PapeisTeste();
+            provedor.Initialize("PapeisTeste", new System.Collections.Specialized.NameValueCollection());
+            provedores.Add(provedor);
+            var tipo = typeof(System.Web.Security.Roles);
+            const System.Reflection.BindingFlags estatico = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+            tipo.GetField("config", estatico).SetValue(null, secao);
+            tipo.GetField("providersCollection", estatico).SetValue(null, provedores);
+        }
+
+        public override string ApplicationName { get; set; } = "/";
+        public override bool IsUserInRole(string username, string roleName) { return false; }
+        public override string[] GetRolesForUser(string username) { return new string[0]; }
+        public override bool RoleExists(string roleName) { return false; }
+        public override string[] GetAllRoles() { return new string[0]; }
+        public override string[] GetUsersInRole(string roleName) { return new string[0]; }
+        public override string[] FindUsersInRole(string roleName, string usernameToMatch) { return new string[0]; }
+        public override void CreateRole(string roleName) { throw new System.NotSupportedException(); }
+        public override bool DeleteRole(string roleName, bool throwOnPopulatedRole) { throw new System.NotSupportedException(); }
+        public override void AddUsersToRoles(string[] usernames, string[] roleNames) { throw new System.NotSupportedException(); }
+        public override void RemoveUsersFromRoles(string[] usernames, string[] roleNames) { throw new System.NotSupportedException(); }
+    }
+}

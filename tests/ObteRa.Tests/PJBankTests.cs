@@ -250,6 +250,40 @@ namespace ObteRa.Tests
             }
         }
 
+        [Fact]
+        public void Relatorio_de_recibos_pagos_traz_o_arquivo_do_banco()
+        {
+            using (var amb = new PJBankAmbiente())
+            {
+                // Boletos registrados na credencial (direto no stand-in) e um deles pago
+                string[] cred = amb.Servidor.NovaCredencial("12345678000199");
+                var sdk = new GoPJBank.Boletos_PJBank(amb.Servidor.Url, "senha", false);
+                foreach (int pedido in new[] { 501, 502 })
+                    Assert.True(sdk.Gera_Boleto(new GoPJBank.PJ_Boleto { pedido_numero = pedido.ToString(), valor = "150.00", vencimento = DateTime.Today.ToString("MM/dd/yyyy") }, cred[0]));
+                amb.Servidor.MarcarPago(cred[0], 501, 150m, DateTime.Today.AddDays(-1));
+                amb.Banco.Resposta("CNDSP_RELACAO_RECIBOS_PAGOS_PJBANK", PJBankAmbiente.Tabela("t", new object[]
+                    {
+                        "data_inicial", typeof(DateTime), "data_final", typeof(DateTime), "credencial_codif", typeof(string), "chave_codif", typeof(string),
+                        "conta_bancaria", typeof(int), "cnpj_titular", typeof(string)
+                    }, new object[] { DateTime.Today.AddDays(-5), DateTime.Today, SolvaDex.CryptorEngine.Encrypt(cred[0], true), SolvaDex.CryptorEngine.Encrypt(cred[1], true), 3, "12345678000199" }));
+
+                PapeisTeste.Ativar();
+                var rel = new LiqCnd.RelRecibosPagosPJBank(12, 12, DateTime.Today.AddDays(-5), DateTime.Today, null, "teste", 85, null, null, 'N');
+                var processo = new LiqCnd.RelRecibosPagosPJBankProcess(rel) { StringConexao = amb.Banco.StringConexao };
+                System.Collections.ArrayList arquivos = processo.Imprimir();
+
+                var arquivo = (SyvaVia.TipoArquivo)arquivos.Cast<object>().Single();
+                Assert.Equal("RelRecibosPagosPJBank_CTA0003_CNPJ12345678000199.pdf", arquivo.Nome);
+                Assert.Equal(arquivo.Nome, processo.NomeArqSaida());
+                string pdf = System.Text.Encoding.GetEncoding(28591).GetString((byte[])processo.Relatorio());
+                Assert.StartsWith("%PDF", pdf);
+                Assert.Contains("501;", pdf);
+                Assert.DoesNotContain("502;", pdf);
+                // Usuário sem papel de administrador: a lista de credenciais é a da sua carteira
+                Assert.Contains(amb.Banco.Comandos(), c => c.StartsWith("EXEC CNDSP_RELACAO_RECIBOS_PAGOS_PJBANK") && c.Contains("@p_Codigo_Inicial=12") && c.EndsWith("@p_UserName=teste"));
+            }
+        }
+
         private static byte[] Hex(string valor)
         {
             string h = valor.Substring(2);

@@ -59,16 +59,14 @@ namespace GoPJBank
         }
 
         /// <summary>
-        /// Requisição a um endereço completo (links públicos de boleto, arquivos); credencial e chave
-        /// vão nos cabeçalhos X-CREDENCIAL e X-CHAVE quando informadas.
+        /// Requisição (GET) a um endereço completo (links públicos de boleto, arquivos), com um
+        /// cabeçalho opcional (ex.: X-CHAVE-CONTA e a chave da conta).
         /// </summary>
-        public HttpResponseMessage Requisicao_Links(string url, string credencial, string chave)
+        public HttpResponseMessage Requisicao_Links(string url, string cabecalho, string valor)
         {
             var req = new HttpRequestMessage(HttpMethod.Get, url);
-            if (!string.IsNullOrEmpty(credencial))
-                req.Headers.Add("X-CREDENCIAL", credencial);
-            if (!string.IsNullOrEmpty(chave))
-                req.Headers.Add("X-CHAVE", chave);
+            if (!string.IsNullOrEmpty(cabecalho) && valor != null)
+                req.Headers.Add(cabecalho, valor);
             return Cliente.SendAsync(req).Result;
         }
 
@@ -141,7 +139,7 @@ namespace GoPJBank
             Documento = null;
             CodOcorrencia = 0;
             MsgOcorrencia = null;
-            using (HttpResponseMessage ret = Requisicao_Links(url, null, chave))
+            using (HttpResponseMessage ret = Requisicao_Links(url, "X-CHAVE", chave))
             {
                 if ((int)ret.StatusCode >= 200 && (int)ret.StatusCode < 300)
                 {
