@@ -42,6 +42,60 @@ namespace ObteRa.Tests
             };
         }
 
+        private static readonly object[] ColunasDocs = { "id", typeof(int), "documento", typeof(byte[]), "credencial_codif", typeof(string), "chave_codif", typeof(string), "tipo_doc", typeof(string), "nome_doc", typeof(string) };
+        private static readonly object[] ColunasAdms = { "id", typeof(int), "excluir", typeof(int), "email", typeof(string), "credencial_codif", typeof(string), "chave_codif", typeof(string) };
+        private static readonly object[] ColunasContaDigital =
+        {
+            "id", typeof(int), "nome_empresa", typeof(string), "nome_condo", typeof(string), "administradora", typeof(string), "cnpj", typeof(string),
+            "cep", typeof(string), "endereco", typeof(string), "numero", typeof(string), "bairro", typeof(string), "complemento", typeof(string),
+            "cidade", typeof(string), "estado", typeof(string), "ddd", typeof(string), "telefone", typeof(string), "email", typeof(string),
+            "credencial_codif", typeof(string), "chave_codif", typeof(string)
+        };
+
+        /// <summary>Conta digital 5 pedida no sistema e ainda não aberta no banco.</summary>
+        private static void ContaDigitalAAbrir(PJBankAmbiente amb)
+        {
+            amb.Banco.Resposta("GLBSP_PJBANK_CONTAS_DIGITAIS_LISTA",
+                PJBankAmbiente.Tabela("ContasDigitais", ColunasContaDigital, new object[]
+                {
+                    5, "Condominio Jardim", "", "False", "12345678000199", "01001-000", "Rua A", "10", "Centro", "", "Sao Paulo", "SP", "11", "30303030",
+                    "sindico@exemplo.com.br", "", ""
+                }),
+                PJBankAmbiente.Tabela("Documentos", ColunasDocs), PJBankAmbiente.Tabela("Admins", ColunasAdms));
+        }
+
+        /// <summary>Remessa 40 da conta 3 (sem credencial ainda) com os recibos dados.</summary>
+        private static void BoletosARegistrar(PJBankAmbiente amb, params object[][] recibos)
+        {
+            amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_REGISTRAR_LISTA",
+                PJBankAmbiente.Tabela("Remessas", new object[] { "idRemessa", typeof(int) }, new object[] { 40 }),
+                PJBankAmbiente.Tabela("ContaCorrente", ColunasConta, new object[]
+                {
+                    40, 88, 12, 3, 12345678000199m, "", "", DBNull.Value, DBNull.Value, "Condominio Jardim", "12345-6", "0001", "341", "corrente",
+                    "Rua A 10", "Centro", "Sao Paulo", "SP", "01001000", "False", "", ""
+                }),
+                PJBankAmbiente.Tabela("Recibos", ColunasRecibo, recibos));
+            amb.Banco.Resposta("credenciais_pjbank", PJBankAmbiente.Tabela("t", new object[] { "p_ID_Inserido", typeof(int) }, new object[] { 7 }));
+            amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_ENVIADOS", PJBankAmbiente.Tabela("t", new object[] { "p_ID_Inserido", typeof(int) }, new object[] { 90 }));
+        }
+
+        /// <summary>Pagamento Pix 7 (lançamento 3301) da conta digital dada, que deixa a lista quando é enviado.</summary>
+        private static void PagamentoAEnviar(PJBankAmbiente amb, string credencialCodif, string chaveCodif)
+        {
+            string lista = System.IO.Path.Combine(amb.Banco.Pasta, "GLBSP_PJBANK_PAGAMENTOS_LISTA.xml");
+            amb.Banco.Resposta("GLBSP_PJBANK_PAGAMENTOS_LISTA",
+                PJBankAmbiente.Tabela("Pagamentos", new object[]
+                {
+                    "id", typeof(int), "nrolancto", typeof(int), "valor", typeof(decimal), "data_pagamento", typeof(DateTime), "vencimento", typeof(DateTime),
+                    "favorecido", typeof(string), "cnpj_favorecido", typeof(string), "historico", typeof(string), "notificacao_imediata", typeof(string),
+                    "tipo_pagto", typeof(string), "tipo_chave_pix", typeof(string), "chave_pix", typeof(string), "credencial_codif", typeof(string),
+                    "chave_codif", typeof(string), "id_operacao", typeof(string)
+                }, new object[] { 7, 3301, 250.75m, DateTime.Today, DateTime.Today, "Limpeza Ltda", "98765432000110", "Servico de limpeza - dezembro", "True",
+                                  "P", "03", "limpeza@exemplo.com.br", credencialCodif, chaveCodif, "" }),
+                PJBankAmbiente.Tabela("Documentos", new object[] { "nrolancto", typeof(int) }));
+            amb.Servidor.AoAtender = r => { if (r.StartsWith("POST") && r.EndsWith("/transacoes") && r.Contains("/contadigital/")) System.IO.File.Delete(lista); };
+        }
+
         private static Log LogProcesso(PJBankAmbiente amb)
         {
             return new Log(amb.Banco.StringConexao, "glbSigadmProcesso", 1047);
@@ -61,16 +115,7 @@ namespace ObteRa.Tests
             using (var amb = new PJBankAmbiente())
             {
                 // Conta sem credencial ainda: o processamento cria a credencial no banco e registra os dois recibos da remessa
-                amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_REGISTRAR_LISTA",
-                    PJBankAmbiente.Tabela("Remessas", new object[] { "idRemessa", typeof(int) }, new object[] { 40 }),
-                    PJBankAmbiente.Tabela("ContaCorrente", ColunasConta, new object[]
-                    {
-                        40, 88, 12, 3, 12345678000199m, "", "", DBNull.Value, DBNull.Value, "Condominio Jardim", "12345-6", "0001", "341", "corrente",
-                        "Rua A 10", "Centro", "Sao Paulo", "SP", "01001000", "False", "", ""
-                    }),
-                    PJBankAmbiente.Tabela("Recibos", ColunasRecibo, Recibo(501, 150m), Recibo(502, 80m)));
-                amb.Banco.Resposta("credenciais_pjbank", PJBankAmbiente.Tabela("t", new object[] { "p_ID_Inserido", typeof(int) }, new object[] { 7 }));
-                amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_ENVIADOS", PJBankAmbiente.Tabela("t", new object[] { "p_ID_Inserido", typeof(int) }, new object[] { 90 }));
+                BoletosARegistrar(amb, Recibo(501, 150m), Recibo(502, 80m));
 
                 new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(true);
 
@@ -121,19 +166,7 @@ namespace ObteRa.Tests
             {
                 string[] conta = amb.Servidor.NovaContaDigital("12345678000199", 1000m);
                 string credencialCodif = SolvaDex.CryptorEngine.Encrypt(conta[0], true), chaveCodif = SolvaDex.CryptorEngine.Encrypt(conta[1], true);
-                string lista = System.IO.Path.Combine(amb.Banco.Pasta, "GLBSP_PJBANK_PAGAMENTOS_LISTA.xml");
-                amb.Banco.Resposta("GLBSP_PJBANK_PAGAMENTOS_LISTA",
-                    PJBankAmbiente.Tabela("Pagamentos", new object[]
-                    {
-                        "id", typeof(int), "nrolancto", typeof(int), "valor", typeof(decimal), "data_pagamento", typeof(DateTime), "vencimento", typeof(DateTime),
-                        "favorecido", typeof(string), "cnpj_favorecido", typeof(string), "historico", typeof(string), "notificacao_imediata", typeof(string),
-                        "tipo_pagto", typeof(string), "tipo_chave_pix", typeof(string), "chave_pix", typeof(string), "credencial_codif", typeof(string),
-                        "chave_codif", typeof(string), "id_operacao", typeof(string)
-                    }, new object[] { 7, 3301, 250.75m, DateTime.Today, DateTime.Today, "Limpeza Ltda", "98765432000110", "Servico de limpeza - dezembro", "True",
-                                      "P", "03", "limpeza@exemplo.com.br", credencialCodif, chaveCodif, "" }),
-                    PJBankAmbiente.Tabela("Documentos", new object[] { "nrolancto", typeof(int) }));
-                // O procedimento deixa de listar o pagamento quando ele é enviado
-                amb.Servidor.AoAtender = r => { if (r.StartsWith("POST") && r.EndsWith("/transacoes")) System.IO.File.Delete(lista); };
+                PagamentoAEnviar(amb, credencialCodif, chaveCodif);
 
                 new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
 
@@ -173,22 +206,7 @@ namespace ObteRa.Tests
         {
             using (var amb = new PJBankAmbiente())
             {
-                object[] colDocs = { "id", typeof(int), "documento", typeof(byte[]), "credencial_codif", typeof(string), "chave_codif", typeof(string), "tipo_doc", typeof(string), "nome_doc", typeof(string) };
-                object[] colAdms = { "id", typeof(int), "excluir", typeof(int), "email", typeof(string), "credencial_codif", typeof(string), "chave_codif", typeof(string) };
-                object[] colContas =
-                {
-                    "id", typeof(int), "nome_empresa", typeof(string), "nome_condo", typeof(string), "administradora", typeof(string), "cnpj", typeof(string),
-                    "cep", typeof(string), "endereco", typeof(string), "numero", typeof(string), "bairro", typeof(string), "complemento", typeof(string),
-                    "cidade", typeof(string), "estado", typeof(string), "ddd", typeof(string), "telefone", typeof(string), "email", typeof(string),
-                    "credencial_codif", typeof(string), "chave_codif", typeof(string)
-                };
-                amb.Banco.Resposta("GLBSP_PJBANK_CONTAS_DIGITAIS_LISTA",
-                    PJBankAmbiente.Tabela("ContasDigitais", colContas, new object[]
-                    {
-                        5, "Condominio Jardim", "", "False", "12345678000199", "01001-000", "Rua A", "10", "Centro", "", "Sao Paulo", "SP", "11", "30303030",
-                        "sindico@exemplo.com.br", "", ""
-                    }),
-                    PJBankAmbiente.Tabela("Documentos", colDocs), PJBankAmbiente.Tabela("Admins", colAdms));
+                ContaDigitalAAbrir(amb);
 
                 // 1ª passada: a conta digital é aberta no banco e a credencial gravada (cifrada) na conta 5
                 new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
@@ -203,8 +221,8 @@ namespace ObteRa.Tests
                 Assert.Equal(digital.Value.Chave, SolvaDex.CryptorEngine.Decrypt(chaveCodif, true));
 
                 // 2ª passada: a conta digital é consultada; a conta rendimento pedida para ela é aberta
-                amb.Banco.Resposta("GLBSP_PJBANK_CONTAS_DIGITAIS_LISTA", PJBankAmbiente.Tabela("ContasDigitais", colContas),
-                    PJBankAmbiente.Tabela("Documentos", colDocs), PJBankAmbiente.Tabela("Admins", colAdms));
+                amb.Banco.Resposta("GLBSP_PJBANK_CONTAS_DIGITAIS_LISTA", PJBankAmbiente.Tabela("ContasDigitais", ColunasContaDigital),
+                    PJBankAmbiente.Tabela("Documentos", ColunasDocs), PJBankAmbiente.Tabela("Admins", ColunasAdms));
                 amb.Banco.Resposta("atbconta_pjbank", PJBankAmbiente.Tabela("t", new object[]
                     {
                         "id", typeof(int), "credencial", typeof(string), "chave", typeof(string), "chave_webhook", typeof(string), "credencial_codif", typeof(string),
@@ -281,6 +299,38 @@ namespace ObteRa.Tests
                 Assert.DoesNotContain("502;", pdf);
                 // Usuário sem papel de administrador: a lista de credenciais é a da sua carteira
                 Assert.Contains(amb.Banco.Comandos(), c => c.StartsWith("EXEC CNDSP_RELACAO_RECIBOS_PAGOS_PJBANK") && c.Contains("@p_Codigo_Inicial=12") && c.EndsWith("@p_UserName=teste"));
+            }
+        }
+
+        [Fact]
+        public void Processamento_roda_as_quatro_etapas_em_ordem()
+        {
+            using (var amb = new PJBankAmbiente())
+            {
+                // Uma pendência em cada etapa: conta rendimento, conta digital, pagamento e boleto
+                string[] digital = amb.Servidor.NovaContaDigital("11222333000181", 500m);
+                string credencialCodif = SolvaDex.CryptorEngine.Encrypt(digital[0], true), chaveCodif = SolvaDex.CryptorEngine.Encrypt(digital[1], true);
+                amb.Banco.Resposta("Atbconta_Pjbank_Rendimento", PJBankAmbiente.Tabela("t", new object[]
+                    { "id", typeof(int), "id_cta_digital", typeof(int), "nome", typeof(string), "cnpj", typeof(string), "credencial_codif", typeof(string) },
+                    new object[] { 8, 4, "Reserva", "11222333000181", credencialCodif }));
+                ContaDigitalAAbrir(amb);
+                PagamentoAEnviar(amb, credencialCodif, chaveCodif);
+                BoletosARegistrar(amb, Recibo(501, 150m));
+
+                new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
+
+                string[] envios = amb.Servidor.Requisicoes.Where(r => r.StartsWith("POST")).ToArray();
+                Assert.Equal(new[]
+                {
+                    "POST /api/v1/contadigital/" + digital[0] + "/contarendimento",
+                    "POST /api/v1/contadigital",
+                    "POST /api/v1/contadigital/" + digital[0] + "/transacoes",
+                    "POST /api/v1/recebimentos",
+                    "POST /api/v1/recebimentos/" + amb.Servidor.Credenciais.Single().Key + "/transacoes"
+                }, envios);
+                string[] log = amb.Banco.Comandos().Where(c => c.Contains("glbSigadmProcessoLog")).ToArray();
+                Assert.Contains("Início do processamento do PJBank", log.First());
+                Assert.Contains("Término do processamento do PJBank", log.Last());
             }
         }
 
