@@ -21,16 +21,19 @@ namespace BancosTelmerix.Tests
                 Dados.Registro(240, 1, banco + "99999"));
         }
 
-        [Fact]
-        public void B7_Extrato_240_saldos_e_lancamentos()
+        [Theory]
+        [InlineData(422)]
+        [InlineData(756)]
+        [InlineData(237)]
+        public void B7_Extrato_240_saldos_e_lancamentos(int banco)
         {
             Bancos bancos = new Bancos();
 
-            Assert.True(bancos.ValidaArquivo_Conciliacao(Dados.Fluxo(Extrato("422"))), bancos.ErroValidacaoRetorno);
-            Assert.Equal(422, bancos.Codigo_Banco);
+            Assert.True(bancos.ValidaArquivo_Conciliacao(Dados.Fluxo(Extrato(banco.ToString("000")))), bancos.ErroValidacaoRetorno);
+            Assert.Equal(banco, bancos.Codigo_Banco);
             Assert.Equal(new DateTime(2026, 12, 18), bancos.Data_Arquivo);
 
-            DataSet ds = bancos.LerArquivo_Conciliacao(Dados.Fluxo(Extrato("422")), 240);
+            DataSet ds = bancos.LerArquivo_Conciliacao(Dados.Fluxo(Extrato(banco.ToString("000"))), 240);
 
             DataRow[] t = ds.Tables["transacao"].Rows.Cast<DataRow>().ToArray();
             Assert.Equal(new[] { "SALDO INICIAL", "CREDITO COBRANCA", "TARIFA", "SALDO FINAL" }, t.Select(r => (string)r["HISTORICO"]).ToArray());

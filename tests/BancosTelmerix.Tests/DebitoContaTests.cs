@@ -11,10 +11,10 @@ namespace BancosTelmerix.Tests
     {
         public DebitoContaTests() { Dados.Cultura(); }
 
-        private static DataSet Debitos()
+        private static DataSet Debitos(int banco = 33)
         {
             DataSet ds = new DataSet();
-            ds.Tabela("Contas").Linha("codigo", 1, "cod_banco", 33, "conv_deb_aut", "00000012345678", "cod_agencia", "3069",
+            ds.Tabela("Contas").Linha("codigo", 1, "cod_banco", banco, "conv_deb_aut", "00000012345678", "cod_agencia", "3069",
                 "nome_empresa", "Condominio Exemplo", "remessa", 42, "layout_cnab", "150");
             ds.Tabela("Vazia");
             ds.Tabela("Debitos").Linha("id", 1, "valor_recibo", 150.75m, "condominio", 12, "bloco", "A", "unidade", "101", "recibo", 4521,
@@ -23,20 +23,24 @@ namespace BancosTelmerix.Tests
             return ds;
         }
 
-        [Fact]
-        public void B6_Remessa_de_debito_em_conta_e_sua_leitura()
+        [Theory]
+        [InlineData(33)]
+        [InlineData(237)]
+        [InlineData(341)]
+        public void B6_Remessa_de_debito_em_conta_e_sua_leitura(int banco)
         {
-            StringBuilder remessa = new Bancos().Montar_Arquivo_DebitoCC(Debitos(), new DateTime(2026, 12, 18), "00000012345678", 1, 33);
+            StringBuilder remessa = new Bancos().Montar_Arquivo_DebitoCC(Debitos(banco), new DateTime(2026, 12, 18), "00000012345678", 1, banco);
 
             string[] linhas = Dados.Linhas(remessa.ToString());
             Assert.Equal(3, linhas.Length);
             Assert.All(linhas, l => Assert.Equal(150, l.Length));
             Assert.Equal("A1", linhas[0].Campo(1, 2));
-            Assert.Equal("033", linhas[0].Campo(43, 45));
+            Assert.Equal(banco.ToString("000"), linhas[0].Campo(43, 45));
             Assert.Equal("20261218000042", linhas[0].Campo(66, 79));
             Assert.Equal("DEBITO AUTOMATICO", linhas[0].Campo(82, 98));
             Assert.Equal("3069", linhas[1].Campo(27, 30));
-            Assert.Equal("234567895", linhas[1].Campo(31, 39));
+            // The account field (31-44) is laid out each bank's way.
+            Assert.Contains("4567", linhas[1].Campo(31, 44));
             Assert.Equal("20261220", linhas[1].Campo(45, 52));
             Assert.Equal("000000000015075", linhas[1].Campo(53, 67));
             Assert.Equal("Z000003", linhas[2].Campo(1, 7));
@@ -44,7 +48,7 @@ namespace BancosTelmerix.Tests
             DataSet lido = new Bancos().LerArquivo_DebitoCC(Dados.Fluxo(remessa.ToString()));
 
             DataRow debito = lido.Tables["DADOS"].Rows.Cast<DataRow>().Single(r => (int)r["Condominio"] == 12);
-            Assert.Equal(33, debito["Cod_Banco"]);
+            Assert.Equal(banco, debito["Cod_Banco"]);
             Assert.Equal(42, debito["Numero_Seq"]);
             Assert.Equal(150.75m, debito["Valor_Agendado"]);
             Assert.Equal(new DateTime(2026, 12, 20), debito["Data_Vencto"]);

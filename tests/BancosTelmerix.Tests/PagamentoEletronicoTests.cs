@@ -32,17 +32,19 @@ namespace BancosTelmerix.Tests
             return ds;
         }
 
-        [Fact]
-        public void B8_Remessa_de_pagamento_e_seu_retorno()
+        [Theory]
+        [InlineData(748, "SICREDI")]
+        [InlineData(136, "UNICRED")]
+        public void B8_Remessa_de_pagamento_e_seu_retorno(int banco, string nome)
         {
             Bancos bancos = new Bancos();
-            bancos.Codigo_Banco = 748;
+            bancos.Codigo_Banco = banco;
             StringBuilder remessa = bancos.Montar_Arquivo_Pagto_Eletronico(Pagamentos());
 
             string[] linhas = Dados.Linhas(remessa.ToString());
             Assert.Equal(5, linhas.Length);
             Assert.All(linhas, l => Assert.Equal(240, l.Length));
-            Assert.Equal("SICREDI", linhas[0].Campo(103, 132).Trim().ToUpper());
+            Assert.StartsWith(nome, linhas[0].Campo(103, 132).Trim().ToUpper());
             string a = linhas[2];
             Assert.Equal("3", a.Campo(8, 8));
             Assert.Equal("A", a.Campo(14, 14));
@@ -62,7 +64,7 @@ namespace BancosTelmerix.Tests
 
             Bancos leitura = new Bancos();
             Assert.True(leitura.ValidaRetornoPagtoEletronico(Dados.Fluxo(retorno)), leitura.ErroValidacaoRetorno);
-            Assert.Equal(748, leitura.Codigo_Banco);
+            Assert.Equal(banco, leitura.Codigo_Banco);
             Assert.Equal(new DateTime(2026, 12, 18, 10, 15, 0), leitura.Data_Arquivo);
 
             DataRow pago = leitura.LeDetalhes_Arq_Retorno(Dados.Fluxo(retorno), 9).Rows.Cast<DataRow>().Single();
