@@ -422,8 +422,8 @@ namespace BancosTelmerix
                         string EMPRESA = line.Substring(195, 20).Trim();
                         string NOME = line.Substring(165, 30).Trim();
                         string INSS = line.Substring(43, 14).Trim();
-                        string OUTROS_ENTID = line.Substring(71, 14).Trim(); ;
-                        string MULTA = line.Substring(57, 14).Trim(); ;
+                        string OUTROS_ENTID = line.Substring(57, 14).Trim(); ;
+                        string MULTA = line.Substring(71, 14).Trim(); ;
                         string TOTAL = line.Substring(85, 14).Trim(); ;
                         // The year is taken from columns 26-29 and the month from 24-25, the same
                         // order the generator writes them in.

@@ -11,8 +11,10 @@ namespace BancosTelmerix.Tests
     {
         public GpsTests() { Dados.Cultura(); }
 
-        [Fact]
-        public void B10_Guias_GPS_Itau_e_sua_leitura()
+        [Theory]
+        [InlineData("341")]
+        [InlineData("707")]
+        public void B10_Guias_GPS_e_sua_leitura(string codigo)
         {
             DataSet ds = new DataSet();
             ds.Tabela("Empresa").Linha("tipo_pessoa", "2", "cgc", "11222333000181", "cod_agencia_adm", "3069", "conta_adm", "12345", "dac_conta_adm", "6",
@@ -23,23 +25,23 @@ namespace BancosTelmerix.Tests
             ds.Tabela("Guias").Linha("GPS_COD_AGENCIA", 3069, "GPS_DAC_AGENCIA", " ", "GPS_CONTA", 12345, "GPS_DAC_CONTA", 6, "COD_PAGTO", "2100",
                 "MES_COMP", "11", "ANO_COMP", "2026", "CNPJ_CEI", "11222333000181", "INSS", 1200.50m, "OUTRAS_ENTID", 300.25m, "JUROS", 0.00m,
                 "TOTAL", 1500.75m, "VENCTO", "20/12/2026", "NOME", "Condominio Exemplo", "EMPRESA", "12");
-            Itau itau = new Itau();
+            IBancos banco = codigo == "341" ? (IBancos)new Itau() : new Daycoval();
 
-            StringBuilder arquivo = itau.Montar_Arquivo_GPS(ds);
+            StringBuilder arquivo = banco.Montar_Arquivo_GPS(ds);
 
             string[] linhas = Dados.Linhas(arquivo.ToString());
             // File header, batch header, one slip, batch trailer, file trailer.
             Assert.Equal(5, linhas.Length);
             Assert.All(linhas, l => Assert.Equal(240, l.Length));
             string guia = linhas[2];
-            Assert.Equal("341", guia.Campo(1, 3));
+            Assert.All(linhas, l => Assert.Equal(codigo, l.Campo(1, 3)));
             Assert.Equal("2100112026", guia.Campo(20, 29));
             Assert.Equal("00000000120050", guia.Campo(44, 57));
             Assert.Equal("00000000150075", guia.Campo(86, 99));
             Assert.Equal("20122026", guia.Campo(100, 107));
             Assert.Equal("00000000150075", linhas[3].Campo(66, 79));
 
-            DataRow lida = itau.LerArquivo(Dados.Fluxo(arquivo.ToString())).Rows.Cast<DataRow>().Single();
+            DataRow lida = banco.LerArquivo(Dados.Fluxo(arquivo.ToString())).Rows.Cast<DataRow>().Single();
             Assert.Equal("12", lida["EMPRESA"]);
             Assert.Equal(1200.50m, lida["INSS"]);
             Assert.Equal(300.25m, lida["OUTRAS_ENTID"]);
