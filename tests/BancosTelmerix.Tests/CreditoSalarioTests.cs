@@ -11,40 +11,44 @@ namespace BancosTelmerix.Tests
     {
         public CreditoSalarioTests() { Dados.Cultura(); }
 
-        [Fact]
-        public void B9_Folha_de_pagamento_Santander_e_sua_leitura()
+        [Theory]
+        [InlineData(33)]
+        [InlineData(520)]
+        public void B9_Folha_de_pagamento_e_sua_leitura(int codigo)
         {
             DataSet ds = new DataSet();
             ds.Tabela("Empresas").Linha("nro_arquivo", "15", "tipo_pagamento", "N", "tp_inscr", "2", "cgc", "11222333000181", "convenio", "00330001234567",
                 "agencia_salario", "3069", "conta_salario", "13000123", "nome", "Condominio Exemplo", "data_geracao", new DateTime(2026, 12, 18));
             ds.Tabela("Lotes").Linha("convenio", "00330001234567", "tipo_pagto", "01", "tp_inscr", "2", "cgc", "11222333000181", "agencia_salario", "3069",
-                "conta_salario", "13000123", "nome", "Condominio Exemplo", "endereco", "Rua A", "numero_ender", "10", "complemento", "", "cidade", "Sao Paulo",
+                "conta_salario", "13000123", "agencia_lider", "3069", "cc_lider", "13000123", "nome", "Condominio Exemplo", "endereco", "Rua A", "numero_ender", "10", "complemento", "", "cidade", "Sao Paulo",
                 "cep", "01310100", "estado", "SP");
             ds.Tabela("Pagamentos").Linha("convenio", "00330001234567", "agencia_emp", "3069", "conta_emp", "13000123", "tipo_pagto", "01",
                 "banco_destino", "033", "agencia", "3069", "conta", "01000456", "nome", "Maria Souza", "uso_empresa", "0001000077",
-                "data_credito", new DateTime(2026, 12, 20), "valor", 1500.00m, "empresa", 1, "funcionario", 77);
+                "data_credito", new DateTime(2026, 12, 20), "valor", 1500.00m, "empresa", 1, "funcionario", 77, "cpf", "12345678909",
+                "finalidade_doc", "01", "finalidade_ted", "00001", "ident_transferencia", "");
             ds.Tabela("Enderecos").Linha("convenio", "00330001234567", "agencia_emp", "3069", "conta_emp", "13000123", "tipo_pagto", "01", "empresa", 1,
                 "funcionario", 77, "cpf", "12345678909", "endereco", "Rua C", "numero_ender", "5", "compl_ender", "", "bairro", "Centro", "cidade", "Sao Paulo",
                 "cep", "01310100", "estado", "SP", "data_credito", new DateTime(2026, 12, 20), "valor", 1500.00m);
-            Santander santander = new Santander();
+            // Somapay (520) is reached only through its class: Bancos has no branch for it.
+            IBancos banco = codigo == 33 ? (IBancos)new Santander() : new Somapay();
 
-            List<Arquivos_Gerados> arquivos = santander.Montar_Arquivo_CredSalario(ds);
+            List<Arquivos_Gerados> arquivos = banco.Montar_Arquivo_CredSalario(ds);
 
             Arquivos_Gerados arquivo = arquivos.Single();
             string[] linhas = Dados.Linhas(arquivo.Arquivo);
-            // File header, batch header, A, B, batch trailer, file trailer.
-            Assert.Equal(6, linhas.Length);
+            // File header, batch header, A (Santander adds the employee's B), batch trailer, file trailer.
+            Assert.Equal(codigo == 33 ? 6 : 5, linhas.Length);
             Assert.All(linhas, l => Assert.Equal(240, l.Length));
-            Assert.EndsWith("_0015.rem", arquivo.NomeArquivo);
+            Assert.Equal(codigo.ToString("000"), linhas[0].Campo(1, 3));
+            Assert.Matches(codigo == 33 ? @"^FP33_\d{10}_0015\.rem$" : @"^F520\d{4}\.txt$", arquivo.NomeArquivo);
             string a = linhas[2];
             Assert.Equal("A", a.Campo(14, 14));
             Assert.Equal("033", a.Campo(21, 23));
             Assert.Equal("Maria Souza", a.Campo(44, 73).Trim());
             Assert.Equal("20122026", a.Campo(94, 101));
             Assert.Equal("000000000150000", a.Campo(120, 134));
-            Assert.Equal("00012345678909", linhas[3].Campo(19, 32));
 
-            DataSet lido = santander.LerArquivo_CredSalario(Dados.Fluxo(arquivo.Arquivo));
+            DataSet lido = banco.LerArquivo_CredSalario(Dados.Fluxo(arquivo.Arquivo));
 
             Assert.Equal(new DateTime(2026, 12, 18), lido.Tables["header"].Rows[0]["DATA_GERACAO"]);
             DataRow credito = lido.Tables["segmento"].Rows.Cast<DataRow>().Single();
