@@ -9,7 +9,10 @@ using System.Web.Hosting;
 
 namespace AspNetHost
 {
-    /// <summary>An ASP.NET application served on http://127.0.0.1:&lt;port&gt;/ until disposed.</summary>
+    /// <summary>
+    /// An ASP.NET application served on http://127.0.0.1:&lt;port&gt;/ until disposed, with the SQL
+    /// Server stand-in in place of System.Data.SqlClient inside the application domain.
+    /// </summary>
     public sealed partial class AspNetServer : IDisposable
     {
         private readonly AspNetListener _listener;
@@ -30,10 +33,13 @@ namespace AspNetHost
         {
             string bin = Path.Combine(pastaAplicacao, "bin");
             Directory.CreateDirectory(bin);
-            string origem = typeof(AspNetServer).Assembly.Location;
-            string destino = Path.Combine(bin, Path.GetFileName(origem));
-            if (!string.Equals(Path.GetFullPath(origem), Path.GetFullPath(destino), StringComparison.Ordinal))
-                File.Copy(origem, destino, true);
+            foreach (System.Reflection.Assembly assembly in new[] { typeof(AspNetServer).Assembly, typeof(SqlServer.SqlServerFactory).Assembly })
+            {
+                string origem = assembly.Location;
+                string destino = Path.Combine(bin, Path.GetFileName(origem));
+                if (!string.Equals(Path.GetFullPath(origem), Path.GetFullPath(destino), StringComparison.Ordinal))
+                    File.Copy(origem, destino, true);
+            }
 
             if (porta == 0)
                 porta = PortaLivre();
@@ -72,6 +78,9 @@ namespace AspNetHost
 
         public void Iniciar(string prefixo, string caminhoVirtual, string caminhoFisico)
         {
+            // The application's DAL names the provider System.Data.SqlClient: it gets the SQL
+            // Server stand-in (its folder is the connection string's Data Source).
+            SqlServer.SqlServerFactory.Registrar();
             _virtual = caminhoVirtual;
             _fisico = caminhoFisico.EndsWith(Path.DirectorySeparatorChar.ToString()) ? caminhoFisico : caminhoFisico + Path.DirectorySeparatorChar;
             _http = new HttpListener();

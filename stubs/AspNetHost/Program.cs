@@ -2,6 +2,7 @@
 // (pages, .asmx services, handlers of its web.config) on 127.0.0.1. The application domain is made by
 // System.Web.Hosting.ApplicationHost.CreateApplicationHost; the HttpListener runs inside it and hands
 // each request to HttpRuntime through ListenerWorkerRequest.
+// The SQL Server stand-in is put in place of System.Data.SqlClient in that domain.
 // Usage: mono AspNetHost.exe <application folder> [port] ; prints the base URL, stops on Enter/EOF.
 using System;
 using System.IO;
