@@ -27,5 +27,17 @@ namespace Stimulsoft.Report.Dictionary
         {
             get { return this.Cast<StiVariable>().Count(); }
         }
+
+        /// <summary>Sets the value of the variable of that name, adding it when the template lacks it.</summary>
+        public void Add(string name, object value)
+        {
+            StiVariable variable = this[name];
+            if (variable == null)
+            {
+                variable = new StiVariable("", name, value != null ? value.GetType() : typeof(object));
+                Add(variable);
+            }
+            variable.ValueObject = value;
+        }
     }
 }

@@ -33,21 +33,6 @@ namespace Stimulsoft.Report.Dictionary
             Synchronize();
         }
     }
-
-    public partial class StiVariablesCollection
-    {
-        /// <summary>Sets the value of the variable of that name, adding it when the template lacks it.</summary>
-        public void Add(string name, object value)
-        {
-            StiVariable variable = this[name];
-            if (variable == null)
-            {
-                variable = new StiVariable("", name, value != null ? value.GetType() : typeof(object));
-                Add(variable);
-            }
-            variable.ValueObject = value;
-        }
-    }
 }
 
 namespace Stimulsoft.Report.Components
