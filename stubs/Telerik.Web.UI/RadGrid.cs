@@ -23,6 +23,10 @@ namespace Telerik.Web.UI
             ClientSettings = new GridClientSettings();
             AutoGenerateColumns = false;
             AllowPaging = true;
+            // Pager rows are always created at the top and the bottom, so the control tree (and the
+            // posted names) stay the same from one request to the next; PagerStyle.Position only
+            // chooses which of them is shown.
+            base.PagerSettings.Position = PagerPosition.TopAndBottom;
         }
 
         public string Skin { get; set; }
@@ -90,9 +94,11 @@ namespace Telerik.Web.UI
 
         protected override void OnPreRender(EventArgs e)
         {
-            base.PagerSettings.Visible = true;
-            base.PagerSettings.Position = _masterTableView.PagerStyle.Position == GridPagerPosition.TopAndBottom ? PagerPosition.TopAndBottom
-                : _masterTableView.PagerStyle.Position == GridPagerPosition.Top ? PagerPosition.Top : PagerPosition.Bottom;
+            GridPagerPosition posicao = _masterTableView.PagerStyle.Position;
+            if (TopPagerRow != null)
+                TopPagerRow.Visible = posicao != GridPagerPosition.Bottom;
+            if (BottomPagerRow != null)
+                BottomPagerRow.Visible = posicao != GridPagerPosition.Top;
             if (!string.IsNullOrEmpty(Skin) && !CssClass.Contains("RadGrid_" + Skin))
                 CssClass = (CssClass + " RadGrid RadGrid_" + Skin).Trim();
             base.OnPreRender(e);

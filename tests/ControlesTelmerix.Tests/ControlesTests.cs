@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Collections.Specialized;
 using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
 using AspNetHost;
 using Xunit;
 
@@ -16,20 +19,28 @@ namespace ControlesTelmerix.Tests
             "<anonymousIdentification enabled=\"true\" />" +
             "<profile enabled=\"true\" defaultProvider=\"Memoria\"><providers><clear /><add name=\"Memoria\" type=\"ControlesTelmerix.Tests.PerfilMemoria, ControlesTelmerix.Tests\" /></providers>" +
             "<properties><add name=\"PageSize\" type=\"System.String\" defaultValue=\"\" allowAnonymous=\"true\" /></properties></profile>" +
-            "<httpHandlers><add verb=\"*\" path=\"controles.aspx\" type=\"ControlesTelmerix.Tests.PaginaControles, ControlesTelmerix.Tests\" /></httpHandlers>" +
+            "<httpHandlers><add verb=\"*\" path=\"controles.aspx\" type=\"ControlesTelmerix.Tests.PaginaControles, ControlesTelmerix.Tests\" />" +
+            "<add verb=\"*\" path=\"grade.aspx\" type=\"ControlesTelmerix.Tests.PaginaGrade, ControlesTelmerix.Tests\" /></httpHandlers>" +
             "</system.web></configuration>";
 
-        [Fact]
-        public void Pagina_com_os_controles_renderiza_os_padroes()
+        /// <summary>Pasta temporária da aplicação: web.config e os assemblies da página em bin.</summary>
+        private static string CriarAplicacao()
         {
             string app = Path.Combine(Path.GetTempPath(), "controles_" + Guid.NewGuid().ToString("N"));
             string bin = Path.Combine(app, "bin");
             Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(app, "web.config"), WebConfig);
+            foreach (Type t in new[] { typeof(PaginaControles), typeof(RadGridGo), typeof(Telerik.Web.UI.RadGrid) })
+                File.Copy(t.Assembly.Location, Path.Combine(bin, Path.GetFileName(t.Assembly.Location)), true);
+            return app;
+        }
+
+        [Fact]
+        public void Pagina_com_os_controles_renderiza_os_padroes()
+        {
+            string app = CriarAplicacao();
             try
             {
-                File.WriteAllText(Path.Combine(app, "web.config"), WebConfig);
-                foreach (Type t in new[] { typeof(PaginaControles), typeof(RadGridGo), typeof(Telerik.Web.UI.RadGrid) })
-                    File.Copy(t.Assembly.Location, Path.Combine(bin, Path.GetFileName(t.Assembly.Location)), true);
 
                 string html;
                 using (AspNetServer servidor = AspNetServer.Start(app, 0))
@@ -66,5 +77,41 @@ namespace ControlesTelmerix.Tests
                 try { Directory.Delete(app, true); } catch (IOException) { }
             }
         }
-    }
+    
+        [Fact]
+        public void Comando_de_tamanho_de_pagina_do_RadGridGo_muda_a_pagina_e_grava_no_perfil()
+        {
+            string app = CriarAplicacao();
+            try
+            {
+                using (AspNetServer servidor = AspNetServer.Start(app, 0))
+                {
+                    string url = servidor.Url + "grade.aspx";
+                    string html;
+                    using (var cliente = new WebClient { Encoding = Encoding.UTF8 })
+                        html = cliente.DownloadString(url);
+                    Assert.Equal(10, Regex.Matches(html, ">linha-\\d+<").Count);
+
+                    // Postback do botão do paginador com o novo tamanho de página.
+                    var campos = new NameValueCollection();
+                    foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+                        campos[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+                    campos[Regex.Match(html, "name=\"([^\"]*tbPageSize)\"").Groups[1].Value] = "5";
+                    campos[Regex.Match(html, "name=\"([^\"]*btPageSize)\"").Groups[1].Value] = "Alterar";
+                    using (var cliente = new WebClient { Encoding = Encoding.UTF8 })
+                        html = Encoding.UTF8.GetString(cliente.UploadValues(url, campos));
+                    Assert.Equal(5, Regex.Matches(html, ">linha-\\d+<").Count);
+
+                    // O tamanho ficou no perfil: uma nova grade já nasce com 5 linhas por página.
+                    using (var cliente = new WebClient { Encoding = Encoding.UTF8 })
+                        html = cliente.DownloadString(url);
+                    Assert.Equal(5, Regex.Matches(html, ">linha-\\d+<").Count);
+                }
+            }
+            finally
+            {
+                try { Directory.Delete(app, true); } catch (IOException) { }
+            }
+        }
+}
 }
