@@ -42,3 +42,19 @@ namespace ObteRa.Tests
         }
     }
 }
+
+namespace ObteRa.Tests
+{
+    public static class Relatorio
+    {
+        /// <summary>O relatório devolvido por Imprimir() exportado em PDF; devolve o texto do PDF.</summary>
+        public static string Pdf(object relatorio)
+        {
+            var rel = Xunit.Assert.IsType<Stimulsoft.Report.StiReport>(relatorio);
+            byte[] pdf = new SyvaVia.StimulReportProcess(rel).ExportaPdf();
+            string texto = System.Text.Encoding.GetEncoding("ISO-8859-1").GetString(pdf);
+            Xunit.Assert.StartsWith("%PDF", texto);
+            return texto;
+        }
+    }
+}
