@@ -56,6 +56,11 @@ namespace ObteRa.Properties
             get { return Modelo("ImpressaoRemessaPE"); }
         }
 
+        internal static byte[] LeituraArquivoRetornoPE
+        {
+            get { return Modelo("LeituraArquivoRetornoPE"); }
+        }
+
         internal static byte[] LeitExtratoContaBancaria
         {
             get { return Modelo("LeitExtratoContaBancaria"); }
