@@ -16,10 +16,13 @@ namespace WMI
     {
         /// <summary>
         /// Lê Win32_OperatingSystem do computador (usuário e senha vazios: credenciais correntes).
-        /// Onde não há WMI, lança a exceção do provedor, e o chamador usa as alternativas dele.
+        /// Onde não há WMI (Mono fora do Windows) dá o nome do sistema operacional e nenhuma data de
+        /// instalação, e o chamador usa as alternativas dele para a data.
         /// </summary>
         public static OSInformation FillOSInformation(string computador, string usuario, string senha)
         {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                return new OSInformation { Caption = Environment.OSVersion.VersionString };
             var opcoes = new ConnectionOptions();
             if (!string.IsNullOrEmpty(usuario))
             {
