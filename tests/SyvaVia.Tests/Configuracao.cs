@@ -5,8 +5,6 @@ using System.Web.Configuration;
 using System.Configuration;
 using System.Reflection;
 
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace SyvaVia.Tests
 {
     /// <summary>
