@@ -159,6 +159,7 @@ namespace ObteRa.Tests
                 Assert.Contains(comandos, c => c.StartsWith("EXEC GSG_ACOMP_COBRANCA_BANCARIA_ONLINE_CANCELAMENTO_PROC") && c.Contains("@p_Id_Recibo=91") && c.Contains("@p_Confirm_Banco=True"));
             }
         }
+
         [Fact]
         public void Pagamento_enviado_aprovado_e_comprovante_baixado()
         {
