@@ -161,6 +161,24 @@ namespace ObteRa.Tests
         }
 
         [Fact]
+        public void Boleto_recusado_pelo_banco_grava_o_erro_sem_repetir_o_pedido()
+        {
+            using (var amb = new PJBankAmbiente())
+            {
+                BoletosARegistrar(amb, Recibo(503, 0m));
+
+                new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(true);
+
+                // Só os códigos 0 e 900 repetem o pedido; a recusa (400) fica gravada no recibo
+                Assert.Single(amb.Servidor.Requisicoes.Where(r => r.StartsWith("POST") && r.EndsWith("/transacoes")));
+                Assert.Empty(amb.Servidor.Credenciais.Single().Value.Boletos);
+                string erro = amb.Banco.Comandos().Single(c => c.StartsWith("EXEC GLBSP_PJBANK_BOLETOS_ENVIADOS"));
+                Assert.Contains("@p_recibo=503", erro);
+                Assert.Contains("@p_cod_erro=400 | @p_descr_erro=Valor inválido", erro);
+            }
+        }
+
+        [Fact]
         public void Pagamento_enviado_aprovado_e_comprovante_baixado()
         {
             using (var amb = new PJBankAmbiente())
