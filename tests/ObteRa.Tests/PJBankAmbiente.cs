@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Net;
-using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 
 namespace ObteRa.Tests
@@ -10,17 +8,18 @@ namespace ObteRa.Tests
     /// <summary>
     /// Stand-in do PJBank e do middleware (stubs/servers PJBankServer) com o banco de dados do
     /// Ambiente. Os endereços fixos que o PJBank.VerificaLicenca escolhe pela licença chegam ao
-    /// stand-in pelo proxy padrão do processo (a configuração defaultProxy do .NET), que aceita só o
-    /// certificado deste stand-in.
+    /// stand-in pelas variáveis de proxy do processo (http_proxy/https_proxy, lidas pelo HttpClient);
+    /// o certificado do stand-in para esses hosts é confiável só para o usuário e só durante o teste.
     /// </summary>
     public sealed class PJBankAmbiente : IDisposable
     {
         public Ambiente Banco { get; } = new Ambiente();
         public PJBankServer Servidor { get; }
         private readonly string _pastaCertificado;
-        private readonly IWebProxy _proxyAnterior;
         private readonly X509Certificate2 _certificado;
         private readonly string _confiavel;
+        private static readonly string[] VariaveisProxy = { "http_proxy", "https_proxy", "HTTP_PROXY", "HTTPS_PROXY", "no_proxy", "NO_PROXY" };
+        private readonly System.Collections.Generic.Dictionary<string, string> _ambienteAnterior = new System.Collections.Generic.Dictionary<string, string>();
 
         public PJBankAmbiente()
         {
@@ -34,22 +33,17 @@ namespace ObteRa.Tests
                                       PJBankServer.Executa("openssl", "x509 -hash -noout -in " + pem).Trim() + ".0");
             Servidor = new PJBankServer(Ambiente.PortaLivre(), Ambiente.PortaLivre(), _certificado).Start();
 
-            _proxyAnterior = WebRequest.DefaultWebProxy;
-            WebRequest.DefaultWebProxy = new WebProxy(Servidor.ProxyUrl, false);
-            Environment.SetEnvironmentVariable("http_proxy", Servidor.ProxyUrl);
-            Environment.SetEnvironmentVariable("https_proxy", Servidor.ProxyUrl);
-            ServicePointManager.ServerCertificateValidationCallback = ValidaCertificado;
+            foreach (string v in VariaveisProxy)
+            {
+                _ambienteAnterior[v] = Environment.GetEnvironmentVariable(v);
+                Environment.SetEnvironmentVariable(v, v.EndsWith("no_proxy", StringComparison.OrdinalIgnoreCase) ? null : Servidor.ProxyUrl);
+            }
 
             // Parâmetros do PJBank (sistema 50) e servidor do gerenciador de processos
             Banco.Parametros("GLB", "[PJB]PJBank_ddd", "11", "[PJB]PJBank_telefone", "30303030", "[PJB]PJBank_email", "financeiro@exemplo.com.br",
                              "[PJB]PJBank_dt_ult_consulta", DateTime.Today.AddDays(-2).ToString("yyyy-MM-dd"),
                              "[PJB]PJBank_agencia_cliente", SolvaDex.CryptorEngine.Encrypt("1311", true));
             Banco.Resposta("glbServidorGerenciadorProcesso", Ambiente.Tabela("t", new[] { "id_servidor" }, new object[] { "3" }));
-        }
-
-        private bool ValidaCertificado(object remetente, X509Certificate certificado, X509Chain cadeia, SslPolicyErrors erros)
-        {
-            return certificado != null && certificado.GetCertHashString() == _certificado.GetCertHashString();
         }
 
         /// <summary>Tabela com colunas tipadas: nomes e tipos alternados ("id", typeof(int), ...).</summary>
@@ -65,10 +59,8 @@ namespace ObteRa.Tests
 
         public void Dispose()
         {
-            ServicePointManager.ServerCertificateValidationCallback = null;
-            WebRequest.DefaultWebProxy = _proxyAnterior;
-            Environment.SetEnvironmentVariable("http_proxy", null);
-            Environment.SetEnvironmentVariable("https_proxy", null);
+            foreach (string v in VariaveisProxy)
+                Environment.SetEnvironmentVariable(v, _ambienteAnterior[v]);
             Servidor.Dispose();
             Banco.Dispose();
             try { File.Delete(_confiavel); } catch (IOException) { }
