@@ -1,0 +1,91 @@
+using System;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using ObteRaProcess;
+using Xunit;
+
+namespace ObteRa.Tests
+{
+    // O3: retorno de cobrança — leitura pelo BancosTelmerix, resumo em PDF, baixa dos lotes e
+    // recuperação do arquivo guardado.
+    public class RetornoCobrancaTests
+    {
+        public RetornoCobrancaTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+        }
+
+        private static string Registro(int tamanho, params object[] posValores)
+        {
+            char[] l = new string(' ', tamanho).ToCharArray();
+            for (int i = 0; i < posValores.Length; i += 2)
+            {
+                string v = posValores[i + 1].ToString();
+                v.CopyTo(0, l, (int)posValores[i] - 1, v.Length);
+            }
+            return new string(l);
+        }
+
+        // Safra CNAB 400: liquidação (06) do recibo 4521 e rejeição (03) do 4522.
+        private static string RetornoSafra()
+        {
+            return string.Join("\r\n",
+                Registro(400, 1, "02RETORNO01COBRANCA", 77, "422SAFRA", 95, "181226", 395, "000001"),
+                Registro(400, 1, "1", 23, "000123456", 55, "00004521", 63, "000123456", 108, "1", 109, "06", 111, "181226",
+                    153, "0000000015075", 176, "0000000000250", 228, "0000000000000", 241, "0000000000000", 254, "0000000015275",
+                    267, "0000000000200", 296, "191226", 395, "000002"),
+                Registro(400, 1, "1", 55, "00004522", 105, "001", 108, "1", 109, "03", 153, "0000000009900", 395, "000003"),
+                Registro(400, 1, "9", 395, "000004")) + "\r\n";
+        }
+
+        [Fact]
+        public void Retorno_lido_pelo_banco_gera_o_resumo_em_pdf()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("GLBSP_ORIGEM_BOLETO_RESUMO", Ambiente.Tabela("t", new[] { "recibo", "origem" }, new object[] { "4522", "Condominio 12" }));
+                var descritor = new ResumoRetornoCobranca(new DateTime(2026, 12, 18), new DateTime(2026, 12, 19), 422, 400, RetornoSafra(), "CB181201.RET", "maria", null);
+                string pdf = Relatorio.Pdf(new ResumoRetornoCobrancaProcess(descritor, amb.StringConexao, 85).Imprimir());
+
+                Assert.Contains("1 liquidacao 152,75 / 1 rejeicao - CB181201.RET", pdf);
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("SQL Insert sglista (chave,numero)") && c.EndsWith("@p_Lista=4522"));
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC GLBSP_ORIGEM_BOLETO_RESUMO"));
+            }
+        }
+
+        [Fact]
+        public void Lotes_do_retorno_sao_baixados_juntos()
+        {
+            using (var amb = new Ambiente())
+            {
+                DataTable lotes = Ambiente.Tabela("lotes", new[] { "numero" }, new object[] { "12" }, new object[] { "13" });
+
+                new RecebimentoCobranca(amb.StringConexao, "maria").Arq_Retornos_Processamento(lotes);
+
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_BAIXA_RECIBOS_PROCESSA | @p_LOTES=12,13 | @p_CONCILIACAO=") && c.EndsWith("@p_PJBANK=False | @p_USUARIO=maria"));
+            }
+        }
+
+        [Fact]
+        public void Arquivo_guardado_e_recuperado_com_o_nome_original()
+        {
+            using (var amb = new Ambiente())
+            {
+                var t = new DataTable("t");
+                t.Columns.Add("Conteudo_Arquivo", typeof(byte[]));
+                t.Columns.Add("Arquivo");
+                t.Rows.Add(System.Text.Encoding.ASCII.GetBytes(RetornoSafra()), "CB181201.RET");
+                amb.Resposta("sgArquivos_Retorno", t);
+
+                var processo = new RecuperarArquivoRetornoProcess(new RecuperarArquivoRetorno(77, "log"), amb.StringConexao);
+                var arquivo = (SyvaVia.TipoArquivo)processo.Imprimir()[0];
+
+                Assert.Equal("CB181201.RET", arquivo.Nome);
+                Assert.Equal(RetornoSafra(), arquivo.Arquivo);
+                Assert.Contains("SQL select Conteudo_Arquivo,arquivo from sgArquivos_Retorno where idArquivos_Retorno = @p_id_Retorno | @p_id_Retorno=77", amb.Comandos());
+            }
+        }
+    }
+}
