@@ -43,6 +43,19 @@ namespace ObteRa.Tests
             SqlServer.SqlServerFactory.Registrar();
         }
 
+        /// <summary>
+        /// Altera uma configuração (AppSettings) do processo: grava o arquivo de configuração e faz
+        /// a configuração do processo relê-lo.
+        /// </summary>
+        public static void Configurar(string chave, string valor)
+        {
+            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            config.AppSettings.Settings.Remove(chave);
+            config.AppSettings.Settings.Add(chave, valor);
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfiguracaoProcesso?.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(ConfiguracaoProcesso, null);
+        }
+
         /// <summary>Parâmetros do sistema (xxxSP_PARAMSISTEMA_VALOR_LISTA): chave, valor.</summary>
         public void Parametros(string sigla, params string[] chaveValor)
         {
