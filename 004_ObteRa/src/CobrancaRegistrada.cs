@@ -11,7 +11,7 @@ public class CobrancaRegistrada
     #region Métodos
     /// <summary>
     /// Grava a confirmação de registro de cada título da tabela "Titulos" do retorno
-    /// (colunas Recibo, Titulo e Tipo_Ficha).
+    /// (colunas Recibo e, quando houver, Titulo e Tipo_Ficha).
     /// </summary>
     public void Confirmacao_Registro(DataTable odtTitulos)
     {
@@ -31,9 +31,10 @@ public class CobrancaRegistrada
                 for (int i = 0; i < oParam.Length; i++)
                     oParam[i].IsNullable = true;
 
+                // O retorno de débito automático traz só o recibo.
                 oParam[0].Value = dr["Recibo"];
-                oParam[1].Value = dr["Titulo"];
-                oParam[2].Value = dr["Tipo_Ficha"];
+                oParam[1].Value = odtTitulos.Columns.Contains("Titulo") ? dr["Titulo"] : DBNull.Value;
+                oParam[2].Value = odtTitulos.Columns.Contains("Tipo_Ficha") ? dr["Tipo_Ficha"] : DBNull.Value;
                 oCmd.Parameters.AddRange(oParam);
 
                 oDAL.ExecuteNonQuery(ref oCmd);
