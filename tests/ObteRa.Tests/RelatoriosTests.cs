@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace ObteRa.Tests
@@ -57,6 +58,31 @@ namespace ObteRa.Tests
 
                 Assert.Contains("Tarifa bancaria -12,50", pdf);
                 Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC GLBSP_CONCILIACAO_RELAT | @p_CONTABANC_INICIAL=7 | @p_CONTABANC_FINAL=7 | @p_DATA_INICIAL=2026-11-01"));
+            }
+        }
+        [Fact]
+        public void Extrato_lido_e_gravado_e_conciliado()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("cbarquiv", Ambiente.Tabela("t", new[] { "id" }, new object[] { "88" }));
+                amb.Resposta("GLBSP_PROCESSA_CONCILIACAO", Ambiente.Tabela("t", new[] { "linhas_afetadas" }, new object[] { "2" }));
+                string[] colunas = { "BANCO", "DATA_ARQUIVO", "TAMANHO", "AGENCIA", "DAC_AGENCIA", "CONTA_CORRENTE", "DAC_CONTA_CORRENTE", "NUMERO_ARQUIVO",
+                                     "TIPO_REGISTRO", "DATA", "VALOR", "SINAL", "CATEGORIA", "CODIGO", "HISTORICO", "DOCTO", "SEQ_REGISTRO" };
+                var extrato = Ambiente.Tabela("extrato", colunas,
+                    new object[] { "341", "30/11/2026", "240", "1234", "5", "12345", "6", "77", "1", "28/11/2026", "1520,40", "C", "", "101", "DEPOSITO", "555", "1" },
+                    new object[] { "341", "30/11/2026", "240", "1234", "5", "12345", "6", "77", "1", "29/11/2026", "12,50", "D", "105", "", "TARIFA", "", "2" });
+
+                var processo = new LeitArqExtContaBancariaProcess();
+                string id = processo.GravaArquivo("EXT1130.RET", extrato, "maria");
+                processo.GravaDetalhes(id, extrato, null);
+
+                string[] cmds = amb.Comandos();
+                Assert.Equal("88", id);
+                Assert.Contains(cmds, c => c.StartsWith("SQL insert into cbarquiv") && c.Contains("@p_nomeArquivo=EXT1130.RET | @p_oDt_BANCO=341"));
+                Assert.Equal(2, cmds.Count(c => c.StartsWith("SQL set dateformat dmy  INSERT INTO cblancto")));
+                Assert.Contains(cmds, c => c.Contains("INSERT INTO cblancto") && c.Contains("@p_valor=1520.40 | @p_sinal=C | @p_categoria=0 | @p_codigo=101 | @p_historico=DEPOSITO"));
+                Assert.Contains(cmds, c => c.StartsWith("EXEC GLBSP_PROCESSA_CONCILIACAO | @p_Id=88 | @p_Chave="));
             }
         }
     }
