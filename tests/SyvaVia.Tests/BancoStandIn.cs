@@ -12,6 +12,7 @@ namespace SyvaVia.Tests
 
         public BancoStandIn()
         {
+            Configuracao.Iniciar();
             SqlServer.SqlServerFactory.Registrar();
             Pasta = Path.Combine(Path.GetTempPath(), "syvavia_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Pasta);
