@@ -1,0 +1,48 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Text;
+using OtpNet;
+using Xunit;
+
+namespace SyvaVia.Tests
+{
+    // F5: usuário com autenticação em dois fatores: dados lidos do banco, PIN TOTP validado.
+    public class UsuariosTests
+    {
+        [Fact]
+        public void ValidarA2FPIN_aceita_o_PIN_do_autenticador_da_chave_do_usuario()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                Guid chave = Guid.NewGuid();
+                var usuario = new DataTable("Table");
+                usuario.Columns.Add("id", typeof(int));
+                usuario.Columns.Add("chave", typeof(Guid));
+                usuario.Columns.Add("usuario", typeof(string));
+                usuario.Columns.Add("Email", typeof(string));
+                usuario.Columns.Add("tempomanterconectado", typeof(string));
+                usuario.Columns.Add("horaconectado", typeof(DateTime));
+                usuario.Columns.Add("codemail", typeof(int));
+                foreach (string c in new[] { "manterconectado", "emailconfirmado", "solicitacao", "temlembrardispositivo", "temesquecimeucelular", "podeusaremail", "usarvaloresparametrosgeral" })
+                    usuario.Columns.Add(c, typeof(bool));
+                usuario.Rows.Add(7, chave, "maria", "maria@condominio.example", "");
+                var dispositivos = new DataTable("Table1");
+                dispositivos.Columns.Add("id", typeof(int));
+                var ds = new DataSet("NewDataSet");
+                ds.Tables.Add(usuario);
+                ds.Tables.Add(dispositivos);
+                ds.WriteXml(Path.Combine(banco.Pasta, "GoUsuarios.xml"), XmlWriteMode.WriteSchema);
+
+                var a2f = new UsuarioA2F("maria");
+                string pin = new Totp(Encoding.UTF8.GetBytes(chave.ToString())).ComputeTotp();
+                string outro = new Totp(Encoding.UTF8.GetBytes(Guid.NewGuid().ToString())).ComputeTotp();
+
+                Assert.Equal(chave, a2f.Chave);
+                Assert.True(a2f.ValidarA2FPIN(pin));
+                Assert.False(a2f.ValidarA2FPIN(outro == pin ? "000000" : outro));
+                Assert.Contains(banco.Comandos(), c => c.Contains("FROM GoUsuarios AS u") && c.Contains("@p_Usuario=maria"));
+            }
+        }
+    }
+}
