@@ -1,0 +1,39 @@
+using System.Linq;
+using System.Net.Mail;
+using servers;
+using SolvaDex;
+using Xunit;
+
+namespace SyvaVia.Tests
+{
+    // F8: e-mail enviado por SmtpClientEx com a conta do usuário lida do banco, recebido pelo servidor
+    // SMTP local (stand-in), que guarda a mensagem.
+    public class EmailTests
+    {
+        [Fact]
+        public void Enviar_usa_a_conta_smtp_do_usuario_e_entrega_a_mensagem()
+        {
+            using (var banco = new BancoStandIn())
+            using (var smtp = new SmtpServidor())
+            {
+                banco.Resposta("GLBSP_USUARIOS_EMAIL_LISTA", new[] { "email", "nome", "username", "senha", "smtp", "porta", "ssl", "tls" },
+                    new object[] { "maria@condominio.example", "Maria Souza", "maria", CryptorEngine.Encrypt("segredo", false), "127.0.0.1", smtp.Porta.ToString(), "False", "False" });
+                var mensagem = new MailMessage();
+                mensagem.To.Add("sindico@condominio.example");
+                mensagem.Subject = "Balancete de novembro";
+                mensagem.Body = "Segue o balancete.";
+
+                new SmtpClientEx().Enviar(mensagem, "maria");
+
+                var recebida = smtp.Mensagens.Single();
+                Assert.Equal("maria@condominio.example", recebida.Remetente);
+                Assert.Equal(new[] { "sindico@condominio.example" }, recebida.Destinatarios);
+                Assert.Equal("maria", recebida.Usuario);
+                Assert.Equal("segredo", recebida.Senha);
+                Assert.Contains("Subject: Balancete de novembro", recebida.Conteudo);
+                Assert.Contains("Segue o balancete.", recebida.Conteudo);
+                Assert.Contains("EXEC GLBSP_USUARIOS_EMAIL_LISTA | @p_USUARIO=maria | @p_CONTROLE=True", banco.Comandos());
+            }
+        }
+    }
+}
