@@ -144,6 +144,12 @@ public class CEP
 
     #region Métodos
 
+    /// <summary>Endereço de um serviço de CEP: a AppSettings de mesmo nome, senão o endereço do serviço.</summary>
+    private static string Endereco(string chave, string padrao)
+    {
+        return System.Configuration.ConfigurationManager.AppSettings[chave] ?? padrao;
+    }
+
     public void BuscaCep(int cep)
     {
         try
@@ -361,7 +367,7 @@ public class CEP
         {
             cep = cep.PadLeft(8, '0');
 
-            String url = @"http://m.correios.com.br/movel/buscaCepConfirma.do";
+            String url = Endereco("CEP_CorreiosMovel", "http://m.correios.com.br/") + "movel/buscaCepConfirma.do";
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
             WebRequest req = WebRequest.Create(new Uri(url));
             req.Method = "POST";
@@ -404,7 +410,7 @@ public class CEP
         {
             cep = cep.PadLeft(8, '0');
 
-            string data = new StreamReader(WebRequest.Create(new Uri("http://viacep.com.br/ws/" + cep + "/json")).GetResponse().GetResponseStream()).ReadToEnd();
+            string data = new StreamReader(WebRequest.Create(new Uri(Endereco("CEP_ViaCep", "http://viacep.com.br/") + "ws/" + cep + "/json")).GetResponse().GetResponseStream()).ReadToEnd();
 
             var serializer = new JavaScriptSerializer();
             dynamic item = serializer.Deserialize<object>(data);
@@ -442,7 +448,7 @@ public class CEP
 
             cep = cep.PadLeft(8, '0');
 
-            string data = new StreamReader(WebRequest.Create(new Uri("http://api.postmon.com.br/v1/cep/" + cep)).GetResponse().GetResponseStream()).ReadToEnd();
+            string data = new StreamReader(WebRequest.Create(new Uri(Endereco("CEP_PostMon", "http://api.postmon.com.br/") + "v1/cep/" + cep)).GetResponse().GetResponseStream()).ReadToEnd();
 
             var serializer = new JavaScriptSerializer();
             dynamic item = serializer.Deserialize<object>(data);
@@ -480,7 +486,7 @@ public class CEP
 
             cep = cep.PadLeft(8, '0');
 
-            string data = new StreamReader(WebRequest.Create(new Uri("http://cep.republicavirtual.com.br/web_cep.php?cep=" + cep + "&formato=json")).GetResponse().GetResponseStream()).ReadToEnd();
+            string data = new StreamReader(WebRequest.Create(new Uri(Endereco("CEP_RepublicaVirtual", "http://cep.republicavirtual.com.br/") + "web_cep.php?cep=" + cep + "&formato=json")).GetResponse().GetResponseStream()).ReadToEnd();
 
             var serializer = new JavaScriptSerializer();
 
@@ -517,7 +523,7 @@ public class CEP
             cep = cep.PadLeft(8, '0');
 
             //Search cep from homepage of BuscarCep
-            XmlTextReader xReader = new XmlTextReader("http://www.buscarcep.com.br/?cep=" + cep + "&formato=xml&chave=" + _Chave);
+            XmlTextReader xReader = new XmlTextReader(Endereco("CEP_BuscarCep", "http://www.buscarcep.com.br/") + "?cep=" + cep + "&formato=xml&chave=" + _Chave);
             xReader.DtdProcessing = DtdProcessing.Ignore;
 
             xReader.MoveToContent();
