@@ -53,6 +53,8 @@ namespace SyvaVia.Telmerix
                 {
                     _baseAddres = "https://api.regimento.example/v1/";
                 }
+                // AppSettings EnderecoApiRegimento, when present, replaces the API address.
+                _baseAddres = System.Configuration.ConfigurationManager.AppSettings["EnderecoApiRegimento"] ?? _baseAddres;
             }
             catch (Exception e)
             {
