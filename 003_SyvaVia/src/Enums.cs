@@ -208,7 +208,8 @@ public enum GoDataSourceTipo
 public enum GraficosTipos
 {
     ApexChart,
-    ApexCharts
+    // Nome usado pelos controles de dashboard (GoUserControlBase.GerarGraficoApex): o mesmo gráfico.
+    ApexCharts = ApexChart
 }
 
 public enum PaletaCores
