@@ -24,16 +24,21 @@ namespace AspNetHost
 
         /// <summary>
         /// Serves the folder at the root virtual path on the given port (0: a free port). This
-        /// assembly is copied to the folder's bin, where the application domain loads it from.
+        /// assembly and the SQL Server stand-in are copied to the folder's bin, where the
+        /// application domain loads them from; the stand-in takes the place of System.Data.SqlClient there.
         /// </summary>
         public static AspNetServer Start(string pastaAplicacao, int porta)
         {
             string bin = Path.Combine(pastaAplicacao, "bin");
             Directory.CreateDirectory(bin);
             string origem = typeof(AspNetServer).Assembly.Location;
-            string destino = Path.Combine(bin, Path.GetFileName(origem));
-            if (!string.Equals(Path.GetFullPath(origem), Path.GetFullPath(destino), StringComparison.Ordinal))
-                File.Copy(origem, destino, true);
+            // The SQL Server stand-in goes with it (design.md §2).
+            foreach (string assembly in new[] { origem, typeof(SqlServer.SqlServerFactory).Assembly.Location })
+            {
+                string destino = Path.Combine(bin, Path.GetFileName(assembly));
+                if (!string.Equals(Path.GetFullPath(assembly), Path.GetFullPath(destino), StringComparison.Ordinal))
+                    File.Copy(assembly, destino, true);
+            }
 
             if (porta == 0)
                 porta = PortaLivre();
@@ -74,6 +79,7 @@ namespace AspNetHost
         {
             _virtual = caminhoVirtual;
             _fisico = caminhoFisico.EndsWith(Path.DirectorySeparatorChar.ToString()) ? caminhoFisico : caminhoFisico + Path.DirectorySeparatorChar;
+            SqlServer.SqlServerFactory.Registrar();
             _http = new HttpListener();
             _http.Prefixes.Add(prefixo);
             _http.Start();
