@@ -1,0 +1,55 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using TalsaRia;
+using TalsaRia.Tests;
+using Xunit;
+
+namespace WebServices.Tests
+{
+    /// <summary>T1: Program.Main → frmLogin → wsTelmerixAutentica (the user's systems from the role provider) → MDIPrincipal.</summary>
+    public class LoginTests
+    {
+        [Fact]
+        public void Login_abre_a_janela_principal_com_os_sistemas_do_usuario()
+        {
+            // The role provider's database (ASP.NET schema): schema version accepted, the user in every role asked.
+            using (Servicos ws = new Servicos(s =>
+            {
+                s.Resposta("aspnet_CheckSchemaVersion", Servicos.Tabela("Retorno", new[] { "ReturnVal" }, new[] { typeof(int) }, new object[] { 0 }));
+                s.Resposta("aspnet_UsersInRoles_IsUserInRole", Servicos.Tabela("Retorno", new[] { "ReturnVal" }, new[] { typeof(int) }, new object[] { 1 }));
+            }))
+            {
+                MethodInfo main = typeof(MDIPrincipal).Assembly.GetType("TalsaRia.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+                var programa = TelaUi.Inicia(() => main.Invoke(null, null));
+
+                Form login = TelaUi.Form<Form>(f => f.GetType().Name == "frmLogin");
+                TelaUi.Em(login, () =>
+                {
+                    login.Controls.Find("txtEndereco", true).Single().Text = ws.Url;
+                    login.Controls.Find("txtUsuario", true).Single().Text = "operador";
+                    login.Controls.Find("txtSenha", true).Single().Text = "segredo";
+                    login.Controls.Find("txtIdentifCliente", true).Single().Text = "cliente1";
+                });
+                TelaUi.Clica(login, "btnEntrar");
+
+                MDIPrincipal principal = TelaUi.Form<MDIPrincipal>();
+                Assert.Equal("/", MDIPrincipal._Application);
+                Assert.Equal(ws.Url + "wsTelmerixAutentica.asmx", MDIPrincipal._WebService);
+                Func<string, bool> habilitado = nome => (bool)principal.Invoke(new Func<bool>(() =>
+                    principal.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Name == nome).Enabled));
+                Assert.True(habilitado("mnuCondominio"));
+                Assert.True(habilitado("mnuImoveis"));
+
+                string log = ws.Comandos();
+                Assert.Contains("aspnet_UsersInRoles_IsUserInRole", log);
+                Assert.Contains("@UserName=operador", log);
+                Assert.Contains("@RoleName=Cadastro_Condo", log);
+
+                TelaUi.Em(principal, () => principal.Close());
+                Assert.True(programa.Join(TimeSpan.FromSeconds(20)));
+            }
+        }
+    }
+}
