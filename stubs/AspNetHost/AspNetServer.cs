@@ -9,7 +9,10 @@ using System.Web.Hosting;
 
 namespace AspNetHost
 {
-    /// <summary>An ASP.NET application served on http://127.0.0.1:&lt;port&gt;/ until disposed.</summary>
+    /// <summary>
+    /// An ASP.NET application served on http://127.0.0.1:&lt;port&gt;/ until disposed, with the SQL
+    /// Server stand-in in place of System.Data.SqlClient inside the application domain.
+    /// </summary>
     public sealed partial class AspNetServer : IDisposable
     {
         private readonly AspNetListener _listener;
@@ -24,20 +27,18 @@ namespace AspNetHost
 
         /// <summary>
         /// Serves the folder at the root virtual path on the given port (0: a free port). This
-        /// assembly and the SQL Server stand-in are copied to the folder's bin, where the
-        /// application domain loads them from; the stand-in takes the place of System.Data.SqlClient there.
+        /// assembly is copied to the folder's bin, where the application domain loads it from.
         /// </summary>
         public static AspNetServer Start(string pastaAplicacao, int porta)
         {
             string bin = Path.Combine(pastaAplicacao, "bin");
             Directory.CreateDirectory(bin);
-            string origem = typeof(AspNetServer).Assembly.Location;
-            // The SQL Server stand-in goes with it (design.md §2).
-            foreach (string assembly in new[] { origem, typeof(SqlServer.SqlServerFactory).Assembly.Location })
+            foreach (System.Reflection.Assembly assembly in new[] { typeof(AspNetServer).Assembly, typeof(SqlServer.SqlServerFactory).Assembly })
             {
-                string destino = Path.Combine(bin, Path.GetFileName(assembly));
-                if (!string.Equals(Path.GetFullPath(assembly), Path.GetFullPath(destino), StringComparison.Ordinal))
-                    File.Copy(assembly, destino, true);
+                string origem = assembly.Location;
+                string destino = Path.Combine(bin, Path.GetFileName(origem));
+                if (!string.Equals(Path.GetFullPath(origem), Path.GetFullPath(destino), StringComparison.Ordinal))
+                    File.Copy(origem, destino, true);
             }
 
             if (porta == 0)
@@ -77,9 +78,11 @@ namespace AspNetHost
 
         public void Iniciar(string prefixo, string caminhoVirtual, string caminhoFisico)
         {
+            // The application's DAL names the provider System.Data.SqlClient: it gets the SQL
+            // Server stand-in (its folder is the connection string's Data Source).
+            SqlServer.SqlServerFactory.Registrar();
             _virtual = caminhoVirtual;
             _fisico = caminhoFisico.EndsWith(Path.DirectorySeparatorChar.ToString()) ? caminhoFisico : caminhoFisico + Path.DirectorySeparatorChar;
-            SqlServer.SqlServerFactory.Registrar();
             _http = new HttpListener();
             _http.Prefixes.Add(prefixo);
             _http.Start();
