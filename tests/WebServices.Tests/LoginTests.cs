@@ -14,12 +14,9 @@ namespace WebServices.Tests
         [Fact]
         public void Login_abre_a_janela_principal_com_os_sistemas_do_usuario()
         {
-            // The role provider's database (ASP.NET schema): schema version accepted, the user in every role asked.
-            using (Servicos ws = new Servicos(s =>
-            {
-                s.Resposta("aspnet_CheckSchemaVersion", Servicos.Tabela("Retorno", new[] { "ReturnVal" }, new[] { typeof(int) }, new object[] { 0 }));
-                s.Resposta("aspnet_UsersInRoles_IsUserInRole", Servicos.Tabela("Retorno", new[] { "ReturnVal" }, new[] { typeof(int) }, new object[] { 1 }));
-            }))
+            // The role provider answers: the user is in every role asked.
+            using (Servicos ws = new Servicos(s => s.Resposta("aspnet_UsersInRoles_IsUserInRole",
+                Servicos.Tabela("Retorno", new[] { "ReturnVal" }, new[] { typeof(int) }, new object[] { 1 }))))
             {
                 MethodInfo main = typeof(MDIPrincipal).Assembly.GetType("TalsaRia.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
                 var programa = TelaUi.Inicia(() => main.Invoke(null, null));

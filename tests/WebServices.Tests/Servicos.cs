@@ -29,6 +29,9 @@ namespace WebServices.Tests
                 File.Copy(arquivo, Path.Combine(Pasta, Path.GetFileName(arquivo)));
             foreach (string arquivo in Directory.GetFiles(Path.Combine(web, "bin"), "*.dll"))
                 File.Copy(arquivo, Path.Combine(Pasta, "bin", Path.GetFileName(arquivo)));
+            // The role provider's tables (ASP.NET schema): schema version accepted, the user in no role.
+            Resposta("aspnet_CheckSchemaVersion", Tabela("Retorno", new[] { "ReturnVal" }, new[] { typeof(int) }, new object[] { 0 }));
+            Resposta("aspnet_UsersInRoles_IsUserInRole", Tabela("Retorno", new[] { "ReturnVal" }, new[] { typeof(int) }, new object[] { 0 }));
             if (preparaDados != null)
                 preparaDados(this);
             _servidor = AspNetServer.Start(Pasta, 0);
