@@ -49,5 +49,30 @@ namespace ObteRa.Tests
                 Assert.Contains("SQL Select cidade from ilmunic where codigo = @p_Codigo | @p_Codigo=3509502", amb.Comandos());
             }
         }
+        [Fact]
+        public void Planos_de_contas_lista_e_inclusao()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("GERSP_PLANO_LISTA", Ambiente.Tabela("t", new[] { "codigo", "nome" }, new object[] { "1", "Plano padrão" }));
+
+                Assert.Equal("Plano padrão", new PlanoContas().Plano_Lista(null, "").Rows[0]["nome"]);
+
+                new PlanoContas().Plano_Inserir(2, "Plano condomínios", false);
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC GERSP_PLANO_OPERACAO | @p_TP=I | @p_CODIGO=2 | @p_NOME=Plano condomínios | @p_PADRAO=False"));
+            }
+        }
+
+        [Fact]
+        public void Parametros_de_contas_a_pagar_lista()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("CNDSP_PARAMETROS_CONTA_PAGAR_LISTA", Ambiente.Tabela("t", new[] { "chave", "valor" }, new object[] { "DIAS_VENCIMENTO", "5" }));
+
+                Assert.Equal("5", new ParametrosContasPagar().ListaParametrosContasPagar().Rows[0]["valor"]);
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_PARAMETROS_CONTA_PAGAR_LISTA"));
+            }
+        }
     }
 }
