@@ -42,7 +42,7 @@ public class MovimentacaoVales : Processo
             _Selecao = Selecao; // 0 = Movimentacão diária; 1 = Vales em aberto
             _Data = Data;
             _Sistema = sistema;
-            NomeClasse = "MovimentacaoValesProcess,ObteRa";
+            NomeClasse = "ObteRa.MovimentacaoValesProcess,ObteRa";
             ProcessoTipo = ProcessoTipo.Telmerix;
         }
         catch (Exception ex)

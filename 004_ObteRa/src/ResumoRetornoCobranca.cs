@@ -35,7 +35,7 @@ public class ResumoRetornoCobranca : Processo
 		// The default enum value is used as the process type here, while the other request classes
 		// set Geracao explicitly.
 		base.ProcessoTipo = default(ProcessoTipo);
-		base.NomeClasse = "ResumoRetornoCobrancaProcess";
+		base.NomeClasse = "ObteRaProcess.ResumoRetornoCobrancaProcess";
 		base.Zipar = true;
 	}
 

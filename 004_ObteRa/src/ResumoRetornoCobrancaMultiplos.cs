@@ -26,7 +26,7 @@ public class ResumoRetornoCobrancaMultiplos : Processo
 		this._parametro = parametro;
 
 		base.ProcessoTipo = ProcessoTipo.Geracao;
-		base.NomeClasse = "ResumoRetornoCobrancaMultiplosProcess";
+		base.NomeClasse = "ObteRaProcess.ResumoRetornoCobrancaMultiplosProcess";
 		base.Zipar = true;
 	}
 

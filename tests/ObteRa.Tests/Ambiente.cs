@@ -37,8 +37,7 @@ namespace ObteRa.Tests
                 CampoConfiguracao.SetValue(null, ConfiguracaoProcesso);
             // A pasta é a da configuração (App.config): lida uma só vez pelo processo.
             Pasta = ConfigurationManager.AppSettings["StringConexao"].Substring("Data Source=".Length);
-            if (Directory.Exists(Pasta))
-                Directory.Delete(Pasta, true);
+            Apagar(Pasta);
             Directory.CreateDirectory(Pasta);
             SqlServer.SqlServerFactory.Registrar();
         }
@@ -102,9 +101,28 @@ namespace ObteRa.Tests
             return porta;
         }
 
+        /// <summary>
+        /// Apaga a pasta do teste. A fila de solicitações cria nela pastas com '\' no nome, que o
+        /// MONO_IOMAP não deixa apagar pelo .NET: essas vão pelo rm.
+        /// </summary>
+        private static void Apagar(string pasta)
+        {
+            if (!Directory.Exists(pasta))
+                return;
+            try
+            {
+                Directory.Delete(pasta, true);
+            }
+            catch (IOException)
+            {
+                using (var rm = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("rm", "-rf \"" + Path.GetFullPath(pasta) + "\"") { UseShellExecute = false }))
+                    rm.WaitForExit();
+            }
+        }
+
         public void Dispose()
         {
-            try { Directory.Delete(Pasta, true); } catch (IOException) { }
+            Apagar(Pasta);
         }
     }
 }

@@ -41,13 +41,13 @@ namespace ObteRa.Tests
         }
 
         [Fact]
-        public void Retorno_lido_pelo_banco_gera_o_resumo_em_pdf()
+        public void Retorno_lido_pelo_banco_gera_o_resumo_em_pdf_pela_fila()
         {
             using (var amb = new Ambiente())
             {
                 amb.Resposta("GLBSP_ORIGEM_BOLETO_RESUMO", Ambiente.Tabela("t", new[] { "recibo", "origem" }, new object[] { "4522", "Condominio 12" }));
                 var descritor = new ResumoRetornoCobranca(new DateTime(2026, 12, 18), new DateTime(2026, 12, 19), 422, 400, RetornoSafra(), "CB181201.RET", "maria", null);
-                string pdf = Relatorio.Pdf(new ResumoRetornoCobrancaProcess(descritor, amb.StringConexao, 85).Imprimir());
+                string pdf = Fila.Pdf(Fila.Executar(amb, descritor, "CND@ResumoRetornoCobranca"));
 
                 Assert.Contains("1 liquidacao 152,75 / 1 rejeicao - CB181201.RET", pdf);
                 Assert.Contains(amb.Comandos(), c => c.StartsWith("SQL Insert sglista (chave,numero)") && c.EndsWith("@p_Lista=4522"));

@@ -44,7 +44,7 @@ namespace ObteRa
                 _Banco = Banco;
                 _ContaBancaria = ContaBancaria;
                 _Sistema = sistema;
-                base.NomeClasse = "MovimentoDepositoProcess,ObteRa";
+                base.NomeClasse = "ObteRa.MovimentoDepositoProcess,ObteRa";
                 base.ProcessoTipo = ProcessoTipo.PageReport;
             }
             catch (Exception ex) { throw new Exception(ex.Message); }

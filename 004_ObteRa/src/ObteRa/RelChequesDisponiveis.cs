@@ -37,7 +37,7 @@ namespace ObteRa
             // RelChequesDisponiveisProcess or moving it to another assembly requires changing this
             // string too.
             ProcessoTipo = ProcessoTipo.Rel_Cheques_Disponiveis; // pega tipo da classe
-            NomeClasse = "RelChequesDisponiveisProcess,ObteRa";
+            NomeClasse = "ObteRa.RelChequesDisponiveisProcess,ObteRa";
         }
 
         public override string ToString()

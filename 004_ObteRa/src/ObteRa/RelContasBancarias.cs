@@ -38,7 +38,7 @@ namespace ObteRa
             this._Usuario = usuario;
 
             base.ProcessoTipo = ProcessoTipo.Relatorio_SQL_p;
-            base.NomeClasse = "RelContasBancariasProcess,ObteRa";
+            base.NomeClasse = "ObteRa.RelContasBancariasProcess,ObteRa";
 
             // Only a chosen condominium maps the request, with the same code as both Codigo1 and
             // Codigo2.

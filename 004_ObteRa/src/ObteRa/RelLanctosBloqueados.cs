@@ -37,7 +37,7 @@ namespace ObteRa {
                 //Variaveis de controle
                 base.ProcessoTipo = ProcessoTipo.RelatorioLanctosBloqueados;
                 // Type name with assembly so the process class can be created by name.
-                base.NomeClasse = "RelLanctosBloqueadosProcess,ObteRa";
+                base.NomeClasse = "ObteRa.RelLanctosBloqueadosProcess,ObteRa";
                 base.Habilita_Agendamento_Recorrente = true;
                 base.Mapeado = true;
                 // The condominium range is also kept in the generic code fields.

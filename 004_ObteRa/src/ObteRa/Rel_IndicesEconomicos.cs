@@ -29,7 +29,7 @@ namespace ObteRa
             _DataFin = Data_Final;
 
             base.ProcessoTipo = ProcessoTipo.Relatorio_SQL_p;
-            base.NomeClasse = "Rel_IndicesEconomicosProcess,ObteRa";
+            base.NomeClasse = "ObteRa.Rel_IndicesEconomicosProcess,ObteRa";
         }
 
         /// <summary>

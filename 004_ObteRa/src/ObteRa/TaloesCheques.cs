@@ -43,7 +43,7 @@ namespace ObteRa
 
             ProcessoTipo = ProcessoTipo.RelTaloesCheques; // pega tipo da classe
             // This must stay in step with the class name and assembly of TaloesChequesProcess.
-            NomeClasse = "TaloesChequesProcess,ObteRa";
+            NomeClasse = "ObteRa.TaloesChequesProcess,ObteRa";
         }
 
         public override string ToString()
