@@ -35,7 +35,7 @@ public enum EnumTpSistema
 
 public enum TipoSistema
 {
-    SISTEMA_SIGADM = 50
+    SISTEMA_SIGADM = 88    // Sigla.STM_SIGADM
 }
 
 /// <summary>
