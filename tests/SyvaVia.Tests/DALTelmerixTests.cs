@@ -55,5 +55,32 @@ namespace SyvaVia.Tests
                 Assert.Contains("Contrato social", log);
             }
         }
-    }
+    
+        [Fact]
+        public void Inclusao_com_ParamLog_le_depois_o_registro_do_id_devolvido_pela_procedure()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                // A procedure devolve o id gerado no parâmetro de saída @p_ID_GERADO.
+                banco.Resposta("GLBSP_TIPOARQUIVO_OPERACAO", new[] { "p_ID_GERADO" }, new object[] { "12" });
+                banco.Resposta("glbTipoArquivo", new[] { "id", "nome" }, new object[] { "12", "Procuracao" });
+                var dal = new csDALTelmerix(banco.StringConexao, "System.Data.SqlClient", false);
+                dal.Codigo_Sistema = 85;
+                dal.Usuario = "maria";
+                dal.ParamLog = new[] { new ParamLog("glbTipoArquivo", "id = {0}", "id,nome", "CND@CadTipoArquivo", TipoOperacao.Inserir, "0", "ID_GERADO") };
+
+                DbCommand cmd = dal.Cria_Comando("GLBSP_TIPOARQUIVO_OPERACAO", CommandType.StoredProcedure);
+                cmd.Parameters.Add(dal.Cria_Parametro("@p_NOME", "Procuracao"));
+                cmd.Parameters.Add(dal.Cria_Parametro("@p_ID_GERADO", ParameterDirection.Output, DbType.Int32, null));
+                dal.ExecuteNonQuery(ref cmd);
+
+                string[] comandos = banco.Comandos();
+                int operacao = System.Array.FindIndex(comandos, c => c.StartsWith("EXEC GLBSP_TIPOARQUIVO_OPERACAO"));
+                // Inclusão: nada a ler antes; depois, o registro do id de saída.
+                Assert.DoesNotContain(comandos.Take(operacao), c => c.StartsWith("SQL select"));
+                Assert.Equal("SQL select id,nome from glbTipoArquivo (nolock) where id = @log_p0 | @log_p0=12", comandos.Skip(operacao).First(c => c.StartsWith("SQL select")));
+                Assert.Contains("Procuracao", comandos.Single(c => c.StartsWith("EXEC GLB_LOG_OPERACAO")));
+            }
+        }
+}
 }
