@@ -17,6 +17,8 @@ namespace SyvaVia.Tests
         {
             using (var banco = new BancoStandIn())
             {
+                Configuracao.Banco(banco, 85);
+                Configuracao.Definir("Url", "http://127.0.0.1/");
                 var funcoes = new DataTable("table");
                 funcoes.Columns.Add("executa", typeof(int));
                 funcoes.Columns.Add("nivel", typeof(int));

@@ -20,6 +20,7 @@ namespace SyvaVia.Tests
         {
             using (var banco = new BancoStandIn())
             {
+                Configuracao.Banco(banco, 85);
                 var contas = new DataTable("Contas");
                 contas.Columns.Add("nome", typeof(string));
                 contas.Columns.Add("saldo", typeof(string));
