@@ -64,6 +64,19 @@ namespace ObteRa.Tests
         }
 
         [Fact]
+        public void Acesso_aos_condominios_do_usuario()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("CNDSP_CONDOMINIOSACESSADOS_LISTA", Ambiente.Tabela("t", new[] { "codigo", "nome" }, new object[] { "12", "Ed. Aurora" }));
+                PapeisTeste.Ativar();
+
+                Assert.Equal("Ed. Aurora", new AcessoCondominios().ListaCondominios("maria", true, "", null, null).Rows[0]["nome"]);
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_CONDOMINIOSACESSADOS_LISTA | @p_USERNAME=maria | @p_ATIVA=True"));
+            }
+        }
+
+        [Fact]
         public void Parametros_de_contas_a_pagar_lista()
         {
             using (var amb = new Ambiente())
@@ -72,6 +85,21 @@ namespace ObteRa.Tests
 
                 Assert.Equal("5", new ParametrosContasPagar().ListaParametrosContasPagar().Rows[0]["valor"]);
                 Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_PARAMETROS_CONTA_PAGAR_LISTA"));
+            }
+        }
+        [Fact]
+        public void Taloes_de_cheque_lista_e_inclusao()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("CNDSP_TALOESCHEQUES_LISTA", Ambiente.Tabela("t", new[] { "nro_talao", "prim_cheque", "ult_cheque" }, new object[] { "3", "101", "120" }));
+
+                PapeisTeste.Ativar();
+                var taloes = new TaloesCheque("maria");
+                Assert.Equal("120", taloes.ListarTaloes(7, null, null).Rows[0]["ult_cheque"]);
+
+                taloes.TaloesOperacao('I', 7, "A", 121, 140, new System.DateTime(2026, 12, 1), "Joao", null);
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_TALOESCHEQUES_OPERACAO | @p_Tp=I | @p_Conta_Bancaria=7 | @p_Serie=A | @p_Prim_Cheque=121 | @p_Ult_Cheque=140") && c.Contains("@p_UserName=maria"));
             }
         }
     }
