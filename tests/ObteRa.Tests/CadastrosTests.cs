@@ -66,10 +66,11 @@ namespace ObteRa.Tests
         [Fact]
         public void Acesso_aos_condominios_do_usuario()
         {
+            // Papéis (administrador) antes do Ambiente: o System.Web troca a configuração ao iniciar.
+            PapeisTeste.Ativar();
             using (var amb = new Ambiente())
             {
                 amb.Resposta("CNDSP_CONDOMINIOSACESSADOS_LISTA", Ambiente.Tabela("t", new[] { "codigo", "nome" }, new object[] { "12", "Ed. Aurora" }));
-                PapeisTeste.Ativar();
 
                 Assert.Equal("Ed. Aurora", new AcessoCondominios().ListaCondominios("maria", true, "", null, null).Rows[0]["nome"]);
                 Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_CONDOMINIOSACESSADOS_LISTA | @p_USERNAME=maria | @p_ATIVA=True"));
@@ -90,11 +91,12 @@ namespace ObteRa.Tests
         [Fact]
         public void Taloes_de_cheque_lista_e_inclusao()
         {
+            // Papéis (administrador) antes do Ambiente: o System.Web troca a configuração ao iniciar.
+            PapeisTeste.Ativar();
             using (var amb = new Ambiente())
             {
                 amb.Resposta("CNDSP_TALOESCHEQUES_LISTA", Ambiente.Tabela("t", new[] { "nro_talao", "prim_cheque", "ult_cheque" }, new object[] { "3", "101", "120" }));
 
-                PapeisTeste.Ativar();
                 var taloes = new TaloesCheque("maria");
                 Assert.Equal("120", taloes.ListarTaloes(7, null, null).Rows[0]["ult_cheque"]);
 
