@@ -25,6 +25,16 @@ namespace ObteRa.Tests
         private static readonly FieldInfo CampoConfiguracao = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
         private static readonly object ConfiguracaoProcesso = LerConfiguracao();
 
+        /// <summary>
+        /// Lê a configuração do processo quando o assembly de testes é carregado, antes de qualquer
+        /// teste iniciar o System.Web.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Iniciar()
+        {
+            System.GC.KeepAlive(ConfiguracaoProcesso);
+        }
+
         private static object LerConfiguracao()
         {
             string provider = ConfigurationManager.AppSettings["Provider"];
@@ -124,5 +134,14 @@ namespace ObteRa.Tests
         {
             Apagar(Pasta);
         }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    // O .NET Framework 4.8 não traz o atributo; o compilador o reconhece pelo nome.
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }
