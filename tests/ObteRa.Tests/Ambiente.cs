@@ -25,6 +25,16 @@ namespace ObteRa.Tests
         private static readonly FieldInfo CampoConfiguracao = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
         private static readonly object ConfiguracaoProcesso = LerConfiguracao();
 
+        /// <summary>
+        /// Lê a configuração do processo quando o assembly de testes é carregado, antes de qualquer
+        /// teste iniciar o System.Web.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Iniciar()
+        {
+            System.GC.KeepAlive(ConfiguracaoProcesso);
+        }
+
         private static object LerConfiguracao()
         {
             string provider = ConfigurationManager.AppSettings["Provider"];
@@ -37,8 +47,7 @@ namespace ObteRa.Tests
                 CampoConfiguracao.SetValue(null, ConfiguracaoProcesso);
             // A pasta é a da configuração (App.config): lida uma só vez pelo processo.
             Pasta = ConfigurationManager.AppSettings["StringConexao"].Substring("Data Source=".Length);
-            if (Directory.Exists(Pasta))
-                Directory.Delete(Pasta, true);
+            Apagar(Pasta);
             Directory.CreateDirectory(Pasta);
             SqlServer.SqlServerFactory.Registrar();
         }
@@ -102,9 +111,37 @@ namespace ObteRa.Tests
             return porta;
         }
 
+        /// <summary>
+        /// Apaga a pasta do teste. A fila de solicitações cria nela pastas com '\' no nome, que o
+        /// MONO_IOMAP não deixa apagar pelo .NET: essas vão pelo rm.
+        /// </summary>
+        private static void Apagar(string pasta)
+        {
+            if (!Directory.Exists(pasta))
+                return;
+            try
+            {
+                Directory.Delete(pasta, true);
+            }
+            catch (IOException)
+            {
+                using (var rm = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("rm", "-rf \"" + Path.GetFullPath(pasta) + "\"") { UseShellExecute = false }))
+                    rm.WaitForExit();
+            }
+        }
+
         public void Dispose()
         {
-            try { Directory.Delete(Pasta, true); } catch (IOException) { }
+            Apagar(Pasta);
         }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    // O .NET Framework 4.8 não traz o atributo; o compilador o reconhece pelo nome.
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }
