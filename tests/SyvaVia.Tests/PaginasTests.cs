@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Net;
+using AspNetHost;
+using Xunit;
+
+namespace SyvaVia.Tests
+{
+    // F2: página do framework (GoPageBase) servida pelo stand-in do servidor ASP.NET.
+    public class PaginasTests
+    {
+        /// <summary>Aplicação numa pasta temporária: web.config e os assemblies do teste em bin.</summary>
+        private static string CriarAplicacao(BancoStandIn banco)
+        {
+            string app = Path.Combine(Path.GetTempPath(), "paginas_" + Guid.NewGuid().ToString("N"));
+            string bin = Path.Combine(app, "bin");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(app, "web.config"),
+                "<?xml version=\"1.0\"?><configuration><appSettings>" +
+                "<add key=\"Provider\" value=\"System.Data.SqlClient\" /><add key=\"ManterConexao\" value=\"false\" />" +
+                "<add key=\"CodigoSistema\" value=\"85\" /><add key=\"versao\" value=\"1.0\" /></appSettings>" +
+                "<connectionStrings><add name=\"StringConexao\" connectionString=\"" + banco.StringConexao + "\" /></connectionStrings>" +
+                "<system.web><compilation debug=\"false\" />" +
+                "<authentication mode=\"Forms\"><forms loginUrl=\"login.aspx\" name=\".TELMERIX\" /></authentication>" +
+                "<httpHandlers><add verb=\"*\" path=\"cadastro.aspx\" type=\"SyvaVia.Tests.PaginaCadastro, SyvaVia.Tests\" /></httpHandlers>" +
+                "</system.web></configuration>");
+            foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+                File.Copy(dll, Path.Combine(bin, Path.GetFileName(dll)), true);
+            return app;
+        }
+
+        [Fact]
+        public void Pedido_sem_login_vai_para_a_pagina_de_login()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                string app = CriarAplicacao(banco);
+                try
+                {
+                    using (AspNetServer servidor = AspNetServer.Start(app, 0))
+                    {
+                        var pedido = (HttpWebRequest)WebRequest.Create(servidor.Url + "cadastro.aspx");
+                        pedido.AllowAutoRedirect = false;
+                        HttpWebResponse resposta;
+                        try { resposta = (HttpWebResponse)pedido.GetResponse(); }
+                        catch (WebException ex) when (ex.Response != null) { resposta = (HttpWebResponse)ex.Response; }
+                        using (resposta)
+                        {
+                            string corpo = new StreamReader(resposta.GetResponseStream()).ReadToEnd();
+                            Assert.True(resposta.StatusCode == HttpStatusCode.Found, (int)resposta.StatusCode + " " + corpo);
+                            Assert.StartsWith("/login.aspx", resposta.Headers["Location"]);
+                        }
+                    }
+                }
+                finally
+                {
+                    try { Directory.Delete(app, true); } catch (IOException) { }
+                }
+            }
+        }
+    }
+}
