@@ -444,6 +444,7 @@ public class GoPageBase : Page, IGoPage
                 }
                 continue;
             }
+        }
 
             #endregion
 
@@ -461,7 +462,6 @@ public class GoPageBase : Page, IGoPage
             }
 
             #endregion
-        }
 	}
 
     protected virtual void DefinirRadWindows()

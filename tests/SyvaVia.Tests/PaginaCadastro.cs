@@ -6,7 +6,7 @@ using Telerik.Web.UI;
 namespace SyvaVia.Tests
 {
     /// <summary>Página do teste F2: um cadastro do produto sobre GoPageBase, com o formulário e o RadAjaxManager.</summary>
-    public class PaginaCadastro : GoPageBase
+    public class PaginaCadastro : GoPageBase, System.Web.SessionState.IRequiresSessionState
     {
         protected override void OnInit(EventArgs e)
         {

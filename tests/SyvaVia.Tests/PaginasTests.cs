@@ -22,11 +22,56 @@ namespace SyvaVia.Tests
                 "<connectionStrings><add name=\"StringConexao\" connectionString=\"" + banco.StringConexao + "\" /></connectionStrings>" +
                 "<system.web><compilation debug=\"false\" />" +
                 "<authentication mode=\"Forms\"><forms loginUrl=\"login.aspx\" name=\".TELMERIX\" /></authentication>" +
-                "<httpHandlers><add verb=\"*\" path=\"cadastro.aspx\" type=\"SyvaVia.Tests.PaginaCadastro, SyvaVia.Tests\" /></httpHandlers>" +
+                "<membership defaultProvider=\"Memoria\"><providers><clear /><add name=\"Memoria\" type=\"SyvaVia.Tests.MembrosMemoria, SyvaVia.Tests\" /></providers></membership>" +
+                "<roleManager enabled=\"true\" defaultProvider=\"Memoria\"><providers><clear /><add name=\"Memoria\" type=\"SyvaVia.Tests.PapeisMemoria, SyvaVia.Tests\" /></providers></roleManager>" +
+                "<httpHandlers><add verb=\"*\" path=\"cadastro.aspx\" type=\"SyvaVia.Tests.PaginaCadastro, SyvaVia.Tests\" />" +
+                "<add verb=\"*\" path=\"entrar.aspx\" type=\"SyvaVia.Tests.Entrar, SyvaVia.Tests\" /></httpHandlers>" +
                 "</system.web></configuration>");
             foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
                 File.Copy(dll, Path.Combine(bin, Path.GetFileName(dll)), true);
             return app;
+        }
+
+        /// <summary>GET sem seguir redirecionamentos; devolve a resposta (também as de erro) e o corpo.</summary>
+        private static HttpWebResponse Pedir(string url, CookieContainer cookies, out string corpo)
+        {
+            var pedido = (HttpWebRequest)WebRequest.Create(url);
+            pedido.AllowAutoRedirect = false;
+            pedido.CookieContainer = cookies;
+            HttpWebResponse resposta;
+            try { resposta = (HttpWebResponse)pedido.GetResponse(); }
+            catch (WebException ex) when (ex.Response != null) { resposta = (HttpWebResponse)ex.Response; }
+            using (var leitor = new StreamReader(resposta.GetResponseStream()))
+                corpo = leitor.ReadToEnd();
+            return resposta;
+        }
+
+        [Fact]
+        public void Usuario_autenticado_recebe_a_pagina()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                string app = CriarAplicacao(banco);
+                try
+                {
+                    using (AspNetServer servidor = AspNetServer.Start(app, 0))
+                    {
+                        var cookies = new CookieContainer();
+                        string corpo;
+                        Pedir(servidor.Url + "entrar.aspx?usuario=maria", cookies, out corpo).Close();
+
+                        using (var resposta = Pedir(servidor.Url + "cadastro.aspx", cookies, out corpo))
+                            Assert.True(resposta.StatusCode == HttpStatusCode.OK, (int)resposta.StatusCode + " " + resposta.Headers["Location"] + " " + corpo);
+                        Assert.Contains("<form", corpo);
+                        // A página registra o acesso do usuário logado.
+                        Assert.Contains(banco.Comandos(), c => c.Contains("=maria"));
+                    }
+                }
+                finally
+                {
+                    try { Directory.Delete(app, true); } catch (IOException) { }
+                }
+            }
         }
 
         [Fact]
