@@ -74,6 +74,48 @@ namespace SyvaVia.Tests
             }
         }
 
+        /// <summary>Formulário de filtros: texto (num painel interno), caixa, combo e data.</summary>
+        private sealed class Formulario
+        {
+            public readonly System.Web.UI.WebControls.Panel Painel = new System.Web.UI.WebControls.Panel { ID = "filtros" };
+            public readonly Telerik.Web.UI.RadTextBox Nome = new Telerik.Web.UI.RadTextBox { ID = "nome" };
+            public readonly Telerik.Web.UI.RadCheckBox Ativos = new Telerik.Web.UI.RadCheckBox { ID = "ativos" };
+            public readonly Telerik.Web.UI.RadComboBox Bloco = new Telerik.Web.UI.RadComboBox { ID = "bloco" };
+            public readonly Telerik.Web.UI.RadDatePicker Vencimento = new Telerik.Web.UI.RadDatePicker { ID = "vencimento" };
+
+            public Formulario()
+            {
+                var interno = new System.Web.UI.WebControls.Panel { ID = "interno" };
+                Painel.Controls.Add(interno);
+                interno.Controls.Add(Nome);
+                Painel.Controls.Add(Ativos);
+                Bloco.Items.Add(new System.Web.UI.WebControls.ListItem("Bloco A", "A"));
+                Bloco.Items.Add(new System.Web.UI.WebControls.ListItem("Bloco B", "B"));
+                Painel.Controls.Add(Bloco);
+                Painel.Controls.Add(Vencimento);
+            }
+        }
+
+        [Fact]
+        public void Valores_dos_controles_vao_para_o_JSON_e_voltam_para_outro_formulario()
+        {
+            var pagina = new PaginaCadastro();
+            var origem = new Formulario();
+            origem.Nome.Text = "Edifício Sol";
+            origem.Ativos.Checked = true;
+            origem.Bloco.SelectedValue = "B";
+            origem.Vencimento.SelectedDate = new DateTime(2026, 12, 10);
+
+            string json = pagina.JsonByControl(origem.Painel);
+            var destino = new Formulario();
+            pagina.SetarValoresByJson(destino.Painel, json);
+
+            Assert.Equal("Edifício Sol", destino.Nome.Text);
+            Assert.True(destino.Ativos.Checked);
+            Assert.Equal("B", destino.Bloco.SelectedValue);
+            Assert.Equal(new DateTime(2026, 12, 10), destino.Vencimento.SelectedDate);
+        }
+
         [Fact]
         public void Pedido_sem_login_vai_para_a_pagina_de_login()
         {
