@@ -1,13 +1,23 @@
 using System;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using ControlesTelmerix;
 using Telerik.Web.UI;
 
 namespace SyvaVia.Tests
 {
-    /// <summary>Página do teste F2: um cadastro do produto sobre GoPageBase, com o formulário e o RadAjaxManager.</summary>
+    /// <summary>
+    /// Página do teste F2: um cadastro do produto sobre GoPageBase, com o formulário, o RadAjaxManager
+    /// e o painel "mais opções" com um campo.
+    /// </summary>
     public class PaginaCadastro : GoPageBase, System.Web.SessionState.IRequiresSessionState
     {
+        public PaginaCadastro()
+        {
+            _NomeClasse = "CadastroTeste";
+        }
+
         protected override void OnInit(EventArgs e)
         {
             var head = new HtmlHead();
@@ -15,6 +25,9 @@ namespace SyvaVia.Tests
             var form = new HtmlForm { ID = "form1" };
             Controls.Add(form);
             form.Controls.Add(new RadAjaxManager { ID = "RadAjaxManager1" });
+            var maisOpcoes = new Panel { ID = "maisopcoes" };
+            maisOpcoes.Controls.Add(new RadTextBoxGo { ID = "nome" });
+            form.Controls.Add(maisOpcoes);
             base.OnInit(e);
         }
     }

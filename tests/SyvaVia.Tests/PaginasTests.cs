@@ -74,6 +74,46 @@ namespace SyvaVia.Tests
             }
         }
 
+        [Fact]
+        public void Mais_opcoes_do_usuario_sao_restauradas_e_gravadas()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                banco.Resposta("CNDSP_PARAMSISTEMA_VALOR_LISTA", new[] { "chave", "valor" },
+                    new object[] { "maria|CadastroTeste|maisopcoes", "1" }, new object[] { "maria|CadastroTeste|nome", "Edifício Sol" });
+                string app = CriarAplicacao(banco);
+                try
+                {
+                    using (AspNetServer servidor = AspNetServer.Start(app, 0))
+                    {
+                        var cookies = new CookieContainer();
+                        string html;
+                        Pedir(servidor.Url + "entrar.aspx?usuario=maria", cookies, out html).Close();
+                        Pedir(servidor.Url + "cadastro.aspx", cookies, out html).Close();
+                        Assert.Matches("name=\"nome\"[^>]*value=\"Edifício Sol\"|value=\"Edifício Sol\"[^>]*name=\"nome\"", html);
+
+                        // Postback do botão "gravar mais opções" com o campo alterado.
+                        var campos = new System.Collections.Specialized.NameValueCollection();
+                        foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+                            campos[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+                        campos["nome"] = "Edifício Lua";
+                        campos["btnGravarMaisOpcoes.x"] = "1";
+                        campos["btnGravarMaisOpcoes.y"] = "1";
+                        using (var cliente = new WebClient { Encoding = System.Text.Encoding.UTF8 })
+                        {
+                            cliente.Headers[HttpRequestHeader.Cookie] = cookies.GetCookieHeader(new Uri(servidor.Url));
+                            cliente.UploadValues(servidor.Url + "cadastro.aspx", campos);
+                        }
+                        Assert.Contains(banco.Comandos(), c => c.StartsWith("EXEC CNDSP_PARAMSISTEMA_OPERACAO") && c.Contains("@p_CHAVE=maria|CadastroTeste|nome | @p_VALOR=Edifício Lua"));
+                    }
+                }
+                finally
+                {
+                    try { Directory.Delete(app, true); } catch (IOException) { }
+                }
+            }
+        }
+
         /// <summary>Formulário de filtros: texto (num painel interno), caixa, combo e data.</summary>
         private sealed class Formulario
         {
