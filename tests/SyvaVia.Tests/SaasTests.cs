@@ -45,5 +45,29 @@ namespace SyvaVia.Tests
                 }
             }
         }
+
+        [Fact]
+        public void Monitoramento_lista_e_desconecta_os_usuarios_da_aplicacao_do_ambiente()
+        {
+            using (var banco = new BancoStandIn())
+            using (var monitor = new MonitoramentoServidor())
+            {
+                monitor.Aliases["condo"] = 85;
+                monitor.Conectados[7041] = new System.Collections.Generic.Dictionary<string, DateTime> { { "maria", DateTime.Now } };
+                banco.Resposta("cinLicenca", new[] { "codigoambiente", "url", "aliasadm", "aliascondo", "aliasfolha", "aliasgerencial", "aliasimoveis", "aliasnotas" },
+                    new object[] { "3", monitor.Url.TrimEnd('/'), "adm", "condo", "folha", "gerencial", "imoveis", "notas" });
+                var monitoramento = new MonitoramentoSaas(3, banco.StringConexao);
+
+                var conectados = monitoramento.ListarUsuariosConectados(85, 7041).ToList();
+                string falhas = monitoramento.DesconectarUsuarios(85, 7041, "maria,joao");
+
+                Assert.Equal(7041, conectados.Single().Key);
+                Assert.True(conectados.Single().Value.Usuarios.ContainsKey("maria"));
+                Assert.Equal("joao", falhas);
+                Assert.Empty(monitor.Conectados[7041]);
+                Assert.All(monitor.Requisicoes, r => Assert.StartsWith("/condo/wsMonitoramentoSAAS.asmx", r.Caminho));
+                Assert.Contains(banco.Comandos(), c => c.Contains("FROM cinLicenca as l (NOLOCK)") && c.Contains("l.id_ambiente in ('3')"));
+            }
+        }
     }
 }
