@@ -51,5 +51,28 @@ namespace SyvaVia.Tests
                 Assert.Equal(boleto, lido.ToArray());
             }
         }
+
+        [Fact]
+        public void Catalogo_grava_o_documento_no_servico_de_documentos_e_le_de_volta()
+        {
+            using (var banco = new BancoStandIn())
+            using (var documentos = new servers.DocumentosServidor())
+            {
+                Configuracao.Banco(banco, 85);
+                banco.Resposta("GLBSP_PARAMSISTEMA_VALOR_LISTA", new[] { "chave", "valor" },
+                    new object[] { "ARMAZENA_DOCTOS", "2" }, new object[] { "URL_DOCTOS", documentos.Url + "publicacao/" },
+                    new object[] { "WEBSERVICE_DOCTOS", documentos.Url + "WsControleDocumentos.asmx" });
+                banco.Resposta("GLBSP_ARQUIVO_DOCUMENTOS_OPERACAO", new[] { "p_ID_OUT" }, new object[] { "501" });
+                byte[] ata = Encoding.UTF8.GetBytes("%PDF-1.4 ata da assembleia");
+                var catalogo = new Catalogo_Documentos(banco.StringConexao, "maria", 85);
+
+                catalogo.Inserir_Documento_Catalogo(7, "ata", ata, ".pdf", 1);
+                byte[] lido = catalogo.Obj_ListarID("501", "7", ".pdf");
+
+                Assert.Equal(ata, documentos.Arquivos[servers.DocumentosServidor.Chave(null, "7", "501.pdf")]);
+                Assert.Equal(ata, lido);
+                Assert.Contains(banco.Comandos(), c => c.StartsWith("EXEC GLBSP_ARQUIVO_DOCUMENTOS_OPERACAO | @p_OPERACAO=I") && c.Contains("@p_ID_CATALOGO=7 | @p_NOMEARQ=ata | @p_EXT=.pdf"));
+            }
+        }
     }
 }
