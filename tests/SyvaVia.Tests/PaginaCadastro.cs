@@ -28,7 +28,19 @@ namespace SyvaVia.Tests
             var maisOpcoes = new Panel { ID = "maisopcoes" };
             maisOpcoes.Controls.Add(new RadTextBoxGo { ID = "nome" });
             form.Controls.Add(maisOpcoes);
+            form.Controls.Add(new RadTextBoxGo { ID = "codigo" });
             base.OnInit(e);
+            // Preenchimento padrão: o código inicial vem do perfil do usuário.
+            Set_CodigoInicial = "codigo";
+            Set_Ordem = new[] { "CodigoInicial" };
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            // A ação da página (ex.: processar) guarda os valores digitados como preenchimento padrão.
+            if (IsPostBack && Request.Form["salvar"] != null)
+                SalvarPreenchimentoPadrao();
         }
     }
 }

@@ -24,6 +24,10 @@ namespace SyvaVia.Tests
                 "<authentication mode=\"Forms\"><forms loginUrl=\"login.aspx\" name=\".TELMERIX\" /></authentication>" +
                 "<membership defaultProvider=\"Memoria\"><providers><clear /><add name=\"Memoria\" type=\"SyvaVia.Tests.MembrosMemoria, SyvaVia.Tests\" /></providers></membership>" +
                 "<roleManager enabled=\"true\" defaultProvider=\"Memoria\"><providers><clear /><add name=\"Memoria\" type=\"SyvaVia.Tests.PapeisMemoria, SyvaVia.Tests\" /></providers></roleManager>" +
+                "<anonymousIdentification enabled=\"true\" />" +
+                "<profile enabled=\"true\" defaultProvider=\"Memoria\"><providers><clear /><add name=\"Memoria\" type=\"ControlesTelmerix.Tests.PerfilMemoria, SyvaVia.Tests\" /></providers>" +
+                "<properties>" + string.Concat(Array.ConvertAll(new[] { "CND_Empresa_Ini", "CND_Empresa_Fin", "CND_Mes", "CND_Ano", "CND_Per_Ini", "CND_Per_Fin" },
+                    p => "<add name=\"" + p + "\" type=\"System.String\" defaultValue=\"\" />")) + "</properties></profile>" +
                 "<httpHandlers><add verb=\"*\" path=\"cadastro.aspx\" type=\"SyvaVia.Tests.PaginaCadastro, SyvaVia.Tests\" />" +
                 "<add verb=\"*\" path=\"entrar.aspx\" type=\"SyvaVia.Tests.Entrar, SyvaVia.Tests\" /></httpHandlers>" +
                 "</system.web></configuration>");
@@ -105,6 +109,45 @@ namespace SyvaVia.Tests
                             cliente.UploadValues(servidor.Url + "cadastro.aspx", campos);
                         }
                         Assert.Contains(banco.Comandos(), c => c.StartsWith("EXEC CNDSP_PARAMSISTEMA_OPERACAO") && c.Contains("@p_CHAVE=maria|CadastroTeste|nome | @p_VALOR=Edifício Lua"));
+                    }
+                }
+                finally
+                {
+                    try { Directory.Delete(app, true); } catch (IOException) { }
+                }
+            }
+        }
+
+        [Fact]
+        public void Preenchimento_padrao_traz_o_codigo_salvo_pela_acao_da_pagina()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                string app = CriarAplicacao(banco);
+                try
+                {
+                    using (AspNetServer servidor = AspNetServer.Start(app, 0))
+                    {
+                        var cookies = new CookieContainer();
+                        string html;
+                        Pedir(servidor.Url + "entrar.aspx?usuario=maria", cookies, out html).Close();
+                        Pedir(servidor.Url + "cadastro.aspx", cookies, out html).Close();
+                        Assert.DoesNotMatch("name=\"codigo\"[^>]*value=\"12\"", html);
+
+                        var campos = new System.Collections.Specialized.NameValueCollection();
+                        foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+                            campos[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+                        campos["codigo"] = "12";
+                        campos["salvar"] = "1";
+                        using (var cliente = new WebClient { Encoding = System.Text.Encoding.UTF8 })
+                        {
+                            cliente.Headers[HttpRequestHeader.Cookie] = cookies.GetCookieHeader(new Uri(servidor.Url));
+                            try { cliente.UploadValues(servidor.Url + "cadastro.aspx", campos); }
+                            catch (WebException ex) when (ex.Response != null) { throw new Exception(new StreamReader(ex.Response.GetResponseStream()).ReadToEnd()); }
+                        }
+
+                        Pedir(servidor.Url + "cadastro.aspx", cookies, out html).Close();
+                        Assert.Matches("name=\"codigo\"[^>]*value=\"12\"|value=\"12\"[^>]*name=\"codigo\"", html);
                     }
                 }
                 finally
