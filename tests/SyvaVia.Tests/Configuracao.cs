@@ -21,6 +21,7 @@ namespace SyvaVia.Tests
         static Configuracao()
         {
             System.IO.Directory.CreateDirectory(PastaAplicacao);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { System.IO.Directory.Delete(PastaAplicacao, true); } catch (Exception) { } };
             AppDomain.CurrentDomain.SetData(".appPath", PastaAplicacao + System.IO.Path.DirectorySeparatorChar);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             var mapa = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
