@@ -44,5 +44,25 @@ namespace SyvaVia.Tests
                 Assert.Contains(banco.Comandos(), c => c.Contains("FROM GoUsuarios AS u") && c.Contains("@p_Usuario=maria"));
             }
         }
+
+        [Fact]
+        public void Menu_do_usuario_e_permissao_de_funcao_vem_do_banco()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                banco.Resposta("FOLSP_MenuUsuario_Lista", new[] { "id", "descricao", "url" },
+                    new object[] { "10", "Cadastros", "" }, new object[] { "11", "Condomínios", "~/cadastro.aspx" });
+                banco.Resposta("FOLSP_FuncaoPermitada_Bool", new[] { "permite" }, new object[] { "0" });
+                var menu = new ItensMenu(banco.StringConexao);
+
+                DataTable itens = menu.Itens(85, "maria", null);
+                bool permitida = menu.ExecutaFuncao("", "~/cadastro.aspx", 3, 85);
+
+                Assert.Equal(2, itens.Rows.Count);
+                Assert.False(permitida);
+                Assert.Contains("EXEC FOLSP_MenuUsuario_Lista | @P_SISTEMA=85 | @p_username=maria | @P_PAGINA_ID=", banco.Comandos());
+                Assert.Contains("EXEC FOLSP_FuncaoPermitada_Bool | @P_SISTEMA=85 | @p_username= | @P_url=~/cadastro.aspx | @P_FuncaoID=3", banco.Comandos());
+            }
+        }
     }
 }
