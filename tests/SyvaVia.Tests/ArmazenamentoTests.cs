@@ -74,5 +74,28 @@ namespace SyvaVia.Tests
                 Assert.Contains(banco.Comandos(), c => c.StartsWith("EXEC GLBSP_ARQUIVO_DOCUMENTOS_OPERACAO | @p_OPERACAO=I") && c.Contains("@p_ID_CATALOGO=7 | @p_NOMEARQ=ata | @p_EXT=.pdf"));
             }
         }
+
+        [Fact]
+        public void Acompanhamento_de_backup_e_ocorrencia_ficam_no_banco_de_log()
+        {
+            using (var banco = new BancoStandIn())
+            using (var log = new BancoStandIn())
+            {
+                log.Resposta("GLBSP_ACOMPANHA_BACKUP_OPERACAO", new[] { "P_CODIGOOUT" }, new object[] { "77" });
+                var acompanhamento = new AcompanhamentoControleBackup(banco.StringConexao, log.StringConexao);
+
+                int id = acompanhamento.InsereAcompanhamento(new DateTime(2026, 12, 13, 2, 0, 0), "condo_20261213.bak", "condo", true, false, false, true, false,
+                    "1024", true, null, false, 1, false, false);
+                acompanhamento.OperacaoOcorrenciaAcompanhamento(id, "Falha no envio ao FTP", new DateTime(2026, 12, 13, 2, 5, 0));
+                acompanhamento.SetaOcorrenciaAcompanhamento(1, id);
+
+                Assert.Equal(77, id);
+                Assert.Empty(banco.Comandos());
+                string[] comandos = log.Comandos();
+                Assert.Contains(comandos, c => c.StartsWith("EXEC GLBSP_ACOMPANHA_BACKUP_OPERACAO") && c.Contains("condo_20261213.bak"));
+                Assert.Contains(comandos, c => c.StartsWith("EXEC GLBSP_OCORRENCIAS_BACKUP_OPERACAO | @p_id_acompanha=77 | @p_descricao=Falha no envio ao FTP"));
+                Assert.Contains("SQL Update glbAcompanhaBackup set ocorrencia = 1 where id = 77", comandos);
+            }
+        }
     }
 }
