@@ -42,6 +42,60 @@ namespace ObteRa.Tests
             };
         }
 
+        private static readonly object[] ColunasDocs = { "id", typeof(int), "documento", typeof(byte[]), "credencial_codif", typeof(string), "chave_codif", typeof(string), "tipo_doc", typeof(string), "nome_doc", typeof(string) };
+        private static readonly object[] ColunasAdms = { "id", typeof(int), "excluir", typeof(int), "email", typeof(string), "credencial_codif", typeof(string), "chave_codif", typeof(string) };
+        private static readonly object[] ColunasContaDigital =
+        {
+            "id", typeof(int), "nome_empresa", typeof(string), "nome_condo", typeof(string), "administradora", typeof(string), "cnpj", typeof(string),
+            "cep", typeof(string), "endereco", typeof(string), "numero", typeof(string), "bairro", typeof(string), "complemento", typeof(string),
+            "cidade", typeof(string), "estado", typeof(string), "ddd", typeof(string), "telefone", typeof(string), "email", typeof(string),
+            "credencial_codif", typeof(string), "chave_codif", typeof(string)
+        };
+
+        /// <summary>Conta digital 5 pedida no sistema e ainda não aberta no banco.</summary>
+        private static void ContaDigitalAAbrir(PJBankAmbiente amb)
+        {
+            amb.Banco.Resposta("GLBSP_PJBANK_CONTAS_DIGITAIS_LISTA",
+                PJBankAmbiente.Tabela("ContasDigitais", ColunasContaDigital, new object[]
+                {
+                    5, "Condominio Jardim", "", "False", "12345678000199", "01001-000", "Rua A", "10", "Centro", "", "Sao Paulo", "SP", "11", "30303030",
+                    "sindico@exemplo.com.br", "", ""
+                }),
+                PJBankAmbiente.Tabela("Documentos", ColunasDocs), PJBankAmbiente.Tabela("Admins", ColunasAdms));
+        }
+
+        /// <summary>Remessa 40 da conta 3 (sem credencial ainda) com os recibos dados.</summary>
+        private static void BoletosARegistrar(PJBankAmbiente amb, params object[][] recibos)
+        {
+            amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_REGISTRAR_LISTA",
+                PJBankAmbiente.Tabela("Remessas", new object[] { "idRemessa", typeof(int) }, new object[] { 40 }),
+                PJBankAmbiente.Tabela("ContaCorrente", ColunasConta, new object[]
+                {
+                    40, 88, 12, 3, 12345678000199m, "", "", DBNull.Value, DBNull.Value, "Condominio Jardim", "12345-6", "0001", "341", "corrente",
+                    "Rua A 10", "Centro", "Sao Paulo", "SP", "01001000", "False", "", ""
+                }),
+                PJBankAmbiente.Tabela("Recibos", ColunasRecibo, recibos));
+            amb.Banco.Resposta("credenciais_pjbank", PJBankAmbiente.Tabela("t", new object[] { "p_ID_Inserido", typeof(int) }, new object[] { 7 }));
+            amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_ENVIADOS", PJBankAmbiente.Tabela("t", new object[] { "p_ID_Inserido", typeof(int) }, new object[] { 90 }));
+        }
+
+        /// <summary>Pagamento Pix 7 (lançamento 3301) da conta digital dada, que deixa a lista quando é enviado.</summary>
+        private static void PagamentoAEnviar(PJBankAmbiente amb, string credencialCodif, string chaveCodif)
+        {
+            string lista = System.IO.Path.Combine(amb.Banco.Pasta, "GLBSP_PJBANK_PAGAMENTOS_LISTA.xml");
+            amb.Banco.Resposta("GLBSP_PJBANK_PAGAMENTOS_LISTA",
+                PJBankAmbiente.Tabela("Pagamentos", new object[]
+                {
+                    "id", typeof(int), "nrolancto", typeof(int), "valor", typeof(decimal), "data_pagamento", typeof(DateTime), "vencimento", typeof(DateTime),
+                    "favorecido", typeof(string), "cnpj_favorecido", typeof(string), "historico", typeof(string), "notificacao_imediata", typeof(string),
+                    "tipo_pagto", typeof(string), "tipo_chave_pix", typeof(string), "chave_pix", typeof(string), "credencial_codif", typeof(string),
+                    "chave_codif", typeof(string), "id_operacao", typeof(string)
+                }, new object[] { 7, 3301, 250.75m, DateTime.Today, DateTime.Today, "Limpeza Ltda", "98765432000110", "Servico de limpeza - dezembro", "True",
+                                  "P", "03", "limpeza@exemplo.com.br", credencialCodif, chaveCodif, "" }),
+                PJBankAmbiente.Tabela("Documentos", new object[] { "nrolancto", typeof(int) }));
+            amb.Servidor.AoAtender = r => { if (r.StartsWith("POST") && r.EndsWith("/transacoes") && r.Contains("/contadigital/")) System.IO.File.Delete(lista); };
+        }
+
         private static Log LogProcesso(PJBankAmbiente amb)
         {
             return new Log(amb.Banco.StringConexao, "glbSigadmProcesso", 1047);
@@ -61,16 +115,7 @@ namespace ObteRa.Tests
             using (var amb = new PJBankAmbiente())
             {
                 // Conta sem credencial ainda: o processamento cria a credencial no banco e registra os dois recibos da remessa
-                amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_REGISTRAR_LISTA",
-                    PJBankAmbiente.Tabela("Remessas", new object[] { "idRemessa", typeof(int) }, new object[] { 40 }),
-                    PJBankAmbiente.Tabela("ContaCorrente", ColunasConta, new object[]
-                    {
-                        40, 88, 12, 3, 12345678000199m, "", "", DBNull.Value, DBNull.Value, "Condominio Jardim", "12345-6", "0001", "341", "corrente",
-                        "Rua A 10", "Centro", "Sao Paulo", "SP", "01001000", "False", "", ""
-                    }),
-                    PJBankAmbiente.Tabela("Recibos", ColunasRecibo, Recibo(501, 150m), Recibo(502, 80m)));
-                amb.Banco.Resposta("credenciais_pjbank", PJBankAmbiente.Tabela("t", new object[] { "p_ID_Inserido", typeof(int) }, new object[] { 7 }));
-                amb.Banco.Resposta("GLBSP_PJBANK_BOLETOS_ENVIADOS", PJBankAmbiente.Tabela("t", new object[] { "p_ID_Inserido", typeof(int) }, new object[] { 90 }));
+                BoletosARegistrar(amb, Recibo(501, 150m), Recibo(502, 80m));
 
                 new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(true);
 
@@ -114,6 +159,25 @@ namespace ObteRa.Tests
                 Assert.Contains(comandos, c => c.StartsWith("EXEC GSG_ACOMP_COBRANCA_BANCARIA_ONLINE_CANCELAMENTO_PROC") && c.Contains("@p_Id_Recibo=91") && c.Contains("@p_Confirm_Banco=True"));
             }
         }
+
+        [Fact]
+        public void Boleto_recusado_pelo_banco_grava_o_erro_sem_repetir_o_pedido()
+        {
+            using (var amb = new PJBankAmbiente())
+            {
+                BoletosARegistrar(amb, Recibo(503, 0m));
+
+                new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(true);
+
+                // Só os códigos 0 e 900 repetem o pedido; a recusa (400) fica gravada no recibo
+                Assert.Single(amb.Servidor.Requisicoes.Where(r => r.StartsWith("POST") && r.EndsWith("/transacoes")));
+                Assert.Empty(amb.Servidor.Credenciais.Single().Value.Boletos);
+                string erro = amb.Banco.Comandos().Single(c => c.StartsWith("EXEC GLBSP_PJBANK_BOLETOS_ENVIADOS"));
+                Assert.Contains("@p_recibo=503", erro);
+                Assert.Contains("@p_cod_erro=400 | @p_descr_erro=Valor inválido", erro);
+            }
+        }
+
         [Fact]
         public void Pagamento_enviado_aprovado_e_comprovante_baixado()
         {
@@ -121,19 +185,7 @@ namespace ObteRa.Tests
             {
                 string[] conta = amb.Servidor.NovaContaDigital("12345678000199", 1000m);
                 string credencialCodif = SolvaDex.CryptorEngine.Encrypt(conta[0], true), chaveCodif = SolvaDex.CryptorEngine.Encrypt(conta[1], true);
-                string lista = System.IO.Path.Combine(amb.Banco.Pasta, "GLBSP_PJBANK_PAGAMENTOS_LISTA.xml");
-                amb.Banco.Resposta("GLBSP_PJBANK_PAGAMENTOS_LISTA",
-                    PJBankAmbiente.Tabela("Pagamentos", new object[]
-                    {
-                        "id", typeof(int), "nrolancto", typeof(int), "valor", typeof(decimal), "data_pagamento", typeof(DateTime), "vencimento", typeof(DateTime),
-                        "favorecido", typeof(string), "cnpj_favorecido", typeof(string), "historico", typeof(string), "notificacao_imediata", typeof(string),
-                        "tipo_pagto", typeof(string), "tipo_chave_pix", typeof(string), "chave_pix", typeof(string), "credencial_codif", typeof(string),
-                        "chave_codif", typeof(string), "id_operacao", typeof(string)
-                    }, new object[] { 7, 3301, 250.75m, DateTime.Today, DateTime.Today, "Limpeza Ltda", "98765432000110", "Servico de limpeza - dezembro", "True",
-                                      "P", "03", "limpeza@exemplo.com.br", credencialCodif, chaveCodif, "" }),
-                    PJBankAmbiente.Tabela("Documentos", new object[] { "nrolancto", typeof(int) }));
-                // O procedimento deixa de listar o pagamento quando ele é enviado
-                amb.Servidor.AoAtender = r => { if (r.StartsWith("POST") && r.EndsWith("/transacoes")) System.IO.File.Delete(lista); };
+                PagamentoAEnviar(amb, credencialCodif, chaveCodif);
 
                 new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
 
@@ -173,22 +225,7 @@ namespace ObteRa.Tests
         {
             using (var amb = new PJBankAmbiente())
             {
-                object[] colDocs = { "id", typeof(int), "documento", typeof(byte[]), "credencial_codif", typeof(string), "chave_codif", typeof(string), "tipo_doc", typeof(string), "nome_doc", typeof(string) };
-                object[] colAdms = { "id", typeof(int), "excluir", typeof(int), "email", typeof(string), "credencial_codif", typeof(string), "chave_codif", typeof(string) };
-                object[] colContas =
-                {
-                    "id", typeof(int), "nome_empresa", typeof(string), "nome_condo", typeof(string), "administradora", typeof(string), "cnpj", typeof(string),
-                    "cep", typeof(string), "endereco", typeof(string), "numero", typeof(string), "bairro", typeof(string), "complemento", typeof(string),
-                    "cidade", typeof(string), "estado", typeof(string), "ddd", typeof(string), "telefone", typeof(string), "email", typeof(string),
-                    "credencial_codif", typeof(string), "chave_codif", typeof(string)
-                };
-                amb.Banco.Resposta("GLBSP_PJBANK_CONTAS_DIGITAIS_LISTA",
-                    PJBankAmbiente.Tabela("ContasDigitais", colContas, new object[]
-                    {
-                        5, "Condominio Jardim", "", "False", "12345678000199", "01001-000", "Rua A", "10", "Centro", "", "Sao Paulo", "SP", "11", "30303030",
-                        "sindico@exemplo.com.br", "", ""
-                    }),
-                    PJBankAmbiente.Tabela("Documentos", colDocs), PJBankAmbiente.Tabela("Admins", colAdms));
+                ContaDigitalAAbrir(amb);
 
                 // 1ª passada: a conta digital é aberta no banco e a credencial gravada (cifrada) na conta 5
                 new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
@@ -203,8 +240,8 @@ namespace ObteRa.Tests
                 Assert.Equal(digital.Value.Chave, SolvaDex.CryptorEngine.Decrypt(chaveCodif, true));
 
                 // 2ª passada: a conta digital é consultada; a conta rendimento pedida para ela é aberta
-                amb.Banco.Resposta("GLBSP_PJBANK_CONTAS_DIGITAIS_LISTA", PJBankAmbiente.Tabela("ContasDigitais", colContas),
-                    PJBankAmbiente.Tabela("Documentos", colDocs), PJBankAmbiente.Tabela("Admins", colAdms));
+                amb.Banco.Resposta("GLBSP_PJBANK_CONTAS_DIGITAIS_LISTA", PJBankAmbiente.Tabela("ContasDigitais", ColunasContaDigital),
+                    PJBankAmbiente.Tabela("Documentos", ColunasDocs), PJBankAmbiente.Tabela("Admins", ColunasAdms));
                 amb.Banco.Resposta("atbconta_pjbank", PJBankAmbiente.Tabela("t", new object[]
                     {
                         "id", typeof(int), "credencial", typeof(string), "chave", typeof(string), "chave_webhook", typeof(string), "credencial_codif", typeof(string),
@@ -247,6 +284,72 @@ namespace ObteRa.Tests
                 string saldo = comandos.Last(c => c.Contains("Update atbconta_pjbank_rendimento Set saldo"));
                 Assert.Contains("@p_Saldo=100", saldo);
                 Assert.Contains("@p_Id_Cta_Rend=8", saldo);
+            }
+        }
+
+        [Fact]
+        public void Relatorio_de_recibos_pagos_traz_o_arquivo_do_banco()
+        {
+            using (var amb = new PJBankAmbiente())
+            {
+                // Boletos registrados na credencial (direto no stand-in) e um deles pago
+                string[] cred = amb.Servidor.NovaCredencial("12345678000199");
+                var sdk = new GoPJBank.Boletos_PJBank(amb.Servidor.Url, "senha", false);
+                foreach (int pedido in new[] { 501, 502 })
+                    Assert.True(sdk.Gera_Boleto(new GoPJBank.PJ_Boleto { pedido_numero = pedido.ToString(), valor = "150.00", vencimento = DateTime.Today.ToString("MM/dd/yyyy") }, cred[0]));
+                amb.Servidor.MarcarPago(cred[0], 501, 150m, DateTime.Today.AddDays(-1));
+                amb.Banco.Resposta("CNDSP_RELACAO_RECIBOS_PAGOS_PJBANK", PJBankAmbiente.Tabela("t", new object[]
+                    {
+                        "data_inicial", typeof(DateTime), "data_final", typeof(DateTime), "credencial_codif", typeof(string), "chave_codif", typeof(string),
+                        "conta_bancaria", typeof(int), "cnpj_titular", typeof(string)
+                    }, new object[] { DateTime.Today.AddDays(-5), DateTime.Today, SolvaDex.CryptorEngine.Encrypt(cred[0], true), SolvaDex.CryptorEngine.Encrypt(cred[1], true), 3, "12345678000199" }));
+
+                PapeisTeste.Ativar();
+                var rel = new LiqCnd.RelRecibosPagosPJBank(12, 12, DateTime.Today.AddDays(-5), DateTime.Today, null, "teste", 85, null, null, 'N');
+                var processo = new LiqCnd.RelRecibosPagosPJBankProcess(rel) { StringConexao = amb.Banco.StringConexao };
+                System.Collections.ArrayList arquivos = processo.Imprimir();
+
+                var arquivo = (SyvaVia.TipoArquivo)arquivos.Cast<object>().Single();
+                Assert.Equal("RelRecibosPagosPJBank_CTA0003_CNPJ12345678000199.pdf", arquivo.Nome);
+                Assert.Equal(arquivo.Nome, processo.NomeArqSaida());
+                string pdf = System.Text.Encoding.GetEncoding(28591).GetString((byte[])processo.Relatorio());
+                Assert.StartsWith("%PDF", pdf);
+                Assert.Contains("501;", pdf);
+                Assert.DoesNotContain("502;", pdf);
+                // Usuário sem papel de administrador: a lista de credenciais é a da sua carteira
+                Assert.Contains(amb.Banco.Comandos(), c => c.StartsWith("EXEC CNDSP_RELACAO_RECIBOS_PAGOS_PJBANK") && c.Contains("@p_Codigo_Inicial=12") && c.EndsWith("@p_UserName=teste"));
+            }
+        }
+
+        [Fact]
+        public void Processamento_roda_as_quatro_etapas_em_ordem()
+        {
+            using (var amb = new PJBankAmbiente())
+            {
+                // Uma pendência em cada etapa: conta rendimento, conta digital, pagamento e boleto
+                string[] digital = amb.Servidor.NovaContaDigital("11222333000181", 500m);
+                string credencialCodif = SolvaDex.CryptorEngine.Encrypt(digital[0], true), chaveCodif = SolvaDex.CryptorEngine.Encrypt(digital[1], true);
+                amb.Banco.Resposta("Atbconta_Pjbank_Rendimento", PJBankAmbiente.Tabela("t", new object[]
+                    { "id", typeof(int), "id_cta_digital", typeof(int), "nome", typeof(string), "cnpj", typeof(string), "credencial_codif", typeof(string) },
+                    new object[] { 8, 4, "Reserva", "11222333000181", credencialCodif }));
+                ContaDigitalAAbrir(amb);
+                PagamentoAEnviar(amb, credencialCodif, chaveCodif);
+                BoletosARegistrar(amb, Recibo(501, 150m));
+
+                new PJBank(amb.Banco.StringConexao, "teste", LogProcesso(amb)).Processamento(false);
+
+                string[] envios = amb.Servidor.Requisicoes.Where(r => r.StartsWith("POST")).ToArray();
+                Assert.Equal(new[]
+                {
+                    "POST /api/v1/contadigital/" + digital[0] + "/contarendimento",
+                    "POST /api/v1/contadigital",
+                    "POST /api/v1/contadigital/" + digital[0] + "/transacoes",
+                    "POST /api/v1/recebimentos",
+                    "POST /api/v1/recebimentos/" + amb.Servidor.Credenciais.Single().Key + "/transacoes"
+                }, envios);
+                string[] log = amb.Banco.Comandos().Where(c => c.Contains("glbSigadmProcessoLog")).ToArray();
+                Assert.Contains("Início do processamento do PJBank", log.First());
+                Assert.Contains("Término do processamento do PJBank", log.Last());
             }
         }
 
