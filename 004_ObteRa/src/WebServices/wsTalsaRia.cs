@@ -380,6 +380,12 @@ public partial class wsTalsaRia : System.Web.Services.WebService
     }
 
     [WebMethod, SoapHeader("AutenticaWsValue")]
+    public object[] ListaParam(int Codigo, string Chave, int Sistema, string identifCliente, string usuario)
+    {
+        return new ParamSistema().ListaParametros(Codigo, Chave, Sistema).ToArray();
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
     public object[] ListaParametros_Sistema(int Codigo, string Chave, string SiglaSistema, string identifCliente, string usuario)
     {
         return new ParamSistema().ListaParametros_Sistema(Codigo, Chave, SiglaSistema).ToArray();
