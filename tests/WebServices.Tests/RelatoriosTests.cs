@@ -4,7 +4,10 @@ using Xunit;
 
 namespace WebServices.Tests
 {
-    /// <summary>T8/G1: a report template listed and saved through SyraNor.Reports → wsReports → SyvaVia.Reports.</summary>
+    /// <summary>
+    /// T8/G1: a report template listed and saved through SyraNor.Reports → wsReports → SyvaVia.Reports,
+    /// and the designer's closing log through SyraNor.GoLOG → wsTalsaRia → GoLOG.
+    /// </summary>
     public class RelatoriosTests
     {
         [Fact]
@@ -29,12 +32,15 @@ namespace WebServices.Tests
                 Assert.Equal(modelo, (byte[])lista.Rows[0]["valor"]);
 
                 reports.Reports_Alterar(7, new byte[] { 9, 8 }, "Fichas novas", 2);
+                new SyraNor.GoLOG().Gravar(true, 85, "operador", "frmStimul", 'U', "<b>Fichas novas</b>", "");
 
                 string log = ws.Comandos();
                 Assert.Contains("EXEC GLBSP_REPORTS_LISTA", log);
                 Assert.Contains("@p_CLASSE=frmPImpressaoCheque", log);
                 Assert.Contains("0x0908", log);
                 Assert.Contains("Fichas novas", log);
+                Assert.Contains("EXEC GLB_LOG_OPERACAO", log);
+                Assert.Contains("frmStimul", log);
             }
         }
     }

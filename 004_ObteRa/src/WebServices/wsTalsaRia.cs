@@ -433,10 +433,11 @@ public partial class wsTalsaRia : System.Web.Services.WebService
         return new LicencaFuncionalidades().Tem_Sistema(CodSistema);
     }
 
+    /// <summary>aux_compl only marks a log sent by the complementos; the values are stored as given.</summary>
     [WebMethod, SoapHeader("AutenticaWsValue")]
     public int GravarLog(bool aux_compl, int Sistema, string Usuario, string Funcao, char Operacao, object Valor_anterior, object Valor_atual, int origem, int? codigo1, int? codigo2, string codigo3, string codigo4, string codigo5, string codigo6, DateTime? data_ini, DateTime? data_fin, string ocorrencia, string identifCliente)
     {
-        return new GoLOG().Gravar(Sistema, Usuario, Funcao, Operacao, Valor_anterior, Valor_atual, aux_compl, origem, codigo1, codigo2, codigo3, codigo4, codigo5, codigo6, data_ini, data_fin, ocorrencia);
+        return new GoLOG().Gravar(Sistema, Usuario, Funcao, Operacao, Valor_anterior, Valor_atual, origem, codigo1, codigo2, codigo3, codigo4, codigo5, codigo6, data_ini, data_fin, ocorrencia);
     }
 
     #endregion
