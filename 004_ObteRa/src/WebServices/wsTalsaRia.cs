@@ -440,6 +440,12 @@ public partial class wsTalsaRia : System.Web.Services.WebService
         return new GoLOG().Gravar(Sistema, Usuario, Funcao, Operacao, Valor_anterior, Valor_atual, origem, codigo1, codigo2, codigo3, codigo4, codigo5, codigo6, data_ini, data_fin, ocorrencia);
     }
 
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarLog(string Usuario, int? Sistema, string Funcao, DateTime? DataIni, DateTime? DataFin, string Operacao, int? id, int? origem, int? codigo1, string codigo3, string codigo5, bool log, DateTime? HoraIni, DateTime? HoraFin, bool criterio1, bool criterio3, bool criterio5, string identifCliente)
+    {
+        return T(new GoLOG().Listar(Usuario, Sistema, Funcao, DataIni, DataFin, Operacao, id, origem, codigo1, codigo3, codigo5, log, HoraIni, HoraFin, criterio1, criterio3, criterio5, null));
+    }
+
     #endregion
 
     #region Notas fiscais
