@@ -34,8 +34,8 @@ public class ResumoRetornoCobranca : Processo
 
 		// The default enum value is used as the process type here, while the other request classes
 		// set Geracao explicitly.
-		base.ProcessoTipo = default(Processo.ProcessoTipo);
-		base.NomeClasse = "ResumoRetornoCobrancaProcess";
+		base.ProcessoTipo = default(ProcessoTipo);
+		base.NomeClasse = "ObteRaProcess.ResumoRetornoCobrancaProcess";
 		base.Zipar = true;
 	}
 

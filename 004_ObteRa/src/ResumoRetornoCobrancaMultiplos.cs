@@ -25,8 +25,8 @@ public class ResumoRetornoCobrancaMultiplos : Processo
 		this._id_cobranca = id_cobranca;
 		this._parametro = parametro;
 
-		base.ProcessoTipo = Processo.ProcessoTipo.Geracao;
-		base.NomeClasse = "ResumoRetornoCobrancaMultiplosProcess";
+		base.ProcessoTipo = ProcessoTipo.Geracao;
+		base.NomeClasse = "ObteRaProcess.ResumoRetornoCobrancaMultiplosProcess";
 		base.Zipar = true;
 	}
 

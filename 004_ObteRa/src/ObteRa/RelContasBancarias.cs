@@ -37,8 +37,8 @@ namespace ObteRa
 
             this._Usuario = usuario;
 
-            base.ProcessoTipo = ObteRa.ProcessoTipo.Relatorio_SQL_p;
-            base.NomeClasse = "RelContasBancariasProcess,ObteRa";
+            base.ProcessoTipo = ProcessoTipo.Relatorio_SQL_p;
+            base.NomeClasse = "ObteRa.RelContasBancariasProcess,ObteRa";
 
             // Only a chosen condominium maps the request, with the same code as both Codigo1 and
             // Codigo2.
