@@ -36,6 +36,7 @@ namespace TalsaRia
 			this.mnuConfiguracoes = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuJanelas = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuSair = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuExportacaoDados = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuChequeAvulsoImv = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuEmissaoChequesImv = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuChequeAvulsoGER = new Telerik.WinControls.UI.RadMenuItem();
@@ -87,6 +88,7 @@ namespace TalsaRia
 			// 
 			// mnuNotasFiscais
 			// 
+			this.mnuNotasFiscais.DropDownItems.Add(this.mnuExportacaoDados);
 			this.mnuNotasFiscais.Name = "mnuNotasFiscais";
 			this.mnuNotasFiscais.Text = "Notas Fiscais";
 			// 
@@ -156,6 +158,12 @@ namespace TalsaRia
 			this.mnuChequeAvulsoImv.Text = "Cheque avulso";
 			this.mnuChequeAvulsoImv.Click += new System.EventHandler(this.mnuChequeAvulsoImv_Click);
 			// 
+			// mnuExportacaoDados
+			// 
+			this.mnuExportacaoDados.Name = "mnuExportacaoDados";
+			this.mnuExportacaoDados.Text = "Exportação de dados (NFS-e)";
+			this.mnuExportacaoDados.Click += new System.EventHandler(this.mnuExportacaoDados_Click);
+			// 
 			// MDIPrincipal
 			// 
 			this.ClientSize = new System.Drawing.Size(1024, 700);
@@ -184,6 +192,7 @@ namespace TalsaRia
 		private Telerik.WinControls.UI.RadMenuItem mnuConfiguracoes;
 		private Telerik.WinControls.UI.RadMenuItem mnuJanelas;
 		private Telerik.WinControls.UI.RadMenuItem mnuSair;
+		private Telerik.WinControls.UI.RadMenuItem mnuExportacaoDados;
 		private Telerik.WinControls.UI.RadMenuItem mnuChequeAvulsoImv;
 		private Telerik.WinControls.UI.RadMenuItem mnuEmissaoChequesImv;
 		private Telerik.WinControls.UI.RadMenuItem mnuChequeAvulsoGER;

@@ -116,6 +116,11 @@ namespace TalsaRia
             AbrirTela(new TalsaRia.Imoveis.Pagar.Pagamentos.frmEmissaoChequeAvulsoImv());
         }
 
+        private void mnuExportacaoDados_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.NotasFiscais.Relatorio.frmExportacaoDados());
+        }
+
         private void mnuSair_Click(object sender, EventArgs e)
         {
             this.Close();

@@ -56,6 +56,8 @@ namespace Telerik.WinControls.UI
 
     public partial class RadButton : Button, ISupportInitialize
     {
+        private readonly RootRadElement rootElement = new RootRadElement();
+        public RootRadElement RootElement { get { return rootElement; } }
         private DisplayStyle displayStyle = DisplayStyle.ImageAndText;
         private string text = string.Empty;
         public string ThemeName { get; set; }
@@ -90,6 +92,9 @@ namespace Telerik.WinControls.UI
 
     public partial class RadTextBoxBase : TextBox, ISupportInitialize
     {
+        private readonly RootRadElement rootElement = new RootRadElement();
+        public RootRadElement RootElement { get { return rootElement; } }
+        public bool EnableGestures { get; set; }
         public string ThemeName { get; set; }
         public string NullText { get; set; }
         public void BeginInit() { }
@@ -174,6 +179,8 @@ namespace Telerik.WinControls.UI
 
         public bool IsChecked { get { return Checked; } set { Checked = value; } }
 
+        public CheckState CheckState { get { return Checked ? CheckState.Checked : CheckState.Unchecked; } set { Checked = value == CheckState.Checked; } }
+
         protected override void OnCheckedChanged(EventArgs e)
         {
             base.OnCheckedChanged(e);
@@ -194,6 +201,7 @@ namespace Telerik.WinControls.UI
         public object Value { get; set; }
         /// <summary>An item the designer marks Selected is the list's selection once the list is initialised.</summary>
         public bool Selected { get; set; }
+        public bool TextWrap { get; set; }
         public override string ToString() { return Text; }
     }
 
