@@ -1,4 +1,6 @@
+extern alias SyvaVia;
 using System;
+using BaseUtility = SyvaVia::SyvaVia.BaseUtility;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;

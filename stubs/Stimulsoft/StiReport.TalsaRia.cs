@@ -12,3 +12,22 @@ namespace Stimulsoft.Report
         }
     }
 }
+
+namespace Stimulsoft.Report.Dictionary
+{
+    public partial class StiDictionary
+    {
+        /// <summary>The data sources as a data set schema (one table per source, with its columns) under the given name.</summary>
+        public System.Data.DataSet ExportXMLSchema(string name)
+        {
+            System.Data.DataSet ds = new System.Data.DataSet(name);
+            foreach (StiDataSource source in DataSources.Items)
+            {
+                System.Data.DataTable table = ds.Tables.Add(source.Name);
+                foreach (StiDataColumn c in source.Columns)
+                    table.Columns.Add(c.Name, c.Type ?? typeof(string));
+            }
+            return ds;
+        }
+    }
+}
