@@ -53,6 +53,12 @@ namespace TalsaRia.Tests
             return Responde(operacao, r => resposta);
         }
 
+        /// <summary>An operation that returns nothing (void).</summary>
+        public ServicoFalso Aceita(string operacao)
+        {
+            return Responde(operacao, r => null);
+        }
+
         public XElement[] ChamadasDe(string operacao)
         {
             lock (Chamadas) return Chamadas.Where(c => c.Name.LocalName == operacao).ToArray();

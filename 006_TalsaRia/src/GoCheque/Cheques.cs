@@ -95,7 +95,7 @@ namespace GoCheque
                     return "OK";
 
                 StringBuilder texto = new StringBuilder();
-                texto.AppendLine("CHEQUE " + Numero_Cheque + " BANCO " + Banco.ToString("000"));
+                texto.AppendLine("BANCO " + Banco.ToString("000"));
                 texto.AppendLine("VALOR " + ValorFormatado);
                 texto.AppendLine("EXTENSO " + Extenso);
                 texto.AppendLine("FAVORECIDO " + Favorecido);
@@ -121,7 +121,7 @@ namespace GoCheque
                     return "OK";
 
                 StringBuilder texto = new StringBuilder();
-                texto.AppendLine("VERSO " + Numero_Cheque);
+                texto.AppendLine("VERSO");
                 for (int i = 0; i < LinhasVerso; i++)
                     texto.AppendLine(_Verso[i] ?? string.Empty);
                 texto.AppendLine();
