@@ -9,7 +9,7 @@ using Xunit;
 
 namespace TalsaRia.Tests
 {
-    /// <summary>T2: the condominium payables chosen on frmPEmissaoCheques (opened from the main menu) are printed one cheque after another on the cheque printer.</summary>
+    /// <summary>T2-T4: the payables chosen on a module's emission screen (opened from the main menu) are printed one cheque after another on the cheque printer.</summary>
     public class ChequesTests : IDisposable
     {
         private readonly ServicoFalso servico = new ServicoFalso();
@@ -34,23 +34,27 @@ namespace TalsaRia.Tests
             servico.Dispose();
         }
 
-        [Fact]
-        public void Dois_pagamentos_saem_em_dois_cheques_na_impressora()
+        /// <summary>
+        /// Issues two payables from the module's emission screen (opened from the main menu) and prints them on
+        /// its print screen, answering the screens' questions; returns what the cheque printer received.
+        /// </summary>
+        private string Emite<TEmissao, TImpressao>(string sistema, string menu, string processa, string sufixo)
+            where TEmissao : Form where TImpressao : Form
         {
-            servico.Responde("ProcessaEmissaoCheque", ServicoFalso.Tabela("Cheques", "id:i,favorecido,valor:d,banco:i,cidade",
+            servico.Responde(processa, ServicoFalso.Tabela("Cheques", "id:i,favorecido,valor:d,banco:i,cidade",
                 new object[] { 501, "ANA PAGADORA", 1234.56m, 1, "SAO PAULO" },
                 new object[] { 502, "BETO FORNECEDOR", 78.9m, 1, "SAO PAULO" }));
             servico.Responde("ListaParametrosValor", new object[0]);
-            servico.Responde("ValidaImpressaoCheque", true);
+            servico.Responde("ValidaImpressaoCheque" + sufixo, true);
             int copia = 900;
-            servico.Responde("Confirma_Emissao_Cheque", r => ++copia);
-            servico.Aceita("GravarLogChq");
+            servico.Responde("Confirma_Emissao_Cheque" + sufixo, r => ++copia);
+            servico.Aceita("GravarLogChq" + sufixo);
             servico.Responde("ProximoCheque", r => new object[] { "A", (int.Parse(ServicoFalso.Parametro(r, "numero")) + 1).ToString() });
-            servico.Aceita("LiberaContaBancaria_Cheque");
+            servico.Aceita("LiberaContaBancaria_Cheque" + sufixo);
 
-            MDIPrincipal principal = TelaUi.Abre(() => new MDIPrincipal(new[] { "85" }));
-            TelaUi.Menu(principal, "mnuEmissaoCheques");
-            frmPEmissaoCheques emissao = TelaUi.Form<frmPEmissaoCheques>();
+            MDIPrincipal principal = TelaUi.Abre(() => new MDIPrincipal(new[] { sistema }));
+            TelaUi.Menu(principal, menu);
+            TEmissao emissao = TelaUi.Form<TEmissao>();
             TelaUi.Espera(() => TelaUi.Le(emissao, () => emissao.Controls.Find("txtImpressora", true).Single().Text) != "" ? emissao : null);
             TelaUi.Em(emissao, () =>
             {
@@ -60,8 +64,7 @@ namespace TalsaRia.Tests
             using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => t.StartsWith("Processados cheques") ? DialogResult.No : t.EndsWith("?") ? DialogResult.Yes : DialogResult.OK))
             {
                 TelaUi.Clica(emissao, "btnProcessar");
-                frmPImpressaoCheque impressao;
-                impressao = TelaUi.Form<frmPImpressaoCheque>();
+                TImpressao impressao = TelaUi.Form<TImpressao>();
                 TelaUi.Em(impressao, () =>
                 {
                     impressao.Controls.Find("txtSerie", true).Single().Text = "A";
@@ -70,20 +73,42 @@ namespace TalsaRia.Tests
                 TelaUi.Clica(impressao, "btnImprimir");
                 TelaUi.Espera(() => servico.ChamadasDe("ProximoCheque").Length == 1 && TelaUi.Le(impressao, () => impressao.Controls.Find("txtNumeroCheque", true).Single().Text) == "101" ? impressao : null);
                 TelaUi.Clica(impressao, "btnImprimir");
-                TelaUi.Espera(() => servico.ChamadasDe("LiberaContaBancaria_Cheque").Length == 1 ? impressao : null);
+                TelaUi.Espera(() => servico.ChamadasDe("LiberaContaBancaria_Cheque" + sufixo).Length == 1 ? impressao : null);
                 TelaUi.Espera(() => TelaUi.Le(emissao, () => !impressao.Visible) ? impressao : null);
                 Assert.Contains(respostas.Textos, t => t.StartsWith("Processados cheques com as seguintes numerações de cópias:\n901 até 902"));
-
-                string impresso = File.ReadAllText(Path.Combine(config.Pasta, porta + ".txt"));
-                string hoje = DateTime.Today.Day.ToString("00");
-                Assert.Equal(2, impresso.Split(new[] { "BANCO 001" }, StringSplitOptions.None).Length - 1);
-                Assert.Contains("VALOR 1.234,56", impresso);
-                Assert.Contains("FAVORECIDO ANA PAGADORA", impresso);
-                Assert.Contains("VALOR 78,90", impresso);
-                Assert.Contains("FAVORECIDO BETO FORNECEDOR", impresso);
-                Assert.Contains("SAO PAULO, " + hoje + " DE ", impresso);
-                Assert.Equal(new[] { "100", "101" }, servico.ChamadasDe("Confirma_Emissao_Cheque").Select(c => ServicoFalso.Parametro(c, "numero")).ToArray());
             }
+            Assert.Equal(new[] { "100", "101" }, servico.ChamadasDe("Confirma_Emissao_Cheque" + sufixo).Select(c => ServicoFalso.Parametro(c, "numero")).ToArray());
+            return File.ReadAllText(Path.Combine(config.Pasta, porta + ".txt"));
+        }
+
+        private static void CadaChequeImpresso(string impresso)
+        {
+            Assert.Equal(2, impresso.Split(new[] { "BANCO 001" }, StringSplitOptions.None).Length - 1);
+            Assert.Contains("VALOR 1.234,56", impresso);
+            Assert.Contains("FAVORECIDO ANA PAGADORA", impresso);
+            Assert.Contains("VALOR 78,90", impresso);
+            Assert.Contains("FAVORECIDO BETO FORNECEDOR", impresso);
+            Assert.Contains("SAO PAULO, " + DateTime.Today.Day.ToString("00") + " DE ", impresso);
+        }
+
+        [Fact]
+        public void Dois_pagamentos_saem_em_dois_cheques_na_impressora()
+        {
+            CadaChequeImpresso(Emite<frmPEmissaoCheques, frmPImpressaoCheque>("85", "mnuEmissaoCheques", "ProcessaEmissaoCheque", ""));
+        }
+
+        /// <summary>T3: the same run in the Gerencial module.</summary>
+        [Fact]
+        public void Gerencial_dois_pagamentos_em_dois_cheques()
+        {
+            CadaChequeImpresso(Emite<TalsaRia.Gerencial.Pagar.Pagamentos.frmPEmissaoChequesGER, TalsaRia.Gerencial.Pagar.Pagamentos.frmPImpressaoChequeGER>("88", "mnuEmissaoChequesGER", "ProcessaEmissaoCheque_GER", "_GER"));
+        }
+
+        /// <summary>T4: the same run in the Imóveis module.</summary>
+        [Fact]
+        public void Imoveis_dois_pagamentos_em_dois_cheques()
+        {
+            CadaChequeImpresso(Emite<TalsaRia.Imoveis.Pagar.Pagamentos.frmPEmissaoChequesImv, TalsaRia.Imoveis.Pagar.Pagamentos.frmPImpressaoChequeImv>("90", "mnuEmissaoChequesImv", "ProcessaEmissaoChequeIMV", "IMV"));
         }
 
         [Fact]
