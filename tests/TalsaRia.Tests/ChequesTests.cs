@@ -111,6 +111,52 @@ namespace TalsaRia.Tests
             CadaChequeImpresso(Emite<TalsaRia.Imoveis.Pagar.Pagamentos.frmPEmissaoChequesImv, TalsaRia.Imoveis.Pagar.Pagamentos.frmPImpressaoChequeImv>("90", "mnuEmissaoChequesImv", "ProcessaEmissaoChequeIMV", "IMV"));
         }
 
+        /// <summary>T5: a single cheque of the condominium module, for the payables marked on frmImpressaoChequeAvulso.</summary>
+        [Fact]
+        public void Cheque_avulso_de_dois_lancamentos_do_mesmo_favorecido()
+        {
+            servico.Responde("ListaParametrosValor", new object[0]);
+            servico.Responde("IniciaImpressaoChequeAvulso", ServicoFalso.Tabela("Cheque", "id:i,banco:i,cidade", new object[] { 700, 1, "SAO PAULO" }));
+            servico.Responde("ChequeAvulso_Lista", ServicoFalso.Tabela("Lista", "incluir:b,nrolancto:i,valor:d,favorecido",
+                new object[] { false, 11, 100m, "CARLA SERVICOS" }, new object[] { false, 12, 23.45m, "CARLA SERVICOS" }));
+            servico.Aceita("Atualiza_Cheque_Aux");
+            servico.Aceita("Atualiza_Lanctos_Cheque_Aux");
+            servico.Responde("ValidaImpressaoCheque", true);
+            servico.Responde("Cheque_Avulso_Verifica_Saldo", "");
+            servico.Responde("Confirma_Emissao_Cheque", 950);
+            servico.Aceita("GravarLogChq");
+            servico.Aceita("LiberaContaBancaria_Cheque");
+
+            MDIPrincipal principal = TelaUi.Abre(() => new MDIPrincipal(new[] { "85" }));
+            TelaUi.Menu(principal, "mnuChequeAvulso");
+            frmEmissaoChequeAvulso emissao = TelaUi.Form<frmEmissaoChequeAvulso>();
+            TelaUi.Espera(() => TelaUi.Le(emissao, () => emissao.Controls.Find("txtImpressora", true).Single().Text) != "" ? emissao : null);
+            TelaUi.Em(emissao, () =>
+            {
+                emissao.Controls.Find("txtContaBancaria", true).Single().Text = "4";
+                emissao.Controls.Find("txtSerie", true).Single().Text = "A";
+                emissao.Controls.Find("txtNumeroCheque", true).Single().Text = "200";
+            });
+            using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => t.StartsWith("Processados cheques") ? DialogResult.No : t.EndsWith("?") ? DialogResult.Yes : DialogResult.OK))
+            {
+                TelaUi.Clica(emissao, "btnLancamentos");
+                frmImpressaoChequeAvulso avulso = TelaUi.Form<frmImpressaoChequeAvulso>();
+                TelaUi.Clica(avulso, "btnFiltrar");
+                TelaUi.Espera(() => servico.ChamadasDe("ChequeAvulso_Lista").Length == 1 ? avulso : null);
+                TelaUi.Clica(avulso, "btnMarcar");
+                TelaUi.Espera(() => TelaUi.Le(avulso, () => avulso.Controls.Find("txtFavorecido", true).Single().Text) == "CARLA SERVICOS" ? avulso : null);
+                TelaUi.Clica(avulso, "btnImprimir");
+                TelaUi.Espera(() => servico.ChamadasDe("LiberaContaBancaria_Cheque").Length == 1 ? avulso : null);
+            }
+
+            string impresso = File.ReadAllText(Path.Combine(config.Pasta, porta + ".txt"));
+            Assert.Contains("VALOR 123,45", impresso);
+            Assert.Contains("FAVORECIDO CARLA SERVICOS", impresso);
+            Assert.Contains("SAO PAULO, " + DateTime.Today.Day.ToString("00") + " DE ", impresso);
+            Assert.Equal(new[] { "11", "12" }, servico.ChamadasDe("Atualiza_Lanctos_Cheque_Aux").Select(c => ServicoFalso.Parametro(c, "nrolancto")).ToArray());
+            Assert.Equal("200", ServicoFalso.Parametro(servico.ChamadasDe("Confirma_Emissao_Cheque").Single(), "numero"));
+        }
+
         [Fact]
         public void Sem_conta_bancaria_nada_e_processado()
         {
