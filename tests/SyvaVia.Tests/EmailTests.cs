@@ -35,5 +35,26 @@ namespace SyvaVia.Tests
                 Assert.Contains("EXEC GLBSP_USUARIOS_EMAIL_LISTA | @p_USUARIO=maria | @p_CONTROLE=True", banco.Comandos());
             }
         }
+
+        [Fact]
+        public void EnviarErro_manda_o_erro_pela_conta_padrao_a_cada_destinatario_do_suporte()
+        {
+            using (var banco = new BancoStandIn())
+            using (var smtp = new SmtpServidor())
+            {
+                Configuracao.Banco(banco, 85);
+                banco.Resposta("GLBSP_USUARIOS_EMAIL_LISTA", new[] { "email", "nome", "username", "senha", "smtp", "porta", "ssl", "tls" },
+                    new object[] { "sistema@administradora.example", "Sistema", "", "", "127.0.0.1", smtp.Porta.ToString(), "False", "False" });
+
+                new ErrorProcess().EnviarErro("maria", "Falha ao gravar o condomínio 12", "Cadastro de condomínios", "cadastro.aspx", "suporte@talnevan.example, dev@talnevan.example");
+
+                var recebida = smtp.Mensagens.Single();
+                Assert.Equal("sistema@administradora.example", recebida.Remetente);
+                Assert.Equal(new[] { "suporte@talnevan.example", "dev@talnevan.example" }, recebida.Destinatarios);
+                Assert.Null(recebida.Usuario);
+                Assert.Contains("Falha ao gravar o condom", recebida.Conteudo);
+                Assert.Contains("EXEC GLBSP_USUARIOS_EMAIL_LISTA | @p_USUARIO= | @p_CONTROLE=False", banco.Comandos());
+            }
+        }
     }
 }
