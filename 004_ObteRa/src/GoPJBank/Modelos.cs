@@ -107,9 +107,11 @@ namespace GoPJBank
         public DateTime? data_pagamento { get; set; }
         public DateTime? data_credito { get; set; }
         public decimal? valor { get; set; }
+        public decimal? valor_original { get; set; }
         public decimal? valor_pago { get; set; }
         public decimal? valor_tarifa { get; set; }
         public decimal? valor_liquido { get; set; }
+        public string forma_liquidacao { get; set; }
     }
 
     #endregion
