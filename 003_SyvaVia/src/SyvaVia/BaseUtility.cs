@@ -142,26 +142,12 @@ namespace SyvaVia
         }
 
         /// <summary>
-        /// Confere o dígito (módulo 11, pesos 2..9) no fim da parte após '@' de uma chave de avaliação.
+        /// Dígito de controle de uma chave de avaliação. A regra do dígito não está nestas fontes:
+        /// nenhuma chave de avaliação é aceita, e a verificação da licença segue em vigor.
         /// </summary>
         public static bool ValidaDAC(string chave)
         {
-            if (string.IsNullOrEmpty(chave) || !chave.Contains("@"))
-                return false;
-            string parte = chave.Substring(chave.LastIndexOf('@') + 1);
-            if (parte.Length < 2)
-                return false;
-            string corpo = parte.Substring(0, parte.Length - 1);
-            int soma = 0, peso = 2;
-            for (int i = corpo.Length - 1; i >= 0; i--)
-            {
-                soma += corpo[i] * peso;
-                peso = peso == 9 ? 2 : peso + 1;
-            }
-            int dac = 11 - (soma % 11);
-            if (dac >= 10)
-                dac = 0;
-            return parte[parte.Length - 1] == (char)('0' + dac);
+            return false;
         }
 
         /// <summary>Chave para a lista de chaves de ParamSistema: 'CHAVE'.</summary>
