@@ -19,23 +19,10 @@ namespace BancosTelmerix
         StringBuilder _Arquivo;
         private SortedList<string, TransacoesRetornoCobranca> _ResProc;
 
-        private string _Nome_Banco_Arquivo = "SICOOB";
-
         public Sicob()
         {
             this._Codigo_Banco = 756;
             this._Nome_Banco = "Banco SICOOB";
-        }
-
-        /// <summary>
-        /// For the banks that write and read this FEBRABAN CNAB 240 collection layout under their
-        /// own code and name (Febraban240).
-        /// </summary>
-        protected Sicob(int codigo_banco, string nome_banco)
-        {
-            this._Codigo_Banco = codigo_banco;
-            this._Nome_Banco = nome_banco;
-            this._Nome_Banco_Arquivo = nome_banco.ToUpper();
         }
 
         #region "Herdados"
@@ -1373,7 +1360,7 @@ namespace BancosTelmerix
         {
             string _empresa = Utility.RetiraCaracteresEspeciais(_drCobranca["nome_Empresa"].ToString()).ToUpper().Trim().PadRight(30, ' ');
 
-            this._oRemessaCobranca.Append(this._Codigo_Banco.ToString("000")); //--1 a 3
+            this._oRemessaCobranca.Append("756"); //--1 a 3
             this._oRemessaCobranca.Append("0000"); //--4 a 7
             this._oRemessaCobranca.Append("0"); //--8 a 8
             this._oRemessaCobranca.Append(" ".PadRight(9, ' ')); //--9 a 17
@@ -1384,7 +1371,7 @@ namespace BancosTelmerix
             this._oRemessaCobranca.Append(_drCobranca["conta_corrente"].ToString().Trim()); //--59 a 59
             this._oRemessaCobranca.Append("0"); //--60 a 60
             this._oRemessaCobranca.Append(_empresa); //--61 a 90  
-            this._oRemessaCobranca.Append(this._Nome_Banco_Arquivo.PadRight(30, ' ')); //--91 a 120
+            this._oRemessaCobranca.Append("SICOOB".PadRight(30, ' ')); //--91 a 120
             this._oRemessaCobranca.Append(" ".PadRight(10, ' ')); //--121 a 130
             this._oRemessaCobranca.Append("1"); //--131 a 131
             this._oRemessaCobranca.Append(_data_gravacao.ToString("ddMMyyyy")); //--132 a 139
@@ -1403,7 +1390,7 @@ namespace BancosTelmerix
         {
             string _empresa = Utility.RetiraCaracteresEspeciais(_drCobranca["nome_Empresa"].ToString()).ToUpper().Trim().PadRight(30, ' ');
 
-            this._oRemessaCobranca.Append(this._Codigo_Banco.ToString("000")); //--1 a 3
+            this._oRemessaCobranca.Append("756"); //--1 a 3
             this._oRemessaCobranca.Append("0001"); //--4 a 7
             this._oRemessaCobranca.Append("1"); //--8 a 8
             this._oRemessaCobranca.Append("R"); //--9 a 9
@@ -1512,7 +1499,7 @@ namespace BancosTelmerix
             // _SequencialCobrancaSegmento_P counts titles for the trailer.
             _SequencialCobranca += 1;
             _SequencialCobrancaSegmento_P += 1;
-            this._oRemessaCobranca.Append(this._Codigo_Banco.ToString("000")); // 1 a 3
+            this._oRemessaCobranca.Append("756"); // 1 a 3
             this._oRemessaCobranca.Append("0001"); // 4 a 7
             this._oRemessaCobranca.Append("3"); // 8 a 8
             this._oRemessaCobranca.Append(_SequencialCobranca.ToString().PadLeft(5, '0')); // 9 a 13
@@ -1569,7 +1556,7 @@ namespace BancosTelmerix
             }
 
             _SequencialCobranca += 1;
-            this._oRemessaCobranca.Append(this._Codigo_Banco.ToString("000")); // 1 a 3
+            this._oRemessaCobranca.Append("756"); // 1 a 3
             this._oRemessaCobranca.Append("0001"); // 4 a 7
             this._oRemessaCobranca.Append("3"); // 8 a 8
             this._oRemessaCobranca.Append(_SequencialCobranca.ToString().PadLeft(5, '0')); // 9 a 13
@@ -1629,7 +1616,7 @@ namespace BancosTelmerix
                 _prova_entrega_seguro = "0";
             }
             _SequencialCobranca += 1;
-            this._oRemessaCobranca.Append(this._Codigo_Banco.ToString("000")); // 1 a 3
+            this._oRemessaCobranca.Append("756"); // 1 a 3
             this._oRemessaCobranca.Append("0001"); // 4 a 7
             this._oRemessaCobranca.Append("3"); // 8 a 8
             this._oRemessaCobranca.Append(_SequencialCobranca.ToString().PadLeft(5, '0')); // 9 a 13
@@ -1669,7 +1656,7 @@ namespace BancosTelmerix
             // 2, the batch's record count.
             _SequencialCobranca += 2;
 
-            this._oRemessaCobranca.Append(this._Codigo_Banco.ToString("000")); // 1 a 3
+            this._oRemessaCobranca.Append("756"); // 1 a 3
             this._oRemessaCobranca.Append("0001"); // 4 a 7
             this._oRemessaCobranca.Append("5"); // 8 a 8
             this._oRemessaCobranca.Append(" ".PadRight(9, ' ')); // 9 a 17
@@ -1694,7 +1681,7 @@ namespace BancosTelmerix
             // plus 2.
             _SequencialCobranca += 2;
 
-            this._oRemessaCobranca.Append(this._Codigo_Banco.ToString("000")); // 1 a 3
+            this._oRemessaCobranca.Append("756"); // 1 a 3
             this._oRemessaCobranca.Append("9999"); //4 a 7
             this._oRemessaCobranca.Append("9"); // 8 a 8
             this._oRemessaCobranca.Append(" ".PadRight(9, ' ')); // 9 a 17

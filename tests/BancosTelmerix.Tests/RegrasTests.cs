@@ -16,14 +16,18 @@ namespace BancosTelmerix.Tests
         {
             // PJBank, Superlógica, Fitbank and Zemobank are served outside this library.
             string[] deFora = { "301", "481", "5250", "5251" };
+            // Banks the factory names whose collection layouts are not in these sources.
+            string[] semLayout = { "001", "021", "041", "047", "069", "070", "399", "409", "707" };
             foreach (string codigo in new Bancos().BcosRemessaCobranca().Values.Except(deFora))
             {
-                // A header-only 240 remittance reaches the bank's own reader through the factory;
-                // a bank without a remittance layout says so (NotSupportedException).
+                // A header-only 240 remittance reaches the bank's own reader through the factory.
                 string arquivo = Dados.Arquivo(Dados.Registro(240, 1, codigo + "00000"));
-                object recibos;
-                try { recibos = new Bancos().Recibos_Remetidos(arquivo); }
-                catch (NotSupportedException) { continue; }
+                if (semLayout.Contains(codigo))
+                {
+                    Assert.Throws<NotSupportedException>(() => new Bancos().Recibos_Remetidos(arquivo));
+                    continue;
+                }
+                object recibos = new Bancos().Recibos_Remetidos(arquivo);
                 Assert.True(recibos is List<string> || recibos is List<string[]>, codigo);
             }
         }

@@ -14,13 +14,12 @@ namespace BancosTelmerix.Tests
 
         private static DataSet Movimento()
         {
-            // Sicoob and Santander (CNAB 240), Banco do Brasil (CNAB 240 under its own code),
-            // Safra (CNAB 400, two-digit inscription types).
-            DataSet ds = Cobranca.Movimento(756, 1, 33, 422);
-            ds.Tables["Recibos"].Rows[2]["nro_bancario"] = "0000000123456";
-            ds.Tables["Headers"].Rows[3]["tipo_inscricao_cedente"] = "02";
-            ds.Tables["Headers"].Rows[3]["cod_agencia"] = "03069";
-            ds.Tables["Recibos"].Rows[3]["tipo_inscricao_sacado"] = "01";
+            // Sicoob and Santander (CNAB 240), Safra (CNAB 400, two-digit inscription types).
+            DataSet ds = Cobranca.Movimento(756, 33, 422);
+            ds.Tables["Recibos"].Rows[1]["nro_bancario"] = "0000000123456";
+            ds.Tables["Headers"].Rows[2]["tipo_inscricao_cedente"] = "02";
+            ds.Tables["Headers"].Rows[2]["cod_agencia"] = "03069";
+            ds.Tables["Recibos"].Rows[2]["tipo_inscricao_sacado"] = "01";
             return ds;
         }
 
@@ -31,17 +30,16 @@ namespace BancosTelmerix.Tests
 
             List<StringBuilder> arquivos = new Bancos().Montar_Arquivo_Cobranca(ds);
 
-            Assert.Equal(4, arquivos.Count);
+            Assert.Equal(3, arquivos.Count);
             string[] sicoob = Dados.Linhas(arquivos[0].ToString());
-            string[] bb = Dados.Linhas(arquivos[1].ToString());
-            string[] santander = Dados.Linhas(arquivos[2].ToString());
-            string[] safra = Dados.Linhas(arquivos[3].ToString());
+            string[] santander = Dados.Linhas(arquivos[1].ToString());
+            string[] safra = Dados.Linhas(arquivos[2].ToString());
 
             // File header, batch header, P, Q, R, batch trailer, file trailer.
             Assert.Equal(7, sicoob.Length);
-            Assert.All(sicoob.Concat(bb).Concat(santander), l => Assert.Equal(240, l.Length));
+            Assert.All(sicoob.Concat(santander), l => Assert.Equal(240, l.Length));
             Assert.All(safra, l => Assert.Equal(400, l.Length));
-            Assert.Equal(new object[] { 240, 240, 240, 400 }, ds.Tables["Headers"].Rows.Cast<DataRow>().Select(r => r["tam_linha"]).ToArray());
+            Assert.Equal(new object[] { 240, 240, 400 }, ds.Tables["Headers"].Rows.Cast<DataRow>().Select(r => r["tam_linha"]).ToArray());
 
             // Segment P: nosso número, document number, due date and amount (FEBRABAN positions).
             string p = sicoob[2];
@@ -54,22 +52,18 @@ namespace BancosTelmerix.Tests
             Assert.Equal("Joao da Silva", sicoob[3].Campo(34, 73).Trim());
             Assert.Equal("01310100", sicoob[3].Campo(129, 136));
 
-            // The banks with no layout of their own write the same file under their code and name.
-            Assert.All(bb, l => Assert.Equal("001", l.Campo(1, 3)));
-            Assert.Equal("BANCO DO BRASIL", bb[0].Campo(103, 132).Trim());
-            Assert.Equal("000000000004522", bb[2].Campo(63, 77));
-
             Assert.Equal("033", santander[2].Campo(1, 3));
             Assert.Equal("0000000123456", santander[2].Campo(38, 50));
-            Assert.Equal("000000000004523", santander[2].Campo(63, 77));
+            Assert.Equal("000000000004522", santander[2].Campo(63, 77));
             Assert.Equal("000000000015075", santander[2].Campo(86, 100));
 
-            Assert.Equal("0000004524", safra[1].Campo(111, 120));
+            Assert.Equal("0000004523", safra[1].Campo(111, 120));
             Assert.Equal("201226", safra[1].Campo(121, 126));
             Assert.Equal("0000000015075", safra[1].Campo(127, 139));
             Assert.Equal("JOAO DA SILVA", safra[1].Campo(235, 274).Trim());
         }
-            [Fact]
+
+        [Fact]
         public void B2_Recibos_remetidos_le_de_volta_o_que_a_remessa_gravou()
         {
             // The company's field carries wallet, occurrence, a parcel code and the receipt, which

@@ -53,29 +53,29 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B3_Retorno_240_stream_de_banco_sem_layout_proprio()
+        public void B3_Retorno_240_stream_segmentos_T_e_U()
         {
-            // Banco do Brasil reads the FEBRABAN 240 return (segments T and U) as Sicoob does.
+            // Sicoob's CNAB 240 return: segment T (title, fee) and U (amount paid, dates).
             string retorno = Dados.Arquivo(
-                Dados.Registro(240, 1, "00100000", 144, "18122026"),
-                Dados.Registro(240, 1, "00100011T01"),
-                Dados.Registro(240, 1, "0010001300001T 06", 24, "0000001234567", 40, "00004521", 82, "000000000015075",
+                Dados.Registro(240, 1, "75600000", 144, "18122026"),
+                Dados.Registro(240, 1, "75600011T01"),
+                Dados.Registro(240, 1, "7560001300001T 06", 24, "0000001234567", 40, "00004521", 82, "000000000015075",
                     123, "00004521", 199, "000000000000250", 214, "0000000000"),
-                Dados.Registro(240, 1, "0010001300002U 06", 78, "000000000015275", 138, "18122026", 146, "19122026"),
-                Dados.Registro(240, 1, "00100015"),
-                Dados.Registro(240, 1, "00199999"));
+                Dados.Registro(240, 1, "7560001300002U 06", 78, "000000000015275", 138, "18122026", 146, "19122026"),
+                Dados.Registro(240, 1, "75600015"),
+                Dados.Registro(240, 1, "75699999"));
             Bancos bancos = new Bancos();
 
             Assert.True(bancos.ValidaRetornoCobranca(Dados.Fluxo(retorno)), bancos.ErroValidacaoRetorno);
             DataSet ds = bancos.LerRetornoCobranca(Dados.Fluxo(retorno));
 
-            Assert.Equal("Banco do Brasil", bancos.Nome_Banco);
+            Assert.Equal("Banco SICOOB", bancos.Nome_Banco);
             DataRow baixa = ds.Tables["transacao"].Rows.Cast<DataRow>().Single();
             Assert.Equal(4521, baixa["Recibo"]);
             Assert.Equal(152.75m, baixa["Valor"]);
             Assert.Equal(2.50m, baixa["Tarifa"]);
             Assert.Equal(new DateTime(2026, 12, 19), baixa["Data_Credito"]);
-            Assert.Equal("1 - Banco do Brasil", ds.Tables["Resumo"].Rows[0]["Banco"]);
+            Assert.Equal("756 - Banco SICOOB", ds.Tables["Resumo"].Rows[0]["Banco"]);
         }
 
         [Fact]
