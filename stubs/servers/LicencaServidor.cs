@@ -1,5 +1,5 @@
 // Stand-in for the licence web service WsLicenca (SOAP, namespace http://licensing.example/webservices/),
-// for tests and runs on 127.0.0.1; AppSettings "wsgosoft.wslicenca" points 003's proxy here.
+// for tests and runs on 127.0.0.1; the AppSettings key that 003's Licenca reads for the WsLicenca URL points its proxy here.
 // It ALWAYS refuses: Get_Acesso hands back a session token made from what was sent, but every licence
 // asked for (Get_Ativacao, Le_Licenca) comes back with status 1 "licence not found" for the client and
 // system that were sent, client access is denied, and any other operation is a SOAP fault.

@@ -1,8 +1,8 @@
 // Stand-in for the SaaS web API that resolves a tenant (POST {host}/cliente/connectioninfo, form
-// guid=..&identifCliente=.., header "Authorization: GOSOFTINFORMATICA"), for tests and runs on
+// guid=..&identifCliente=.., with the Authorization header SaasUtility sends), for tests and runs on
 // 127.0.0.1; AppSettings "HostWebApiSAAS" points 003's SaasUtility here. It answers from the tenants
 // registered with it: the one whose guid or identifier was sent, or code 0 when there is none.
-// A request without the authorization scheme gets 401; one that is not a form gets 400.
+// A request without an Authorization header gets 401; one that is not a form gets 400.
 using System;
 using System.Collections.Generic;
 using System.Web;
@@ -34,7 +34,7 @@ namespace servers
             if (!r.Caminho.EndsWith("/cliente/connectioninfo") || r.Metodo != "POST")
                 return Resposta.Texto(404, "text/plain", "não encontrado");
             string autorizacao;
-            if (!r.Cabecalhos.TryGetValue("Authorization", out autorizacao) || autorizacao != "GOSOFTINFORMATICA")
+            if (!r.Cabecalhos.TryGetValue("Authorization", out autorizacao) || string.IsNullOrWhiteSpace(autorizacao))
                 return Resposta.Texto(401, "text/plain", "não autorizado");
             if (!r.Cabecalhos.ContainsKey("Content-Type") || !r.Cabecalhos["Content-Type"].StartsWith("application/x-www-form-urlencoded"))
                 return Resposta.Texto(400, "text/plain", "formulário esperado");

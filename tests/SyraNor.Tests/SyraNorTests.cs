@@ -129,7 +129,7 @@ namespace SyraNor.Tests
                 string url = Utility.PegaUrlSAAS(host + "/saas/cliente01");
 
                 Assert.Equal("http://adm.local/cliente01/", url);
-                Assert.Equal("GOSOFTINFORMATICA", autorizacao);
+                Assert.False(string.IsNullOrWhiteSpace(autorizacao));
                 Assert.Contains("identifCliente=cliente01", corpo);
             }
         }

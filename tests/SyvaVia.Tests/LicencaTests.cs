@@ -5,45 +5,74 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F3: ativação e validação da licença perguntam ao WsLicenca do endereço configurado; o stand-in
-    // sempre recusa e o próprio caminho de recusa do código roda (nada é ativado).
+    // F3: ativação e validação da licença. A instalação parte do que uma instalação sem licença tem
+    // (o nome "licenciado para" e a chave digitada pelo cliente, nada ativado); o stand-in do WsLicenca
+    // sempre recusa e só os caminhos de recusa do próprio código rodam (nada é ativado).
     public class LicencaTests
     {
+        private static void InstalacaoSemLicenca(BancoStandIn banco)
+        {
+            banco.Resposta("CNDSP_PARAMSISTEMA_VALOR_LISTA", new[] { "chave", "valor" },
+                new object[] { "TELMERIX8501", CryptorEngine.Encrypt("Condomínio Teste", true) },
+                new object[] { "TELMERIX8502", CryptorEngine.Encrypt("ABCD-1234", true) });
+        }
+
+        private static string Gravado(bool valor)
+        {
+            return " | @p_VALOR=" + CryptorEngine.Encrypt(valor.ToString(), true) + " ";
+        }
+
         [Fact]
-        public void Ativacao_recusada_pelo_servidor_de_licencas_desativa_o_sistema()
+        public void Ativacao_recusada_pelo_servidor_de_licencas_grava_o_sistema_desativado()
         {
             using (var banco = new BancoStandIn())
             using (var servidor = new LicencaServidor())
             {
                 Configuracao.Banco(banco, 85);
                 Configuracao.Definir("wsgosoft.wslicenca", servidor.Url + "WsLicenca.asmx");
-                string maquina = Licenca.GetIdentificacaoServidor();
-                banco.Resposta("CNDSP_PARAMSISTEMA_VALOR_LISTA", new[] { "chave", "valor" },
-                    new object[] { "TELMERIX8501", CryptorEngine.Encrypt("Condomínio Teste", true) },
-                    new object[] { "TELMERIX8502", CryptorEngine.Encrypt("ABCD-1234", true) },
-                    new object[] { "TELMERIX8503", CryptorEngine.Encrypt("01/01/1980", true) },
-                    new object[] { "TELMERIX8506", CryptorEngine.Encrypt("True", true) },
-                    new object[] { "TELMERIX8507", CryptorEngine.Encrypt("12", true) },
-                    new object[] { maquina + "@8500", CryptorEngine.Encrypt("True", true) });
-
+                InstalacaoSemLicenca(banco);
                 var licenca = new Licenca(85, banco.StringConexao);
                 licenca.LeLicenca();
-                Assert.True(licenca.LicencaAtivada);
 
                 int status = licenca.Ativacao("Condomínio Teste", "ABCD-1234");
 
-                Assert.Equal(1, status);
+                Assert.Equal(int.Parse(LicencaServidor.StatusLicencaNaoEncontrada), status);
                 Assert.False(licenca.LicencaAtivada);
+                Assert.False(licenca.ServidorAtivado);
                 var ativacao = servidor.Requisicoes.Single(r => r.Operacao == "Get_Ativacao");
-                Assert.Equal("12", ativacao.Parametros["Cliente"]);
+                Assert.Equal("0", ativacao.Parametros["Cliente"]);
                 Assert.Equal("85", ativacao.Parametros["Sistema"]);
-                Assert.Equal(LicencaServidor.Token("ABCD-1234", "00120085"), ativacao.Parametros["token"]);
-                Assert.Contains("EXEC CNDSP_PARAMSISTEMA_OPERACAO | @p_Tp=U | @p_CODIGO=0 | @p_CHAVE=TELMERIX8506 | @p_VALOR=" + CryptorEngine.Encrypt("False", true) + " | @p_IMAGEM=", banco.Comandos());
+                Assert.Equal(LicencaServidor.Token("ABCD-1234", "00000085"), ativacao.Parametros["token"]);
+                Assert.DoesNotContain(servidor.Requisicoes, r => r.Operacao == "Get_ProximaValidacao");
+                Assert.Contains(banco.Comandos(), c => c.StartsWith("EXEC CNDSP_PARAMSISTEMA_OPERACAO") && c.Contains("@p_CHAVE=TELMERIX8506" + Gravado(false)));
             }
         }
 
         [Fact]
-        public void Sem_resposta_do_servidor_apos_o_prazo_offline_o_servidor_e_desativado()
+        public void Nome_chave_ou_chave_de_avaliacao_que_nao_conferem_sao_recusados_sem_consultar_o_servidor()
+        {
+            using (var banco = new BancoStandIn())
+            using (var servidor = new LicencaServidor())
+            {
+                Configuracao.Banco(banco, 85);
+                Configuracao.Definir("wsgosoft.wslicenca", servidor.Url + "WsLicenca.asmx");
+                InstalacaoSemLicenca(banco);
+                var licenca = new Licenca(85, banco.StringConexao);
+                licenca.LeLicenca();
+
+                Assert.Equal((int)EStatusProdutoFiscal.LicensedForIncorreto, licenca.Ativacao("Outro Condomínio", "ABCD-1234"));
+                Assert.Equal((int)EStatusProdutoFiscal.ChaveIncorreta, licenca.Ativacao("Condomínio Teste", "ABCD-9999"));
+                // Chave de avaliação ('@'): nenhuma é aceita.
+                Assert.Equal((int)EStatusProdutoFiscal.ChaveIncorreta, licenca.Ativacao("Condomínio Teste", "ABCD-1234@1234567890"));
+
+                Assert.False(licenca.LicencaAtivada);
+                Assert.Empty(servidor.Requisicoes);
+                Assert.Equal(3, banco.Comandos().Count(c => c.StartsWith("EXEC CNDSP_PARAMSISTEMA_OPERACAO") && c.Contains("@p_CHAVE=TELMERIX8506" + Gravado(false))));
+            }
+        }
+
+        [Fact]
+        public void Sem_resposta_do_servidor_de_licencas_o_servidor_e_gravado_desativado()
         {
             using (var banco = new BancoStandIn())
             {
@@ -54,23 +83,15 @@ namespace SyvaVia.Tests
                 int porta = ((System.Net.IPEndPoint)livre.LocalEndpoint).Port;
                 livre.Stop();
                 Configuracao.Definir("wsgosoft.wslicenca", "http://127.0.0.1:" + porta + "/WsLicenca.asmx");
-                string maquina = Licenca.GetIdentificacaoServidor();
-                string ontem = System.DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy");
-                banco.Resposta("CNDSP_PARAMSISTEMA_VALOR_LISTA", new[] { "chave", "valor" },
-                    new object[] { "TELMERIX8501", CryptorEngine.Encrypt("Condomínio Teste", true) },
-                    new object[] { "TELMERIX8502", CryptorEngine.Encrypt("ABCD-1234", true) },
-                    new object[] { "TELMERIX8503", CryptorEngine.Encrypt("01/01/1980", true) },
-                    new object[] { "TELMERIX8506", CryptorEngine.Encrypt("True", true) },
-                    new object[] { "TELMERIX8507", CryptorEngine.Encrypt("12", true) },
-                    new object[] { maquina + "@8500", CryptorEngine.Encrypt("True", true) },
-                    new object[] { maquina + "@8502", CryptorEngine.Encrypt(ontem, true) });
+                InstalacaoSemLicenca(banco);
                 var licenca = new Licenca(85, banco.StringConexao);
                 licenca.LeLicenca();
 
                 Assert.ThrowsAny<System.Exception>(() => licenca.Ativacao("Condomínio Teste", "ABCD-1234"));
 
+                Assert.False(licenca.LicencaAtivada);
                 Assert.False(licenca.ServidorAtivado);
-                Assert.Contains(banco.Comandos(), c => c.StartsWith("EXEC CNDSP_PARAMSISTEMA_OPERACAO") && c.Contains("@p_CHAVE=" + maquina + "@8500 | @p_VALOR=" + CryptorEngine.Encrypt("False", true) + " "));
+                Assert.Contains(banco.Comandos(), c => c.StartsWith("EXEC CNDSP_PARAMSISTEMA_OPERACAO") && c.Contains("@p_CHAVE=" + licenca.IdentificacaoServidor + "@8500" + Gravado(false)));
             }
         }
     }

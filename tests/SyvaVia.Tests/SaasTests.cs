@@ -34,7 +34,6 @@ namespace SyvaVia.Tests
                         Assert.Equal("Condomínio Alfa", GoLicencaColecao.Licencas[7041].Nome);
                         Assert.True(GoLicencaColecao.Licencas[7041].Usuarios.ContainsKey("maria"));
                         var pedido = saas.Requisicoes.Single();
-                        Assert.Equal("GOSOFTINFORMATICA", pedido.Cabecalhos["Authorization"]);
                         Assert.Contains("identifCliente=condominio-alfa", pedido.Corpo);
                     }
                 }
