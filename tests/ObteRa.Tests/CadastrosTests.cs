@@ -49,5 +49,60 @@ namespace ObteRa.Tests
                 Assert.Contains("SQL Select cidade from ilmunic where codigo = @p_Codigo | @p_Codigo=3509502", amb.Comandos());
             }
         }
+        [Fact]
+        public void Planos_de_contas_lista_e_inclusao()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("GERSP_PLANO_LISTA", Ambiente.Tabela("t", new[] { "codigo", "nome" }, new object[] { "1", "Plano padrão" }));
+
+                Assert.Equal("Plano padrão", new PlanoContas().Plano_Lista(null, "").Rows[0]["nome"]);
+
+                new PlanoContas().Plano_Inserir(2, "Plano condomínios", false);
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC GERSP_PLANO_OPERACAO | @p_TP=I | @p_CODIGO=2 | @p_NOME=Plano condomínios | @p_PADRAO=False"));
+            }
+        }
+
+        [Fact]
+        public void Acesso_aos_condominios_do_usuario()
+        {
+            // Papéis (administrador) antes do Ambiente: o System.Web troca a configuração ao iniciar.
+            PapeisTeste.Ativar();
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("CNDSP_CONDOMINIOSACESSADOS_LISTA", Ambiente.Tabela("t", new[] { "codigo", "nome" }, new object[] { "12", "Ed. Aurora" }));
+
+                Assert.Equal("Ed. Aurora", new AcessoCondominios().ListaCondominios("maria", true, "", null, null).Rows[0]["nome"]);
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_CONDOMINIOSACESSADOS_LISTA | @p_USERNAME=maria | @p_ATIVA=True"));
+            }
+        }
+
+        [Fact]
+        public void Parametros_de_contas_a_pagar_lista()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("CNDSP_PARAMETROS_CONTA_PAGAR_LISTA", Ambiente.Tabela("t", new[] { "chave", "valor" }, new object[] { "DIAS_VENCIMENTO", "5" }));
+
+                Assert.Equal("5", new ParametrosContasPagar().ListaParametrosContasPagar().Rows[0]["valor"]);
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_PARAMETROS_CONTA_PAGAR_LISTA"));
+            }
+        }
+        [Fact]
+        public void Taloes_de_cheque_lista_e_inclusao()
+        {
+            // Papéis (administrador) antes do Ambiente: o System.Web troca a configuração ao iniciar.
+            PapeisTeste.Ativar();
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("CNDSP_TALOESCHEQUES_LISTA", Ambiente.Tabela("t", new[] { "nro_talao", "prim_cheque", "ult_cheque" }, new object[] { "3", "101", "120" }));
+
+                var taloes = new TaloesCheque("maria");
+                Assert.Equal("120", taloes.ListarTaloes(7, null, null).Rows[0]["ult_cheque"]);
+
+                taloes.TaloesOperacao('I', 7, "A", 121, 140, new System.DateTime(2026, 12, 1), "Joao", null);
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_TALOESCHEQUES_OPERACAO | @p_Tp=I | @p_Conta_Bancaria=7 | @p_Serie=A | @p_Prim_Cheque=121 | @p_Ult_Cheque=140") && c.Contains("@p_UserName=maria"));
+            }
+        }
     }
 }

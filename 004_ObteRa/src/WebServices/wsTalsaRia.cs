@@ -380,6 +380,12 @@ public partial class wsTalsaRia : System.Web.Services.WebService
     }
 
     [WebMethod, SoapHeader("AutenticaWsValue")]
+    public object[] ListaParam(int Codigo, string Chave, int Sistema, string identifCliente, string usuario)
+    {
+        return new ParamSistema().ListaParametros(Codigo, Chave, Sistema).ToArray();
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
     public object[] ListaParametros_Sistema(int Codigo, string Chave, string SiglaSistema, string identifCliente, string usuario)
     {
         return new ParamSistema().ListaParametros_Sistema(Codigo, Chave, SiglaSistema).ToArray();
@@ -427,10 +433,17 @@ public partial class wsTalsaRia : System.Web.Services.WebService
         return new LicencaFuncionalidades().Tem_Sistema(CodSistema);
     }
 
+    /// <summary>aux_compl only marks a log sent by the complementos; the values are stored as given.</summary>
     [WebMethod, SoapHeader("AutenticaWsValue")]
     public int GravarLog(bool aux_compl, int Sistema, string Usuario, string Funcao, char Operacao, object Valor_anterior, object Valor_atual, int origem, int? codigo1, int? codigo2, string codigo3, string codigo4, string codigo5, string codigo6, DateTime? data_ini, DateTime? data_fin, string ocorrencia, string identifCliente)
     {
-        return new GoLOG().Gravar(Sistema, Usuario, Funcao, Operacao, Valor_anterior, Valor_atual, aux_compl, origem, codigo1, codigo2, codigo3, codigo4, codigo5, codigo6, data_ini, data_fin, ocorrencia);
+        return new GoLOG().Gravar(Sistema, Usuario, Funcao, Operacao, Valor_anterior, Valor_atual, origem, codigo1, codigo2, codigo3, codigo4, codigo5, codigo6, data_ini, data_fin, ocorrencia);
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarLog(string Usuario, int? Sistema, string Funcao, DateTime? DataIni, DateTime? DataFin, string Operacao, int? id, int? origem, int? codigo1, string codigo3, string codigo5, bool log, DateTime? HoraIni, DateTime? HoraFin, bool criterio1, bool criterio3, bool criterio5, string identifCliente)
+    {
+        return T(new GoLOG().Listar(Usuario, Sistema, Funcao, DataIni, DataFin, Operacao, id, origem, codigo1, codigo3, codigo5, log, HoraIni, HoraFin, criterio1, criterio3, criterio5, null));
     }
 
     #endregion
