@@ -648,6 +648,17 @@ public class SolicitacaoProcess
             //Relatórios baseados em objetos
             else if ((obj as Processo).ProcessoTipo == ProcessoTipo.RelatorioObj)
                 ExecutaRelatorio(obj);
+            //Demais tipos (classificações dos processos do ObteRa): conforme a interface da classe do processo
+            else
+            {
+                Type oTipo = Type.GetType((obj as Processo).NomeClasse) ?? Type.GetType(Verifica_Classe((obj as Processo).NomeClasse));
+                if (typeof(IMultiplosRelatoriosProcess).IsAssignableFrom(oTipo))
+                    ExecutaMultiplosRelatorios(obj);
+                else if (typeof(IRelatorioObjProcess).IsAssignableFrom(oTipo) || typeof(IRelatorioProcess).IsAssignableFrom(oTipo))
+                    ExecutaRelatorio(obj);
+                else if (typeof(IProcessoProcess).IsAssignableFrom(oTipo))
+                    ExecutaProcesso(obj);
+            }
 
             // These properties are copied only after a successful run, so on an exception they
             // keep the values from the previous request.

@@ -100,7 +100,9 @@ namespace Stimulsoft.Report
                 StiComponent componente;
                 if (tipo == "RichText")
                     componente = new StiRichText { RtfText = (string)c.Element("Text") };
-                else if (tipo == "Panel" || tipo == "DataBand" || tipo == "Container")
+                else if (tipo == "DataBand")
+                    componente = new StiDataBand();
+                else if (tipo == "Panel" || tipo == "Container")
                     componente = new StiContainer();
                 else
                     componente = new StiText { Text = (string)c.Element("Text") };
