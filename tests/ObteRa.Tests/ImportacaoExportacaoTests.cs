@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O11: plano referencial (CSV) e exportação contábil em TXT nos quatro layouts.
+    // O11: plano referencial (CSV), contas recebidas (código de barras) e exportação contábil em TXT nos quatro layouts.
     public class ImportacaoExportacaoTests
     {
         [Fact]
@@ -86,6 +86,27 @@ namespace ObteRa.Tests
             string[] alterdata = txt.MontarArquivoTxt(3, Movimento()).ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
             Assert.Equal("\"\",\"3102\",\"\",\"10/03/2026\",\"150,25\",\"CC1\",\"\",\"Água\",\"00042\"", alterdata[0]);
             Assert.Equal("\"\",\"\",\"1101\",\"10/03/2026\",\"150,25\",\"\",\"\",\"Banco\",\"00042\"", alterdata[1]);
+        }
+
+        [Fact]
+        public void Codigo_de_barras_da_conta_recebida_vira_linha_digitavel_e_o_de_digito_errado_nao_e_gravado()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            using (var amb = new Ambiente())
+            {
+                // Boleto do banco 001: os três campos da linha digitável com seus dígitos (módulo 10), o dígito geral e fator+valor.
+                amb.Resposta("GLBSP_IMPORTACAO_GOREPOSITORIO_LISTA", Ambiente.Tabela("t", new[] { "linha_digital", "tipo_pagto" }, new object[] { "00192100000000100000000001234567000000000117", "B" }));
+                new ImportacaoNotasRep().atualizarCodBarras(501);
+
+                // Conta de concessionária com o dígito geral (módulo 10) trocado: 9 é o certo.
+                amb.Resposta("GLBSP_IMPORTACAO_GOREPOSITORIO_LISTA", Ambiente.Tabela("t", new[] { "linha_digital", "tipo_pagto" }, new object[] { "83680000001234500481234567890123456789012345", "C" }));
+                new ImportacaoNotasRep().atualizarCodBarras(502);
+
+                string[] gravados = amb.Comandos().Where(c => c.StartsWith("EXEC GLBSP_RECEBIMENTO_CONTAS_OPERACAO")).ToArray();
+                string boleto = Assert.Single(gravados);
+                Assert.Contains("@p_linha_digitavel=00192100000000100000000001234567000000000117 |", boleto);
+                Assert.Contains("@p_ld_campo_1=190.00009 | @p_ld_campo_2=1234.567004 | @p_ld_campo_3=0.001172 | @p_ld_campo_4= | @p_ld_dac=2 | @p_ld_valor=10000000010000", boleto);
+            }
         }
     }
 }
