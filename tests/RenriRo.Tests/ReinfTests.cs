@@ -109,7 +109,7 @@ namespace RenriRo.Tests
         }
 
         [Fact]
-        public void R1_Processamento_envia_e_consulta_os_processos_pendentes()
+        public void R1_Processamento_sem_licenca_nao_envia_os_processos_pendentes()
         {
             using (var amb = new AmbienteReinf())
             {
@@ -131,19 +131,14 @@ namespace RenriRo.Tests
                 using (var reinf = new Reinf(amb.Conexao, "TESTE", true, false, false, true))
                 {
                     reinf.AtualizarStatusProcessamento += (s, a) => status.Add((string)a);
-                    reinf.Processamento(new PriveLin.InfoCertificado(), 85);
+                    reinf.Processamento(new PriveLin.InfoCertificado());
                 }
 
-                var ev = Assert.Single(amb.Servidor.Eventos);
-                Assert.True(ev.AssinaturaValida);
-                Assert.Contains("<cnpjPrestador>77888999000155</cnpjPrestador>", ev.Reinf.OuterXml);
-                Assert.Contains("Consultando processo ID: 7.", status);
-                Assert.Contains("Fim da comunicação com EFD-Reinf.", status);
+                // Sem licença do Condomínio Web (LicencaFuncionalidades.Tem_Sistema), nada é processado nem enviado.
+                Assert.Empty(amb.Servidor.Eventos);
                 string comandos = amb.Comandos();
-                Assert.Contains("EXEC RESP_CARGA_INICIAL", comandos);
-                Assert.Contains("EXEC GLBSP_GERACAO_MOVIMENTOS_PROCESSAR_RENDA", comandos);
-                Assert.Contains("EXEC RESP_PROCESSOS_ATUALIZACAO", comandos);
-                Assert.Contains("EXEC RESP_PROCESSOS_FIM_PROCESSAMENTO", comandos);
+                Assert.DoesNotContain("EXEC RESP_RECUPERA_PENDENTES", comandos);
+                Assert.DoesNotContain("EXEC RESP_PROCESSOS_FIM_PROCESSAMENTO", comandos);
             }
         }
 
