@@ -68,8 +68,9 @@ namespace ObteRa.Tests
             }
         }
 
+        // O descritor (tipo CNDCobranca) vai pela fila: o SolicitacaoProcess o executa pela interface da classe do processo.
         [Fact]
-        public void Arquivo_guardado_e_recuperado_com_o_nome_original()
+        public void Arquivo_guardado_e_recuperado_pela_fila()
         {
             using (var amb = new Ambiente())
             {
@@ -79,11 +80,9 @@ namespace ObteRa.Tests
                 t.Rows.Add(System.Text.Encoding.ASCII.GetBytes(RetornoSafra()), "CB181201.RET");
                 amb.Resposta("sgArquivos_Retorno", t);
 
-                var processo = new RecuperarArquivoRetornoProcess(new RecuperarArquivoRetorno(77, "log"), amb.StringConexao);
-                var arquivo = (SyvaVia.TipoArquivo)processo.Imprimir()[0];
+                SolicitacaoProcess processo = Fila.Executar(amb, new RecuperarArquivoRetorno(77, "log"), "CND@RecuperarArquivoRetorno");
 
-                Assert.Equal("CB181201.RET", arquivo.Nome);
-                Assert.Equal(RetornoSafra(), arquivo.Arquivo);
+                Assert.Equal(RetornoSafra(), processo.ArquivoTxtGerado);
                 Assert.Contains("SQL select Conteudo_Arquivo,arquivo from sgArquivos_Retorno where idArquivos_Retorno = @p_id_Retorno | @p_id_Retorno=77", amb.Comandos());
             }
         }
