@@ -420,17 +420,17 @@ public class PJBank : IDisposable
             {
                 _ambienteProducao = false;
                 _agenciaPadrao = "0";
-                _baseAddres = "https://middleware-api.example/staging/api/v1/";
+                _baseAddres = System.Configuration.ConfigurationManager.AppSettings["PJBank_UrlMiddlewareStaging"] ?? "https://middleware-api.example/staging/api/v1/";
                 _authPass = "STAGING_AUTH_PASS_PLACEHOLDER";
-                _baseAddresMiddleware = new Uri("https://middleware-api.example/staging/api/v1");
+                _baseAddresMiddleware = new Uri(_baseAddres.TrimEnd('/'));
             }
             else
             {
                 _ambienteProducao = true;
                 _agenciaPadrao = "1311";
-                _baseAddres = "https://middleware-api.example/api/v1/";
+                _baseAddres = System.Configuration.ConfigurationManager.AppSettings["PJBank_UrlMiddlewareProducao"] ?? "https://middleware-api.example/api/v1/";
                 _authPass = "PRODUCTION_AUTH_PASS_PLACEHOLDER";
-                _baseAddresMiddleware = new Uri("https://middleware-api.example/api/v1");
+                _baseAddresMiddleware = new Uri(_baseAddres.TrimEnd('/'));
             }
 
 
@@ -566,11 +566,11 @@ public class PJBank : IDisposable
             string url = string.Empty;
             if (_ambienteProducao)
             {
-                url = "https://api.example/Producao/PJBank/ConsultaAgencia";
+                url = System.Configuration.ConfigurationManager.AppSettings["PJBank_UrlConsultaAgenciaProducao"] ?? "https://api.example/Producao/PJBank/ConsultaAgencia";
             }
             else
             {
-                url = "http://203.0.113.10/Paybox_teste/PJBank/ConsultaAgencia";
+                url = System.Configuration.ConfigurationManager.AppSettings["PJBank_UrlConsultaAgenciaStaging"] ?? "http://203.0.113.10/Paybox_teste/PJBank/ConsultaAgencia";
             }
 
             var request2 = new HttpRequestMessage(HttpMethod.Get, url + "?cod_licenca=" + _codigoLicenca.ToString());

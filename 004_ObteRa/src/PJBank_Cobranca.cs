@@ -807,7 +807,7 @@ public partial class PJBank_Cobranca : IDisposable
         try
         {
             _oUtil = new Utils(_param.urlServ, _param.authPass, _param.ambienteProducao);
-            req = _oUtil.Requisicao_Links($"https://pjbank.com.br/subadquirente/api/publico/boleto?i={hash}&info=1&formato=json&info_completa=1", "", "");
+            req = _oUtil.Requisicao_Links((System.Configuration.ConfigurationManager.AppSettings["PJBank_UrlBoletoPublico"] ?? "https://pjbank.com.br/subadquirente/api/publico/boleto") + $"?i={hash}&info=1&formato=json&info_completa=1", "", "");
 
             if ((int)req.StatusCode < 300)
             {

@@ -2,30 +2,23 @@
 // digital and investment accounts), for tests and runs on 127.0.0.1. It keeps what it is sent and
 // answers from it: a boleto is registered and can be queried and cancelled; it stays unpaid until
 // the caller of this stand-in marks it paid (MarcarPago); a payment waits for approval until
-// AprovarPagamento, and only then has a receipt. Two entrances share the same state: an
-// HttpListener (Url) and an HTTP proxy (ProxyUrl) that serves the fixed addresses the product
-// names (https through CONNECT, with a local certificate) on this machine.
+// AprovarPagamento, and only then has a receipt. The agency look-up of a licence answers from
+// Agencias. One HttpListener (Url) serves all of it; the product reaches it through its
+// PJBank_Url* settings.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Security;
-using System.Net.Sockets;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
-using System.Web;
 using System.Web.Script.Serialization;
 
 public partial class PJBankServer : IDisposable
 {
     private readonly HttpListener _listener = new HttpListener();
-    private readonly TcpListener _proxy;
-    private readonly X509Certificate2 _certificado;
     private readonly JavaScriptSerializer _json = new JavaScriptSerializer();
     private readonly object _trava = new object();
     private int _sequencia = 1000;
@@ -38,13 +31,14 @@ public partial class PJBankServer : IDisposable
     public Dictionary<string, Pagamento> Pagamentos { get; } = new Dictionary<string, Pagamento>();
     /// <summary>Credencial da conta rendimento → conta.</summary>
     public Dictionary<string, ContaRendimento> ContasRendimento { get; } = new Dictionary<string, ContaRendimento>();
+    /// <summary>Código da licença → agência PJBank da licença e tarifa do boleto.</summary>
+    public Dictionary<string, Agencia> Agencias { get; } = new Dictionary<string, Agencia>();
     /// <summary>Requisições recebidas ("MÉTODO caminho").</summary>
     public List<string> Requisicoes { get; } = new List<string>();
     /// <summary>Called with "MÉTODO caminho" after each request is handled, before the answer goes out.</summary>
     public Action<string> AoAtender { get; set; }
 
     public string Url { get; }
-    public string ProxyUrl { get; }
 
     public class Credencial
     {
@@ -70,6 +64,12 @@ public partial class PJBankServer : IDisposable
         public List<Dictionary<string, object>> Documentos = new List<Dictionary<string, object>>();
     }
 
+    public class Agencia
+    {
+        public string Numero;
+        public decimal Tarifa;
+    }
+
     public class ContaRendimento
     {
         public string ContaDigital;
@@ -81,7 +81,7 @@ public partial class PJBankServer : IDisposable
 
     private class Requisicao
     {
-        public string Metodo, Host, Caminho, Corpo;
+        public string Metodo, Caminho, Corpo;
         public NameValueCollection Consulta, Cabecalhos;
     }
 
@@ -93,55 +93,17 @@ public partial class PJBankServer : IDisposable
     }
 
     /// <param name="port">port of the HttpListener</param>
-    /// <param name="proxyPort">port of the proxy entrance (0: none)</param>
-    /// <param name="certificado">certificate (with key) for the https hosts reached through the proxy</param>
-    public PJBankServer(int port, int proxyPort = 0, X509Certificate2 certificado = null)
+    public PJBankServer(int port)
     {
         Url = "http://127.0.0.1:" + port + "/api/v1/";
         _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        if (proxyPort != 0)
-        {
-            _proxy = new TcpListener(IPAddress.Loopback, proxyPort);
-            ProxyUrl = "http://127.0.0.1:" + proxyPort + "/";
-        }
-        _certificado = certificado;
     }
 
     public PJBankServer Start()
     {
         _listener.Start();
         new Thread(LoopListener) { IsBackground = true }.Start();
-        if (_proxy != null)
-        {
-            _proxy.Start();
-            new Thread(LoopProxy) { IsBackground = true }.Start();
-        }
         return this;
-    }
-
-    /// <summary>
-    /// A self-signed certificate for the host names given, made with openssl in the folder given
-    /// (pjbank.pem, and pjbank.pfx as PKCS#12 with the 3DES/SHA1 protection that Mono reads).
-    /// </summary>
-    public static X509Certificate2 CertificadoLocal(string pasta, params string[] hosts)
-    {
-        string chave = Path.Combine(pasta, "pjbank.key"), pem = Path.Combine(pasta, "pjbank.pem"), pfx = Path.Combine(pasta, "pjbank.pfx");
-        Executa("openssl", "req -x509 -newkey rsa:2048 -nodes -days 2 -keyout " + chave + " -out " + pem + " -subj /CN=" + hosts[0] +
-                " -addext subjectAltName=" + string.Join(",", hosts.Select(h => "DNS:" + h)));
-        Executa("openssl", "pkcs12 -export -in " + pem + " -inkey " + chave + " -out " + pfx + " -passout pass:pjbank" +
-                " -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
-        return new X509Certificate2(pfx, "pjbank", X509KeyStorageFlags.Exportable);
-    }
-
-    public static string Executa(string programa, string argumentos)
-    {
-        var p = Process.Start(new ProcessStartInfo(programa, argumentos) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
-        string saida = p.StandardOutput.ReadToEnd();
-        p.StandardError.ReadToEnd();
-        p.WaitForExit();
-        if (p.ExitCode != 0)
-            throw new InvalidOperationException(programa + " " + argumentos + " terminou com " + p.ExitCode);
-        return saida;
     }
 
     #region Chamadas do próprio teste (o que o banco faria do lado de lá)
@@ -205,7 +167,7 @@ public partial class PJBankServer : IDisposable
 
     #endregion
 
-    #region Entradas (HttpListener e proxy)
+    #region Entrada (HttpListener)
 
     private void LoopListener()
     {
@@ -218,7 +180,6 @@ public partial class PJBankServer : IDisposable
                 var req = new Requisicao
                 {
                     Metodo = ctx.Request.HttpMethod,
-                    Host = ctx.Request.Url.Host,
                     Caminho = ctx.Request.Url.AbsolutePath,
                     Consulta = ctx.Request.QueryString,
                     Cabecalhos = ctx.Request.Headers,
@@ -236,103 +197,6 @@ public partial class PJBankServer : IDisposable
                 try { ctx.Response.Abort(); } catch { }
             }
         }
-    }
-
-    private void LoopProxy()
-    {
-        while (true)
-        {
-            TcpClient cliente;
-            try { cliente = _proxy.AcceptTcpClient(); } catch { return; }
-            new Thread(() => Conexao(cliente)) { IsBackground = true }.Start();
-        }
-    }
-
-    private void Conexao(TcpClient cliente)
-    {
-        using (cliente)
-        {
-            try
-            {
-                Stream s = cliente.GetStream();
-                string[] linha;
-                NameValueCollection cab;
-                if (!LeCabecalho(s, out linha, out cab))
-                    return;
-                string host = null;
-                if (linha[0] == "CONNECT")
-                {
-                    // https: the tunnel is answered here, with this machine's certificate
-                    host = linha[1].Split(':')[0];
-                    byte[] ok = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n");
-                    s.Write(ok, 0, ok.Length);
-                    var ssl = new SslStream(s, false);
-                    ssl.AuthenticateAsServer(_certificado, false, System.Security.Authentication.SslProtocols.Tls12, false);
-                    s = ssl;
-                    if (!LeCabecalho(s, out linha, out cab))
-                        return;
-                }
-
-                string alvo = linha[1];
-                if (alvo.StartsWith("http://") || alvo.StartsWith("https://"))
-                {
-                    var u = new Uri(alvo);
-                    host = u.Host;
-                    alvo = u.PathAndQuery;
-                }
-                int tam = cab["Content-Length"] == null ? 0 : int.Parse(cab["Content-Length"]);
-                byte[] corpo = new byte[tam];
-                for (int lidos = 0; lidos < tam;)
-                {
-                    int n = s.Read(corpo, lidos, tam - lidos);
-                    if (n <= 0) break;
-                    lidos += n;
-                }
-                int q = alvo.IndexOf('?');
-                var req = new Requisicao
-                {
-                    Metodo = linha[0],
-                    Host = host ?? (cab["Host"] ?? "").Split(':')[0],
-                    Caminho = Uri.UnescapeDataString(q < 0 ? alvo : alvo.Substring(0, q)),
-                    Consulta = HttpUtility.ParseQueryString(q < 0 ? "" : alvo.Substring(q + 1)),
-                    Cabecalhos = cab,
-                    Corpo = Encoding.UTF8.GetString(corpo)
-                };
-                Resposta r = Atende(req);
-                string cabResp = "HTTP/1.1 " + r.Status + " " + ((HttpStatusCode)r.Status) + "\r\nContent-Type: " + r.Tipo +
-                                 "\r\nContent-Length: " + r.Corpo.Length + "\r\nConnection: close\r\n\r\n";
-                byte[] b = Encoding.ASCII.GetBytes(cabResp);
-                s.Write(b, 0, b.Length);
-                s.Write(r.Corpo, 0, r.Corpo.Length);
-                s.Flush();
-            }
-            catch (IOException) { }
-            catch (ObjectDisposedException) { }
-        }
-    }
-
-    private static bool LeCabecalho(Stream s, out string[] linha, out NameValueCollection cab)
-    {
-        linha = null;
-        cab = new NameValueCollection(StringComparer.OrdinalIgnoreCase);
-        var texto = new StringBuilder();
-        int c, fim = 0;
-        while (fim < 4 && (c = s.ReadByte()) >= 0)
-        {
-            texto.Append((char)c);
-            fim = (c == '\r' || c == '\n') ? fim + 1 : 0;
-        }
-        string[] linhas = texto.ToString().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-        if (linhas.Length == 0)
-            return false;
-        linha = linhas[0].Split(' ');
-        foreach (string l in linhas.Skip(1))
-        {
-            int p = l.IndexOf(':');
-            if (p > 0)
-                cab[l.Substring(0, p).Trim()] = l.Substring(p + 1).Trim();
-        }
-        return true;
     }
 
     #endregion
@@ -366,9 +230,14 @@ public partial class PJBankServer : IDisposable
             Dictionary<string, object> b = Credenciais.Values.SelectMany(c => c.Boletos).FirstOrDefault(x => (string)x["hash"] == req.Consulta["i"]);
             return b == null ? Json(404, Erro(404, "Boleto não encontrado")) : Json(200, b);
         }
-        // Agency look-up of the licence (middleware of the maker): none registered here
+        // Agency look-up of the licence (middleware of the maker), from Agencias
         if (caminho.EndsWith("/PJBank/ConsultaAgencia"))
-            return Json(404, Erro(404, "Nenhuma agência para a licença " + req.Consulta["cod_licenca"]));
+        {
+            Agencia ag;
+            if (!Agencias.TryGetValue(req.Consulta["cod_licenca"] ?? "", out ag))
+                return Json(404, Erro(404, "Nenhuma agência para a licença " + req.Consulta["cod_licenca"]));
+            return Json(200, new Dictionary<string, object> { ["codigo_licenca"] = int.Parse(req.Consulta["cod_licenca"]), ["agencia"] = ag.Numero, ["tarifa"] = ag.Tarifa });
+        }
 
         int api = caminho.IndexOf("/api/v1/");
         if (api >= 0)
@@ -788,6 +657,5 @@ public partial class PJBankServer : IDisposable
     public void Dispose()
     {
         try { _listener.Stop(); _listener.Close(); } catch { }
-        try { if (_proxy != null) _proxy.Stop(); } catch { }
     }
 }

@@ -1,43 +1,27 @@
 using System;
 using System.Data;
-using System.IO;
-using System.Security.Cryptography.X509Certificates;
 
 namespace ObteRa.Tests
 {
     /// <summary>
     /// Stand-in do PJBank e do middleware (stubs/servers PJBankServer) com o banco de dados do
-    /// Ambiente. Os endereços fixos que o PJBank.VerificaLicenca escolhe pela licença chegam ao
-    /// stand-in pelas variáveis de proxy do processo (http_proxy/https_proxy, lidas pelo HttpClient);
-    /// o certificado do stand-in para esses hosts é confiável só para o usuário e só durante o teste.
+    /// Ambiente. Os endereços que o PJBank escolhe pela licença (middleware, consulta de agência)
+    /// e a página pública do boleto vêm das configurações PJBank_Url*, apontadas para o stand-in.
     /// </summary>
     public sealed class PJBankAmbiente : IDisposable
     {
         public Ambiente Banco { get; } = new Ambiente();
         public PJBankServer Servidor { get; }
-        private readonly string _pastaCertificado;
-        private readonly X509Certificate2 _certificado;
-        private readonly string _confiavel;
-        private static readonly string[] VariaveisProxy = { "http_proxy", "https_proxy", "HTTP_PROXY", "HTTPS_PROXY", "no_proxy", "NO_PROXY" };
-        private readonly System.Collections.Generic.Dictionary<string, string> _ambienteAnterior = new System.Collections.Generic.Dictionary<string, string>();
 
         public PJBankAmbiente()
         {
-            _pastaCertificado = Path.Combine(Path.GetTempPath(), "pjbank_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_pastaCertificado);
-            // Certificado dos hosts fixos do código, confiável só para este usuário enquanto o teste roda (cert-sync)
-            _certificado = PJBankServer.CertificadoLocal(_pastaCertificado, "middleware-api.example", "api.example", "pjbank.com.br");
-            string pem = Path.Combine(_pastaCertificado, "pjbank.pem");
-            PJBankServer.Executa("cert-sync", "--quiet --user " + pem);
-            _confiavel = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "new-certs", "Trust",
-                                      PJBankServer.Executa("openssl", "x509 -hash -noout -in " + pem).Trim() + ".0");
-            Servidor = new PJBankServer(Ambiente.PortaLivre(), Ambiente.PortaLivre(), _certificado).Start();
-
-            foreach (string v in VariaveisProxy)
-            {
-                _ambienteAnterior[v] = Environment.GetEnvironmentVariable(v);
-                Environment.SetEnvironmentVariable(v, v.EndsWith("no_proxy", StringComparison.OrdinalIgnoreCase) ? null : Servidor.ProxyUrl);
-            }
+            Servidor = new PJBankServer(Ambiente.PortaLivre()).Start();
+            string raiz = Servidor.Url.Substring(0, Servidor.Url.Length - "api/v1/".Length);
+            Ambiente.Configurar("PJBank_UrlMiddlewareProducao", Servidor.Url);
+            Ambiente.Configurar("PJBank_UrlMiddlewareStaging", Servidor.Url);
+            Ambiente.Configurar("PJBank_UrlConsultaAgenciaProducao", raiz + "Producao/PJBank/ConsultaAgencia");
+            Ambiente.Configurar("PJBank_UrlConsultaAgenciaStaging", raiz + "Paybox_teste/PJBank/ConsultaAgencia");
+            Ambiente.Configurar("PJBank_UrlBoletoPublico", raiz + "subadquirente/api/publico/boleto");
 
             // Parâmetros do PJBank (sistema 50) e servidor do gerenciador de processos
             Banco.Parametros("GLB", "[PJB]PJBank_ddd", "11", "[PJB]PJBank_telefone", "30303030", "[PJB]PJBank_email", "financeiro@exemplo.com.br",
@@ -59,12 +43,8 @@ namespace ObteRa.Tests
 
         public void Dispose()
         {
-            foreach (string v in VariaveisProxy)
-                Environment.SetEnvironmentVariable(v, _ambienteAnterior[v]);
             Servidor.Dispose();
             Banco.Dispose();
-            try { File.Delete(_confiavel); } catch (IOException) { }
-            try { Directory.Delete(_pastaCertificado, true); } catch (IOException) { }
         }
     }
 }

@@ -353,6 +353,27 @@ namespace ObteRa.Tests
             }
         }
 
+        [Fact]
+        public void Agencia_da_licenca_consultada_no_middleware()
+        {
+            using (var amb = new PJBankAmbiente())
+            {
+                // Cliente sem agência gravada: a agência vem da consulta pela licença (código 0 na licença vazia)
+                amb.Banco.Parametros("GLB");
+                amb.Servidor.Agencias["0"] = new PJBankServer.Agencia { Numero = "2202", Tarifa = 1.9m };
+
+                Assert.True(new PJBank(amb.Banco.StringConexao, "teste").AgenciaPropria());
+                Assert.Contains("GET /Producao/PJBank/ConsultaAgencia", amb.Servidor.Requisicoes);
+                string gravado = amb.Banco.Comandos().Single(c => c.StartsWith("EXEC GLBSP_PARAMSISTEMA_OPERACAO"));
+                Assert.Contains("@p_CHAVE=[PJB]PJBank_agencia_cliente | @p_VALOR=" + SolvaDex.CryptorEngine.Encrypt("2202", true), gravado);
+
+                // A agência padrão da produção (1311) não é própria e não se grava
+                amb.Servidor.Agencias["0"].Numero = "1311";
+                Assert.False(new PJBank(amb.Banco.StringConexao, "teste").AgenciaPropria());
+                Assert.Single(amb.Banco.Comandos().Where(c => c.StartsWith("EXEC GLBSP_PARAMSISTEMA_OPERACAO")));
+            }
+        }
+
         private static byte[] Hex(string valor)
         {
             string h = valor.Substring(2);
