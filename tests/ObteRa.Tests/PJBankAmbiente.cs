@@ -13,6 +13,15 @@ namespace ObteRa.Tests
         public Ambiente Banco { get; } = new Ambiente();
         public PJBankServer Servidor { get; }
 
+        /// <summary>
+        /// O System.Web, ao se iniciar, troca a configuração do processo pela da aplicação web (sem as
+        /// PJBank_Url*): iniciado antes, o Ambiente de cada teste volta à configuração do processo.
+        /// </summary>
+        static PJBankAmbiente()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(System.Web.HttpRuntime).TypeHandle);
+        }
+
         public PJBankAmbiente()
         {
             Servidor = new PJBankServer(Ambiente.PortaLivre()).Start();
