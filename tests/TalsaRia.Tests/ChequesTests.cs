@@ -1,0 +1,176 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GoCheque;
+using TalsaRia.Condominio.Pagar.Pagamentos;
+using Xunit;
+
+namespace TalsaRia.Tests
+{
+    /// <summary>T2-T4: the payables chosen on a module's emission screen (opened from the main menu) are printed one cheque after another on the cheque printer.</summary>
+    public class ChequesTests : IDisposable
+    {
+        private readonly ServicoFalso servico = new ServicoFalso();
+        private readonly Config config = new Config();
+        private readonly string porta = "COMT" + Guid.NewGuid().ToString("N").Substring(0, 6);
+        private readonly string[] anterior;
+
+        public ChequesTests()
+        {
+            servico.Login("85");
+            anterior = config.LeConfig_Impressora();
+            config.GravarConfig_Impressora(Impressoras.EpsonTMU950D.ToString(), "", porta, "N", "1", "8", "9600");
+        }
+
+        public void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray()) TelaUi.Fecha(f);
+            string arq = Path.Combine(config.Pasta, porta + ".txt");
+            if (File.Exists(arq)) File.Delete(arq);
+            if (anterior.Length == 0) File.Delete(Path.Combine(config.Pasta, "ConfigImpressora.txt"));
+            else File.WriteAllLines(Path.Combine(config.Pasta, "ConfigImpressora.txt"), anterior);
+            servico.Dispose();
+        }
+
+        /// <summary>
+        /// Issues two payables from the module's emission screen (opened from the main menu) and prints them on
+        /// its print screen, answering the screens' questions; returns what the cheque printer received.
+        /// </summary>
+        private string Emite<TEmissao, TImpressao>(string sistema, string menu, string processa, string sufixo)
+            where TEmissao : Form where TImpressao : Form
+        {
+            servico.Responde(processa, ServicoFalso.Tabela("Cheques", "id:i,favorecido,valor:d,banco:i,cidade",
+                new object[] { 501, "ANA PAGADORA", 1234.56m, 1, "SAO PAULO" },
+                new object[] { 502, "BETO FORNECEDOR", 78.9m, 1, "SAO PAULO" }));
+            servico.Responde("ListaParametrosValor", new object[0]);
+            servico.Responde("ValidaImpressaoCheque" + sufixo, true);
+            int copia = 900;
+            servico.Responde("Confirma_Emissao_Cheque" + sufixo, r => ++copia);
+            servico.Aceita("GravarLogChq" + sufixo);
+            servico.Responde("ProximoCheque", r => new object[] { "A", (int.Parse(ServicoFalso.Parametro(r, "numero")) + 1).ToString() });
+            servico.Aceita("LiberaContaBancaria_Cheque" + sufixo);
+
+            MDIPrincipal principal = TelaUi.Abre(() => new MDIPrincipal(new[] { sistema }));
+            TelaUi.Menu(principal, menu);
+            TEmissao emissao = TelaUi.Form<TEmissao>();
+            TelaUi.Espera(() => TelaUi.Le(emissao, () => emissao.Controls.Find("txtImpressora", true).Single().Text) != "" ? emissao : null);
+            TelaUi.Em(emissao, () =>
+            {
+                emissao.Controls.Find("txtContaBancaria", true).Single().Text = "3";
+                emissao.Controls.Find("txtContraContaBancaria", true).Single().Text = "4";
+            });
+            using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => t.StartsWith("Processados cheques") ? DialogResult.No : t.EndsWith("?") ? DialogResult.Yes : DialogResult.OK))
+            {
+                TelaUi.Clica(emissao, "btnProcessar");
+                TImpressao impressao = TelaUi.Form<TImpressao>();
+                TelaUi.Em(impressao, () =>
+                {
+                    impressao.Controls.Find("txtSerie", true).Single().Text = "A";
+                    impressao.Controls.Find("txtNumeroCheque", true).Single().Text = "100";
+                });
+                TelaUi.Clica(impressao, "btnImprimir");
+                TelaUi.Espera(() => servico.ChamadasDe("ProximoCheque").Length == 1 && TelaUi.Le(impressao, () => impressao.Controls.Find("txtNumeroCheque", true).Single().Text) == "101" ? impressao : null);
+                TelaUi.Clica(impressao, "btnImprimir");
+                TelaUi.Espera(() => servico.ChamadasDe("LiberaContaBancaria_Cheque" + sufixo).Length == 1 ? impressao : null);
+                TelaUi.Espera(() => TelaUi.Le(emissao, () => !impressao.Visible) ? impressao : null);
+                Assert.Contains(respostas.Textos, t => t.StartsWith("Processados cheques com as seguintes numerações de cópias:\n901 até 902"));
+            }
+            Assert.Equal(new[] { "100", "101" }, servico.ChamadasDe("Confirma_Emissao_Cheque" + sufixo).Select(c => ServicoFalso.Parametro(c, "numero")).ToArray());
+            return File.ReadAllText(Path.Combine(config.Pasta, porta + ".txt"));
+        }
+
+        private static void CadaChequeImpresso(string impresso)
+        {
+            Assert.Equal(2, impresso.Split(new[] { "BANCO 001" }, StringSplitOptions.None).Length - 1);
+            Assert.Contains("VALOR 1.234,56", impresso);
+            Assert.Contains("FAVORECIDO ANA PAGADORA", impresso);
+            Assert.Contains("VALOR 78,90", impresso);
+            Assert.Contains("FAVORECIDO BETO FORNECEDOR", impresso);
+            Assert.Contains("SAO PAULO, " + DateTime.Today.Day.ToString("00") + " DE ", impresso);
+        }
+
+        [Fact]
+        public void Dois_pagamentos_saem_em_dois_cheques_na_impressora()
+        {
+            CadaChequeImpresso(Emite<frmPEmissaoCheques, frmPImpressaoCheque>("85", "mnuEmissaoCheques", "ProcessaEmissaoCheque", ""));
+        }
+
+        /// <summary>T3: the same run in the Gerencial module.</summary>
+        [Fact]
+        public void Gerencial_dois_pagamentos_em_dois_cheques()
+        {
+            CadaChequeImpresso(Emite<TalsaRia.Gerencial.Pagar.Pagamentos.frmPEmissaoChequesGER, TalsaRia.Gerencial.Pagar.Pagamentos.frmPImpressaoChequeGER>("88", "mnuEmissaoChequesGER", "ProcessaEmissaoCheque_GER", "_GER"));
+        }
+
+        /// <summary>T4: the same run in the Imóveis module.</summary>
+        [Fact]
+        public void Imoveis_dois_pagamentos_em_dois_cheques()
+        {
+            CadaChequeImpresso(Emite<TalsaRia.Imoveis.Pagar.Pagamentos.frmPEmissaoChequesImv, TalsaRia.Imoveis.Pagar.Pagamentos.frmPImpressaoChequeImv>("90", "mnuEmissaoChequesImv", "ProcessaEmissaoChequeIMV", "IMV"));
+        }
+
+        /// <summary>T5: a single cheque of the condominium module, for the payables marked on frmImpressaoChequeAvulso.</summary>
+        [Fact]
+        public void Cheque_avulso_de_dois_lancamentos_do_mesmo_favorecido()
+        {
+            servico.Responde("ListaParametrosValor", new object[0]);
+            servico.Responde("IniciaImpressaoChequeAvulso", ServicoFalso.Tabela("Cheque", "id:i,banco:i,cidade", new object[] { 700, 1, "SAO PAULO" }));
+            servico.Responde("ChequeAvulso_Lista", ServicoFalso.Tabela("Lista", "incluir:b,nrolancto:i,valor:d,favorecido",
+                new object[] { false, 11, 100m, "CARLA SERVICOS" }, new object[] { false, 12, 23.45m, "CARLA SERVICOS" }));
+            servico.Aceita("Atualiza_Cheque_Aux");
+            servico.Aceita("Atualiza_Lanctos_Cheque_Aux");
+            servico.Responde("ValidaImpressaoCheque", true);
+            servico.Responde("Cheque_Avulso_Verifica_Saldo", "");
+            servico.Responde("Confirma_Emissao_Cheque", 950);
+            servico.Aceita("GravarLogChq");
+            servico.Aceita("LiberaContaBancaria_Cheque");
+
+            MDIPrincipal principal = TelaUi.Abre(() => new MDIPrincipal(new[] { "85" }));
+            TelaUi.Menu(principal, "mnuChequeAvulso");
+            frmEmissaoChequeAvulso emissao = TelaUi.Form<frmEmissaoChequeAvulso>();
+            TelaUi.Espera(() => TelaUi.Le(emissao, () => emissao.Controls.Find("txtImpressora", true).Single().Text) != "" ? emissao : null);
+            TelaUi.Em(emissao, () =>
+            {
+                emissao.Controls.Find("txtContaBancaria", true).Single().Text = "4";
+                emissao.Controls.Find("txtSerie", true).Single().Text = "A";
+                emissao.Controls.Find("txtNumeroCheque", true).Single().Text = "200";
+            });
+            using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => t.StartsWith("Processados cheques") ? DialogResult.No : t.EndsWith("?") ? DialogResult.Yes : DialogResult.OK))
+            {
+                TelaUi.Clica(emissao, "btnLancamentos");
+                frmImpressaoChequeAvulso avulso = TelaUi.Form<frmImpressaoChequeAvulso>();
+                TelaUi.Clica(avulso, "btnFiltrar");
+                TelaUi.Espera(() => servico.ChamadasDe("ChequeAvulso_Lista").Length == 1 ? avulso : null);
+                TelaUi.Clica(avulso, "btnMarcar");
+                TelaUi.Espera(() => TelaUi.Le(avulso, () => avulso.Controls.Find("txtFavorecido", true).Single().Text) == "CARLA SERVICOS" ? avulso : null);
+                TelaUi.Clica(avulso, "btnImprimir");
+                TelaUi.Espera(() => servico.ChamadasDe("LiberaContaBancaria_Cheque").Length == 1 ? avulso : null);
+            }
+
+            string impresso = File.ReadAllText(Path.Combine(config.Pasta, porta + ".txt"));
+            Assert.Contains("VALOR 123,45", impresso);
+            Assert.Contains("FAVORECIDO CARLA SERVICOS", impresso);
+            Assert.Contains("SAO PAULO, " + DateTime.Today.Day.ToString("00") + " DE ", impresso);
+            Assert.Equal(new[] { "11", "12" }, servico.ChamadasDe("Atualiza_Lanctos_Cheque_Aux").Select(c => ServicoFalso.Parametro(c, "nrolancto")).ToArray());
+            Assert.Equal("200", ServicoFalso.Parametro(servico.ChamadasDe("Confirma_Emissao_Cheque").Single(), "numero"));
+        }
+
+        [Fact]
+        public void Sem_conta_bancaria_nada_e_processado()
+        {
+            MDIPrincipal principal = TelaUi.Abre(() => new MDIPrincipal(new[] { "85" }));
+            TelaUi.Menu(principal, "mnuEmissaoCheques");
+            frmPEmissaoCheques emissao = TelaUi.Form<frmPEmissaoCheques>();
+            TelaUi.Espera(() => TelaUi.Le(emissao, () => emissao.Controls.Find("txtImpressora", true).Single().Text) != "" ? emissao : null);
+            using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => DialogResult.OK))
+            {
+                TelaUi.Clica(emissao, "btnProcessar");
+                TelaUi.Espera(() => respostas.Textos.Count > 0 ? respostas : null);
+                Assert.Equal(new[] { "Informe o código da conta bancária." }, respostas.Textos);
+            }
+            Assert.Empty(servico.ChamadasDe("ProcessaEmissaoCheque"));
+        }
+    }
+}
