@@ -104,5 +104,34 @@ namespace ObteRa.Tests
                 Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_TALOESCHEQUES_OPERACAO | @p_Tp=I | @p_Conta_Bancaria=7 | @p_Serie=A | @p_Prim_Cheque=121 | @p_Ult_Cheque=140") && c.Contains("@p_UserName=maria"));
             }
         }
+
+        [Fact]
+        public void Clientes_lista_e_exclusao()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("CNDSP_CLIENTES_SEL", Ambiente.Tabela("t", new[] { "codigo", "nome" }, new object[] { "310", "Ana Souza" }));
+
+                Assert.Equal("Ana Souza", new Clientes().Listar(null, null, "Ana", 'F', null, true, null, null, null, null).Rows[0]["nome"]);
+
+                new Clientes().Excluir(310);
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_CLIENTES_SEL | @p_Cod_ini= | @p_Cod_fin= | @p_Nome=Ana | @p_Tp_pessoa=F | @p_Cpf_Cnpj= | @p_Condomino=True"));
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_CAD_CLIENTES_OPERACAO | @P_Tp=D | @P_codigo=310 | @P_nome= |"));
+            }
+        }
+
+        [Fact]
+        public void Empresa_gerencial_nome_e_municipio()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("ger_Empresas", Ambiente.Tabela("t", new[] { "nome", "cnpj", "cod_dimob" }, new object[] { "Aurora Adm", "12345678000190", "3550308" }));
+
+                DataRow empresa = new EmpresaGerencial().Nome_Empresa(5).Rows[0];
+
+                Assert.Equal(new[] { "Aurora Adm", "3550308" }, new[] { empresa["nome"], empresa["cod_dimob"] });
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("SQL select E.nome, E.cnpj, M.cod_dimob from ger_Empresas as E Left Join ilmunic as M on M.codigo = E.municipio_ibge where E.codigo = 5"));
+            }
+        }
     }
 }
