@@ -52,8 +52,6 @@ namespace Stimulsoft.Report
             get { return RenderedLines != null && RenderedLines.Count > 0; }
         }
 
-        public bool IsCompiled { get; private set; }
-
         #region Template
 
         public void Load(string path)
@@ -115,10 +113,9 @@ namespace Stimulsoft.Report
 
         #region Engine
 
-        /// <summary>No script to compile in the stand-in; the report is only marked compiled.</summary>
+        /// <summary>No script to compile in the stand-in.</summary>
         public void Compile()
         {
-            IsCompiled = true;
         }
 
         public void Render()
@@ -243,31 +240,28 @@ namespace Stimulsoft.Report
     }
 }
 
+// The namespaces below are named by using directives of 003 (StimulReportProcess, GoPageRelatorioBase);
+// a namespace exists in a referenced assembly only through a type, so each keeps one, with no members.
 namespace Stimulsoft.Base.Drawing
 {
-    public enum StiPenStyle { Solid, Dash, Dot, None }
+    public enum StiPenStyle { }
 }
 
 namespace Stimulsoft.Base.Localization
 {
     public static partial class StiLocalization
     {
-        public static string Get(string category, string key)
-        {
-            string valor;
-            return Stimulsoft.Report.StiOptions.Localization.Texts.TryGetValue(category + "." + key, out valor) ? valor : key;
-        }
     }
 }
 
 namespace Stimulsoft.Report.Units
 {
-    public enum StiReportUnitType { Centimeters, HundredthsOfInch, Inches, Millimeters }
+    public enum StiReportUnitType { }
 }
 
 namespace Stimulsoft.Report.Engine
 {
-    public enum StiRenderState { None, Rendering, Rendered }
+    public enum StiRenderState { }
 }
 
 namespace Stimulsoft.Report.Events
@@ -286,6 +280,5 @@ namespace Stimulsoft.Report.BarCodes
 {
     public partial class StiBarCode : Stimulsoft.Report.Components.StiComponent
     {
-        public string Code { get; set; }
     }
 }

@@ -34,24 +34,6 @@ namespace Telerik.Web.UI
         {
             get { return Page != null && Page.IsPostBack && Page.Request.Form["__EVENTTARGET"] == UniqueID; }
         }
-
-        public static RadAjaxManager GetCurrent(Page page)
-        {
-            return page == null ? null : Procurar(page);
-        }
-
-        private static RadAjaxManager Procurar(Control control)
-        {
-            foreach (Control filho in control.Controls)
-            {
-                if (filho is RadAjaxManager manager)
-                    return manager;
-                RadAjaxManager achado = Procurar(filho);
-                if (achado != null)
-                    return achado;
-            }
-            return null;
-        }
     }
 
     public partial class RadAjaxManagerProxy : RadAjaxControl
@@ -63,16 +45,10 @@ namespace Telerik.Web.UI
     {
         public string Skin { get; set; }
         public RenderMode RenderMode { get; set; }
-        public bool IsSticky { get; set; }
     }
 
     public partial class AjaxSettingsCollection : List<AjaxSetting>
     {
-        public void AddAjaxSetting(Control ajaxifiedControl, Control updatedControl)
-        {
-            AddAjaxSetting(ajaxifiedControl, updatedControl, null);
-        }
-
         public void AddAjaxSetting(Control ajaxifiedControl, Control updatedControl, RadAjaxLoadingPanel loadingPanel)
         {
             AddAjaxSetting(ajaxifiedControl, updatedControl, loadingPanel, System.Web.UI.UpdatePanelRenderMode.Block);
@@ -86,12 +62,7 @@ namespace Telerik.Web.UI
                 setting = new AjaxSetting { AjaxControlID = ajaxifiedControl.ID };
                 Add(setting);
             }
-            setting.UpdatedControls.Add(new AjaxUpdatedControl
-            {
-                ControlID = updatedControl.ID,
-                LoadingPanelID = loadingPanel == null ? string.Empty : loadingPanel.ID,
-                UpdatePanelRenderMode = renderMode
-            });
+            setting.UpdatedControls.Add(new AjaxUpdatedControl { ControlID = updatedControl.ID });
         }
     }
 
@@ -103,11 +74,7 @@ namespace Telerik.Web.UI
 
     public partial class AjaxUpdatedControl
     {
-        public AjaxUpdatedControl() { }
-        public AjaxUpdatedControl(string controlId, string loadingPanelId) { ControlID = controlId; LoadingPanelID = loadingPanelId; }
         public string ControlID { get; set; }
-        public string LoadingPanelID { get; set; }
-        public System.Web.UI.UpdatePanelRenderMode UpdatePanelRenderMode { get; set; }
     }
 
     public partial class RadScriptManager : ScriptManager
@@ -151,11 +118,8 @@ namespace Telerik.Web.UI
         public string Title { get; set; }
         public bool VisibleOnPageLoad { get; set; }
         public bool Modal { get; set; }
-        public bool ShowContentDuringLoad { get; set; }
         public bool DestroyOnClose { get; set; }
-        public bool ReloadOnShow { get; set; }
         public string OnClientClose { get; set; }
-        public string OnClientShow { get; set; }
 
         protected override void AddAttributesToRender(HtmlTextWriter writer)
         {

@@ -39,12 +39,6 @@ namespace Telerik.Web.UI
             set { _dateInput.Text = value.HasValue ? value.Value.ToString(Formato, Cultura) : string.Empty; }
         }
 
-        public DateTime? DbSelectedDate
-        {
-            get { return SelectedDate; }
-            set { SelectedDate = value; }
-        }
-
         protected override void CreateChildControls()
         {
             Controls.Add(_dateInput);

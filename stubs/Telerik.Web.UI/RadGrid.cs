@@ -227,8 +227,6 @@ namespace Telerik.Web.UI
         }
 
         public GridTableView OwnerTableView { get { return _grid.MasterTableView; } }
-
-        public int ItemIndex { get { return RowIndex; } }
     }
 
     public partial class GridHeaderItem : GridItem

@@ -10,7 +10,6 @@ namespace Telerik.WinControls
 {
     public enum DisplayStyle { None, Text, Image, ImageAndText }
     public enum RadDropDownStyle { DropDown, DropDownList }
-    public enum ElementVisibility { Visible, Hidden, Collapsed }
 
     /// <summary>The element tree root of a Rad control: only the layout values the designer sets.</summary>
     public partial class RootRadElement
@@ -96,7 +95,6 @@ namespace Telerik.WinControls.UI
         public RootRadElement RootElement { get { return rootElement; } }
         public bool EnableGestures { get; set; }
         public string ThemeName { get; set; }
-        public string NullText { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
     }

@@ -35,7 +35,6 @@ namespace Telerik.WinControls.UI
 {
     public enum SystemRowPosition { Top, Bottom }
     public enum RadSortOrder { None, Ascending, Descending }
-    public enum GridViewAutoSizeColumnsMode { None, Fill }
 
     public partial class TableViewDefinition { }
 
@@ -178,12 +177,8 @@ namespace Telerik.WinControls.UI
         public DataGridViewRow BaseRow { get { return row; } }
         public GridViewCellInfoCollection Cells { get { return new GridViewCellInfoCollection(this); } }
         public int Index { get { return row.Index; } }
-        public object DataBoundItem { get { return row.DataBoundItem; } }
-        public bool IsSelected { get { return row.Selected; } set { row.Selected = value; } }
         public bool IsVisible { get { return row.Visible; } set { row.Visible = value; } }
         public int Height { get { return row.Height; } set { row.Height = value; } }
-        public bool IsCurrent { get { return row.DataGridView != null && row.DataGridView.CurrentRow == row; } }
-        public RadGridView ViewTemplate { get { return row.DataGridView as RadGridView; } }
         public object Tag { get { return row.Tag; } set { row.Tag = value; } }
 
         public void Delete()
@@ -235,7 +230,6 @@ namespace Telerik.WinControls.UI
         public GridViewRowInfo Add(params object[] values) { return this[grid.Rows.Add(values)]; }
         public void Clear() { grid.Rows.Clear(); }
         public void Remove(GridViewRowInfo row) { grid.Rows.Remove(row.BaseRow); }
-        public void RemoveAt(int index) { grid.Rows.RemoveAt(index); }
         public IEnumerator<GridViewRowInfo> GetEnumerator() { foreach (DataGridViewRow r in DataRows()) yield return GridViewRowInfo.From(r); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }

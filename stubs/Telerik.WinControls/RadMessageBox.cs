@@ -50,7 +50,6 @@ namespace Telerik.WinControls
         public RadMessageBoxForm(string text, string caption, MessageBoxButtons buttons, RadMessageIcon icon)
         {
             MessageText = text ?? string.Empty;
-            MessageIcon = icon;
             Text = caption ?? string.Empty;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
@@ -83,7 +82,6 @@ namespace Telerik.WinControls
         }
 
         public string MessageText { get; private set; }
-        public RadMessageIcon MessageIcon { get; private set; }
 
         /// <summary>Button captions come from the program's RadMessageLocalizationProvider.</summary>
         private static string ButtonText(string id)

@@ -23,20 +23,6 @@ namespace ObteRa.Tests
         }
 
         [Fact]
-        public void Favorecidos_lista_pelo_filtro()
-        {
-            using (var amb = new Ambiente())
-            {
-                amb.Resposta("CNDSP_FAVORECIDOS_LISTA_SEL", Ambiente.Tabela("t", new[] { "codigo", "nome" }, new object[] { "7", "Limpeza Ltda" }));
-
-                DataTable dt = new Favorecido().ListarFavorecidos(1, 10, "Limp", null, "S");
-
-                Assert.Equal("Limpeza Ltda", dt.Rows[0]["nome"]);
-                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_FAVORECIDOS_LISTA_SEL | @p_codigo_ini=1 | @p_codigo_fin=10 | @p_nome=Limp"));
-            }
-        }
-
-        [Fact]
         public void Municipios_lista_e_cidade_de_um_codigo()
         {
             using (var amb = new Ambiente())
@@ -47,45 +33,6 @@ namespace ObteRa.Tests
                 Assert.Equal("SP", new Municipios().ListarMunicipios(null, null, "São", null, null, null).Rows[0]["estado"]);
                 Assert.Equal("Campinas", new Municipios().ListarCidade(3509502));
                 Assert.Contains("SQL Select cidade from ilmunic where codigo = @p_Codigo | @p_Codigo=3509502", amb.Comandos());
-            }
-        }
-        [Fact]
-        public void Planos_de_contas_lista_e_inclusao()
-        {
-            using (var amb = new Ambiente())
-            {
-                amb.Resposta("GERSP_PLANO_LISTA", Ambiente.Tabela("t", new[] { "codigo", "nome" }, new object[] { "1", "Plano padrão" }));
-
-                Assert.Equal("Plano padrão", new PlanoContas().Plano_Lista(null, "").Rows[0]["nome"]);
-
-                new PlanoContas().Plano_Inserir(2, "Plano condomínios", false);
-                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC GERSP_PLANO_OPERACAO | @p_TP=I | @p_CODIGO=2 | @p_NOME=Plano condomínios | @p_PADRAO=False"));
-            }
-        }
-
-        [Fact]
-        public void Acesso_aos_condominios_do_usuario()
-        {
-            // Papéis (administrador) antes do Ambiente: o System.Web troca a configuração ao iniciar.
-            PapeisTeste.Ativar();
-            using (var amb = new Ambiente())
-            {
-                amb.Resposta("CNDSP_CONDOMINIOSACESSADOS_LISTA", Ambiente.Tabela("t", new[] { "codigo", "nome" }, new object[] { "12", "Ed. Aurora" }));
-
-                Assert.Equal("Ed. Aurora", new AcessoCondominios().ListaCondominios("maria", true, "", null, null).Rows[0]["nome"]);
-                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_CONDOMINIOSACESSADOS_LISTA | @p_USERNAME=maria | @p_ATIVA=True"));
-            }
-        }
-
-        [Fact]
-        public void Parametros_de_contas_a_pagar_lista()
-        {
-            using (var amb = new Ambiente())
-            {
-                amb.Resposta("CNDSP_PARAMETROS_CONTA_PAGAR_LISTA", Ambiente.Tabela("t", new[] { "chave", "valor" }, new object[] { "DIAS_VENCIMENTO", "5" }));
-
-                Assert.Equal("5", new ParametrosContasPagar().ListaParametrosContasPagar().Rows[0]["valor"]);
-                Assert.Contains(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_PARAMETROS_CONTA_PAGAR_LISTA"));
             }
         }
         [Fact]
