@@ -86,5 +86,31 @@ namespace ObteRa.Tests
                 Assert.Contains("SQL select Conteudo_Arquivo,arquivo from sgArquivos_Retorno where idArquivos_Retorno = @p_id_Retorno | @p_id_Retorno=77", amb.Comandos());
             }
         }
+
+        // Retorno JSON do PJBank (banco 481) guardado no acompanhamento: os boletos pagos (valor original e pago) no resumo.
+        [Fact]
+        public void Retorno_json_do_pjbank_gera_o_resumo_dos_boletos_pagos()
+        {
+            using (var amb = new Ambiente())
+            {
+                string json = "[{\"id_unico\":4521,\"data_pagamento\":\"2026-12-18\",\"data_credito\":\"2026-12-19\",\"valor_original\":150.75,\"valor_pago\":152.75,\"valor_liquido\":150.25,\"valor_tarifa\":2.5,\"forma_liquidacao\":\"PIX\"}," +
+                              "{\"id_unico\":4522,\"data_pagamento\":\"2026-12-18\",\"data_credito\":\"2026-12-19\",\"valor_original\":99.9,\"valor_pago\":99.9,\"valor_liquido\":97.4,\"valor_tarifa\":2.5}]";
+                var t = new DataTable("t");
+                foreach (string c in new[] { "data_arquivo", "data_baixa", "banco", "tamanho_linha", "arquivo" })
+                    t.Columns.Add(c);
+                t.Columns.Add("Conteudo_Arquivo", typeof(byte[]));
+                t.Rows.Add("18/12/2026", "19/12/2026", "481", "0", "PJ181226.JSON", System.Text.Encoding.ASCII.GetBytes(json));
+                amb.Resposta("sgArquivos_Retorno", t);
+                amb.Resposta("GLBSP_ORIGEM_BOLETO_RESUMO", Ambiente.Tabela("t", new[] { "recibo", "origem" }, new object[] { "4521", "Condominio 12" }));
+
+                var processo = new ResumoRetornoCobrancaMultiplosProcess(new ResumoRetornoCobrancaMultiplos(77, "log", null, null), amb.StringConexao, "maria", 85, null);
+                string pdf = Relatorio.Pdf(((SyvaVia.TipoArquivo)processo.Imprimir()[0]).Arquivo);
+
+                Assert.Contains("4521 original 150,75 pago 152,75 - PJ181226.JSON", pdf);
+                Assert.Contains("4522 original 99,9 pago 99,9 - PJ181226.JSON", pdf);
+                Assert.Contains("EXEC GLBSP_ORIGEM_BOLETO_RESUMO | @p_Chave=", string.Join("\n", amb.Comandos()));
+                Assert.Contains(amb.Comandos(), c => c.StartsWith("SQL Insert sglista (chave,numero)") && c.EndsWith("@p_Lista=4521,4522"));
+            }
+        }
     }
 }
