@@ -74,6 +74,7 @@ namespace Stimulsoft.Report
                     }
                 }
                 PageTexts = root.Element("Pages")?.Descendants("Text").Select(t => t.Value).ToList() ?? new List<string>();
+                if (root.Element("Pages") != null) LerPaginas(root);
             }
             IsModified = false;
         }
