@@ -1,4 +1,6 @@
+using SyraNor;
 using SyraNor.wsTalsaRia;
+using BaseUtility = SyraNor.Utility;
 using System;
 using System.Collections.Generic;
 
