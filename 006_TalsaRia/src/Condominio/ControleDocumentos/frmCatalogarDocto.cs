@@ -1,3 +1,4 @@
+using AppUtility = TalsaRia;
 #region "NameSpaces"
 
 using System;
