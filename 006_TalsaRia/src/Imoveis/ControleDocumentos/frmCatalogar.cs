@@ -1,6 +1,7 @@
 #region USINGs
 
 using TalsaRia.Imoveis.Global;
+using TalsaRia.Condominio.ControleDocumentos;
 using System;
 using System.Collections.Generic;
 using System.Data;
