@@ -37,6 +37,9 @@ namespace TalsaRia
 			this.mnuJanelas = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuSair = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuExportacaoDados = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuCatalogar = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuCatalogarDocto = new Telerik.WinControls.UI.RadMenuItem();
+			this.mnuCatalogarImv = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuChequeAvulsoImv = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuEmissaoChequesImv = new Telerik.WinControls.UI.RadMenuItem();
 			this.mnuChequeAvulsoGER = new Telerik.WinControls.UI.RadMenuItem();
@@ -69,6 +72,8 @@ namespace TalsaRia
 			// 
 			this.mnuCondominio.DropDownItems.Add(this.mnuEmissaoCheques);
 			this.mnuCondominio.DropDownItems.Add(this.mnuChequeAvulso);
+			this.mnuCondominio.DropDownItems.Add(this.mnuCatalogar);
+			this.mnuCondominio.DropDownItems.Add(this.mnuCatalogarDocto);
 			this.mnuCondominio.Name = "mnuCondominio";
 			this.mnuCondominio.Text = "Condomínio";
 			// 
@@ -83,6 +88,7 @@ namespace TalsaRia
 			// 
 			this.mnuImoveis.DropDownItems.Add(this.mnuEmissaoChequesImv);
 			this.mnuImoveis.DropDownItems.Add(this.mnuChequeAvulsoImv);
+			this.mnuImoveis.DropDownItems.Add(this.mnuCatalogarImv);
 			this.mnuImoveis.Name = "mnuImoveis";
 			this.mnuImoveis.Text = "Imóveis";
 			// 
@@ -164,6 +170,24 @@ namespace TalsaRia
 			this.mnuExportacaoDados.Text = "Exportação de dados (NFS-e)";
 			this.mnuExportacaoDados.Click += new System.EventHandler(this.mnuExportacaoDados_Click);
 			// 
+			// mnuCatalogar
+			// 
+			this.mnuCatalogar.Name = "mnuCatalogar";
+			this.mnuCatalogar.Text = "Catalogação de documentos";
+			this.mnuCatalogar.Click += new System.EventHandler(this.mnuCatalogar_Click);
+			// 
+			// mnuCatalogarDocto
+			// 
+			this.mnuCatalogarDocto.Name = "mnuCatalogarDocto";
+			this.mnuCatalogarDocto.Text = "Catalogação de documentos (lançamentos)";
+			this.mnuCatalogarDocto.Click += new System.EventHandler(this.mnuCatalogarDocto_Click);
+			// 
+			// mnuCatalogarImv
+			// 
+			this.mnuCatalogarImv.Name = "mnuCatalogarImv";
+			this.mnuCatalogarImv.Text = "Catalogação de documentos";
+			this.mnuCatalogarImv.Click += new System.EventHandler(this.mnuCatalogarImv_Click);
+			// 
 			// MDIPrincipal
 			// 
 			this.ClientSize = new System.Drawing.Size(1024, 700);
@@ -194,6 +218,9 @@ namespace TalsaRia
 		private Telerik.WinControls.UI.RadMenuItem mnuSair;
 		private Telerik.WinControls.UI.RadMenuItem mnuExportacaoDados;
 		private Telerik.WinControls.UI.RadMenuItem mnuChequeAvulsoImv;
+		private Telerik.WinControls.UI.RadMenuItem mnuCatalogar;
+		private Telerik.WinControls.UI.RadMenuItem mnuCatalogarDocto;
+		private Telerik.WinControls.UI.RadMenuItem mnuCatalogarImv;
 		private Telerik.WinControls.UI.RadMenuItem mnuEmissaoChequesImv;
 		private Telerik.WinControls.UI.RadMenuItem mnuChequeAvulsoGER;
 		private Telerik.WinControls.UI.RadMenuItem mnuEmissaoChequesGER;

@@ -116,6 +116,21 @@ namespace TalsaRia
             AbrirTela(new TalsaRia.Imoveis.Pagar.Pagamentos.frmEmissaoChequeAvulsoImv());
         }
 
+        private void mnuCatalogar_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.Condominio.ControleDocumentos.frmCatalogar());
+        }
+
+        private void mnuCatalogarDocto_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.Condominio.ControleDocumentos.frmCatalogarDocto());
+        }
+
+        private void mnuCatalogarImv_Click(object sender, EventArgs e)
+        {
+            AbrirTela(new TalsaRia.Imoveis.ControleDocumentos.frmCatalogar());
+        }
+
         private void mnuExportacaoDados_Click(object sender, EventArgs e)
         {
             AbrirTela(new TalsaRia.NotasFiscais.Relatorio.frmExportacaoDados());
