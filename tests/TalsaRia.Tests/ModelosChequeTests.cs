@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using TalsaRia.Global;
+using Xunit;
+
+namespace TalsaRia.Tests
+{
+    /// <summary>T7: frmModelosCheque (opened from the main menu) imports a .mrt cheque template for a bank account and stores it through wsTalsaRia.</summary>
+    public class ModelosChequeTests : IDisposable
+    {
+        private readonly ServicoFalso servico = new ServicoFalso();
+        private readonly string pasta = Path.Combine(Path.GetTempPath(), "modelos" + Guid.NewGuid().ToString("N"));
+
+        public ModelosChequeTests()
+        {
+            servico.Login("85");
+            Directory.CreateDirectory(pasta);
+        }
+
+        public void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray()) TelaUi.Fecha(f);
+            Directory.Delete(pasta, true);
+            servico.Dispose();
+        }
+
+        [Fact]
+        public void Modelo_importado_da_conta_e_gravado_no_servico()
+        {
+            string arquivo = Path.Combine(pasta, "itau.mrt");
+            File.WriteAllText(arquivo, "<?xml version=\"1.0\" encoding=\"utf-8\"?><StiSerializer version=\"1.02\" type=\"Net\" application=\"StiReport\">"
+                + "<Dictionary><DataSources /><Variables /></Dictionary>"
+                + "<Pages><Page1><Text>VALOR {Cheque.valor}</Text><Text>PAGUE A {Cheque.favorecido}</Text></Page1></Pages>"
+                + "<ReportName>ChequeItau</ReportName></StiSerializer>");
+
+            servico.Responde("BancosListaModeloCheque", ServicoFalso.Tabela("Bancos", "codBanco:i,nomeBanco,modelo_laser_jato:b,modelo_matricial:b",
+                new object[] { 341, "BANCO ITAU", false, false }));
+            servico.Responde("ListarContasBancariasModeloCheque", ServicoFalso.Tabela("Contas", "codigo:i,cod_agencia,nome_agencia,conta_corrente,modelo_laser_jato:b,modelo_matricial:b",
+                new object[] { 7, "0123", "CENTRO", "45678-9", false, false }));
+            servico.Aceita("Modelo_Cheque_ContaBancaria"); // no template stored yet: no overwrite question
+            servico.Aceita("Grava_Modelo_Cheque");
+            servico.Responde("GravarLog", 1);
+
+            // The grid stand-in (a DataGridView) clears its selection when its handle is created and raises
+            // SelectionChanged with no row selected, which the screen's handler does not expect: that one
+            // error is let through, any other fails the test.
+            System.Collections.Generic.List<Exception> erros = new System.Collections.Generic.List<Exception>();
+            MDIPrincipal principal = TelaUi.Abre(() =>
+            {
+                Application.ThreadException += (o, e) =>
+                {
+                    if (!(e.Exception is ArgumentOutOfRangeException && e.Exception.StackTrace.Contains("rgBancos_SelectionChanged") && e.Exception.StackTrace.Contains("ClearSelection")))
+                        lock (erros) erros.Add(e.Exception);
+                };
+                return new MDIPrincipal(new[] { "85" });
+            });
+            using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => DialogResult.OK))
+            {
+                TelaUi.Menu(principal, "mnuModelosCheque");
+                frmModelosCheque tela = TelaUi.Form<frmModelosCheque>();
+                // The user picks the bank, then its account (the first rows of the grids).
+                foreach (string grade in new[] { "rgBancos", "rgContas" })
+                    TelaUi.Em(tela, () =>
+                    {
+                        DataGridView g = (DataGridView)tela.Controls.Find(grade, true).Single();
+                        if (!g.Rows[0].Selected) g.Rows[0].Selected = true;
+                    });
+                TelaUi.Clica(tela, "btnImportarContaMatricial");
+                TelaUi.Espera(() => TelaUi.Le(tela, () => TelaUi.Controle(tela, "pnlImportar").Visible) ? tela : null);
+                TelaUi.Em(tela, () => tela.Controls.Find("txtArquivo", true).Single().Text = arquivo);
+                TelaUi.Clica(tela, "btnImportar_Gravar");
+                TelaUi.Espera(() => servico.ChamadasDe("GravarLog").Length == 1 ? tela : null);
+                Assert.Empty(respostas.Textos);
+                lock (erros) Assert.Empty(erros);
+                TelaUi.Espera(() => TelaUi.Le(tela, () => !TelaUi.Controle(tela, "pnlImportar").Visible) ? tela : null);
+                // Closed while the answers run: whatever the closing grids raise stays in this test.
+                TelaUi.Fecha(tela);
+                TelaUi.Espera(() => tela.IsDisposed ? tela : null);
+                System.Threading.Thread.Sleep(500);
+            }
+            TelaUi.Fecha(principal);
+            TelaUi.Espera(() => principal.IsDisposed ? principal : null);
+
+            var grava = servico.ChamadasDe("Grava_Modelo_Cheque").Single();
+            Assert.Equal("341", ServicoFalso.Parametro(grava, "Banco"));
+            Assert.Equal("7", ServicoFalso.Parametro(grava, "Conta"));
+            Assert.Equal("true", ServicoFalso.Parametro(grava, "Matricial"));
+            Assert.Equal("cliente1", ServicoFalso.Parametro(grava, "identifCliente"));
+            string modelo = Encoding.UTF8.GetString(Convert.FromBase64String(ServicoFalso.Parametro(grava, "Modelo")));
+            Assert.Contains("VALOR {Cheque.valor}", modelo);
+            Assert.Contains("PAGUE A {Cheque.favorecido}", modelo);
+            Assert.Contains("ChequeItau", modelo);
+            Assert.Equal("7", ServicoFalso.Parametro(servico.ChamadasDe("Modelo_Cheque_ContaBancaria").Single(), "Conta"));
+
+            var log = servico.ChamadasDe("GravarLog").Single();
+            Assert.Equal("ADM@ModeloCheque", ServicoFalso.Parametro(log, "Funcao"));
+            Assert.Contains("45678-9", log.ToString());
+        }
+    }
+}
