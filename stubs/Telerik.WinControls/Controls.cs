@@ -137,6 +137,13 @@ namespace Telerik.WinControls.UI
     public partial class RadDateTimePicker : DateTimePicker, ISupportInitialize
     {
         public string ThemeName { get; set; }
+
+        /// <summary>A value outside MinDate..MaxDate (the designers set new DateTime(0)) is taken as the nearest limit.</summary>
+        public new DateTime Value
+        {
+            get { return base.Value; }
+            set { base.Value = value < MinDate ? MinDate : value > MaxDate ? MaxDate : value; }
+        }
         public void BeginInit() { }
         public void EndInit() { }
     }
