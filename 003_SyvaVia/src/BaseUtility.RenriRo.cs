@@ -1,6 +1,4 @@
 using System;
-using System.Configuration;
-using System.Data.Common;
 
 namespace SyvaVia
 {
@@ -22,17 +20,7 @@ namespace SyvaVia
         /// </summary>
         public static string Recupera_StringConexao_eSocial(string stringConexao)
         {
-            var cs = ConfigurationManager.ConnectionStrings["StringConexao_eSocial"];
-            if (cs != null && !AplicacaoNuvem())
-                return cs.ConnectionString;
-            if (string.IsNullOrEmpty(stringConexao))
-                return stringConexao;
-            var builder = new DbConnectionStringBuilder { ConnectionString = stringConexao };
-            string chave = builder.ContainsKey("Initial Catalog") ? "Initial Catalog" : builder.ContainsKey("Database") ? "Database" : null;
-            if (chave == null)
-                return stringConexao;
-            builder[chave] = builder[chave] + "_eSocial";
-            return builder.ConnectionString;
+            return Recupera_StringConexao_Banco(stringConexao, "StringConexao_eSocial", "_eSocial");
         }
 
         private static readonly Random _Random = new Random();

@@ -179,7 +179,16 @@ namespace SyvaVia
         /// </summary>
         public static string Recupera_StringConexao_Log(string stringConexao)
         {
-            var cs = ConfigurationManager.ConnectionStrings["StringConexao_Log"];
+            return Recupera_StringConexao_Banco(stringConexao, "StringConexao_Log", "_log");
+        }
+
+        /// <summary>
+        /// Conexão de um banco auxiliar: a ConnectionString de nome <paramref name="nomeConexao"/>,
+        /// senão o banco &lt;catálogo&gt;<paramref name="sufixo"/> no mesmo servidor, senão a própria conexão.
+        /// </summary>
+        internal static string Recupera_StringConexao_Banco(string stringConexao, string nomeConexao, string sufixo)
+        {
+            var cs = ConfigurationManager.ConnectionStrings[nomeConexao];
             if (cs != null && !AplicacaoNuvem())
                 return cs.ConnectionString;
             if (string.IsNullOrEmpty(stringConexao))
@@ -188,7 +197,7 @@ namespace SyvaVia
             string chave = builder.ContainsKey("Initial Catalog") ? "Initial Catalog" : builder.ContainsKey("Database") ? "Database" : null;
             if (chave == null)
                 return stringConexao;
-            builder[chave] = builder[chave] + "_log";
+            builder[chave] = builder[chave] + sufixo;
             return builder.ConnectionString;
         }
 
