@@ -1,7 +1,8 @@
 // Stand-in entry point: starts one stand-in of 003 SyvaVia's remote services on 127.0.0.1 at a free
 // port, prints its address and serves until Enter (or end of input).
-// Usage: mono servers.exe licenca|atualizacao|saas|monitoramento|backend|middleware|cep|regimento|documentos|smtp
+// Usage: mono servers.exe licenca|atualizacao|saas|monitoramento|backend|middleware|cep|regimento|documentos|smtp|google [bucket...]
 using System;
+using System.Linq;
 
 internal static class Program
 {
@@ -20,9 +21,10 @@ internal static class Program
             case "cep": { var s = new servers.CepServidor(); servidor = s; endereco = s.Url; break; }
             case "regimento": { var s = new servers.RegimentoServidor(); servidor = s; endereco = s.Url + "v1/"; break; }
             case "documentos": { var s = new servers.DocumentosServidor(); servidor = s; endereco = s.Url + "WsControleDocumentos.asmx"; break; }
+            case "google": { var s = new servers.GoogleStorageServidor(args.Skip(1).ToArray()); servidor = s; endereco = s.Url + "storage/v1/"; break; }
             case "smtp": { var s = new servers.SmtpServidor(); servidor = s; endereco = "127.0.0.1:" + s.Porta; break; }
             default:
-                Console.Error.WriteLine("usage: servers.exe licenca|atualizacao|saas|monitoramento|backend|middleware|cep|regimento|documentos|smtp");
+                Console.Error.WriteLine("usage: servers.exe licenca|atualizacao|saas|monitoramento|backend|middleware|cep|regimento|documentos|smtp|google [bucket...]");
                 return 2;
         }
         using (servidor)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using Amazon;
@@ -94,12 +95,23 @@ namespace GoStorage
         }
     }
 
-    /// <summary>Amazon S3 (chave de acesso, segredo, região e bucket).</summary>
+    /// <summary>
+    /// Amazon S3 (chave de acesso, segredo, região e bucket). A configuração Armazenamento_Url_Amazon,
+    /// quando informada, troca o endereço da região por outro servidor S3 (caminho no estilo path).
+    /// </summary>
     public class AmazonStorage : ArmazenamentoS3
     {
         public AmazonStorage(string acesso, string segredo, string regiao, string bucket)
-            : base(new AmazonS3Client(new BasicAWSCredentials(acesso, segredo), RegionEndpoint.GetBySystemName(regiao)), bucket)
+            : base(new AmazonS3Client(new BasicAWSCredentials(acesso, segredo), ConfiguracaoCliente(regiao)), bucket)
         {
+        }
+
+        private static AmazonS3Config ConfiguracaoCliente(string regiao)
+        {
+            string url = ConfigurationManager.AppSettings["Armazenamento_Url_Amazon"];
+            if (string.IsNullOrEmpty(url))
+                return new AmazonS3Config { RegionEndpoint = RegionEndpoint.GetBySystemName(regiao) };
+            return new AmazonS3Config { ServiceURL = url, AuthenticationRegion = regiao, ForcePathStyle = true };
         }
 
         public void UploadArquivo_Stream(string caminho, string nomeArquivo, Stream arquivo)
@@ -116,14 +128,15 @@ namespace GoStorage
 
     /// <summary>
     /// Oracle Cloud Object Storage pela API compatível com S3
-    /// (https://&lt;namespace&gt;.compat.objectstorage.&lt;região&gt;.oraclecloud.com).
+    /// (https://&lt;namespace&gt;.compat.objectstorage.&lt;região&gt;.oraclecloud.com, ou o endereço da
+    /// configuração Armazenamento_Url_Oracle quando informada).
     /// </summary>
     public class OracleStorage : ArmazenamentoS3
     {
         public OracleStorage(string chaveAcesso, string segredoChaveAcesso, string nomeEspaco, string regiao, string bucket)
             : base(new AmazonS3Client(new BasicAWSCredentials(chaveAcesso, segredoChaveAcesso), new AmazonS3Config
             {
-                ServiceURL = "https://" + nomeEspaco + ".compat.objectstorage." + regiao + ".oraclecloud.com",
+                ServiceURL = ConfigurationManager.AppSettings["Armazenamento_Url_Oracle"] ?? "https://" + nomeEspaco + ".compat.objectstorage." + regiao + ".oraclecloud.com",
                 AuthenticationRegion = regiao,
                 ForcePathStyle = true
             }), bucket)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using Azure.Storage;
@@ -9,14 +10,18 @@ using Azure.Storage.Sas;
 
 namespace GoStorage
 {
-    /// <summary>Armazenamento de documentos em um contêiner do Azure Blob Storage (conta e chave).</summary>
+    /// <summary>
+    /// Armazenamento de documentos em um contêiner do Azure Blob Storage (conta e chave). O endereço do
+    /// serviço de blobs da conta é https://&lt;conta&gt;.blob.core.windows.net, ou o da configuração
+    /// Armazenamento_Url_Azure quando informada.
+    /// </summary>
     public class AzureStorage : IDisposable
     {
         private readonly BlobContainerClient _container;
 
         public AzureStorage(string conta, string chave, string container)
         {
-            _container = new BlobContainerClient(new Uri("https://" + conta + ".blob.core.windows.net/" + container), new StorageSharedKeyCredential(conta, chave));
+            _container = new BlobContainerClient(new Uri((ConfigurationManager.AppSettings["Armazenamento_Url_Azure"] ?? "https://" + conta + ".blob.core.windows.net").TrimEnd('/') + "/" + container), new StorageSharedKeyCredential(conta, chave));
         }
 
         public bool IsValidConnection()

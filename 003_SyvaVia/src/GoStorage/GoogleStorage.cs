@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -8,7 +9,11 @@ using Google.Cloud.Storage.V1;
 
 namespace GoStorage
 {
-    /// <summary>Armazenamento de documentos em um bucket do Google Cloud Storage (credencial JSON da conta de serviço).</summary>
+    /// <summary>
+    /// Armazenamento de documentos em um bucket do Google Cloud Storage (credencial JSON da conta de serviço).
+    /// A configuração Armazenamento_Url_Google, quando informada, troca o endereço da API JSON
+    /// (https://storage.googleapis.com/storage/v1/).
+    /// </summary>
     public class GoogleStorage : IDisposable
     {
         private readonly string _bucket;
@@ -19,7 +24,7 @@ namespace GoStorage
         {
             _bucket = bucket;
             _credencial = GoogleCredential.FromJson(json);
-            _cliente = StorageClient.Create(_credencial);
+            _cliente = new StorageClientBuilder { Credential = _credencial, BaseUri = ConfigurationManager.AppSettings["Armazenamento_Url_Google"] }.Build();
         }
 
         public bool IsValidConnection()
