@@ -10,7 +10,7 @@ namespace SyvaVia.Tests
     public class PaginasTests
     {
         /// <summary>Aplicação numa pasta temporária: web.config e os assemblies do teste em bin.</summary>
-        private static string CriarAplicacao(BancoStandIn banco)
+        internal static string CriarAplicacao(BancoStandIn banco, string appSettings = "", string handlers = "")
         {
             string app = Path.Combine(Path.GetTempPath(), "paginas_" + Guid.NewGuid().ToString("N"));
             string bin = Path.Combine(app, "bin");
@@ -18,7 +18,7 @@ namespace SyvaVia.Tests
             File.WriteAllText(Path.Combine(app, "web.config"),
                 "<?xml version=\"1.0\"?><configuration><appSettings>" +
                 "<add key=\"Provider\" value=\"System.Data.SqlClient\" /><add key=\"ManterConexao\" value=\"false\" />" +
-                "<add key=\"CodigoSistema\" value=\"85\" /><add key=\"versao\" value=\"1.0\" /></appSettings>" +
+                "<add key=\"CodigoSistema\" value=\"85\" /><add key=\"versao\" value=\"1.0\" />" + appSettings + "</appSettings>" +
                 "<connectionStrings><add name=\"StringConexao\" connectionString=\"" + banco.StringConexao + "\" /></connectionStrings>" +
                 "<system.web><compilation debug=\"false\" />" +
                 "<authentication mode=\"Forms\"><forms loginUrl=\"login.aspx\" name=\".TELMERIX\" /></authentication>" +
@@ -27,9 +27,10 @@ namespace SyvaVia.Tests
                 "<anonymousIdentification enabled=\"true\" />" +
                 "<profile enabled=\"true\" defaultProvider=\"Memoria\"><providers><clear /><add name=\"Memoria\" type=\"ControlesTelmerix.Tests.PerfilMemoria, SyvaVia.Tests\" /></providers>" +
                 "<properties>" + string.Concat(Array.ConvertAll(new[] { "CND_Empresa_Ini", "CND_Empresa_Fin", "CND_Mes", "CND_Ano", "CND_Per_Ini", "CND_Per_Fin" },
-                    p => "<add name=\"" + p + "\" type=\"System.String\" defaultValue=\"\" />")) + "</properties></profile>" +
+                    p => "<add name=\"" + p + "\" type=\"System.String\" defaultValue=\"\" />")) +
+                "<add name=\"Logado_Condo\" type=\"System.Boolean\" defaultValue=\"false\" /></properties></profile>" +
                 "<httpHandlers><add verb=\"*\" path=\"cadastro.aspx\" type=\"SyvaVia.Tests.PaginaCadastro, SyvaVia.Tests\" />" +
-                "<add verb=\"*\" path=\"entrar.aspx\" type=\"SyvaVia.Tests.Entrar, SyvaVia.Tests\" /></httpHandlers>" +
+                "<add verb=\"*\" path=\"entrar.aspx\" type=\"SyvaVia.Tests.Entrar, SyvaVia.Tests\" />" + handlers + "</httpHandlers>" +
                 "</system.web></configuration>");
             foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
                 File.Copy(dll, Path.Combine(bin, Path.GetFileName(dll)), true);
@@ -37,7 +38,7 @@ namespace SyvaVia.Tests
         }
 
         /// <summary>GET sem seguir redirecionamentos; devolve a resposta (também as de erro) e o corpo.</summary>
-        private static HttpWebResponse Pedir(string url, CookieContainer cookies, out string corpo)
+        internal static HttpWebResponse Pedir(string url, CookieContainer cookies, out string corpo)
         {
             var pedido = (HttpWebRequest)WebRequest.Create(url);
             pedido.AllowAutoRedirect = false;

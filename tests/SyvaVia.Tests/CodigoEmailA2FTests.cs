@@ -1,0 +1,49 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using servers;
+using Xunit;
+
+namespace SyvaVia.Tests
+{
+    // F5: código de acesso de dois fatores enviado por e-mail (conta padrão, servidor SMTP local) e validado.
+    public class CodigoEmailA2FTests
+    {
+        [Fact]
+        public void Codigo_enviado_por_email_e_aceito_e_outro_codigo_e_recusado()
+        {
+            using (var banco = new BancoStandIn())
+            using (var smtp = new SmtpServidor())
+            {
+                var usuario = new DataTable("Table");
+                usuario.Columns.Add("id", typeof(int));
+                usuario.Columns.Add("chave", typeof(Guid));
+                usuario.Columns.Add("Email", typeof(string));
+                usuario.Columns.Add("tempomanterconectado", typeof(string));
+                usuario.Columns.Add("horaconectado", typeof(DateTime));
+                usuario.Columns.Add("codemail", typeof(int));
+                foreach (string c in new[] { "manterconectado", "emailconfirmado", "solicitacao", "temlembrardispositivo", "temesquecimeucelular", "podeusaremail", "usarvaloresparametrosgeral" })
+                    usuario.Columns.Add(c, typeof(bool));
+                usuario.Rows.Add(7, DBNull.Value, "maria@condominio.example", "");
+                var dispositivos = new DataTable("Table1");
+                dispositivos.Columns.Add("id", typeof(int));
+                banco.Resposta("GoUsuarios", usuario, dispositivos);
+                banco.Resposta("GLBSP_USUARIOS_EMAIL_LISTA", new[] { "email", "nome", "username", "senha", "smtp", "porta", "ssl", "tls" },
+                    new object[] { "sistema@administradora.example", "Sistema", "", "", "127.0.0.1", smtp.Porta.ToString(), "False", "False" });
+
+                var a2f = new UsuarioA2F("maria");
+                a2f.EnviarEmailCodigoAcesso();
+
+                var recebida = smtp.Mensagens.Single();
+                Assert.Equal(new[] { "maria@condominio.example" }, recebida.Destinatarios);
+                string codigo = Regex.Match(recebida.Conteudo, @"<b>(\d{6})</b>").Groups[1].Value;
+                Assert.Equal(6, codigo.Length);
+                Assert.Contains(banco.Comandos(), c => c.StartsWith("SQL Update GoUsuariosA2F") && c.Contains("@p_CodeEmail=" + int.Parse(codigo) + " ") && c.Contains("@p_Usuario=maria"));
+                Assert.True(a2f.ValidarA2FPIN(codigo));
+                Assert.False(a2f.ValidarA2FPIN(((int.Parse(codigo) + 1) % 1000000).ToString("D6")));
+            }
+        }
+    }
+}
