@@ -27,7 +27,7 @@ namespace SqlServer
         public override void Prepare() { }
         protected override DbParameter CreateDbParameter() { return new SqlServerParameter(); }
 
-        /// <summary>Name of the answer file: the procedure, or the first table after FROM/INTO/UPDATE.</summary>
+        /// <summary>Name of the answer file: the procedure, the first table after FROM/INTO/UPDATE, or the function a SELECT without FROM calls.</summary>
         public string NomeArquivo()
         {
             string texto = (CommandText ?? string.Empty).Trim();
@@ -36,8 +36,8 @@ namespace SqlServer
             Match m = Regex.Match(texto, @"\b(?:FROM|INTO|UPDATE)\s+([\[\]\w\.#@]+)", RegexOptions.IgnoreCase);
             if (m.Success)
                 return Limpar(m.Groups[1].Value);
-            Match exec = Regex.Match(texto, @"^\s*EXEC(?:UTE)?\s+([\[\]\w\.]+)", RegexOptions.IgnoreCase);
-            return exec.Success ? Limpar(exec.Groups[1].Value) : null;
+            Match exec = Regex.Match(texto, @"^\s*(?:EXEC(?:UTE)?\s+([\[\]\w\.]+)|SELECT\s+([\[\]\w]+\.[\[\]\w]+)\s*\()", RegexOptions.IgnoreCase);
+            return exec.Success ? Limpar(exec.Groups[1].Success ? exec.Groups[1].Value : exec.Groups[2].Value) : null;
         }
 
         private static string Limpar(string nome)

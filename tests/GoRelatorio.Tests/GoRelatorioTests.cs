@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Telmerix.Tests;
+using WebServices.Tests;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -72,125 +72,99 @@ namespace GoRelatorio.Tests
             return titulo;
         }
 
+        /// <summary>A byte[] parameter as the SQL Server stand-in logs it (0x + hex) holds this text.</summary>
+        private static string Hex(string texto)
+        {
+            return BitConverter.ToString(Encoding.UTF8.GetBytes(texto)).Replace("-", "");
+        }
+
+        private static int Vezes(string log, string texto)
+        {
+            return log.Split('\n').Count(l => l.Contains(texto));
+        }
+
         [Fact]
         public void Modo0_edita_o_modelo_de_relatorio_e_grava_pelo_wsReports()
         {
-            using (var ws = new SoapLocal())
+            using (var ws = new Servicos(s =>
             {
-                ws.Responder("Reports_Sel", p =>
-                {
-                    var dt = new DataTable("Reports");
-                    dt.Columns.Add("valor", typeof(byte[]));
-                    dt.Columns.Add("titulo");
-                    dt.Columns.Add("padrao", typeof(bool));
-                    dt.Columns.Add("classe");
-                    dt.Columns.Add("sistema", typeof(int));
-                    dt.Rows.Add(Encoding.UTF8.GetBytes(Modelo), "Fichas de Pagamento", false, "ADM@FichasPagamentos", 85);
-                    return dt;
-                });
-                ws.Responder("Reports_Variaveis_Sel", p =>
-                {
-                    var dt = new DataTable("Variaveis");
-                    dt.Columns.Add("nome");
-                    dt.Columns.Add("tipo");
-                    dt.Columns.Add("Valor_Padrao");
-                    return dt;
-                });
-                ws.Responder("RetornaDataSetModelo", p =>
-                {
-                    var ds = new DataSet("Telmerix");
-                    ds.Tables.Add("Table1").Columns.Add("valor", typeof(decimal));
-                    return ds;
-                });
-                ws.Responder("Reports_Operacao", p => 1);
-                ws.Responder("GravarLog", p => 1);
-
+                // GLBSP_REPORTS_LISTA answers both reads: the template by id (first row) and the
+                // class's "SP" rows, whose titles name the procedures that give the designer its data.
+                s.Resposta("GLBSP_REPORTS_LISTA", Servicos.Tabela("Reports", new[] { "id", "valor", "titulo", "padrao", "classe", "sistema", "chave" },
+                    new[] { typeof(int), typeof(byte[]), typeof(string), typeof(bool), typeof(string), typeof(int), typeof(string) },
+                    new object[] { 42, Encoding.UTF8.GetBytes(Modelo), "Fichas de Pagamento", false, "ADM@FichasPagamentos", 85, "MODELO" },
+                    new object[] { 43, null, "CNDSP_FICHAS_PAGAMENTO_REL", false, "ADM@FichasPagamentos", 85, "SP" }));
+                s.Resposta("CNDSP_FICHAS_PAGAMENTO_REL", Servicos.Tabela("Pagamentos", new[] { "valor" }, new[] { typeof(decimal) }, new object[] { 10.5m }));
+                s.Resposta("GLBSP_REPORTS_VARIAVEIS_LISTA", Servicos.Tabela("Variaveis", new[] { "nome", "tipo", "Valor_Padrao" },
+                    new[] { typeof(string), typeof(string), typeof(string) }));
+                s.Resposta("GLBSP_REPORTS_OPERACAO", Servicos.Tabela("Retorno", new[] { "p_ID" }, new[] { typeof(int) }, new object[] { 42 }));
+                s.Resposta("GLB_LOG_OPERACAO", Servicos.Tabela("Retorno", new[] { "p_ID" }, new[] { typeof(int) }, new object[] { 1 }));
+            }))
+            {
                 string titulo = Executar(new[] { "SIGADMComplementos", "0", "Fichas de Pagamento", ws.Url, "joao", "True", "42", "segredo", "SIGADM", "cliente01" }, true);
 
                 Assert.Equal("Fichas de Pagamento", titulo);
-                var pedidos = ws.Pedidos;
-                SoapLocal.Pedido sel = pedidos.First(p => p.Operacao == "Reports_Sel");
-                Assert.Equal("/wsReports.asmx", sel.Caminho);
-                Assert.Equal("42", sel.Parametro("id"));
-                Assert.Equal("joao", sel.Autenticacao("Usuario"));
-                Assert.Equal("cliente01", sel.Parametro("identifCliente"));
+                string log = ws.Comandos();
+                Assert.Contains("EXEC GLBSP_REPORTS_LISTA | @p_ID=42", log);
+                Assert.Contains("@p_CLASSE=ADM@FichasPagamentos | @p_CHAVE=SP", log);
+                Assert.Contains("EXEC CNDSP_FICHAS_PAGAMENTO_REL", log);
 
                 // Saved once by the button and once more on closing.
-                var gravacoes = pedidos.Where(p => p.Operacao == "Reports_Operacao").ToList();
-                Assert.Equal(2, gravacoes.Count);
-                SoapLocal.Pedido gravado = gravacoes[0];
-                Assert.Equal(((int)'U').ToString(), gravado.Parametro("tp"));
-                Assert.Equal("42", gravado.Parametro("id"));
-                Assert.Equal("Fichas de Pagamento", gravado.Parametro("titulo"));
-                string mrt = Encoding.UTF8.GetString(Convert.FromBase64String(gravado.Parametro("Valor")));
-                Assert.Contains("<ReportName>Fichas de Pagamento</ReportName>", mrt);
-                Assert.Contains("<Name>Pagamentos</Name>", mrt);
+                Assert.Equal(2, Vezes(log, "EXEC GLBSP_REPORTS_OPERACAO"));
+                string gravado = log.Split('\n').First(l => l.Contains("EXEC GLBSP_REPORTS_OPERACAO"));
+                Assert.Contains("=U |", gravado);
+                Assert.Contains("=42 |", gravado);
+                Assert.Contains("=Fichas de Pagamento |", gravado);
+                Assert.Contains(Hex("<ReportName>Fichas de Pagamento</ReportName>"), gravado);
+                Assert.Contains(Hex("<Name>Pagamentos</Name>"), gravado);
 
-                SoapLocal.Pedido log = pedidos.Single(p => p.Operacao == "GravarLog");
-                Assert.Equal("/wsTalsaRia.asmx", log.Caminho);
-                Assert.Equal("ADM@FichasPagamentos", log.Parametro("Funcao"));
-                Assert.Equal("85", log.Parametro("Sistema"));
+                Assert.Equal(1, Vezes(log, "EXEC GLB_LOG_OPERACAO"));
+                Assert.Contains("@P_SISTEMA=85 | @P_USUARIO=joao | @P_FUNCAO=ADM@FichasPagamentos", log);
             }
         }
 
         [Fact]
         public void Modo1_edita_o_modelo_de_cheque_da_conta_e_grava_pelo_wsTalsaRia()
         {
-            using (var ws = new SoapLocal())
+            using (var ws = new Servicos(s =>
             {
-                // No template stored for the account or the bank: the default laser template opens.
-                ws.Responder("Modelo_Cheque_ContaBancaria", p => null);
-                ws.Responder("Modelo_Cheque_Banco", p => null);
-                ws.Responder("Grava_Modelo_Cheque", p => null);
-                ws.Responder("BancosListaModeloCheque", p =>
-                {
-                    var dt = new DataTable("Bancos");
-                    dt.Columns.Add("codBanco", typeof(int));
-                    dt.Columns.Add("nomeBanco");
-                    dt.Rows.Add(341, "Itaú");
-                    return dt;
-                });
-                ws.Responder("ListarContasBancariasModeloCheque", p =>
-                {
-                    var dt = new DataTable("Contas");
-                    foreach (string c in new[] { "codigo", "cod_agencia", "nome_agencia", "conta_Corrente" }) dt.Columns.Add(c);
-                    dt.Rows.Add("7", "0001", "Centro", "12345-6");
-                    return dt;
-                });
-                ws.Responder("GravarLog", p => 1);
-
+                // No template stored for the account or the bank (no GLBSP_PARAMSISTEMA_VALOR_LISTA
+                // rows): the default laser template opens.
+                s.Resposta("atbancos", Servicos.Tabela("Bancos", new[] { "codbanco", "nomebanco", "modelo_laser_jato", "modelo_matricial" },
+                    new[] { typeof(int), typeof(string), typeof(int), typeof(int) }, new object[] { 341, "Itaú", 0, 0 }));
+                s.Resposta("atbconta", Servicos.Tabela("Contas", new[] { "codigo", "cod_agencia", "nome_agencia", "conta_corrente", "modelo_laser_jato", "modelo_matricial" },
+                    new[] { typeof(int), typeof(string), typeof(string), typeof(string), typeof(int), typeof(int) }, new object[] { 7, "0001", "Centro", "12345-6", 0, 0 }));
+                s.Resposta("GLB_LOG_OPERACAO", Servicos.Tabela("Retorno", new[] { "p_ID" }, new[] { typeof(int) }, new object[] { 1 }));
+            }))
+            {
                 string titulo = Executar(new[] { "SIGADMComplementos", "1", "Modelo de Cheque", ws.Url, "joao", "true", "SIGADM",
                     ws.Url + "wsTelmerixAutentica.asmx ", "341", "7", "False", "segredo", "SIGADM", "cliente01" }, true);
 
                 Assert.Equal("Modelo de Cheque", titulo);
-                var pedidos = ws.Pedidos;
-                Assert.Equal("7", pedidos.First(p => p.Operacao == "Modelo_Cheque_ContaBancaria").Parametro("Conta"));
+                string log = ws.Comandos();
+                Assert.Contains("EXEC GLBSP_PARAMSISTEMA_VALOR_LISTA | @p_CODIGO=7 | @p_CHAVE=MODELOCHEQUE_CONTA", log);
 
-                SoapLocal.Pedido gravado = pedidos.Single(p => p.Operacao == "Grava_Modelo_Cheque");
-                Assert.Equal("/wsTalsaRia.asmx", gravado.Caminho);
-                Assert.Equal("341", gravado.Parametro("Banco"));
-                Assert.Equal("7", gravado.Parametro("Conta"));
-                Assert.Equal("false", gravado.Parametro("Matricial"));
-                string mrt = Encoding.UTF8.GetString(Convert.FromBase64String(gravado.Parametro("Modelo")));
-                Assert.Contains("<ReportName>Padrao_ImpressoraWindows</ReportName>", mrt);
-                Assert.Contains("<Name>Dados</Name>", mrt);
+                string gravado = log.Split('\n').Single(l => l.Contains("EXEC GLBSP_PARAMSISTEMA_OPERACAO"));
+                Assert.Contains("@p_Tp=U | @p_CODIGO=7 | @p_CHAVE=MODELOCHEQUE_CONTA |", gravado);
+                Assert.Contains(Hex("<ReportName>Padrao_ImpressoraWindows</ReportName>"), gravado);
+                Assert.Contains(Hex("<Name>Dados</Name>"), gravado);
 
-                SoapLocal.Pedido log = pedidos.Single(p => p.Operacao == "GravarLog");
-                Assert.Equal("ADM@ModeloCheque", log.Parametro("Funcao"));
-                Assert.Contains("341 - Itaú", log.Parametro("Valor_anterior"));
-                Assert.Contains("12345-6", log.Parametro("Valor_anterior"));
+                string registro = log.Split('\n').Single(l => l.Contains("EXEC GLB_LOG_OPERACAO"));
+                Assert.Contains("@P_FUNCAO=ADM@ModeloCheque", registro);
+                Assert.Contains("341 - Itaú", registro);
+                Assert.Contains("12345-6", registro);
             }
         }
 
         [Fact]
         public void Lista_de_argumentos_curta_termina_sem_janela()
         {
-            using (var ws = new SoapLocal())
+            using (var ws = new Servicos())
             {
                 Assert.Null(Executar(new[] { "SIGADMComplementos", "0", "Fichas", ws.Url, "joao", "True" }, false));
                 Assert.Null(Executar(new[] { "SIGADMComplementos", "1", "Cheque", ws.Url, "joao", "true", "SIGADM", ws.Url, "341", "7", "False" }, false));
                 Assert.Null(Executar(new[] { "SIGADMComplementos" }, false));
-                Assert.Empty(ws.Pedidos);
+                Assert.Equal("", ws.Comandos());
             }
         }
     }

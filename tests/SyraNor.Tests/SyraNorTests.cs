@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using SyraNor;
-using Telmerix.Tests;
+using WebServices.Tests;
 using Xunit;
 
 namespace SyraNor.Tests
@@ -14,15 +14,6 @@ namespace SyraNor.Tests
     // S1: the SyraNor helpers the screens use.
     public class SyraNorTests
     {
-        private static void Conectar(SoapLocal ws)
-        {
-            Parametros.Path_AdministracaoWeb = ws.Url;
-            Parametros.Usuario = "joao";
-            Parametros.Senha = "segredo";
-            Parametros.ApplicationName = "SIGADM";
-            Parametros.IdentifCliente = "cliente01";
-        }
-
         [Fact]
         public void Extenso_Valor_escreve_o_valor_por_extenso()
         {
@@ -48,19 +39,17 @@ namespace SyraNor.Tests
         [Fact]
         public void Licenca_sem_parametros_recusa_todos_os_modulos()
         {
-            using (var ws = new SoapLocal())
+            using (var ws = new Servicos())
             {
-                Conectar(ws);
-                ws.Responder("ListaParametrosValor", p => new object[0]);
+                ws.Conectar("joao", "SIGADM", "cliente01");
 
                 var licenca = new Licenca(85);
                 licenca.LeLicenca();
 
-                SoapLocal.Pedido pedido = ws.Pedidos.Single();
-                Assert.Equal("/wsTalsaRia.asmx", pedido.Caminho);
-                Assert.Equal("85", pedido.Parametro("Sistema"));
-                Assert.Contains("'TELMERIX8510'", pedido.Parametro("Chave"));
-                Assert.Equal("cliente01", pedido.Parametro("identifCliente"));
+                // The licence keys are read through wsTalsaRia.ListaParametrosValor → ParamSistema.
+                string log = ws.Comandos();
+                Assert.Contains("EXEC CNDSP_PARAMSISTEMA_VALOR_LISTA", log);
+                Assert.Contains("'TELMERIX8510'", log);
                 Assert.False(licenca.Condominioweb);
                 Assert.False(licenca.Imovelweb);
                 Assert.False(licenca.Gominio);
@@ -71,23 +60,17 @@ namespace SyraNor.Tests
         [Fact]
         public void GoLOG_Gravar_envia_o_registro_ao_wsTalsaRia()
         {
-            using (var ws = new SoapLocal())
+            using (var ws = new Servicos(s => s.Resposta("GLB_LOG_OPERACAO",
+                Servicos.Tabela("Retorno", new[] { "p_ID" }, new[] { typeof(int) }, new object[] { 7 }))))
             {
-                Conectar(ws);
-                ws.Responder("GravarLog", p => 7);
+                ws.Conectar("joao", "SIGADM", "cliente01");
 
                 int id = new GoLOG().Gravar(true, 50, "joao", "ADM@ModeloCheque", 'U', "<b>antes</b>", "depois");
 
                 Assert.Equal(7, id);
-                SoapLocal.Pedido pedido = ws.Pedidos.Single();
-                Assert.Equal("GravarLog", pedido.Operacao);
-                Assert.Equal("50", pedido.Parametro("Sistema"));
-                Assert.Equal("ADM@ModeloCheque", pedido.Parametro("Funcao"));
-                Assert.Equal(((int)'U').ToString(), pedido.Parametro("Operacao"));
-                Assert.Equal("depois", pedido.Parametro("Valor_atual"));
-                Assert.Equal("joao", pedido.Autenticacao("Usuario"));
-                Assert.NotEqual("segredo", pedido.Autenticacao("Senha"));
-                Assert.Equal("SIGADM", pedido.Autenticacao("ApplicationName"));
+                string log = ws.Comandos();
+                Assert.Contains("EXEC GLB_LOG_OPERACAO | @P_SISTEMA=50 | @P_USUARIO=joao | @P_FUNCAO=ADM@ModeloCheque | @P_OPERACAO=U", log);
+                Assert.Contains("depois", log);
             }
         }
 

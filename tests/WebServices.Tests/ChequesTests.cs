@@ -42,5 +42,28 @@ namespace WebServices.Tests
                 Assert.Contains("@p_UserName=operador", log);
             }
         }
+
+        /// <summary>The print log of the three modules: one procedure per module, the values as the screens show them.</summary>
+        [Fact]
+        public void Log_de_impressao_de_cheque_por_modulo()
+        {
+            using (Servicos ws = new Servicos())
+            {
+                ws.Conectar();
+                SyraNor.Cheque cheque = new SyraNor.Cheque("operador", "/", ws.Url + "wsTelmerixAutentica.asmx");
+
+                cheque.GravarLogChq("4", "AA", "100201", "Elevadores Sul", "1.250,40", "10/03/2026", "31", false);
+                cheque.GravarLogChq("5", "B", "77", "Jardins Ltda", "90,00", "11/03/2026", "", true, true, 90);
+                cheque.GravarLogChq_GER("6", "C", "12", "Papelaria", "15,00", "12/03/2026", "2", false);
+                cheque.GravarLogChqIMV("8", "D", "300", "Locador Um", "2.000,00", "13/03/2026", "", true);
+
+                string log = ws.Comandos();
+                Assert.Contains("EXEC CNDSP_LOG_IMPRESSAO_CHEQUE | @p_ContaBancaria=4 | @p_Serie=AA | @p_Cheque=100201 | @p_Nominal=Elevadores Sul | @p_Valor=1.250,40 | @p_Data=10/03/2026 | @p_NumeroFicha=31 | @p_Cancelado=False | @p_Avulso=False | @p_UserName=operador", log);
+                Assert.Contains("EXEC IMVSP_LOG_IMPRESSAO_CHEQUE | @p_ContaBancaria=5 | @p_Serie=B | @p_Cheque=77", log);
+                Assert.Contains("@p_Cancelado=True | @p_Avulso=True", log);
+                Assert.Contains("EXEC GERSP_LOG_IMPRESSAO_CHEQUE | @p_ContaBancaria=6", log);
+                Assert.Contains("EXEC IMVSP_LOG_IMPRESSAO_CHEQUE | @p_ContaBancaria=8 | @p_Serie=D | @p_Cheque=300 | @p_Nominal=Locador Um | @p_Valor=2.000,00 | @p_Data=13/03/2026 | @p_NumeroFicha= | @p_Cancelado=True | @p_Avulso=False", log);
+            }
+        }
     }
 }

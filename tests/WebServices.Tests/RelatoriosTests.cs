@@ -43,5 +43,39 @@ namespace WebServices.Tests
                 Assert.Contains("frmStimul", log);
             }
         }
+
+        /// <summary>
+        /// The designer's data: the class's "SP" rows name procedures; each one's result becomes a table
+        /// of the "Telmerix" DataSet (wsReports.RetornaDataSetModelo, wsTalsaRia.CriarDataBase).
+        /// </summary>
+        [Fact]
+        public void Dados_do_modelo_vem_das_procedures_da_classe()
+        {
+            using (Servicos ws = new Servicos(s =>
+            {
+                s.Resposta("GLBSP_REPORTS_LISTA", Servicos.Tabela("Reports", new[] { "id", "titulo", "classe", "chave" },
+                    new[] { typeof(int), typeof(string), typeof(string), typeof(string) },
+                    new object[] { 1, "CNDSP_FICHAS_PAGAMENTO_REL", "ADM@FichasPagamentos", "SP" }, new object[] { 2, "CNDSP_FICHAS_CONTAS_REL", "ADM@FichasPagamentos", "SP" }));
+                s.Resposta("CNDSP_FICHAS_PAGAMENTO_REL", Servicos.Tabela("T", new[] { "favorecido", "valor" }, new[] { typeof(string), typeof(decimal) }, new object[] { "Elevadores Sul", 1250.40m }));
+                s.Resposta("CNDSP_FICHAS_CONTAS_REL", Servicos.Tabela("T", new[] { "conta" }, new[] { typeof(int) }, new object[] { 4 }));
+            }))
+            {
+                ws.Conectar();
+
+                DataSet ds = new SyraNor.Reports().RetornaDataSetModelo("ADM@FichasPagamentos");
+                Assert.Equal("Telmerix", ds.DataSetName);
+                Assert.Equal(2, ds.Tables.Count);
+                Assert.Equal(1250.40m, ds.Tables[0].Rows[0]["valor"]);
+                Assert.Equal(4, ds.Tables[1].Rows[0]["conta"]);
+
+                DataTable sps = new SyraNor.Reports().Reports_Sel(null, null, "ADM@FichasPagamentos", "SP", false);
+                SyraNor.wsTalsaRia.wsTalsaRia proxy = new SyraNor.wsTalsaRia.wsTalsaRia { Url = ws.Url + "wsTalsaRia.asmx", AutenticaWsValue = new SyraNor.wsTalsaRia.AutenticaWs { Usuario = "operador" } };
+                DataSet criado = proxy.CriarDataBase(sps, "cliente1", "operador");
+                Assert.Equal(2, criado.Tables.Count);
+                Assert.Equal("Elevadores Sul", criado.Tables[0].Rows[0]["favorecido"]);
+
+                Assert.Contains("@p_CLASSE=ADM@FichasPagamentos | @p_CHAVE=SP", ws.Comandos());
+            }
+        }
     }
 }

@@ -67,6 +67,16 @@ namespace WebServices.Tests
             return t;
         }
 
+        /// <summary>Points the 007 clients (SyraNor.Parametros) at these services.</summary>
+        public void Conectar(string usuario = "operador", string aplicacao = "/", string cliente = "cliente1")
+        {
+            SyraNor.Parametros.Path_AdministracaoWeb = Url;
+            SyraNor.Parametros.Usuario = usuario;
+            SyraNor.Parametros.Senha = "segredo";
+            SyraNor.Parametros.ApplicationName = aplicacao;
+            SyraNor.Parametros.IdentifCliente = cliente;
+        }
+
         public string Comandos()
         {
             string log = Path.Combine(Dados, "commands.log");

@@ -29,6 +29,14 @@ public class wsReports : System.Web.Services.WebService
         return new SyvaVia.Reports().Reports_Operacao(tp, id, sistema, classe, titulo, chave, Valor, padrao, versao);
     }
 
+
+    [WebMethod]
+    [SoapHeader("AutenticaWsValue")]
+    public DataSet RetornaDataSetModelo(string classe, string identifCliente)
+    {
+        return new ReportsDataBase().RetornaDataSetModelo(classe);
+    }
+
     #endregion
 
     #region Variáveis

@@ -8,7 +8,8 @@ using SyvaVia;
 /// <summary>
 /// Serviço dos complementos (TalsaRia / SyraNor / GoRelatorio / GarviRix): cada operação chama a
 /// classe que faz o trabalho (Cheques, TaloesCheque, ContasBancarias, TabelaBancos, Locador,
-/// AcessoCondominios, NotasFiscais, Catalogo_Documentos, ParamSistema, GoLOG, LotesRps ...).
+/// AcessoCondominios, NotasFiscais, Catalogo_Documentos, ParamSistema, GoLOG, LotesRps, ModelosCheque,
+/// LogImpressaoCheque, ReportsDataBase ...).
 /// O usuário vem do parâmetro de cada operação; a conexão, do web.config.
 /// </summary>
 [WebService(Namespace = "http://tempuri.org/")]
@@ -68,6 +69,12 @@ public partial class wsTalsaRia : System.Web.Services.WebService
         return new AcessoCondominios(Usuario).FichaPagto_ProcessaQuery(ContaBancaria);
     }
 
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public void GravarLogChq(string ContaBancaria, string Serie, string Cheque, string Nominal, string Valor, string Data, string NumeroFicha, bool Cancel, bool ChequeAvulso, int Sistema, string Usuario, string identifCliente)
+    {
+        new LogImpressaoCheque(Usuario).Gravar(BaseUtility.GetSiglaSistema(Sistema), ContaBancaria, Serie, Cheque, Nominal, Valor, Data, NumeroFicha, Cancel, ChequeAvulso);
+    }
+
     #endregion
 
     #region Cheques - Gerencial
@@ -114,6 +121,12 @@ public partial class wsTalsaRia : System.Web.Services.WebService
         return new Empresa_Gerencial(BaseUtility.Retorna_StringConexao(), Usuario).FichaPagto_ProcessaQueryGer(ContaBancaria);
     }
 
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public void GravarLogChq_GER(string ContaBancaria, string Serie, string Cheque, string Nominal, string Valor, string Data, string NumeroFicha, bool Cancel, bool ChequeAvulso, string Usuario, string identifCliente)
+    {
+        new LogImpressaoCheque(Usuario).Gravar("GER", ContaBancaria, Serie, Cheque, Nominal, Valor, Data, NumeroFicha, Cancel, ChequeAvulso);
+    }
+
     #endregion
 
     #region Cheques - Imóveis
@@ -158,6 +171,12 @@ public partial class wsTalsaRia : System.Web.Services.WebService
     public DataSet FichaPagto_ProcessaQueryImv(int ContaBancaria, string Usuario, string identifCliente)
     {
         return new Locador(Usuario).FichaPagto_ProcessaQueryImv(ContaBancaria);
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public void GravarLogChqIMV(string ContaBancaria, string Serie, string Cheque, string Nominal, string Valor, string Data, string NumeroFicha, bool Cancel, bool ChequeAvulso, string Usuario, string identifCliente)
+    {
+        new LogImpressaoCheque(Usuario).Gravar("IMV", ContaBancaria, Serie, Cheque, Nominal, Valor, Data, NumeroFicha, Cancel, ChequeAvulso);
     }
 
     #endregion
@@ -209,6 +228,34 @@ public partial class wsTalsaRia : System.Web.Services.WebService
     private static bool TemConciliacao()
     {
         return new LicencaFuncionalidades().Tem_Sistema((int)TelmerixSystems.Conciliacaoweb);
+    }
+
+    #endregion
+
+    #region Modelos de cheque
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public byte[] Modelo_Cheque_Banco(int banco, bool Matricial, string identifCliente, string usuario)
+    {
+        return new ModelosCheque().Modelo_Cheque_Banco(banco, Matricial);
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public byte[] Modelo_Cheque_ContaBancaria(int Conta, bool Matricial, string identifCliente, string usuario)
+    {
+        return new ModelosCheque().Modelo_Cheque_ContaBancaria(Conta, Matricial);
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public void Grava_Modelo_Cheque(int Banco, int Conta, bool Matricial, byte[] Modelo, string identifCliente, string usuario)
+    {
+        new ModelosCheque().Grava_Modelo_Cheque(Banco, Conta, Matricial, Modelo);
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public void ExcluiModeloCheque(int Conta, bool Matricial, string identifCliente, string usuario)
+    {
+        new ModelosCheque().ExcluiModeloCheque(Conta, Matricial);
     }
 
     #endregion
@@ -292,6 +339,30 @@ public partial class wsTalsaRia : System.Web.Services.WebService
     }
 
     [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarGerentes(int? Gerente_ini, int? Gerente_Fin, string nome, string identifCliente, string usuario)
+    {
+        return T(new Gerentes().ListarGerentes(Gerente_ini, Gerente_Fin, nome));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarFavorecidos(int? iCodigo_ini, int? iCodigo_fin, string sNome, decimal? cnpj_cpf, string identifCliente, string usuario)
+    {
+        return T(new Favorecido().ListarFavorecidos(iCodigo_ini, iCodigo_fin, sNome, cnpj_cpf, null));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListaEmpresasNF(int? codigo, string nome, decimal? cnpj, bool? integra_gerencial, string Usuario, string Application, string identifCliente)
+    {
+        return T(new EmpresaNf().ListaEmpresas(codigo, nome, cnpj, integra_gerencial));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarClientes_Loockup(int? CodigoInicial, int? CodigoFinal, string Nome, char TipoPessoa, decimal? CnpjCpf, bool? Condomino, bool? Conselho, bool? Locador, bool? Locatario, bool? Fiador, string identifCliente, string usuario)
+    {
+        return T(new Clientes().ListarClient(CodigoInicial, CodigoFinal, Nome, TipoPessoa, CnpjCpf, Condomino, Conselho, Locador, Locatario, Fiador));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
     public bool Verifica_Locador(int locador, string usuario, string identifCliente)
     {
         return new Locador(usuario).Verifica_Locador(locador, usuario);
@@ -352,6 +423,42 @@ public partial class wsTalsaRia : System.Web.Services.WebService
     }
 
     [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListaFiadoresLookup(int? iFiadorInicial, int? iFiadorFinal, string sNome, string cnpj_cpf, bool? bContratosBaixados, int? iCodContrato, bool bTipoLista, char? Tppessoa, string Usuario, string identifCliente)
+    {
+        return T(new Locador(Usuario).ListaFiadoresLookup(iFiadorInicial, iFiadorFinal, sNome, cnpj_cpf, bContratosBaixados, iCodContrato, bTipoLista, Tppessoa));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarLocadores_Loockup(int? iLocadorInicial, int? iLocadorFinal, string sNome, char? cTipoPessoa, string cnpj_cpf, bool? IncluirAtivos, string Usuario, string identifCliente)
+    {
+        return T(new Locador(Usuario).ListarLocadores_Loockup(iLocadorInicial, iLocadorFinal, sNome, cTipoPessoa, cnpj_cpf, IncluirAtivos));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ImoveisListaLK(int? codigoInicial, int? codigoFinal, string endereco, int tipo, bool vagos, bool alugados, bool baixados, int? locador, string Usuario, string identifCliente)
+    {
+        return T(new Locador(Usuario).ImoveisListaLK(codigoInicial, codigoFinal, endereco, tipo, vagos, alugados, baixados, locador));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarClassificacao(int? codigoInicial, int? codigoFinal, string descricao, string Usuario, string identifCliente)
+    {
+        return T(new Locador(Usuario).ListarClassificacao(codigoInicial, codigoFinal, descricao));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarTiposLK(int? codigoInicial, int? codigoFinal, string descricao, string Usuario, string identifCliente)
+    {
+        return T(new Locador(Usuario).ListarTiposLK(codigoInicial, codigoFinal, descricao));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarTiposImoveis_LK(int? codigoInicial, int? codigoFinal, string descricao, string Usuario, string identifCliente)
+    {
+        return T(new Locador(Usuario).ListarTiposImoveis_LK(codigoInicial, codigoFinal, descricao));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
     public DataTable Listar_PlanoDeContasIMV(int? Cod_Plano, int? Tpconta, string Usuario, string identifCliente)
     {
         return T(new Locador(Usuario).Listar_PlanoDeContasIMV(Cod_Plano, Tpconta));
@@ -363,9 +470,41 @@ public partial class wsTalsaRia : System.Web.Services.WebService
         return T(new PlanoDeContas().ListarPlanoDeContas(Tipo, Condominio, Cod_Plano));
     }
 
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarPlano_DeContas(int? Cod_Plano, string identifCliente, string usuario)
+    {
+        return T(new PlanoDeContas().ListarPlanoDeContas((int?)null, Cod_Plano));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarPlanoDe_Contas(int? Cod_Plano, int? Cod_Reduzido, string identifCliente, string usuario)
+    {
+        return T(new PlanoDeContas().ListarPlanoDeContasAnalise("", null, Cod_Plano, Cod_Reduzido));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarPlano_DeContasIMV(int? Cod_Plano, string identifCliente, string usuario)
+    {
+        return T(new Locador(usuario).Listar_PlanoDeContasIMV(Cod_Plano, null));
+    }
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataTable ListarPlanoDe_ContasIMV(int? Cod_Plano, int? Cod_Reduzido, string identifCliente, string usuario)
+    {
+        return T(new PlanoDeContasIMV().ListarPlanoDeContas(Cod_Plano, Cod_Reduzido));
+    }
+
     #endregion
 
     #region Usuários, parâmetros e log
+
+    /// <summary>Os dados do editor de relatórios: uma tabela por linha "SP" da classe (ReportsDataBase).</summary>
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public DataSet CriarDataBase(DataTable oDt, string identifCliente, string usuario)
+    {
+        return new ReportsDataBase().CriarDataBase(oDt);
+    }
 
     [WebMethod, SoapHeader("AutenticaWsValue")]
     public DataTable ListaUsuarios(int Sistema, string usuario, string identifCliente)
@@ -454,6 +593,13 @@ public partial class wsTalsaRia : System.Web.Services.WebService
     public DataTable ListaNotasFiscais(int empresa, int? nota_ini, int? nota_fin, DateTime? dt_ini, DateTime? dt_fin, string situacao, string usuario, string identifCliente)
     {
         return T(new NotasFiscais(usuario).ListaNotasFiscais(empresa, nota_ini, nota_fin, dt_ini, dt_fin, situacao, null));
+    }
+
+
+    [WebMethod, SoapHeader("AutenticaWsValue")]
+    public string ListarMunicipiosIntegracaoNotasFiscais(string identifCliente)
+    {
+        return new MunicipiosIntegracaoNfse().ListarMunicipiosIntegracao();
     }
 
     #endregion
