@@ -21,7 +21,7 @@ namespace TalsaRia.Tests
     public class CatalogarTests : IDisposable
     {
         // Itaú boleto, R$ 123,45, due 10/03/2026 (factor 1381 of the cycle that began on 22/02/2025).
-        private const string Boleto = "34198138100000123451234567890123456789012345";
+        internal const string Boleto = "34198138100000123451234567890123456789012345";
         private readonly string pasta = Path.Combine(Path.GetTempPath(), "catalogar_" + Guid.NewGuid().ToString("N"));
 
         public CatalogarTests()
@@ -63,21 +63,27 @@ namespace TalsaRia.Tests
             return new ZXing.BarcodeWriter { Format = formato, Options = new ZXing.Common.EncodingOptions { Width = largura, Height = altura, Margin = 10 } }.Write(texto);
         }
 
-        [Fact]
-        public void Pdf_digitalizado_e_lido_e_catalogado()
+        /// <summary>A scanned page carrying the catalogue ID (QR code, 12 digits) and the boleto's barcode, as a PDF file.</summary>
+        internal static void Digitaliza(string arquivo, string id)
         {
             using (Bitmap pagina = new Bitmap(2550, 3300))
             {
                 using (Graphics g = Graphics.FromImage(pagina))
-                using (Bitmap qr = Codigo(ZXing.BarcodeFormat.QR_CODE, "000000012345", 600, 600))
+                using (Bitmap qr = Codigo(ZXing.BarcodeFormat.QR_CODE, id.PadLeft(12, '0'), 600, 600))
                 using (Bitmap barra = Codigo(ZXing.BarcodeFormat.ITF, Boleto, 2000, 300))
                 {
                     g.Clear(Color.White);
                     g.DrawImage(qr, 200, 200, qr.Width, qr.Height);
                     g.DrawImage(barra, 200, 2400, barra.Width, barra.Height);
                 }
-                File.WriteAllBytes(Path.Combine(pasta, "digitalizado.pdf"), Pdf(pagina));
+                File.WriteAllBytes(arquivo, Pdf(pagina));
             }
+        }
+
+        [Fact]
+        public void Pdf_digitalizado_e_lido_e_catalogado()
+        {
+            Digitaliza(Path.Combine(pasta, "digitalizado.pdf"), "12345");
 
             using (ServicoFalso servico = new ServicoFalso())
             {
@@ -94,33 +100,17 @@ namespace TalsaRia.Tests
                 servico.Aceita("Catalogo_Informacoes_Inserir");
 
                 frmCatalogar tela = TelaUi.Abre(() => new frmCatalogar());
-                List<string> mensagens = new List<string>();
-                System.Windows.Forms.Timer timer = null;
-                TelaUi.Em(tela, () =>
-                {
-                    // The screen reports with the framework's MessageBox: it is answered and its text kept.
-                    timer = new System.Windows.Forms.Timer { Interval = 100 };
-                    timer.Tick += (s, e) =>
-                    {
-                        foreach (Form m in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToArray())
-                        {
-                            var campo = m.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-                            lock (mensagens) mensagens.Add(campo != null ? (string)campo.GetValue(m) : m.Text);
-                            m.Close();
-                        }
-                    };
-                    timer.Start();
-                });
+                // The screen reports with the framework's MessageBox: it is answered and its text kept.
+                TelaUi.Respostas respostas = new TelaUi.Respostas(tela, t => DialogResult.OK);
 
-                // The screen loads its settings each time it is activated; Xvfb has no window manager to activate it.
-                TelaUi.Em(tela, () => typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(tela, new object[] { EventArgs.Empty }));
+                TelaUi.Ativa(tela);
                 TelaUi.Espera(() => servico.ChamadasDe("Lista_Tipo_Arquivo").FirstOrDefault());
                 Button processar = (Button)TelaUi.Controle(tela, "btnProcessar");
                 TelaUi.Clica(tela, "btnFiltrar");
                 TelaUi.Espera(() => TelaUi.Le(tela, () => processar.Enabled) ? processar : null, 60);
                 TelaUi.Clica(tela, "btnProcessar");
-                TelaUi.Espera(() => { lock (mensagens) return mensagens.FirstOrDefault(m => m.Contains("Processamento concluído")); }, 60);
-                TelaUi.Em(tela, () => timer.Dispose());
+                TelaUi.Espera(() => { lock (respostas.Textos) return respostas.Textos.FirstOrDefault(m => m.Contains("Processamento concluído")); }, 60);
+                respostas.Dispose();
                 TelaUi.Fecha(tela);
 
                 XElement envio = servico.ChamadasDe("Inserir_Documento_Catalogo").Single();
@@ -129,6 +119,7 @@ namespace TalsaRia.Tests
                 Assert.Equal(".PDF", ServicoFalso.Parametro(envio, "Extensao"));
                 Assert.StartsWith("%PDF", Encoding.ASCII.GetString(Convert.FromBase64String(ServicoFalso.Parametro(envio, "documento"))));
                 Assert.Equal("7", ServicoFalso.Parametro(servico.ChamadasDe("AlterarCatalogo_Documentos").Single(), "tipo_arquivo"));
+                Assert.Equal("%PDF", Encoding.ASCII.GetString(servico.Documentos.Arquivos[servers.DocumentosServidor.Chave(null, "12345", "1.PDF")], 0, 4));
 
                 Dictionary<string, string> info = servico.ChamadasDe("Catalogo_Informacoes_Inserir")
                     .ToDictionary(c => ServicoFalso.Parametro(c, "chave"), c => ServicoFalso.Parametro(c, "valor"));

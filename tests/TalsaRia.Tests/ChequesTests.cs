@@ -78,6 +78,8 @@ namespace TalsaRia.Tests
                 Assert.Contains(respostas.Textos, t => t.StartsWith("Processados cheques com as seguintes numerações de cópias:\n901 até 902"));
             }
             Assert.Equal(new[] { "100", "101" }, servico.ChamadasDe("Confirma_Emissao_Cheque" + sufixo).Select(c => ServicoFalso.Parametro(c, "numero")).ToArray());
+            string sigla = sufixo == "_GER" ? "GER" : sufixo == "IMV" ? "IMV" : "CND";
+            Assert.Contains("EXEC " + sigla + "SP_LOG_IMPRESSAO_CHEQUE | @p_ContaBancaria=4 | @p_Serie=A | @p_Cheque=101", servico.Comandos());
             return File.ReadAllText(Path.Combine(config.Pasta, porta + ".txt"));
         }
 

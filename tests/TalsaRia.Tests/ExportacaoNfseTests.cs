@@ -8,10 +8,8 @@ namespace TalsaRia.Tests
 {
     /// <summary>
     /// T10: the list of municipalities of the NFS-e export (frmListaMunicipios, opened by frmExportacaoDados'
-    /// button) leaves out the municipalities wsTalsaRia reports as already integrated.
-    /// Not reachable under Mono yet: frmExportacaoDados itself (its designer sets its date pickers to tick 0, below
-    /// the DateTimePicker stand-in's MinDate), frmConsultaLotesRps (no .resx for its resources), and the full send
-    /// (it signs with a certificate picked in a dialog Mono cannot show).
+    /// button) leaves out the municipalities wsTalsaRia reports as already integrated (the send and the lot list:
+    /// ExportacaoDadosTests).
     /// </summary>
     public class ExportacaoNfseTests : IDisposable
     {

@@ -44,30 +44,27 @@ namespace TalsaRia.Tests
             servico.Aceita("Grava_Modelo_Cheque");
             servico.Responde("GravarLog", 1);
 
-            // The grid stand-in (a DataGridView) clears its selection when its handle is created and raises
-            // SelectionChanged with no row selected, which the screen's handler does not expect: that one
-            // error is let through, any other fails the test.
+            // Any error the screen's thread raises fails the test.
             System.Collections.Generic.List<Exception> erros = new System.Collections.Generic.List<Exception>();
             MDIPrincipal principal = TelaUi.Abre(() =>
             {
-                Application.ThreadException += (o, e) =>
-                {
-                    if (!(e.Exception is ArgumentOutOfRangeException && e.Exception.StackTrace.Contains("rgBancos_SelectionChanged") && e.Exception.StackTrace.Contains("ClearSelection")))
-                        lock (erros) erros.Add(e.Exception);
-                };
+                Application.ThreadException += (o, e) => { lock (erros) erros.Add(e.Exception); };
                 return new MDIPrincipal(new[] { "85" });
             });
             using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => DialogResult.OK))
             {
                 TelaUi.Menu(principal, "mnuModelosCheque");
                 frmModelosCheque tela = TelaUi.Form<frmModelosCheque>();
-                // The user picks the bank, then its account (the first rows of the grids).
+                // The user picks the bank, then its account (the first rows of the grids, once listed).
                 foreach (string grade in new[] { "rgBancos", "rgContas" })
+                {
+                    DataGridView g = (DataGridView)TelaUi.Controle(tela, grade);
+                    TelaUi.Espera(() => TelaUi.Le(g, () => g.Rows.Count > 0) ? g : null);
                     TelaUi.Em(tela, () =>
                     {
-                        DataGridView g = (DataGridView)tela.Controls.Find(grade, true).Single();
                         if (!g.Rows[0].Selected) g.Rows[0].Selected = true;
                     });
+                }
                 TelaUi.Clica(tela, "btnImportarContaMatricial");
                 TelaUi.Espera(() => TelaUi.Le(tela, () => TelaUi.Controle(tela, "pnlImportar").Visible) ? tela : null);
                 TelaUi.Em(tela, () => tela.Controls.Find("txtArquivo", true).Single().Text = arquivo);
@@ -94,6 +91,7 @@ namespace TalsaRia.Tests
             Assert.Contains("PAGUE A {Cheque.favorecido}", modelo);
             Assert.Contains("ChequeItau", modelo);
             Assert.Equal("7", ServicoFalso.Parametro(servico.ChamadasDe("Modelo_Cheque_ContaBancaria").Single(), "Conta"));
+            Assert.Contains("EXEC GLBSP_PARAMSISTEMA_OPERACAO | @p_Tp=U | @p_CODIGO=7 | @p_CHAVE=MODELOCHEQUE_CONTA_MATRICIAL", servico.Comandos());
 
             var log = servico.ChamadasDe("GravarLog").Single();
             Assert.Equal("ADM@ModeloCheque", ServicoFalso.Parametro(log, "Funcao"));

@@ -94,7 +94,7 @@ namespace TalsaRia.Tests
         }
 
         /// <summary>
-        /// Answers every RadMessageBox the screens show while it runs (the answer chosen from its text) and
+        /// Answers every RadMessageBox and MessageBox the screens show while it runs (the answer chosen from its text) and
         /// keeps the texts shown; disposing it stops answering.
         /// </summary>
         public sealed class Respostas : IDisposable
@@ -112,12 +112,16 @@ namespace TalsaRia.Tests
                     timer = new System.Windows.Forms.Timer { Interval = 100 };
                     timer.Tick += (s, e) =>
                     {
-                        foreach (Telerik.WinControls.RadMessageBoxForm m in Application.OpenForms.Cast<Form>().OfType<Telerik.WinControls.RadMessageBoxForm>().ToArray())
+                        foreach (Form m in Application.OpenForms.Cast<Form>().Where(f => f is Telerik.WinControls.RadMessageBoxForm || f.GetType().Name == "MessageBoxForm").ToArray())
                         {
                             if (!m.Visible || m.Tag != null) continue;
+                            // The framework's MessageBox (Mono's MessageBoxForm) keeps its text in a private field.
+                            Telerik.WinControls.RadMessageBoxForm rad = m as Telerik.WinControls.RadMessageBoxForm;
+                            string texto = rad != null ? rad.MessageText
+                                : (string)m.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(m);
                             m.Tag = "respondida";
-                            lock (Textos) Textos.Add(m.MessageText);
-                            m.DialogResult = resposta(m.MessageText);
+                            lock (Textos) Textos.Add(texto);
+                            m.DialogResult = resposta(texto);
                         }
                     };
                     timer.Start();
@@ -128,6 +132,12 @@ namespace TalsaRia.Tests
             {
                 if (!tela.IsDisposed) tela.Invoke(new Action(() => timer.Dispose()));
             }
+        }
+
+        /// <summary>Raises the screen's Activated (where it loads its settings): Xvfb has no window manager to activate it.</summary>
+        public static void Ativa(Form tela)
+        {
+            Em(tela, () => typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(tela, new object[] { EventArgs.Empty }));
         }
 
         /// <summary>Runs the program's entry point on its own STA thread.</summary>

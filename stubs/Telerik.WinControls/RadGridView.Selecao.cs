@@ -1,0 +1,100 @@
+// Replacement for Telerik's RadGridView control (see RadGridView.cs): when it raises SelectionChanged
+// (not on first draw nor when disposed; once after a new binding; once when the current cell moves to another row).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Telerik.WinControls.UI
+{
+    public partial class RadGridView
+    {
+        private int selecaoSuspensa;
+
+        /// <summary>
+        /// Mono's grid binds its data source again when its handle is created (first draw): it clears the
+        /// selection and selects its first row anew, raising SelectionChanged on the way, once with no row
+        /// selected. Telerik's grid keeps the rows selected before it is drawn and raises nothing then.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            // The rows are made again from the same data: they are compared by position.
+            int[] antes = Selecao().Select(r => r.Index).ToArray();
+            selecaoSuspensa++;
+            try
+            {
+                base.OnHandleCreated(e);
+                if (antes.Length > 0)
+                {
+                    ClearSelection();
+                    foreach (int i in antes)
+                        if (i < base.Rows.Count) base.Rows[i].Selected = true;
+                }
+            }
+            finally { selecaoSuspensa--; }
+            if (selecaoSuspensa == 0 && !Selecao().Select(r => r.Index).SequenceEqual(antes)) base.OnSelectionChanged(EventArgs.Empty);
+        }
+
+        /// <summary>Mono's grid clears its selection when it is disposed; Telerik's raises no SelectionChanged then.</summary>
+        protected override void Dispose(bool disposing)
+        {
+            selecaoSuspensa++;
+            base.Dispose(disposing);
+        }
+
+        /// <summary>The selection reported when the current cell last moved to another row, while Mono's grid may select that row anew.</summary>
+        private DataGridViewRow[] selecaoDoMovimento;
+
+        /// <summary>
+        /// Mono's grid, when the current cell moves to another row (a key, CurrentCell set), deselects the old row
+        /// and selects the new one in steps, raising SelectionChanged with no row selected, then clears and selects
+        /// the new row once more. Telerik's grid raises it once, with the new row selected.
+        /// </summary>
+        protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+        {
+            if (selecaoSuspensa > 0 || rowIndex < 0 || rowIndex == CurrentCellAddress.Y)
+                return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+            bool movida = false;
+            SemAvisoDeSelecao(() => movida = base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick), Selecao());
+            selecaoDoMovimento = movida ? Selecao() : null;
+            return movida;
+        }
+
+        protected override void OnSelectionChanged(EventArgs e)
+        {
+            if (selecaoSuspensa > 0) return;
+            if (selecaoDoMovimento != null)
+            {
+                // A step of selecting the new current row: it is not (alone) selected yet.
+                if (base.CurrentRow != null && (!base.CurrentRow.Selected || (!MultiSelect && base.SelectedRows.Count > 1))) return;
+                bool mesma = Selecao().SequenceEqual(selecaoDoMovimento);
+                selecaoDoMovimento = null;
+                if (mesma) return;
+            }
+            base.OnSelectionChanged(e);
+        }
+
+        /// <summary>A click selects its row (and each of its cells, each raising SelectionChanged in Mono's grid) in one go.</summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            SemAvisoDeSelecao(() => base.OnMouseDown(e), Selecao());
+        }
+
+        /// <summary>
+        /// Runs a change of the grid's rows (binding) whose steps would each raise SelectionChanged; the event is
+        /// raised once afterwards, if the selected rows are not the ones selected before.
+        /// </summary>
+        private void SemAvisoDeSelecao(Action mudanca, DataGridViewRow[] antes)
+        {
+            selecaoSuspensa++;
+            try { mudanca(); }
+            finally { selecaoSuspensa--; }
+            if (selecaoSuspensa == 0 && !Selecao().SequenceEqual(antes)) base.OnSelectionChanged(EventArgs.Empty);
+        }
+
+        private DataGridViewRow[] Selecao()
+        {
+            return base.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).ToArray();
+        }
+    }
+}
