@@ -27,25 +27,22 @@ namespace TalsaRia.Tests
             servico.Dispose();
         }
 
-        [Fact]
-        public void Modelo_importado_da_conta_e_gravado_no_servico()
-        {
-            string arquivo = Path.Combine(pasta, "itau.mrt");
-            File.WriteAllText(arquivo, "<?xml version=\"1.0\" encoding=\"utf-8\"?><StiSerializer version=\"1.02\" type=\"Net\" application=\"StiReport\">"
-                + "<Dictionary><DataSources /><Variables /></Dictionary>"
-                + "<Pages><Page1><Text>VALOR {Cheque.valor}</Text><Text>PAGUE A {Cheque.favorecido}</Text></Page1></Pages>"
-                + "<ReportName>ChequeItau</ReportName></StiSerializer>");
+        private const string Mrt = "<?xml version=\"1.0\" encoding=\"utf-8\"?><StiSerializer version=\"1.02\" type=\"Net\" application=\"StiReport\">"
+            + "<Dictionary><DataSources /><Variables /></Dictionary>"
+            + "<Pages><Page1><Text>VALOR {Cheque.valor}</Text><Text>PAGUE A {Cheque.favorecido}</Text></Page1></Pages>"
+            + "<ReportName>ChequeItau</ReportName></StiSerializer>";
 
+        /// <summary>Opens the screen from the main menu, picks the first row of the grids (once listed), runs the steps, and gives the messages shown.</summary>
+        private System.Collections.Generic.List<string> NaTela(string[] grades, Action<frmModelosCheque> passos)
+        {
             servico.Responde("BancosListaModeloCheque", ServicoFalso.Tabela("Bancos", "codBanco:i,nomeBanco,modelo_laser_jato:b,modelo_matricial:b",
                 new object[] { 341, "BANCO ITAU", false, false }));
             servico.Responde("ListarContasBancariasModeloCheque", ServicoFalso.Tabela("Contas", "codigo:i,cod_agencia,nome_agencia,conta_corrente,modelo_laser_jato:b,modelo_matricial:b",
                 new object[] { 7, "0123", "CENTRO", "45678-9", false, false }));
-            servico.Aceita("Modelo_Cheque_ContaBancaria"); // no template stored yet: no overwrite question
-            servico.Aceita("Grava_Modelo_Cheque");
-            servico.Responde("GravarLog", 1);
 
             // Any error the screen's thread raises fails the test.
             System.Collections.Generic.List<Exception> erros = new System.Collections.Generic.List<Exception>();
+            System.Collections.Generic.List<string> textos;
             MDIPrincipal principal = TelaUi.Abre(() =>
             {
                 Application.ThreadException += (o, e) => { lock (erros) erros.Add(e.Exception); };
@@ -55,8 +52,7 @@ namespace TalsaRia.Tests
             {
                 TelaUi.Menu(principal, "mnuModelosCheque");
                 frmModelosCheque tela = TelaUi.Form<frmModelosCheque>();
-                // The user picks the bank, then its account (the first rows of the grids, once listed).
-                foreach (string grade in new[] { "rgBancos", "rgContas" })
+                foreach (string grade in grades)
                 {
                     DataGridView g = (DataGridView)TelaUi.Controle(tela, grade);
                     TelaUi.Espera(() => TelaUi.Le(g, () => g.Rows.Count > 0) ? g : null);
@@ -65,21 +61,38 @@ namespace TalsaRia.Tests
                         if (!g.Rows[0].Selected) g.Rows[0].Selected = true;
                     });
                 }
+                passos(tela);
+                lock (erros) Assert.Empty(erros);
+                // Closed while the answers run: whatever the closing grids raise stays in this test.
+                TelaUi.Fecha(tela);
+                TelaUi.Espera(() => tela.IsDisposed ? tela : null);
+                System.Threading.Thread.Sleep(500);
+                textos = respostas.Textos;
+            }
+            TelaUi.Fecha(principal);
+            TelaUi.Espera(() => principal.IsDisposed ? principal : null);
+            return textos;
+        }
+
+        [Fact]
+        public void Modelo_importado_da_conta_e_gravado_no_servico()
+        {
+            string arquivo = Path.Combine(pasta, "itau.mrt");
+            File.WriteAllText(arquivo, Mrt);
+            servico.Aceita("Modelo_Cheque_ContaBancaria"); // no template stored yet: no overwrite question
+            servico.Aceita("Grava_Modelo_Cheque");
+            servico.Responde("GravarLog", 1);
+
+            var textos = NaTela(new[] { "rgBancos", "rgContas" }, tela =>
+            {
                 TelaUi.Clica(tela, "btnImportarContaMatricial");
                 TelaUi.Espera(() => TelaUi.Le(tela, () => TelaUi.Controle(tela, "pnlImportar").Visible) ? tela : null);
                 TelaUi.Em(tela, () => tela.Controls.Find("txtArquivo", true).Single().Text = arquivo);
                 TelaUi.Clica(tela, "btnImportar_Gravar");
                 TelaUi.Espera(() => servico.ChamadasDe("GravarLog").Length == 1 ? tela : null);
-                Assert.Empty(respostas.Textos);
-                lock (erros) Assert.Empty(erros);
                 TelaUi.Espera(() => TelaUi.Le(tela, () => !TelaUi.Controle(tela, "pnlImportar").Visible) ? tela : null);
-                // Closed while the answers run: whatever the closing grids raise stays in this test.
-                TelaUi.Fecha(tela);
-                TelaUi.Espera(() => tela.IsDisposed ? tela : null);
-                System.Threading.Thread.Sleep(500);
-            }
-            TelaUi.Fecha(principal);
-            TelaUi.Espera(() => principal.IsDisposed ? principal : null);
+            });
+            Assert.Empty(textos);
 
             var grava = servico.ChamadasDe("Grava_Modelo_Cheque").Single();
             Assert.Equal("341", ServicoFalso.Parametro(grava, "Banco"));
@@ -96,6 +109,31 @@ namespace TalsaRia.Tests
             var log = servico.ChamadasDe("GravarLog").Single();
             Assert.Equal("ADM@ModeloCheque", ServicoFalso.Parametro(log, "Funcao"));
             Assert.Contains("45678-9", log.ToString());
+        }
+
+        [Fact]
+        public void Modelo_do_banco_exportado_para_um_arquivo_mrt()
+        {
+            servico.Responde("Modelo_Cheque_Banco", Encoding.UTF8.GetBytes(Mrt));
+
+            var textos = NaTela(new[] { "rgBancos" }, tela =>
+            {
+                TelaUi.Clica(tela, "btnExportarBanco");
+                TelaUi.Espera(() => TelaUi.Le(tela, () => TelaUi.Controle(tela, "pnlExportar").Visible) ? tela : null);
+                TelaUi.Em(tela, () =>
+                {
+                    tela.Controls.Find("txtNomeArquivo", true).Single().Text = " itau ";
+                    tela.Controls.Find("txtPasta", true).Single().Text = pasta;
+                });
+                TelaUi.Clica(tela, "btnOkExp");
+                TelaUi.Espera(() => TelaUi.Le(tela, () => !TelaUi.Controle(tela, "pnlExportar").Visible) ? tela : null);
+            });
+
+            Assert.Equal(new[] { "Modelo exportado com sucesso." }, textos);
+            Assert.Equal("341", ServicoFalso.Parametro(servico.ChamadasDe("Modelo_Cheque_Banco").Single(), "banco"));
+            string modelo = File.ReadAllText(Path.Combine(pasta, "itau.mrt"));
+            Assert.Contains("VALOR {Cheque.valor}", modelo);
+            Assert.Contains("ChequeItau", modelo);
         }
     }
 }
