@@ -135,5 +135,25 @@ namespace TalsaRia.Tests
             Assert.Contains("VALOR {Cheque.valor}", modelo);
             Assert.Contains("ChequeItau", modelo);
         }
+
+        [Fact]
+        public void Modelo_laser_da_conta_excluido_e_registrado_no_log()
+        {
+            servico.Aceita("ExcluiModeloCheque");
+            servico.Responde("GravarLog", 1);
+
+            var textos = NaTela(new[] { "rgBancos", "rgContas" }, tela =>
+            {
+                TelaUi.Clica(tela, "btnExcluirContaLaserJato");
+                TelaUi.Espera(() => servico.ChamadasDe("GravarLog").Length == 1 ? tela : null);
+            });
+
+            Assert.Empty(textos);
+            var exclui = servico.ChamadasDe("ExcluiModeloCheque").Single();
+            Assert.Equal("7", ServicoFalso.Parametro(exclui, "Conta"));
+            Assert.Equal("false", ServicoFalso.Parametro(exclui, "Matricial"));
+            Assert.Contains("EXEC GLBSP_PARAMSISTEMA_OPERACAO | @p_Tp=U | @p_CODIGO=7 | @p_CHAVE=MODELOCHEQUE_CONTA | @p_VALOR= | @p_IMAGEM=", servico.Comandos());
+            Assert.Equal(((int)'D').ToString(), ServicoFalso.Parametro(servico.ChamadasDe("GravarLog").Single(), "Operacao"));
+        }
     }
 }
