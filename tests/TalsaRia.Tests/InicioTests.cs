@@ -50,8 +50,13 @@ namespace TalsaRia.Tests
             Assert.True((bool)login.Invoke(new Func<bool>(() => login.Visible && !login.IsDisposed)));
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is MDIPrincipal);
 
-            TelaUi.Em(login, () => login.Close());
-            Assert.True(programa.Join(TimeSpan.FromSeconds(20)));
+            // The error box's modal loop may still be ending, and a close given inside it is dropped: it is given again until the program ends.
+            TelaUi.Espera(() =>
+            {
+                try { login.BeginInvoke(new Action(login.Close)); }
+                catch (InvalidOperationException) { } // closed meanwhile
+                return programa.Join(1000) ? programa : null;
+            }, 20);
         }
     }
 }
