@@ -36,11 +36,7 @@ namespace TalsaRia.Tests
             using (servers.DocumentosServidor documentos = new servers.DocumentosServidor())
             {
                 servico.Login();
-                // wsTalsaRia stores the document through the document service that its settings name.
-                servico.Resposta("GLBSP_PARAMSISTEMA_VALOR_LISTA", ServicoFalso.Tabela("Parametros", "chave,valor",
-                    new object[] { "ARMAZENA_DOCTOS", "2" }, new object[] { "URL_DOCTOS", documentos.Url + "publicacao/" },
-                    new object[] { "WEBSERVICE_DOCTOS", documentos.Url + "WsControleDocumentos.asmx" }));
-                servico.Resposta("GLBSP_ARQUIVO_DOCUMENTOS_OPERACAO", ServicoFalso.Tabela("Retorno", "p_ID_OUT", new object[] { "701" }));
+                CatalogarTests.ServicoDocumentos(servico, documentos, "701");
                 servico.Responde("ListaParametrosValor", new object[] { "CATALOGODOCTO_PATH_DOCUMENTOS", pasta, "CATALOGODOCTO_TIPO_ARQUIVO", "4" });
                 servico.Responde("Lista_Tipo_Arquivo", ServicoFalso.Tabela("tipos", "id:i,descricao", new object[] { 4, "Nota fiscal" }));
                 // The payable's condominium (the look-up's query reads glbCatalogo_Lcto first) and the new entry's id.

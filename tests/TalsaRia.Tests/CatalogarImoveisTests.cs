@@ -37,21 +37,9 @@ namespace TalsaRia.Tests
             using (servers.DocumentosServidor documentos = new servers.DocumentosServidor())
             {
                 servico.Login();
-                // wsTalsaRia stores the document through the document service that its settings name.
-                servico.Resposta("GLBSP_PARAMSISTEMA_VALOR_LISTA", ServicoFalso.Tabela("Parametros", "chave,valor",
-                    new object[] { "ARMAZENA_DOCTOS", "2" }, new object[] { "URL_DOCTOS", documentos.Url + "publicacao/" },
-                    new object[] { "WEBSERVICE_DOCTOS", documentos.Url + "WsControleDocumentos.asmx" }));
-                servico.Resposta("GLBSP_ARQUIVO_DOCUMENTOS_OPERACAO", ServicoFalso.Tabela("Retorno", "p_ID_OUT", new object[] { "601" }));
-                servico.Responde("ListaParametrosValor", new object[] {
-                    "CONTROLEDOCTO_PATH_DOCUMENTOS", pasta, "CONTROLEDOCTO_TIPO_ARQUIVO", "3", "CONTROLEDOCTO_TIPO_VERIFICACAO", "0",
-                    "CONTROLEDOCTO_OCR", "1", "CONTROLEDOCTO_TODOS_DOCUMENTOS_ETIQUETA", "1" });
-                servico.Responde("Lista_Tipo_Arquivo", ServicoFalso.Tabela("tipos", "id:i,descricao", new object[] { 3, "Contrato" }));
-                servico.Aceita("Catalogo_Mapa");
-                servico.Responde("Catalogo_Existe", c => ServicoFalso.Parametro(c, "id") == "54321");
-                servico.Responde("Catalogo_Tem_Documento", false);
-                servico.Aceita("Inserir_Documento_Catalogo");
-                servico.Aceita("AlterarCatalogo_Documentos");
-                servico.Aceita("Catalogo_Informacoes_Inserir");
+                CatalogarTests.ServicoDocumentos(servico, documentos, "601");
+                CatalogarTests.Leitura(servico, pasta, 3, "Contrato", "54321");
+                CatalogarTests.Catalogacao(servico);
                 // The landlord typed on the screen is one the user may reach (the database's access function says so).
                 servico.Resposta("IMVSF_VERIFICA_ACESSO_LOCADOR", ServicoFalso.Tabela("Retorno", "acesso:b", new object[] { true }));
 

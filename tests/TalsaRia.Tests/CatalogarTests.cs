@@ -80,6 +80,35 @@ namespace TalsaRia.Tests
             }
         }
 
+        /// <summary>What frmCatalogar reads before it catalogues: its settings (scan folder <paramref name="pasta"/>, file type, OCR), the one file type, and catalogue entry <paramref name="id"/>, which exists without a document.</summary>
+        internal static void Leitura(ServicoFalso servico, string pasta, int tipo, string descricao, string id)
+        {
+            servico.Responde("ListaParametrosValor", new object[] {
+                "CONTROLEDOCTO_PATH_DOCUMENTOS", pasta, "CONTROLEDOCTO_TIPO_ARQUIVO", tipo.ToString(), "CONTROLEDOCTO_TIPO_VERIFICACAO", "0",
+                "CONTROLEDOCTO_OCR", "1", "CONTROLEDOCTO_TODOS_DOCUMENTOS_ETIQUETA", "1" });
+            servico.Responde("Lista_Tipo_Arquivo", ServicoFalso.Tabela("tipos", "id:i,descricao", new object[] { tipo, descricao }));
+            servico.Aceita("Catalogo_Mapa");
+            servico.Responde("Catalogo_Existe", c => ServicoFalso.Parametro(c, "id") == id);
+            servico.Responde("Catalogo_Tem_Documento", false);
+        }
+
+        /// <summary>The calls that catalogue a document in its entry.</summary>
+        internal static void Catalogacao(ServicoFalso servico)
+        {
+            servico.Aceita("Inserir_Documento_Catalogo");
+            servico.Aceita("AlterarCatalogo_Documentos");
+            servico.Aceita("Catalogo_Informacoes_Inserir");
+        }
+
+        /// <summary>wsTalsaRia stores the document through the document service that its settings name; the stored file gets id <paramref name="idArquivo"/>.</summary>
+        internal static void ServicoDocumentos(ServicoFalso servico, servers.DocumentosServidor documentos, string idArquivo)
+        {
+            servico.Resposta("GLBSP_PARAMSISTEMA_VALOR_LISTA", ServicoFalso.Tabela("Parametros", "chave,valor",
+                new object[] { "ARMAZENA_DOCTOS", "2" }, new object[] { "URL_DOCTOS", documentos.Url + "publicacao/" },
+                new object[] { "WEBSERVICE_DOCTOS", documentos.Url + "WsControleDocumentos.asmx" }));
+            servico.Resposta("GLBSP_ARQUIVO_DOCUMENTOS_OPERACAO", ServicoFalso.Tabela("Retorno", "p_ID_OUT", new object[] { idArquivo }));
+        }
+
         [Fact]
         public void Pdf_digitalizado_e_lido_e_catalogado()
         {
@@ -88,16 +117,8 @@ namespace TalsaRia.Tests
             using (ServicoFalso servico = new ServicoFalso())
             {
                 servico.Login();
-                servico.Responde("ListaParametrosValor", new object[] {
-                    "CONTROLEDOCTO_PATH_DOCUMENTOS", pasta, "CONTROLEDOCTO_TIPO_ARQUIVO", "7", "CONTROLEDOCTO_TIPO_VERIFICACAO", "0",
-                    "CONTROLEDOCTO_OCR", "1", "CONTROLEDOCTO_TODOS_DOCUMENTOS_ETIQUETA", "1" });
-                servico.Responde("Lista_Tipo_Arquivo", ServicoFalso.Tabela("tipos", "id:i,descricao", new object[] { 7, "Boleto" }));
-                servico.Aceita("Catalogo_Mapa");
-                servico.Responde("Catalogo_Existe", c => ServicoFalso.Parametro(c, "id") == "12345");
-                servico.Responde("Catalogo_Tem_Documento", false);
-                servico.Aceita("Inserir_Documento_Catalogo");
-                servico.Aceita("AlterarCatalogo_Documentos");
-                servico.Aceita("Catalogo_Informacoes_Inserir");
+                Leitura(servico, pasta, 7, "Boleto", "12345");
+                Catalogacao(servico);
 
                 frmCatalogar tela = TelaUi.Abre(() => new frmCatalogar());
                 // The screen reports with the framework's MessageBox: it is answered and its text kept.

@@ -36,13 +36,7 @@ namespace TalsaRia.Tests
             using (ServicoFalso servico = new ServicoFalso())
             {
                 servico.Login();
-                servico.Responde("ListaParametrosValor", new object[] {
-                    "CONTROLEDOCTO_PATH_DOCUMENTOS", pasta, "CONTROLEDOCTO_TIPO_ARQUIVO", "7", "CONTROLEDOCTO_TIPO_VERIFICACAO", "0",
-                    "CONTROLEDOCTO_OCR", "1", "CONTROLEDOCTO_TODOS_DOCUMENTOS_ETIQUETA", "1" });
-                servico.Responde("Lista_Tipo_Arquivo", ServicoFalso.Tabela("tipos", "id:i,descricao", new object[] { 7, "Boleto" }));
-                servico.Aceita("Catalogo_Mapa");
-                servico.Responde("Catalogo_Existe", c => ServicoFalso.Parametro(c, "id") == "12345");
-                servico.Responde("Catalogo_Tem_Documento", false);
+                CatalogarTests.Leitura(servico, pasta, 7, "Boleto", "12345");
 
                 frmCatalogar tela = TelaUi.Abre(() => new frmCatalogar());
                 TelaUi.Ativa(tela);
