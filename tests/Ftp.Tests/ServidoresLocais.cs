@@ -88,7 +88,7 @@ namespace FtpTestes
             try { Directory.Delete(Pasta, true); } catch { }
         }
 
-        static int PortaLivre()
+        internal static int PortaLivre()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -97,10 +97,13 @@ namespace FtpTestes
             return porta;
         }
 
-        static void AguardaPorta(int porta)
+        /// <summary>Waits until something listens on the port (<paramref name="tentativas"/> tries 100 ms apart); a given server process that ends meanwhile fails at once.</summary>
+        internal static void AguardaPorta(int porta, Process processo = null, int tentativas = 100)
         {
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i < tentativas; i++)
             {
+                if (processo != null && processo.HasExited)
+                    throw new InvalidOperationException("o servidor terminou ao iniciar (código " + processo.ExitCode + ")");
                 try
                 {
                     using (var c = new TcpClient())

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -204,7 +203,7 @@ namespace SyvaVia.Tests
                 programa = Path.Combine(npm, "node_modules", ".bin", programa);
             _pasta = Path.Combine(Path.GetTempPath(), "emulador_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(_pasta);
-            int porta = PortaLivre();
+            int porta = FtpTestes.ServidoresLocais.PortaLivre();
             Url = "http://127.0.0.1:" + porta + "/";
             var inicio = new ProcessStartInfo(programa, string.Format(argumentos, porta, _pasta))
             {
@@ -220,7 +219,8 @@ namespace SyvaVia.Tests
             _processo.ErrorDataReceived += (s, e) => { };
             _processo.BeginOutputReadLine();
             _processo.BeginErrorReadLine();
-            AguardaPorta(porta);
+            // Node takes a while to load the emulator.
+            FtpTestes.ServidoresLocais.AguardaPorta(porta, _processo, 300);
         }
 
         /// <summary>
@@ -245,37 +245,6 @@ namespace SyvaVia.Tests
                 if (File.Exists(Path.Combine(d.FullName, "stubs", "npm", "package.json")))
                     return Path.Combine(d.FullName, "stubs", "npm");
             throw new InvalidOperationException("stubs/npm não encontrado acima de " + AppDomain.CurrentDomain.BaseDirectory);
-        }
-
-        private static int PortaLivre()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int porta = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return porta;
-        }
-
-        private void AguardaPorta(int porta)
-        {
-            for (int i = 0; i < 300; i++)
-            {
-                if (_processo.HasExited)
-                    throw new InvalidOperationException("o emulador terminou ao iniciar (código " + _processo.ExitCode + ")");
-                try
-                {
-                    using (var c = new TcpClient())
-                    {
-                        c.Connect(IPAddress.Loopback, porta);
-                        return;
-                    }
-                }
-                catch (SocketException)
-                {
-                    Thread.Sleep(100);
-                }
-            }
-            throw new TimeoutException("o emulador não abriu a porta " + porta);
         }
 
         public void Dispose()
