@@ -17,19 +17,7 @@ namespace SyvaVia.Tests
             using (var banco = new BancoStandIn())
             using (var smtp = new SmtpServidor())
             {
-                var usuario = new DataTable("Table");
-                usuario.Columns.Add("id", typeof(int));
-                usuario.Columns.Add("chave", typeof(Guid));
-                usuario.Columns.Add("Email", typeof(string));
-                usuario.Columns.Add("tempomanterconectado", typeof(string));
-                usuario.Columns.Add("horaconectado", typeof(DateTime));
-                usuario.Columns.Add("codemail", typeof(int));
-                foreach (string c in new[] { "manterconectado", "emailconfirmado", "solicitacao", "temlembrardispositivo", "temesquecimeucelular", "podeusaremail", "usarvaloresparametrosgeral" })
-                    usuario.Columns.Add(c, typeof(bool));
-                usuario.Rows.Add(7, DBNull.Value, "maria@condominio.example", "");
-                var dispositivos = new DataTable("Table1");
-                dispositivos.Columns.Add("id", typeof(int));
-                banco.Resposta("GoUsuarios", usuario, dispositivos);
+                UsuariosTests.Usuario(banco, DBNull.Value);
                 banco.Resposta("GLBSP_USUARIOS_EMAIL_LISTA", new[] { "email", "nome", "username", "senha", "smtp", "porta", "ssl", "tls" },
                     new object[] { "sistema@administradora.example", "Sistema", "", "", "127.0.0.1", smtp.Porta.ToString(), "False", "False" });
 

@@ -10,29 +10,32 @@ namespace SyvaVia.Tests
     // F5: usuário com autenticação em dois fatores: dados lidos do banco, PIN TOTP validado.
     public class UsuariosTests
     {
+        /// <summary>The user "maria" (id 7, e-mail maria@condominio.example) as GoUsuarios gives it: key <paramref name="chave"/> (DBNull: none), no device.</summary>
+        internal static void Usuario(BancoStandIn banco, object chave)
+        {
+            var usuario = new DataTable("Table");
+            usuario.Columns.Add("id", typeof(int));
+            usuario.Columns.Add("chave", typeof(Guid));
+            usuario.Columns.Add("usuario", typeof(string));
+            usuario.Columns.Add("Email", typeof(string));
+            usuario.Columns.Add("tempomanterconectado", typeof(string));
+            usuario.Columns.Add("horaconectado", typeof(DateTime));
+            usuario.Columns.Add("codemail", typeof(int));
+            foreach (string c in new[] { "manterconectado", "emailconfirmado", "solicitacao", "temlembrardispositivo", "temesquecimeucelular", "podeusaremail", "usarvaloresparametrosgeral" })
+                usuario.Columns.Add(c, typeof(bool));
+            usuario.Rows.Add(7, chave, "maria", "maria@condominio.example", "");
+            var dispositivos = new DataTable("Table1");
+            dispositivos.Columns.Add("id", typeof(int));
+            banco.Resposta("GoUsuarios", usuario, dispositivos);
+        }
+
         [Fact]
         public void ValidarA2FPIN_aceita_o_PIN_do_autenticador_da_chave_do_usuario()
         {
             using (var banco = new BancoStandIn())
             {
                 Guid chave = Guid.NewGuid();
-                var usuario = new DataTable("Table");
-                usuario.Columns.Add("id", typeof(int));
-                usuario.Columns.Add("chave", typeof(Guid));
-                usuario.Columns.Add("usuario", typeof(string));
-                usuario.Columns.Add("Email", typeof(string));
-                usuario.Columns.Add("tempomanterconectado", typeof(string));
-                usuario.Columns.Add("horaconectado", typeof(DateTime));
-                usuario.Columns.Add("codemail", typeof(int));
-                foreach (string c in new[] { "manterconectado", "emailconfirmado", "solicitacao", "temlembrardispositivo", "temesquecimeucelular", "podeusaremail", "usarvaloresparametrosgeral" })
-                    usuario.Columns.Add(c, typeof(bool));
-                usuario.Rows.Add(7, chave, "maria", "maria@condominio.example", "");
-                var dispositivos = new DataTable("Table1");
-                dispositivos.Columns.Add("id", typeof(int));
-                var ds = new DataSet("NewDataSet");
-                ds.Tables.Add(usuario);
-                ds.Tables.Add(dispositivos);
-                ds.WriteXml(Path.Combine(banco.Pasta, "GoUsuarios.xml"), XmlWriteMode.WriteSchema);
+                Usuario(banco, chave);
 
                 var a2f = new UsuarioA2F("maria");
                 string pin = new Totp(Encoding.UTF8.GetBytes(chave.ToString())).ComputeTotp();
