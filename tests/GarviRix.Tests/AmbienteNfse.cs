@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -35,7 +34,7 @@ namespace GarviRix.Tests
             Pasta = Path.Combine(Path.GetTempPath(), "garvirix_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Pasta);
             SqlServer.SqlServerFactory.Registrar();
-            Certificado = CriarCertificado();
+            Certificado = CertificadoPrestador.Criar(Pasta, CnpjPrestador);
         }
 
         public void Dispose()
@@ -43,30 +42,6 @@ namespace GarviRix.Tests
             Servidor.Dispose();
             try { Directory.Delete(Pasta, true); } catch (Exception) { }
         }
-
-        #region Certificado
-
-        private X509Certificate2 CriarCertificado()
-        {
-            string pem = Path.Combine(Pasta, "prestador");
-            Executar("openssl", "req -x509 -newkey rsa:2048 -nodes -sha256 -days 30 -subj \"/CN=PRESTADOR TESTE:" + CnpjPrestador + "\" -addext keyUsage=critical,digitalSignature,nonRepudiation -keyout \"" + pem + ".key\" -out \"" + pem + ".crt\"");
-            Executar("openssl", "pkcs12 -export -legacy -passout pass:1234 -inkey \"" + pem + ".key\" -in \"" + pem + ".crt\" -out \"" + pem + ".pfx\"");
-            return new X509Certificate2(pem + ".pfx", "1234", X509KeyStorageFlags.Exportable);
-        }
-
-        private static void Executar(string programa, string argumentos)
-        {
-            ProcessStartInfo info = new ProcessStartInfo(programa, argumentos) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true };
-            using (Process processo = Process.Start(info))
-            {
-                string erro = processo.StandardError.ReadToEnd();
-                processo.WaitForExit();
-                if (processo.ExitCode != 0)
-                    throw new InvalidOperationException(programa + " " + argumentos + ": " + erro);
-            }
-        }
-
-        #endregion
 
         #region Banco (SQL Server stand-in)
 

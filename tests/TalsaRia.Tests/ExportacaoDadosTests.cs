@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -46,7 +45,7 @@ namespace TalsaRia.Tests
         {
             using (servers.NfseServidor prefeitura = new servers.NfseServidor())
             {
-                X509Certificate2 certificado = Certificado();
+                X509Certificate2 certificado = GarviRix.Tests.CertificadoPrestador.Criar(pasta, Cnpj);
                 frmExportacaoDados tela = null;
 
                 // What wsTalsaRia reads for GerarNfse: the company, its RPS of the period, the new lot's id.
@@ -211,25 +210,6 @@ namespace TalsaRia.Tests
                 new object[] { hoje, hoje, total.ToString("0.00", TelaUi.PtBr), "0,00", "0,00", "0,00" }));
             ds.Tables.Add(ServicoFalso.Tabela("mensagem", "MensagemRPS_Prefeitura"));
             return ds;
-        }
-
-        /// <summary>The company's A1 certificate (self-signed, made with openssl).</summary>
-        private X509Certificate2 Certificado()
-        {
-            string pem = Path.Combine(pasta, "prestador");
-            Executa("openssl", "req -x509 -newkey rsa:2048 -nodes -sha256 -days 30 -subj \"/CN=PRESTADOR TESTE:" + Cnpj + "\" -addext keyUsage=critical,digitalSignature,nonRepudiation -keyout \"" + pem + ".key\" -out \"" + pem + ".crt\"");
-            Executa("openssl", "pkcs12 -export -legacy -passout pass:1234 -inkey \"" + pem + ".key\" -in \"" + pem + ".crt\" -out \"" + pem + ".pfx\"");
-            return new X509Certificate2(pem + ".pfx", "1234", X509KeyStorageFlags.Exportable);
-        }
-
-        private static void Executa(string programa, string argumentos)
-        {
-            using (Process p = Process.Start(new ProcessStartInfo(programa, argumentos) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true }))
-            {
-                string erro = p.StandardError.ReadToEnd();
-                p.WaitForExit();
-                if (p.ExitCode != 0) throw new InvalidOperationException(programa + " " + argumentos + ": " + erro);
-            }
         }
     }
 }
