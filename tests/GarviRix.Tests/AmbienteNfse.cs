@@ -16,8 +16,8 @@ namespace GarviRix.Tests
     public sealed class AmbienteNfse : IDisposable
     {
         public const int Empresa = 7;
-        public const string CnpjPrestador = "11444777000161";
-        public const string CcmPrestador = "1234567";
+        public const string CnpjPrestador = PrestadorNfse.Cnpj;
+        public const string CcmPrestador = PrestadorNfse.Ccm;
 
         public readonly string Pasta;
         public readonly servers.NfseServidor Servidor = new servers.NfseServidor();
@@ -34,7 +34,7 @@ namespace GarviRix.Tests
             Pasta = Path.Combine(Path.GetTempPath(), "garvirix_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Pasta);
             SqlServer.SqlServerFactory.Registrar();
-            Certificado = CertificadoPrestador.Criar(Pasta, CnpjPrestador);
+            Certificado = PrestadorNfse.Certificado(Pasta);
         }
 
         public void Dispose()
@@ -90,36 +90,7 @@ namespace GarviRix.Tests
         /// <summary>The RPS of the lot (one row each), their service items, and the lot totals.</summary>
         public void Notas(int lote, params string[][] rps)
         {
-            string[] colunas = {
-                "numero", "nro_fiscal:int", "talao_serie", "data", "lote", "cancelado", "simples", "tipo_opt", "outromunicipio",
-                "empresa_cnpj", "empresa_ccm", "razao_social", "empresa_cidade", "cod_ibge", "cod_dimob_prestador",
-                "tomador", "tipo_pessoa", "cnpj_cpf", "inscr_ccm", "logradouro", "endereco", "nro_end", "complemento", "bairro", "cidade", "estado", "cep",
-                "cod_ibge_tomador", "cod_dimob_tomador", "email", "valor", "valor_deducoes", "valor_menos_deducoes", "perc_iss", "perc_issSN", "valor_iss",
-                "tem_iss_retido", "iss_retido", "iss_retido_ginfes", "valor_liq_nfse_ginfes", "pis_retido", "cofins_retido", "inss_retido", "ir_retido", "csll_retido",
-                "aliquota_pis", "aliquota_cofins", "aliquota_Inss", "aliquota_Ir", "aliquota_Csll",
-                "cod_servico", "cod_tributacao", "cod_ativ_eco", "descricao_servico", "observacao", "qtde_itens" };
-            DataTable notas = Tabela("notas", colunas);
-            DataTable itens = Tabela("itens", new[] { "nro_fiscal:int", "descricao", "valor" });
-            decimal total = 0;
-            foreach (string[] r in rps)
-            {
-                // r = numero, tomador, cnpj/cpf do tomador, valor, descrição do serviço
-                int nroFiscal = 9000 + int.Parse(r[0]);
-                total += decimal.Parse(r[3]);
-                notas.Rows.Add(r[0], nroFiscal, "A", DateTime.Today.ToString("dd/MM/yyyy"), lote.ToString(), "", "0", "0", "0",
-                    CnpjPrestador, CcmPrestador, "PRESTADORA DE SERVICOS LTDA", "Cidade do Prestador", "3548807", "0427",
-                    r[1], r[2].Length == 14 ? "J" : "F", r[2], "", "Rua", "das Flores", "100", "", "Centro", "Cidade do Tomador", "SP", "09510-000",
-                    "3548807", "0427", "tomador@exemplo.com.br", r[3], "0,00", r[3], "2,00", "0,00", "0,00",
-                    "0", "0,00", "0,00", "0,00", "0,00", "0,00", "0,00", "0,00", "0,00",
-                    "0,00", "0,00", "0,00", "0,00", "0,00",
-                    "1.05", "0105", "6201501", r[4], "", "1");
-                itens.Rows.Add(nroFiscal, r[4], r[3]);
-            }
-            DataTable vazia = Tabela("vazia", new[] { "x" });
-            DataTable totais = Tabela("totais", new[] { "data_ini", "data_fin", "valor", "valor_deducoes", "valor_iss", "iss_retido" },
-                new object[] { DateTime.Today.ToString("dd/MM/yyyy"), DateTime.Today.ToString("dd/MM/yyyy"), total.ToString("0.00"), "0,00", "0,00", "0,00" });
-            DataTable mensagem = Tabela("mensagem", new[] { "MensagemRPS_Prefeitura" });
-            Tabelas("NFSSP_EXPORTACAO_DADOS_LISTA", notas, itens, vazia, totais, mensagem);
+            Tabelas("NFSSP_EXPORTACAO_DADOS_LISTA", PrestadorNfse.Notas(lote, rps));
         }
 
         /// <summary>Pending lots: the lot id, the protocol the prefecture gave and the city's DIMOB code.</summary>

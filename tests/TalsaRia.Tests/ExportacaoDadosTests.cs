@@ -18,10 +18,10 @@ namespace TalsaRia.Tests
     /// </summary>
     public class ExportacaoDadosTests : IDisposable
     {
-        private const string Cnpj = "11444777000161";
-        private const string Ccm = "1234567";
-        private const string RazaoSocial = "PRESTADORA DE SERVICOS LTDA";
-        private const string SaoCaetanoGinfes = "3548807";
+        private const string Cnpj = GarviRix.Tests.PrestadorNfse.Cnpj;
+        private const string Ccm = GarviRix.Tests.PrestadorNfse.Ccm;
+        private const string RazaoSocial = GarviRix.Tests.PrestadorNfse.RazaoSocial;
+        private const string SaoCaetanoGinfes = GarviRix.Tests.PrestadorNfse.CodIbge;
 
         private readonly ServicoFalso servico = new ServicoFalso();
         private readonly string pasta = Path.Combine(Path.GetTempPath(), "nfse" + Guid.NewGuid().ToString("N"));
@@ -45,13 +45,13 @@ namespace TalsaRia.Tests
         {
             using (servers.NfseServidor prefeitura = new servers.NfseServidor())
             {
-                X509Certificate2 certificado = GarviRix.Tests.CertificadoPrestador.Criar(pasta, Cnpj);
+                X509Certificate2 certificado = GarviRix.Tests.PrestadorNfse.Certificado(pasta);
                 frmExportacaoDados tela = null;
 
                 // What wsTalsaRia reads for GerarNfse: the company, its RPS of the period, the new lot's id.
                 servico.Resposta("NFSSP_EMPRESASDADOS_LISTA", ServicoFalso.Tabela("empresa", "codigo,cod_ibge,cnpj,ccm,razao_social", new object[] { "7", SaoCaetanoGinfes, Cnpj, Ccm, RazaoSocial }));
-                servico.Resposta("NFSSP_EXPORTACAO_DADOS_LISTA", Notas(15, new[] { "101", "CLIENTE UM LTDA", "22333444000155", "150,00", "Consultoria em sistemas" },
-                                                                       new[] { "102", "Maria da Silva", "12345678909", "80,50", "Suporte tecnico" }).Tables.Cast<DataTable>().Select(t => t.Copy()).ToArray());
+                servico.Resposta("NFSSP_EXPORTACAO_DADOS_LISTA", GarviRix.Tests.PrestadorNfse.Notas(15,
+                    new[] { "101", "CLIENTE UM LTDA", "22333444000155", "150,00", "Consultoria em sistemas" }, new[] { "102", "Maria da Silva", "12345678909", "80,50", "Suporte tecnico" }));
                 servico.Resposta("NFSSP_LOTESRPS_OPERACAO", ServicoFalso.Tabela("lote", "p_OUT:i", new object[] { 55 }));
                 servico.Responde("NotasFiscais_Lista", r =>
                 {
@@ -171,45 +171,6 @@ namespace TalsaRia.Tests
             string texto = TelaUi.Le(caixa, () => (string)caixa.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(caixa));
             TelaUi.Em(caixa, () => caixa.DialogResult = DialogResult.OK);
             return texto;
-        }
-
-        /// <summary>The RPS of the lot as wsTalsaRia lists them: notes, service items, (unused), totals, prefecture message.</summary>
-        private static DataSet Notas(int lote, params string[][] rps)
-        {
-            string[] colunas = {
-                "numero", "nro_fiscal:i", "talao_serie", "data", "lote", "cancelado", "simples", "tipo_opt", "outromunicipio",
-                "empresa_cnpj", "empresa_ccm", "razao_social", "empresa_cidade", "cod_ibge", "cod_dimob_prestador",
-                "tomador", "tipo_pessoa", "cnpj_cpf", "inscr_ccm", "logradouro", "endereco", "nro_end", "complemento", "bairro", "cidade", "estado", "cep",
-                "cod_ibge_tomador", "cod_dimob_tomador", "email", "valor", "valor_deducoes", "valor_menos_deducoes", "perc_iss", "perc_issSN", "valor_iss",
-                "tem_iss_retido", "iss_retido", "iss_retido_ginfes", "valor_liq_nfse_ginfes", "pis_retido", "cofins_retido", "inss_retido", "ir_retido", "csll_retido",
-                "aliquota_pis", "aliquota_cofins", "aliquota_Inss", "aliquota_Ir", "aliquota_Csll",
-                "cod_servico", "cod_tributacao", "cod_ativ_eco", "descricao_servico", "observacao", "qtde_itens" };
-            DataTable notas = ServicoFalso.Tabela("notas", string.Join(",", colunas));
-            DataTable itens = ServicoFalso.Tabela("itens", "nro_fiscal:i,descricao,valor");
-            decimal total = 0;
-            string hoje = DateTime.Today.ToString("dd/MM/yyyy");
-            foreach (string[] r in rps)
-            {
-                // r = número, tomador, CNPJ/CPF do tomador, valor, descrição do serviço
-                int nroFiscal = 9000 + int.Parse(r[0]);
-                total += decimal.Parse(r[3], TelaUi.PtBr);
-                notas.Rows.Add(r[0], nroFiscal, "A", hoje, lote.ToString(), "", "0", "0", "0",
-                    Cnpj, Ccm, RazaoSocial, "Sao Caetano do Sul", SaoCaetanoGinfes, "0427",
-                    r[1], r[2].Length == 14 ? "J" : "F", r[2], "", "Rua", "das Flores", "100", "", "Centro", "Sao Caetano do Sul", "SP", "09510-000",
-                    SaoCaetanoGinfes, "0427", "tomador@exemplo.com.br", r[3], "0,00", r[3], "2,00", "0,00", "0,00",
-                    "0", "0,00", "0,00", "0,00", "0,00", "0,00", "0,00", "0,00", "0,00",
-                    "0,00", "0,00", "0,00", "0,00", "0,00",
-                    "1.05", "0105", "6201501", r[4], "", "1");
-                itens.Rows.Add(nroFiscal, r[4], r[3]);
-            }
-            DataSet ds = new DataSet("NewDataSet");
-            ds.Tables.Add(notas);
-            ds.Tables.Add(itens);
-            ds.Tables.Add(ServicoFalso.Tabela("vazia", "x"));
-            ds.Tables.Add(ServicoFalso.Tabela("totais", "data_ini,data_fin,valor,valor_deducoes,valor_iss,iss_retido",
-                new object[] { hoje, hoje, total.ToString("0.00", TelaUi.PtBr), "0,00", "0,00", "0,00" }));
-            ds.Tables.Add(ServicoFalso.Tabela("mensagem", "MensagemRPS_Prefeitura"));
-            return ds;
         }
     }
 }
