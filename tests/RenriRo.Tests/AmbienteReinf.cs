@@ -129,7 +129,7 @@ namespace RenriRo.Tests
                         System.Threading.Thread.Sleep(1);
                     }
                 }) { IsBackground = true }.Start();
-                // A primeira assinatura logo após a importação às vezes não acha a chave: espera o certificado servir
+                // A primeira assinatura logo após a importação às vezes não acha a chave (numa execução da CI, nem após 10 tentativas): espera o certificado servir, até uns 10 s
                 for (int tentativa = 0; ; tentativa++)
                 {
                     try
@@ -139,7 +139,7 @@ namespace RenriRo.Tests
                         new PriveLin.Assinar(true).XmlTag(doc, new[] { "evtTeste" }, true, Nome, null, false, true, PriveLin.TipoCertificado.A1);
                         break;
                     }
-                    catch (Exception) when (tentativa < 10)
+                    catch (Exception) when (tentativa < 50)
                     {
                         GC.Collect();
                         GC.WaitForPendingFinalizers();
