@@ -264,7 +264,7 @@ namespace BancosTelmerix
             int Qtd_Cancelado = 0;
             int Qtd_Rejeitado = 0;
             int Qtd_Outros = 0;
-            decimal Vr_Liquidado = 0;
+            decimal Vr_Tarifas = 0;
             decimal Vr_Emitido = 0;
             decimal Vr_Cancelado = 0;
             decimal Vr_Rejeitado = 0;
@@ -315,10 +315,6 @@ namespace BancosTelmerix
 
                         Vr_PagtoCompensado = 0;
                         if (!string.IsNullOrWhiteSpace(Linha.Substring(301, 17).Trim())) Vr_PagtoCompensado = Convert.ToDecimal(Linha.Substring(301, 17)) / 100;    // Valor Pagto compensado
-
-                        // The compensated payment is summed for every detail record, not only for
-                        // code "06"; a record with a blank field adds zero.
-                        Vr_Liquidado += Vr_PagtoCompensado;
 
                         switch (SegTit)                                                                       // CÓDIGO DE MOVIMENTO                                               
                         {
@@ -382,8 +378,8 @@ namespace BancosTelmerix
                                 });
                                 break;
 
-                            // Paid charges are counted as "Outros" in the summary, while their
-                            // compensated value also goes into Vr_Liquidado.
+                            // Paid charges are counted as "Outros" in the summary, and their fees
+                            // go into its Tarifa.
                             case "06":                                                                   // PACOTE DE PIX RECEBIMENTOS LIQUIDADOS                               
 
                                 Qtd_Outros++;
@@ -412,6 +408,7 @@ namespace BancosTelmerix
                                 Vr_tarifa = 0;
                                 if (!string.IsNullOrWhiteSpace(Linha.Substring(250, 17).Trim()))          // Pega Valor Tarifa
                                     Vr_tarifa = Convert.ToDecimal(Linha.Substring(250, 17)) / 100;
+                                Vr_Tarifas += Vr_tarifa;
 
                                 stTxId = Linha.Substring(39, 10).Trim();                                  // Pega Txid do QRCODE PIX pago.  
                                 stNossoNumero = Linha.Substring(25, 4).Trim();                            // Pega Nosso Numero para identificar o título de origem.                
@@ -423,11 +420,11 @@ namespace BancosTelmerix
                                     null,
                                     Sequencia,                                // Seq. Registro na linha
                                     Vr_Titulo,                                // Valor do Título
-                                    Vr_tarifa,                                // Valor Tarifa
-                                    null,
-                                    Vr_desemb,                                // Valor desembolso
                                     Vr_desconto,                              // Valor Desconto
-                                    Vr_PagtoCompensado,                       // Valor Pagto compensado
+                                    null,                                     // Abatimento
+                                    null,                                     // Multa
+                                    null,                                     // Juros
+                                    Vr_tarifa,                                // Valor Tarifa
                                     DataPagto,
                                     DataPagto,
                                     stTxId,
@@ -498,7 +495,7 @@ namespace BancosTelmerix
                     Vr_Rejeitado,                                   // Valor registros rejeitados
                     Qtd_Cancelado,                                                                      // Qtd registros cancelados
                     Vr_Cancelado,                                                                       // Valor registros cancelados  
-                    Vr_Liquidado
+                    Vr_Tarifas                                                                          // Tarifa
                 });
 
                 // The rows are accepted so that the returned DataSet shows them as unchanged.

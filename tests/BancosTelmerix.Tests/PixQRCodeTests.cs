@@ -58,6 +58,9 @@ namespace BancosTelmerix.Tests
             DataRow liquidacao = ds.Tables["Liquidacoes"].Rows.Cast<DataRow>().Single();
             Assert.Equal(4521, liquidacao["Recibo"]);
             Assert.Equal(150.75m, liquidacao["Valor"]);
+            Assert.Equal(0m, liquidacao["Desconto"]);
+            Assert.Equal(0.50m, liquidacao["Tarifa"]);
+            Assert.Equal(0.50m, ds.Tables["Resumo"].Rows[0]["Tarifa"]);
             Assert.Equal(new DateTime(2026, 12, 18), liquidacao["Data_Pagto"]);
             Assert.Equal("06", liquidacao["Cod_Ocorrencia"]);
             DataRow rejeicao = ds.Tables["Emissoes_Rejeitadas"].Rows.Cast<DataRow>().Single();
