@@ -17,7 +17,7 @@ namespace BancosTelmerix.Tests
             // PJBank, Superlógica, Fitbank and Zemobank are served outside this library.
             string[] deFora = { "301", "481", "5250", "5251" };
             // Banks the factory names whose collection layouts are not in these sources.
-            string[] semLayout = { "001", "021", "041", "047", "069", "070", "399", "409", "707" };
+            string[] semLayout = { "409", "707" };
             foreach (string codigo in new Bancos().BcosRemessaCobranca().Values.Except(deFora))
             {
                 // A header-only 240 remittance reaches the bank's own reader through the factory.
