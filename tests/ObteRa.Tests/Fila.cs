@@ -8,20 +8,24 @@ namespace ObteRa.Tests
 {
     /// <summary>
     /// Põe um descritor (Processo) na fila de solicitações do stand-in e o executa pelo
-    /// SolicitacaoProcess do SyvaVia, como a página de relatório faz.
+    /// SolicitacaoProcess do SyvaVia, como a página de relatório faz (com outros descritores, a fila
+    /// tem várias solicitações).
     /// </summary>
     public static class Fila
     {
-        public static SolicitacaoProcess Executar(Ambiente amb, Processo descritor, string classe)
+        public static SolicitacaoProcess Executar(Ambiente amb, Processo descritor, string classe, params Processo[] outros)
         {
             var fila = new DataTable("t");
             fila.Columns.Add("objeto", typeof(byte[]));
             fila.Columns.Add("id", typeof(int));
             fila.Columns.Add("GOMINIO", typeof(int));
             fila.Rows.Add(Serializa.SerializaObjeto(descritor), 41, 0);
+            foreach (Processo outro in outros)
+                fila.Rows.Add(Serializa.SerializaObjeto(outro), 41 + fila.Rows.Count, 0);
             amb.Resposta("FOLSP_SolicitacaoObj_lista", fila);
 
-            string aplicacao = Path.Combine(amb.Pasta, "app") + Path.DirectorySeparatorChar;
+            // Caminho absoluto: numa pasta relativa, o Mono cria a pasta de "temp\<pasta>" com a '\' no nome.
+            string aplicacao = Path.Combine(Path.GetFullPath(amb.Pasta), "app") + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(aplicacao + "temp");
             var processo = new SolicitacaoProcess("maria", classe, aplicacao);
             // O log do processamento (GoLOG) pede o usuário autenticado da aplicação web.

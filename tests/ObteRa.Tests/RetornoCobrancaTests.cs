@@ -55,6 +55,32 @@ namespace ObteRa.Tests
             }
         }
 
+        // Duas solicitações na fila: cada resumo vai para um PDF (GerarPdf), e a fila os compacta num zip.
+        [Fact]
+        public void Dois_resumos_na_fila_geram_dois_pdfs()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("GLBSP_ORIGEM_BOLETO_RESUMO", Ambiente.Tabela("t", new[] { "recibo", "origem" }, new object[] { "4522", "Condominio 12" }));
+                var primeiro = new ResumoRetornoCobranca(new DateTime(2026, 12, 18), new DateTime(2026, 12, 19), 422, 400, RetornoSafra(), "CB181201.RET", "maria", null);
+                var segundo = new ResumoRetornoCobranca(new DateTime(2026, 12, 18), new DateTime(2026, 12, 19), 422, 400, RetornoSafra(), "CB181202.RET", "maria", null);
+                SolicitacaoProcess processo = Fila.Executar(amb, primeiro, "CND@ResumoRetornoCobranca", segundo);
+
+                string zip = System.IO.Path.Combine(amb.Pasta, "app", "temp", processo.ArquivoZipGerado);
+                using (var arquivo = new System.IO.Compression.ZipArchive(System.IO.File.OpenRead(zip)))
+                {
+                    string[] pdfs = arquivo.Entries.Select(e =>
+                    {
+                        using (var leitor = new System.IO.StreamReader(e.Open(), System.Text.Encoding.GetEncoding("ISO-8859-1")))
+                            return leitor.ReadToEnd();
+                    }).ToArray();
+                    Assert.Equal(2, pdfs.Length);
+                    Assert.Contains(pdfs, p => p.StartsWith("%PDF") && p.Contains("1 liquidacao 152,75 / 1 rejeicao - CB181201.RET"));
+                    Assert.Contains(pdfs, p => p.StartsWith("%PDF") && p.Contains("1 liquidacao 152,75 / 1 rejeicao - CB181202.RET"));
+                }
+            }
+        }
+
         [Fact]
         public void Lotes_do_retorno_sao_baixados_juntos()
         {

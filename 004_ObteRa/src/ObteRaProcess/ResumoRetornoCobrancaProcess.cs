@@ -275,8 +275,9 @@ namespace ObteRaProcess
 
         /// <summary>
         /// The name carries the time down to the second plus the milliseconds, e.g.
-        /// "ResumoArqRetorno-050324143005007.pdf". This method calls ImprimirBase, so it must not
-        /// be used after Imprimir on the same instance.
+        /// "ResumoArqRetorno-050324143005007.pdf". Like Imprimir, it reads the return and records
+        /// the confirmations before ImprimirBase, so it must not be used after Imprimir on the same
+        /// instance.
         /// </summary>
         public void GerarPdf()
         {
@@ -284,6 +285,8 @@ namespace ObteRaProcess
             {
                 string arqRetorno = "ResumoArqRetorno-" + DateTime.Now.ToString("ddMMyyHHmmss") + DateTime.Now.Millisecond.ToString("00#") + ".pdf";
 
+                Ler_Retorno();
+                Atualizar_Titulos();
                 ImprimirBase();
 
                 if (_Report != null)
