@@ -36,9 +36,10 @@ namespace TalsaRia.Tests
 
         /// <summary>
         /// Issues two payables from the module's emission screen (opened from the main menu) and prints them on
-        /// its print screen, answering the screens' questions; returns what the cheque printer received.
+        /// its print screen, answering the screens' questions; returns what the cheque printer received. With fichas, the
+        /// copies' question is answered yes: the payment slips of both payments are shown in the report viewer.
         /// </summary>
-        private string Emite<TEmissao, TImpressao>(string sistema, string menu, string processa, string sufixo)
+        private string Emite<TEmissao, TImpressao>(string sistema, string menu, string processa, string sufixo, bool fichas = false)
             where TEmissao : Form where TImpressao : Form
         {
             servico.Responde(processa, ServicoFalso.Tabela("Cheques", "id:i,favorecido,valor:d,banco:i,cidade",
@@ -51,6 +52,11 @@ namespace TalsaRia.Tests
             servico.Aceita("GravarLogChq" + sufixo);
             servico.Responde("ProximoCheque", r => new object[] { "A", (int.Parse(ServicoFalso.Parametro(r, "numero")) + 1).ToString() });
             servico.Aceita("LiberaContaBancaria_Cheque" + sufixo);
+            if (fichas)
+                servico.Resposta("CNDSP_FICHAS_PAGAMENTOS", ServicoFalso.Tabela("Logotipo", "logo"), ServicoFalso.Tabela("Copia", "copia:i", new object[] { 1 }),
+                    ServicoFalso.Tabela("Pagamentos", "cheque,favorecido,valor:d,historico",
+                        new object[] { "100", "ANA PAGADORA", 1234.56m, "CONDOMINIO 12" }, new object[] { "101", "BETO FORNECEDOR", 78.9m, "CONDOMINIO 12" }),
+                    ServicoFalso.Tabela("ContaBancaria", "conta:i", new object[] { 4 }));
 
             MDIPrincipal principal = TelaUi.Abre(() => new MDIPrincipal(new[] { sistema }));
             TelaUi.Menu(principal, menu);
@@ -61,7 +67,7 @@ namespace TalsaRia.Tests
                 emissao.Controls.Find("txtContaBancaria", true).Single().Text = "3";
                 emissao.Controls.Find("txtContraContaBancaria", true).Single().Text = "4";
             });
-            using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => t.StartsWith("Processados cheques") ? DialogResult.No : t.EndsWith("?") ? DialogResult.Yes : DialogResult.OK))
+            using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => t.StartsWith("Processados cheques") && !fichas ? DialogResult.No : t.EndsWith("?") ? DialogResult.Yes : DialogResult.OK))
             {
                 TelaUi.Clica(emissao, "btnProcessar");
                 TImpressao impressao = TelaUi.Form<TImpressao>();
@@ -73,6 +79,14 @@ namespace TalsaRia.Tests
                 TelaUi.Clica(impressao, "btnImprimir");
                 TelaUi.Espera(() => servico.ChamadasDe("ProximoCheque").Length == 1 && TelaUi.Le(impressao, () => impressao.Controls.Find("txtNumeroCheque", true).Single().Text) == "101" ? impressao : null);
                 TelaUi.Clica(impressao, "btnImprimir");
+                if (fichas)
+                {
+                    Form relatorio = TelaUi.Form<Form>(f => f.Controls.Find("txtRelatorio", true).Length == 1);
+                    string texto = TelaUi.Le(relatorio, () => relatorio.Controls.Find("txtRelatorio", true).Single().Text);
+                    TelaUi.Fecha(relatorio);
+                    Assert.Contains("100 ANA PAGADORA", texto);
+                    Assert.Contains("101 BETO FORNECEDOR", texto);
+                }
                 TelaUi.Espera(() => servico.ChamadasDe("LiberaContaBancaria_Cheque" + sufixo).Length == 1 ? impressao : null);
                 TelaUi.Espera(() => TelaUi.Le(emissao, () => !impressao.Visible) ? impressao : null);
                 Assert.Contains(respostas.Textos, t => t.StartsWith("Processados cheques com as seguintes numerações de cópias:\n901 até 902"));
@@ -96,7 +110,7 @@ namespace TalsaRia.Tests
         [Fact]
         public void Dois_pagamentos_saem_em_dois_cheques_na_impressora()
         {
-            CadaChequeImpresso(Emite<frmPEmissaoCheques, frmPImpressaoCheque>("85", "mnuEmissaoCheques", "ProcessaEmissaoCheque", ""));
+            CadaChequeImpresso(Emite<frmPEmissaoCheques, frmPImpressaoCheque>("85", "mnuEmissaoCheques", "ProcessaEmissaoCheque", "", true));
         }
 
         /// <summary>T3: the same run in the Gerencial module.</summary>
