@@ -598,16 +598,6 @@ namespace SyvaVia
         }
 
         /// <summary>
-        /// Shows the rendered report in the viewer of the desktop program (006 TalsaRia); NomeArquivo
-        /// names the report, and so the file its viewer saves.
-        /// </summary>
-        public void MostraRelatorio(string NomeArquivo)
-        {
-            _Report.ReportName = NomeArquivo;
-            _Report.Show(true);
-        }
-
-        /// <summary>
         /// Rotina para configuração dos relatórios
         /// </summary>
         /// <param name="Orientacao">Orientação do Papel: 0- Retrato; 1- Paisagem</param>

@@ -14,6 +14,7 @@ namespace TalsaRia.App_Code
         private Int32 _ContaBancaria;
         private Stimulsoft.Report.StiReport _Report;
         private Int32 _Sistema;
+        private StimulReportProcess oStimul;
         private String NomeRel = "";
 
         /// <summary>
@@ -51,8 +52,8 @@ namespace TalsaRia.App_Code
         }
 
         /// <summary>
-        /// Shows the report in the report viewer only when ImprimirBase built it; an empty result
-        /// returns quietly without showing anything.
+        /// Shows the report only when ImprimirBase got far enough to build both the report and its
+        /// processor; an empty result returns quietly without showing anything.
         /// </summary>
         public void Imprimir()
         {
@@ -61,11 +62,8 @@ namespace TalsaRia.App_Code
                 ImprimirBase();
 
                 // Imprime Relatório
-                if (_Report != null)
-                {
-                    _Report.ReportName = NomeRel;
-                    _Report.Show(true);
-                }
+                if (_Report != null && oStimul != null)
+                    oStimul.MostraRelatorio(NomeRel);
             }
             catch (GoException ex)
             {
@@ -194,6 +192,10 @@ namespace TalsaRia.App_Code
                 else if (_Sistema == 90)
                     _Report.Load(TalsaRia.Properties.Resources.FichasPagamentosImv);
 
+                // The processor is created before the report is rendered because the paper setup
+                // below goes through it.
+                oStimul = new StimulReportProcess(_Report);
+
                 Object[] oDefault = null;
 
                 //Parametro ImprimirVencimento
@@ -233,6 +235,9 @@ namespace TalsaRia.App_Code
                 _Report.RegData(_Ds, false);
                 _Report.Dictionary.Synchronize();
 
+                // Paper is configured per subsystem before Render, since rendering lays out pages
+                // with the current size.
+                oStimul.ConfigurarPapel(_Sistema);
                 _Report.Render(false);
             }
             catch (GoException ex)
