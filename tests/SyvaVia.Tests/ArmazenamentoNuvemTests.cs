@@ -132,6 +132,16 @@ namespace SyvaVia.Tests
             }
         }
 
+        [Fact]
+        public void Armazenamento_em_branco_e_recusado()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                var erro = Assert.Throws<Exception>(() => Armazenamento(banco, "ARMAZENA_DOCTOS", ""));
+                Assert.Equal("Tipo de armazenamento não informado", erro.Message);
+            }
+        }
+
         /// <summary>JSON de uma conta de serviço feita para o teste (chave RSA nova, PKCS#8 em PEM) cujo token_uri é o do stand-in.</summary>
         private static string JsonContaServico(string urlToken)
         {

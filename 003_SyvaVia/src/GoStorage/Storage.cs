@@ -9,7 +9,7 @@ namespace GoStorage
     [Serializable]
     public class Storage
     {
-        public ControleArmazenamento.TipoArmazenamento Provedor { get; set; }
+        public ControleArmazenamento.TipoArmazenamento? Provedor { get; set; }
         public string AcessoAmazon { get; set; }
         public string SegredoAmazon { get; set; }
         public string RegiaoAmazon { get; set; }
