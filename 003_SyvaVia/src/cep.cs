@@ -378,6 +378,7 @@ public class CEP
 
             WebResponse res = req.GetResponse();
             string xml = new StreamReader(res.GetResponseStream(), System.Text.Encoding.GetEncoding("ISO-8859-1")).ReadToEnd();
+            res.Close();
 
             if (!String.IsNullOrWhiteSpace(GetValueByTag(xml, "Logradouro")))
             {
@@ -410,7 +411,9 @@ public class CEP
         {
             cep = cep.PadLeft(8, '0');
 
-            string data = new StreamReader(WebRequest.Create(new Uri(Endereco("CEP_ViaCep", "http://viacep.com.br/") + "ws/" + cep + "/json")).GetResponse().GetResponseStream()).ReadToEnd();
+            string data;
+            using (StreamReader leitor = new StreamReader(WebRequest.Create(new Uri(Endereco("CEP_ViaCep", "http://viacep.com.br/") + "ws/" + cep + "/json")).GetResponse().GetResponseStream()))
+                data = leitor.ReadToEnd();
 
             var serializer = new JavaScriptSerializer();
             dynamic item = serializer.Deserialize<object>(data);
@@ -448,7 +451,9 @@ public class CEP
 
             cep = cep.PadLeft(8, '0');
 
-            string data = new StreamReader(WebRequest.Create(new Uri(Endereco("CEP_PostMon", "http://api.postmon.com.br/") + "v1/cep/" + cep)).GetResponse().GetResponseStream()).ReadToEnd();
+            string data;
+            using (StreamReader leitor = new StreamReader(WebRequest.Create(new Uri(Endereco("CEP_PostMon", "http://api.postmon.com.br/") + "v1/cep/" + cep)).GetResponse().GetResponseStream()))
+                data = leitor.ReadToEnd();
 
             var serializer = new JavaScriptSerializer();
             dynamic item = serializer.Deserialize<object>(data);
@@ -486,7 +491,9 @@ public class CEP
 
             cep = cep.PadLeft(8, '0');
 
-            string data = new StreamReader(WebRequest.Create(new Uri(Endereco("CEP_RepublicaVirtual", "http://cep.republicavirtual.com.br/") + "web_cep.php?cep=" + cep + "&formato=json")).GetResponse().GetResponseStream()).ReadToEnd();
+            string data;
+            using (StreamReader leitor = new StreamReader(WebRequest.Create(new Uri(Endereco("CEP_RepublicaVirtual", "http://cep.republicavirtual.com.br/") + "web_cep.php?cep=" + cep + "&formato=json")).GetResponse().GetResponseStream()))
+                data = leitor.ReadToEnd();
 
             var serializer = new JavaScriptSerializer();
 

@@ -1,6 +1,7 @@
 // Stand-in for the postcode (CEP) services that 003's CEP class tries in turn, for tests and runs on
-// 127.0.0.1; settings point each service here (SyvaVia_wsCorreios_AtendeClienteService → {Url}correios,
-// CEP_ViaCep, CEP_PostMon, CEP_RepublicaVirtual, CEP_CorreiosMovel, CEP_BuscarCep → {Url}).
+// 127.0.0.1. As the real services are separate hosts, each one is served at its own address (its own
+// port); Definicoes holds the setting that points the code at each (SyvaVia_wsCorreios_AtendeClienteService
+// → {Url}correios, CEP_ViaCep, CEP_PostMon, CEP_RepublicaVirtual, CEP_CorreiosMovel, CEP_BuscarCep).
 // Every service answers in its own format from the addresses registered with the stand-in, looked up by
 // the CEP that was sent; an unknown CEP gets each service's "not found" answer. A service listed in
 // Fora answers 503, as one that is down.
@@ -27,8 +28,51 @@ namespace servers
         public readonly Dictionary<string, Endereco> Enderecos = new Dictionary<string, Endereco>();
         /// <summary>Services that are down: "correios", "viacep", "postmon", "republicavirtual", "correiosmovel", "buscarcep".</summary>
         public readonly HashSet<string> Fora = new HashSet<string>();
+        /// <summary>Setting → address of the service it points at (Correios SOAP at Url, each other service at its own port).</summary>
+        public readonly Dictionary<string, string> Definicoes = new Dictionary<string, string>();
+        private readonly List<Servico> _servicos = new List<Servico>();
+
+        /// <summary>One of the other services, at its own port; its requests are kept with the stand-in's.</summary>
+        private sealed class Servico : ServidorHttp
+        {
+            private readonly CepServidor _cep;
+            public readonly string Nome;
+            public Servico(CepServidor cep, string nome) { _cep = cep; Nome = nome; }
+
+            protected override Resposta Tratar(Requisicao r)
+            {
+                lock (_cep.Requisicoes)
+                    _cep.Requisicoes.Add(r);
+                return _cep.Tratar(Nome, r);
+            }
+        }
+
+        public CepServidor()
+        {
+            Definicoes["SyvaVia_wsCorreios_AtendeClienteService"] = Url + "correios";
+            foreach (string[] s in new[] { new[] { "CEP_ViaCep", "viacep" }, new[] { "CEP_PostMon", "postmon" },
+                new[] { "CEP_RepublicaVirtual", "republicavirtual" }, new[] { "CEP_CorreiosMovel", "correiosmovel" }, new[] { "CEP_BuscarCep", "buscarcep" } })
+            {
+                var servico = new Servico(this, s[1]);
+                _servicos.Add(servico);
+                Definicoes[s[0]] = servico.Url;
+            }
+        }
+
+        public override void Dispose()
+        {
+            foreach (Servico s in _servicos)
+                s.Dispose();
+            base.Dispose();
+        }
 
         protected override Resposta Tratar(Requisicao r)
+        {
+            return Tratar("correios", r);
+        }
+
+        /// <summary>A request to the service named proprio: a path of another service is not found there.</summary>
+        private Resposta Tratar(string proprio, Requisicao r)
         {
             string caminho = r.Caminho.Split('?')[0];
             string servico;
@@ -39,7 +83,9 @@ namespace servers
             else if (caminho == "/web_cep.php") { servico = "republicavirtual"; cep = HttpUtility.ParseQueryString(new Uri("http://x" + r.Caminho).Query)["cep"]; }
             else if (caminho == "/movel/buscaCepConfirma.do") { servico = "correiosmovel"; cep = HttpUtility.ParseQueryString(r.Corpo)["cepEntrada"]; }
             else if (caminho == "/") { servico = "buscarcep"; cep = HttpUtility.ParseQueryString(new Uri("http://x" + r.Caminho).Query)["cep"]; }
-            else return Resposta.Texto(404, "text/plain", "não encontrado");
+            else { servico = null; cep = null; }
+            if (servico != proprio)
+                return Resposta.Texto(404, "text/plain", "não encontrado");
 
             if (Fora.Contains(servico))
                 return Resposta.Texto(503, "text/plain", "serviço indisponível");

@@ -1,6 +1,7 @@
-// Stand-in entry point: starts one stand-in of 003 SyvaVia's remote services on 127.0.0.1 at a free
-// port, prints its address and serves until Enter (or end of input).
-// Usage: mono servers.exe licenca|atualizacao|saas|monitoramento|backend|middleware|cep|regimento|documentos|smtp|google [bucket...]
+// Stand-in entry point: starts one stand-in of 003 SyvaVia's remote services or of the banks' boleto
+// registration on 127.0.0.1 at a free port, prints its address (cep: each service's setting and address)
+// and serves until Enter (or end of input).
+// Usage: mono servers.exe licenca|atualizacao|saas|monitoramento|backend|middleware|cep|regimento|documentos|smtp|google [bucket...]|bradesco|santander
 using System;
 using System.Linq;
 
@@ -18,13 +19,15 @@ internal static class Program
             case "monitoramento": { var s = new servers.MonitoramentoServidor(); servidor = s; endereco = s.Url; break; }
             case "backend": { var s = new servers.BackendServidor(); servidor = s; endereco = s.Url; break; }
             case "middleware": { var s = new servers.MiddlewareServidor(); servidor = s; endereco = s.Url; break; }
-            case "cep": { var s = new servers.CepServidor(); servidor = s; endereco = s.Url; break; }
+            case "cep": { var s = new servers.CepServidor(); servidor = s; endereco = string.Join(Environment.NewLine, s.Definicoes.Select(d => d.Key + " " + d.Value)); break; }
             case "regimento": { var s = new servers.RegimentoServidor(); servidor = s; endereco = s.Url + "v1/"; break; }
             case "documentos": { var s = new servers.DocumentosServidor(); servidor = s; endereco = s.Url + "WsControleDocumentos.asmx"; break; }
             case "google": { var s = new servers.GoogleStorageServidor(args.Skip(1).ToArray()); servidor = s; endereco = s.Url + "storage/v1/"; break; }
             case "smtp": { var s = new servers.SmtpServidor(); servidor = s; endereco = "127.0.0.1:" + s.Porta; break; }
+            case "bradesco": { var s = new BradescoCobrancaServer(PortaLivre()).Start(); servidor = s; endereco = s.Url; break; }
+            case "santander": { var s = new SantanderCobrancaServer(PortaLivre()).Start(); servidor = s; endereco = s.UrlTicket + Environment.NewLine + s.UrlRegistro; break; }
             default:
-                Console.Error.WriteLine("usage: servers.exe licenca|atualizacao|saas|monitoramento|backend|middleware|cep|regimento|documentos|smtp|google [bucket...]");
+                Console.Error.WriteLine("usage: servers.exe licenca|atualizacao|saas|monitoramento|backend|middleware|cep|regimento|documentos|smtp|google [bucket...]|bradesco|santander");
                 return 2;
         }
         using (servidor)
@@ -34,5 +37,14 @@ internal static class Program
             Console.In.ReadLine();
         }
         return 0;
+    }
+
+    private static int PortaLivre()
+    {
+        var livre = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        livre.Start();
+        int porta = ((System.Net.IPEndPoint)livre.LocalEndpoint).Port;
+        livre.Stop();
+        return porta;
     }
 }

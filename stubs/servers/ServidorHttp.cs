@@ -146,7 +146,7 @@ namespace servers
 
         #endregion
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             try { _listener.Stop(); _listener.Close(); } catch (Exception) { }
         }
