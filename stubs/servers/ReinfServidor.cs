@@ -168,9 +168,10 @@ namespace servers
             return decimal.TryParse((v ?? "").Replace(",", "."), NumberStyles.Any, CultureInfo.InvariantCulture, out d) ? d : 0;
         }
 
+        /// <summary>Valor no formato do leiaute: vírgula decimal, como nos eventos recebidos.</summary>
         private static string Formata(decimal d)
         {
-            return d.ToString("0.00", CultureInfo.InvariantCulture);
+            return d.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",");
         }
 
         /// <summary>Lê o evento (elemento Reinf assinado), confere a assinatura e dá o recibo.</summary>

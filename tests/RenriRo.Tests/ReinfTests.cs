@@ -30,6 +30,14 @@ namespace RenriRo.Tests
             return processo;
         }
 
+        /// <summary>pt-BR na thread do teste, desfeito no fim.</summary>
+        private sealed class CulturaPtBr : IDisposable
+        {
+            private readonly System.Globalization.CultureInfo _antes = System.Threading.Thread.CurrentThread.CurrentCulture;
+            public CulturaPtBr() { System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR"); }
+            public void Dispose() { System.Threading.Thread.CurrentThread.CurrentCulture = _antes; }
+        }
+
         private static bool AssinaturaConfere(XmlElement reinf, System.Security.Cryptography.X509Certificates.X509Certificate2 cert)
         {
             var doc = new XmlDocument { PreserveWhitespace = true };
@@ -81,12 +89,14 @@ namespace RenriRo.Tests
         [InlineData("1.5")]
         public void R3_Consulta_le_o_recibo_e_grava_os_totalizadores_do_fechamento(string versao)
         {
+            // Como o produto roda: em pt-BR, com os valores do leiaute em vírgula decimal
+            using (new CulturaPtBr())
             using (var amb = new AmbienteReinf())
             {
                 Global.verReinfTestes = versao;
-                amb.ApuracaoR2010("2024-04", "44555666000177", "1000.00", "110.00");
+                amb.ApuracaoR2010("2024-04", "44555666000177", "1000,00", "110,00");
                 Enviar(amb, 1, 2010);
-                amb.ApuracaoR2010("2024-04", "44555666000177", "500.00", "55.00");
+                amb.ApuracaoR2010("2024-04", "44555666000177", "500,00", "55,00");
                 Enviar(amb, 2, 2010);
                 amb.ApuracaoR2099("2024-04", "MARIA DA SILVA");
                 var r2099 = Enviar(amb, 3, 2099);
