@@ -78,6 +78,10 @@ namespace TalsaRia.Tests
 
             Assert.Equal(4, tela.pCodigo_Retorno);
             Assert.Equal("85", ServicoFalso.Parametro(servico.ChamadasDe("ListarContasBancarias").Single(), "cod_sistema"));
+            // The service lists them for the Condomínio module: its administrator role, its controle (0).
+            string log = servico.Comandos();
+            Assert.Contains("@RoleName=Administrador_Condo | @UserName=operador", log);
+            Assert.Contains("@p_Controle=0 |", log.Split('\n').Single(l => l.StartsWith("EXEC CNDSP_CONTASBANCARIAS_LISTA")));
         }
     }
 }

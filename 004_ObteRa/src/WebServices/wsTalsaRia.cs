@@ -277,7 +277,8 @@ public partial class wsTalsaRia : System.Web.Services.WebService
     [WebMethod, SoapHeader("AutenticaWsValue")]
     public DataTable ListarContasBancarias(int? codigo_inicial, int? codigo_final, int? cod_banco, int? conta_lider, int? condominio, int? empresa, int? cliente, bool? disponiveis, int cod_sistema, string usuario, string identifCliente)
     {
-        return T(new ContasBancarias(usuario).ListarContasBancarias(codigo_inicial, codigo_final, cod_banco, conta_lider, condominio, null, null, disponiveis, empresa, cliente));
+        int? controle = cod_sistema == 85 ? 0 : cod_sistema == 88 ? 1 : cod_sistema == 82 ? 2 : (int?)null;
+        return T(new ContasBancarias(usuario).ListarContasBancarias(codigo_inicial, codigo_final, cod_banco, conta_lider, condominio, null, controle, disponiveis, empresa, cliente));
     }
 
     [WebMethod, SoapHeader("AutenticaWsValue")]
