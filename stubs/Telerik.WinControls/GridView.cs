@@ -197,7 +197,8 @@ namespace Telerik.WinControls.UI
         private readonly GridViewRowInfo row;
         private readonly DataGridViewCell cell;
         internal GridViewCellInfo(GridViewRowInfo row, DataGridViewCell cell) { this.row = row; this.cell = cell; }
-        public object Value { get { return cell.Value; } set { cell.Value = value; } }
+        /// <summary>As Telerik's, null on a row bound to a data item is stored as DBNull.</summary>
+        public object Value { get { return cell.Value; } set { cell.Value = value ?? (cell.OwningRow.DataBoundItem != null ? DBNull.Value : null); } }
         public GridViewRowInfo RowInfo { get { return row; } }
         public GridViewDataColumn ColumnInfo { get { return cell.OwningColumn as GridViewDataColumn; } }
         public bool ReadOnly { get { return cell.ReadOnly; } set { cell.ReadOnly = value; } }
