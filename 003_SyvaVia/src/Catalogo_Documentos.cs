@@ -31,6 +31,11 @@ public class Catalogo_Documentos
     private string _Usuario = string.Empty;
 
     /// <summary>
+    /// Client under which a document is stored when a calling program names it (wsTalsaRia); blank: the licence's.
+    /// </summary>
+    public string IdentifCliente { get; set; }
+
+    /// <summary>
     /// Web constructor. It takes connection string, user and system code from the current
     /// membership session. With no logged-in user the user name is empty.
     /// </summary>
@@ -793,7 +798,7 @@ public class Catalogo_Documentos
             // The stored file name is the document id followed by the extension, for example
             // "1234.pdf" for id 1234 and ".pdf". The fetch methods rebuild it from the same two
             // parts.
-            string retorno = wsArquivo.ArquivoParaDisco(documento, valor + Extensao, id_catalogo, false, DadosLicenca.IdentifCliente);
+            string retorno = wsArquivo.ArquivoParaDisco(documento, valor + Extensao, id_catalogo, false, String.IsNullOrWhiteSpace(IdentifCliente) ? DadosLicenca.IdentifCliente : IdentifCliente);
 
             if (retorno == "OK")
             {

@@ -77,7 +77,7 @@ namespace TalsaRia.Tests
                 XElement envio = servico.ChamadasDe("Inserir_Documento_Catalogo").Single();
                 Assert.Equal("P123.pdf", ServicoFalso.Parametro(envio, "NomeArquivo"));
                 Assert.Equal("555", ServicoFalso.Parametro(envio, "id_catalogo"));
-                Assert.Equal("%PDF-1.4 P123.pdf", System.Text.Encoding.ASCII.GetString(documentos.Arquivos[servers.DocumentosServidor.Chave(null, "555", "701.pdf")]));
+                Assert.Equal("%PDF-1.4 P123.pdf", System.Text.Encoding.ASCII.GetString(documentos.Arquivos[servers.DocumentosServidor.Chave("cliente1", "555", "701.pdf")]));
                 Assert.Equal("555", ServicoFalso.Parametro(servico.ChamadasDe("AlterarCatalogo_Documentos").Single(), "id"));
 
                 // The catalogued file left the folder; the other one stays for another pass.

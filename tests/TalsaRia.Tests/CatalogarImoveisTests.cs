@@ -68,7 +68,7 @@ namespace TalsaRia.Tests
                 Assert.Equal("90", ServicoFalso.Parametro(alteracao, "sistema"));
                 Assert.Equal("3", ServicoFalso.Parametro(alteracao, "tipo_arquivo"));
 
-                Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(documentos.Arquivos[servers.DocumentosServidor.Chave(null, "54321", "601.PDF")], 0, 4));
+                Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(documentos.Arquivos[servers.DocumentosServidor.Chave("cliente1", "54321", "601.PDF")], 0, 4));
 
                 // What was read from the boleto goes with the entry, and the typed landlord becomes the document's company.
                 Dictionary<string, string> info = servico.ChamadasDe("Catalogo_Informacoes_Inserir")

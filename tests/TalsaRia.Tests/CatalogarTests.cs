@@ -140,7 +140,7 @@ namespace TalsaRia.Tests
                 Assert.Equal(".PDF", ServicoFalso.Parametro(envio, "Extensao"));
                 Assert.StartsWith("%PDF", Encoding.ASCII.GetString(Convert.FromBase64String(ServicoFalso.Parametro(envio, "documento"))));
                 Assert.Equal("7", ServicoFalso.Parametro(servico.ChamadasDe("AlterarCatalogo_Documentos").Single(), "tipo_arquivo"));
-                Assert.Equal("%PDF", Encoding.ASCII.GetString(servico.Documentos.Arquivos[servers.DocumentosServidor.Chave(null, "12345", "1.PDF")], 0, 4));
+                Assert.Equal("%PDF", Encoding.ASCII.GetString(servico.Documentos.Arquivos[servers.DocumentosServidor.Chave("cliente1", "12345", "1.PDF")], 0, 4));
 
                 Dictionary<string, string> info = servico.ChamadasDe("Catalogo_Informacoes_Inserir")
                     .ToDictionary(c => ServicoFalso.Parametro(c, "chave"), c => ServicoFalso.Parametro(c, "valor"));

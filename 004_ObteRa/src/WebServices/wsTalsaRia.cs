@@ -627,7 +627,9 @@ public partial class wsTalsaRia : System.Web.Services.WebService
     [WebMethod, SoapHeader("AutenticaWsValue")]
     public void Inserir_Documento_Catalogo(string usuario, int sistema, decimal id_catalogo, string NomeArquivo, byte[] documento, string Extensao, int Sequencia, decimal? id_docto, bool regravar, string nomeOriginal, string identifCliente)
     {
-        Catalogo(usuario, sistema).Inserir_Documento_Catalogo(id_catalogo, NomeArquivo, documento, Extensao, Sequencia, id_docto, regravar, nomeOriginal);
+        Catalogo_Documentos catalogo = Catalogo(usuario, sistema);
+        catalogo.IdentifCliente = identifCliente;
+        catalogo.Inserir_Documento_Catalogo(id_catalogo, NomeArquivo, documento, Extensao, Sequencia, id_docto, regravar, nomeOriginal);
     }
 
     [WebMethod, SoapHeader("AutenticaWsValue")]
