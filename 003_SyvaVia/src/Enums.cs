@@ -87,11 +87,13 @@ public enum TelmerixSystems
     Imoveldesk = 95
 }
 
+/// <summary>Sistemas do usuário: cada um com o papel de cadastro que GoPageBase.RecuperarSistemaMasterRole lhe dá
+/// (81 Cadastro_Gosati, 88 Cadastro_Contabil; Contabil e Gerencial são o mesmo sistema).</summary>
 public enum SistemaEnum
 {
     Config = 0,
-    Gosati = 55,
-    Contabil = 81,
+    Gosati = 81,
+    Contabil = 88,
     Folha = 82,
     Condominio = 85,
     Gerencial = 88,

@@ -8,8 +8,8 @@ namespace TalsaRia
 {
     /// <summary>
     /// Entry of the program: takes the address of the web application, the user, the password and the
-    /// client identifier, sets SyraNor.Parametros and the statics of MDIPrincipal, asks the authentication
-    /// service for the user's systems and opens the main window.
+    /// client identifier, sets SyraNor.Parametros and the statics of MDIPrincipal, has the password checked,
+    /// asks the authentication service for the user's systems and opens the main window.
     /// </summary>
     public partial class frmLogin : RadForm
     {
@@ -90,7 +90,12 @@ namespace TalsaRia
                 MDIPrincipal._Autentica = new SyraNor.wsTelmerixAutentica.wsTelmerixAutentica();
                 MDIPrincipal._Autentica.Url = MDIPrincipal._WebService;
 
-                string[] sistemas = new Usuario().Retorna_Sistemas();
+                // The services check the password of the header that each call of wsTalsaRia carries: a wrong one is
+                // refused here, by the look-up of the user's menu items, before the main window opens.
+                Usuario oUsuario = new Usuario();
+                oUsuario.Itens(0, SyraNor.Parametros.Usuario);
+
+                string[] sistemas = oUsuario.Retorna_Sistemas();
                 if (sistemas == null || sistemas.Length == 0)
                 {
                     RadMessageBox.Show("O usuário não tem acesso a nenhum sistema.", "Atenção", MessageBoxButtons.OK, RadMessageIcon.Exclamation);

@@ -38,14 +38,43 @@ namespace WebServices.Tests
                     principal.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Name == nome).Enabled));
                 Assert.True(habilitado("mnuCondominio"));
                 Assert.True(habilitado("mnuImoveis"));
+                Assert.True(habilitado("mnuGerencial"));
+                // Each system once, by the role that GoPageBase gives it (88 Gerencial: Cadastro_Contabil; 81: Cadastro_Gosati).
+                Assert.Equal(new[] { "81", "82", "85", "88", "89", "90" }, MDIPrincipal._Autentica.Retorna_Sistemas_Usr("/", "operador", "cliente1").OrderBy(x => x));
 
                 string log = ws.Comandos();
                 Assert.Contains("aspnet_UsersInRoles_IsUserInRole", log);
                 Assert.Contains("@UserName=operador", log);
                 Assert.Contains("@RoleName=Cadastro_Condo", log);
+                Assert.Contains("@RoleName=Cadastro_Contabil", log);
 
                 TelaUi.Em(principal, () => principal.Close());
                 Assert.True(programa.Join(TimeSpan.FromSeconds(20)));
+            }
+        }
+
+        /// <summary>
+        /// Each call of wsTalsaRia / wsReports carries the AutenticaWs header (user, password encrypted with the CryptorEngine):
+        /// the services check it against the membership provider and refuse a wrong password or a missing header with a SOAP fault.
+        /// </summary>
+        [Fact]
+        public void Chamada_com_senha_errada_ou_sem_cabecalho_e_recusada()
+        {
+            using (Servicos ws = new Servicos())
+            {
+                ws.Conectar();
+                SyraNor.Parametros.Senha = "errada";
+                Exception erro = Assert.ThrowsAny<Exception>(() => new SyraNor.Reports().Reports_Sel(null, 85, "frmPImpressaoCheque", string.Empty, false));
+                Assert.Equal("Usuário ou senha inválido", erro.Message);
+                Assert.DoesNotContain("GLBSP_REPORTS_LISTA", ws.Comandos());
+                Assert.Contains("EXEC aspnet_Membership_GetPasswordWithFormat | @ApplicationName=/ | @UserName=operador", ws.Comandos());
+
+                using (var semCabecalho = new SyraNor.wsTalsaRia.wsTalsaRia { Url = ws.Url + "wsTalsaRia.asmx" })
+                    Assert.Equal("Usuário ou senha inválido", Assert.Throws<System.Web.Services.Protocols.SoapException>(() => semCabecalho.ListarMunicipiosIntegracaoNotasFiscais("cliente1")).Message);
+
+                SyraNor.Parametros.Senha = "segredo";
+                new SyraNor.Reports().Reports_Sel(null, 85, "frmPImpressaoCheque", string.Empty, false);
+                Assert.Contains("EXEC GLBSP_REPORTS_LISTA", ws.Comandos());
             }
         }
     }

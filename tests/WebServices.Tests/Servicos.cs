@@ -32,6 +32,14 @@ namespace WebServices.Tests
             // The role provider's tables (ASP.NET schema): schema version accepted, the user in no role.
             Resposta("aspnet_CheckSchemaVersion", Tabela("Retorno", new[] { "ReturnVal" }, new[] { typeof(int) }, new object[] { 0 }));
             Resposta("aspnet_UsersInRoles_IsUserInRole", Tabela("Retorno", new[] { "ReturnVal" }, new[] { typeof(int) }, new object[] { 0 }));
+            // The membership provider's tables: every user is approved, with the password "segredo" (clear), as the services check it in each call's header.
+            DateTime data = new DateTime(2026, 1, 1);
+            Resposta("aspnet_Membership_GetUserByName", Tabela("Usuario", new[] { "Email", "PasswordQuestion", "Comment", "IsApproved", "CreateDate", "LastLoginDate", "LastActivityDate", "LastPasswordChangedDate", "UserId", "IsLockedOut", "LastLockoutDate" },
+                new[] { typeof(string), typeof(string), typeof(string), typeof(bool), typeof(DateTime), typeof(DateTime), typeof(DateTime), typeof(DateTime), typeof(Guid), typeof(bool), typeof(DateTime) },
+                new object[] { "operador@exemplo.com", null, null, true, data, data, data, data, Guid.NewGuid(), false, data }));
+            Resposta("aspnet_Membership_GetPasswordWithFormat", Tabela("Senha", new[] { "Password", "PasswordFormat", "PasswordSalt", "FailedPasswordAttemptCount", "FailedPasswordAnswerAttemptCount", "IsApproved", "LastLoginDate", "LastActivityDate" },
+                new[] { typeof(string), typeof(int), typeof(string), typeof(int), typeof(int), typeof(bool), typeof(DateTime), typeof(DateTime) },
+                new object[] { "segredo", 0, "", 0, 0, true, data, data }));
             if (preparaDados != null)
                 preparaDados(this);
             _servidor = AspNetServer.Start(Pasta, 0);

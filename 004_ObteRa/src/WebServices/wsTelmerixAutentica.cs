@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Web.Services;
 using SyvaVia;
 
@@ -26,7 +27,7 @@ public class wsTelmerixAutentica : System.Web.Services.WebService
     {
         Usuario oUsuario = new Usuario();
         List<string> sistemas = new List<string>();
-        foreach (int sistema in System.Enum.GetValues(typeof(SistemaEnum)))
+        foreach (int sistema in System.Enum.GetValues(typeof(SistemaEnum)).Cast<int>().Distinct())
         {
             if (oUsuario.Verifica_Usuario_Sistema(usuario, sistema))
                 sistemas.Add(sistema.ToString());
