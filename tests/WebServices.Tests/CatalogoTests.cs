@@ -14,7 +14,7 @@ namespace WebServices.Tests
                 SyraNor.wsTalsaRia.wsTalsaRia servico = new SyraNor.wsTalsaRia.wsTalsaRia
                 {
                     Url = ws.Url + "wsTalsaRia.asmx",
-                    AutenticaWsValue = new SyraNor.wsTalsaRia.AutenticaWs { Usuario = "operador", ApplicationName = "/" }
+                    AutenticaWsValue = new SyraNor.wsTalsaRia.AutenticaWs { Usuario = "operador", Senha = SolvaDex.CryptorEngine.Encrypt("segredo", true), ApplicationName = "/" }
                 };
 
                 decimal id = servico.Inserir_DocumentoCatalogo(3, null, "operador", 85, "cliente1");

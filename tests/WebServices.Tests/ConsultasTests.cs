@@ -56,7 +56,7 @@ namespace WebServices.Tests
             return new SyraNor.wsTalsaRia.wsTalsaRia
             {
                 Url = SyraNor.Parametros.Path_AdministracaoWeb + "wsTalsaRia.asmx",
-                AutenticaWsValue = new SyraNor.wsTalsaRia.AutenticaWs { Usuario = SyraNor.Parametros.Usuario, ApplicationName = SyraNor.Parametros.ApplicationName }
+                AutenticaWsValue = new SyraNor.wsTalsaRia.AutenticaWs { Usuario = SyraNor.Parametros.Usuario, Senha = SolvaDex.CryptorEngine.Encrypt(SyraNor.Parametros.Senha, true), ApplicationName = SyraNor.Parametros.ApplicationName }
             };
         }
     }

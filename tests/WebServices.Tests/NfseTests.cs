@@ -14,7 +14,7 @@ namespace WebServices.Tests
         private class GerarNfsePorServico : GerarNfse
         {
             public GerarNfsePorServico(AmbienteNfse a, string url)
-                : base(AmbienteNfse.Empresa, null, null, null, null, "operador", a.StringConexao, url, "", "", "/", "operador", "cliente1")
+                : base(AmbienteNfse.Empresa, null, null, null, null, "operador", a.StringConexao, url, SolvaDex.CryptorEngine.Encrypt("segredo", true), "", "/", "operador", "cliente1")
             {
                 _Certificado = a.Certificado;
             }

@@ -69,7 +69,7 @@ namespace WebServices.Tests
                 Assert.Equal(4, ds.Tables[1].Rows[0]["conta"]);
 
                 DataTable sps = new SyraNor.Reports().Reports_Sel(null, null, "ADM@FichasPagamentos", "SP", false);
-                SyraNor.wsTalsaRia.wsTalsaRia proxy = new SyraNor.wsTalsaRia.wsTalsaRia { Url = ws.Url + "wsTalsaRia.asmx", AutenticaWsValue = new SyraNor.wsTalsaRia.AutenticaWs { Usuario = "operador" } };
+                SyraNor.wsTalsaRia.wsTalsaRia proxy = new SyraNor.wsTalsaRia.wsTalsaRia { Url = ws.Url + "wsTalsaRia.asmx", AutenticaWsValue = new SyraNor.wsTalsaRia.AutenticaWs { Usuario = "operador", Senha = SolvaDex.CryptorEngine.Encrypt("segredo", true) } };
                 DataSet criado = proxy.CriarDataBase(sps, "cliente1", "operador");
                 Assert.Equal(2, criado.Tables.Count);
                 Assert.Equal("Elevadores Sul", criado.Tables[0].Rows[0]["favorecido"]);
