@@ -181,9 +181,13 @@ namespace Telerik.WinControls.UI
         public int Height { get { return row.Height; } set { row.Height = value; } }
         public object Tag { get { return row.Tag; } set { row.Tag = value; } }
 
+        /// <summary>As Telerik's, a row bound to a data item deletes the item (Mono's grid would only drop the row).</summary>
         public void Delete()
         {
-            if (row.DataGridView != null && row.Index >= 0) row.DataGridView.Rows.Remove(row);
+            DataGridView grid = row.DataGridView;
+            if (grid == null || row.Index < 0) return;
+            if (row.DataBoundItem != null) ((CurrencyManager)grid.BindingContext[grid.DataSource, grid.DataMember]).List.Remove(row.DataBoundItem);
+            else grid.Rows.Remove(row);
         }
     }
 
