@@ -12,7 +12,8 @@ namespace TalsaRia.Tests
 {
     /// <summary>
     /// T8: frmReports lists the report templates of a class through wsReports, imports one from a .mrt (its data
-    /// sources merged with the class's data set, its usr_ variables registered) and deletes it again.
+    /// sources merged with the class's data set, its usr_ variables registered), adds a variable to it in the variables
+    /// grid's new row and deletes it again.
     /// </summary>
     public class ReportsTests : IDisposable
     {
@@ -52,15 +53,16 @@ namespace TalsaRia.Tests
                 + "<ReportName>ListaCondominios</ReportName></StiSerializer>");
 
             // The class's templates as the database keeps them: the insert and the delete change them. wsReports reads
-            // the templates and the class's data procedures (chave "SP") with one procedure: its answer is written for
-            // each call, from what the call asks for.
+            // the templates (all, or the one of an id, with its source) and the class's data procedures (chave "SP") with
+            // one procedure: its answer is written for each call, from what the call asks for.
             DataTable modelos = ServicoFalso.Tabela("Reports", "id:i,titulo,padrao:b", new object[] { 1, "Lista padrão", true });
+            modelos.Columns.Add("valor", typeof(byte[]));
             servico.Responde("Reports_Sel", c =>
             {
                 lock (modelos)
                     servico.Resposta("GLBSP_REPORTS_LISTA", ServicoFalso.Parametro(c, "chave") == "SP"
                         ? ServicoFalso.Tabela("Reports", "id:i,classe,chave,titulo", new object[] { 2, Classe, "SP", "GLBSP_CONDOMINIOS_LISTA" })
-                        : modelos.Copy());
+                        : new DataView(modelos, ServicoFalso.Parametro(c, "id") == "" ? "" : "id = " + ServicoFalso.Parametro(c, "id"), "", DataViewRowState.CurrentRows).ToTable());
                 return null;
             });
             servico.Responde("Reports_Operacao", c =>
@@ -68,7 +70,7 @@ namespace TalsaRia.Tests
                 lock (modelos)
                 {
                     if (ServicoFalso.Parametro(c, "tp") == ((int)'I').ToString())
-                        modelos.Rows.Add(42, ServicoFalso.Parametro(c, "titulo"), false);
+                        modelos.Rows.Add(42, ServicoFalso.Parametro(c, "titulo"), false, Convert.FromBase64String(ServicoFalso.Parametro(c, "Valor")));
                     else
                         modelos.Select("id = " + ServicoFalso.Parametro(c, "id")).Single().Delete();
                     modelos.AcceptChanges();
@@ -76,9 +78,10 @@ namespace TalsaRia.Tests
                 servico.Resposta("GLBSP_REPORTS_OPERACAO", ServicoFalso.Tabela("Retorno", "p_ID_GERADO:i", new object[] { 42 }));
                 return null;
             });
-            // The user may use the screen's functions; the template has no variables stored yet.
+            // The user may use the screen's functions; a template lists one stored variable.
             servico.Resposta("FOLSP_FuncaoPermitada_Bool", ServicoFalso.Tabela("Funcao", "permite:i", new object[] { 1 }));
-            servico.Resposta("GLBSP_REPORTS_VARIAVEIS_LISTA", ServicoFalso.Tabela("Variaveis", "id:i,nome,Valor_Padrao,Descricao,Tipo,Obrigatorio:b"));
+            servico.Resposta("GLBSP_REPORTS_VARIAVEIS_LISTA", ServicoFalso.Tabela("Variaveis", "id:i,nome,Valor_Padrao,Descricao,Tipo,Obrigatorio:b",
+                new object[] { 3, "usr_data", "", "Data", "System.DateTime", false }));
             servico.Resposta("GLBSP_REPORTS_VARIAVEIS_OPERACAO", ServicoFalso.Tabela("Retorno", "p_ID_GERADO:i", new object[] { 7 }));
             // The class's data procedure, whose columns the imported template receives.
             servico.Resposta("GLBSP_CONDOMINIOS_LISTA", ServicoFalso.Tabela("Condominios", "codigo:i,nome", new object[] { 10, "Edifício Aurora" }));
@@ -114,10 +117,32 @@ namespace TalsaRia.Tests
                     DataGridView g = (DataGridView)tela.Controls.Find("dgvRelatorios", true).Single();
                     g.CurrentCell = g.Rows[1].Cells["titulo"];
                 });
+
+                // In the variables grid's new row the user types a name and a description, ticks "required", leaves the
+                // row for the stored variable and saves.
+                DataGridView variaveis = (DataGridView)TelaUi.Controle(tela, "rgVariaveis");
+                TelaUi.Espera(() => TelaUi.Le(tela, () => variaveis.AllowUserToAddRows && variaveis.NewRowIndex == 1) ? tela : null);
+                TelaUi.Em(tela, () =>
+                {
+                    int linha = variaveis.NewRowIndex;
+                    foreach (string[] celula in new[] { new[] { "nome", "usr_sindico" }, new[] { "descricao", "Nome do síndico" } })
+                    {
+                        variaveis.CurrentCell = variaveis.Rows[linha].Cells[celula[0]];
+                        variaveis.BeginEdit(true);
+                        variaveis.EditingControl.Text = celula[1];
+                        variaveis.NotifyCurrentCellDirty(true);
+                        variaveis.EndEdit();
+                    }
+                    variaveis.CurrentCell = variaveis.Rows[linha].Cells["Obrigatorio"];
+                    variaveis.CurrentCell.Value = true;
+                    variaveis.CurrentCell = variaveis.Rows[0].Cells["nome"];
+                });
+                TelaUi.Clica(tela, "btnGravar");
+                TelaUi.Espera(() => { lock (respostas.Textos) return respostas.Textos.FirstOrDefault(t => t == "Variáveis gravadas com sucesso."); });
                 TelaUi.Clica(tela, "btnExcluir");
                 TelaUi.Espera(() => Titulos(tela).Length == 1 ? tela : null);
                 Assert.Equal(new[] { "Lista padrão" }, Titulos(tela));
-                Assert.Equal(new[] { "Deseja realmente excluir o modelo selecionado ?" }, respostas.Textos);
+                Assert.Equal(new[] { "Variáveis gravadas com sucesso.", "Deseja realmente excluir o modelo selecionado ?" }, respostas.Textos);
                 lock (erros) Assert.True(erros.Count == 0, string.Join("\n", erros));
                 TelaUi.Fecha(tela);
                 TelaUi.Espera(() => tela.IsDisposed ? tela : null);
@@ -137,20 +162,24 @@ namespace TalsaRia.Tests
             Assert.Equal(new[] { "codigo,System.Int32", "nome,System.String" },
                 modelo.Element("Dictionary").Element("DataSources").Element("Condominios").Element("Columns").Elements("value").Select(v => v.Value));
 
-            XElement variavel = servico.ChamadasDe("Reports_Variaveis_Operacao").Single();
-            Assert.Equal("42", ServicoFalso.Parametro(variavel, "idReport"));
-            Assert.Equal("usr_assinatura", ServicoFalso.Parametro(variavel, "nome"));
+            // The imported variable, then the one added in the grid (the stored one, unchanged, is not sent).
+            XElement[] variaveisGravadas = servico.ChamadasDe("Reports_Variaveis_Operacao");
+            Assert.Equal(new[] { "usr_assinatura", "usr_sindico" }, variaveisGravadas.Select(v => ServicoFalso.Parametro(v, "nome")));
+            Assert.All(variaveisGravadas, v => Assert.Equal("42", ServicoFalso.Parametro(v, "idReport")));
+            Assert.Equal(((int)'I').ToString(), ServicoFalso.Parametro(variaveisGravadas[1], "tp"));
+            Assert.Equal("Nome do síndico", ServicoFalso.Parametro(variaveisGravadas[1], "descricao"));
 
             XElement exclusao = operacoes[1];
             Assert.Equal(((int)'D').ToString(), ServicoFalso.Parametro(exclusao, "tp"));
             Assert.Equal("42", ServicoFalso.Parametro(exclusao, "id"));
             Assert.Contains("EXEC GLBSP_REPORTS_OPERACAO | @p_TP=D | @p_ID=42", servico.Comandos());
 
-            // Audit: the variable, the import and the deletion, under the class's name.
+            // Audit: the variable, the import, the added variable and the deletion, under the class's name.
             XElement[] logs = servico.ChamadasDe("GravarLog");
-            Assert.Equal(new[] { Classe, Classe, Classe }, logs.Select(l => ServicoFalso.Parametro(l, "Funcao")));
+            Assert.Equal(new[] { Classe, Classe, Classe, Classe }, logs.Select(l => ServicoFalso.Parametro(l, "Funcao")));
             Assert.Contains("Condomínios com assinatura", ServicoFalso.Parametro(logs[1], "Valor_anterior"));
-            Assert.Contains("Condomínios com assinatura", ServicoFalso.Parametro(logs[2], "Valor_anterior"));
+            Assert.Contains("usr_sindico", ServicoFalso.Parametro(logs[2], "Valor_anterior"));
+            Assert.Contains("Condomínios com assinatura", ServicoFalso.Parametro(logs[3], "Valor_anterior"));
         }
     }
 }
