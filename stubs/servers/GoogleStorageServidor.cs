@@ -48,10 +48,7 @@ namespace servers
         {
             foreach (string b in buckets)
                 Buckets[b] = new SortedDictionary<string, Objeto>(StringComparer.Ordinal);
-            TcpListener livre = new TcpListener(IPAddress.Loopback, 0);
-            livre.Start();
-            int porta = ((IPEndPoint)livre.LocalEndpoint).Port;
-            livre.Stop();
+            int porta = ServidorHttp.PortaLivre();
             Url = "http://127.0.0.1:" + porta + "/";
             _listener.Prefixes.Add(Url);
             _listener.Start();

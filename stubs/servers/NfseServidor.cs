@@ -59,10 +59,7 @@ namespace servers
 
         public NfseServidor()
         {
-            TcpListener livre = new TcpListener(IPAddress.Loopback, 0);
-            livre.Start();
-            int porta = ((IPEndPoint)livre.LocalEndpoint).Port;
-            livre.Stop();
+            int porta = ServidorHttp.PortaLivre();
 
             Url = "http://127.0.0.1:" + porta + "/";
             _listener.Prefixes.Add(Url);

@@ -24,8 +24,8 @@ internal static class Program
             case "documentos": { var s = new servers.DocumentosServidor(); servidor = s; endereco = s.Url + "WsControleDocumentos.asmx"; break; }
             case "google": { var s = new servers.GoogleStorageServidor(args.Skip(1).ToArray()); servidor = s; endereco = s.Url + "storage/v1/"; break; }
             case "smtp": { var s = new servers.SmtpServidor(); servidor = s; endereco = "127.0.0.1:" + s.Porta; break; }
-            case "bradesco": { var s = new BradescoCobrancaServer(PortaLivre()).Start(); servidor = s; endereco = s.Url; break; }
-            case "santander": { var s = new SantanderCobrancaServer(PortaLivre()).Start(); servidor = s; endereco = s.UrlTicket + Environment.NewLine + s.UrlRegistro; break; }
+            case "bradesco": { var s = new BradescoCobrancaServer(servers.ServidorHttp.PortaLivre()).Start(); servidor = s; endereco = s.Url; break; }
+            case "santander": { var s = new SantanderCobrancaServer(servers.ServidorHttp.PortaLivre()).Start(); servidor = s; endereco = s.UrlTicket + Environment.NewLine + s.UrlRegistro; break; }
             default:
                 Console.Error.WriteLine("usage: servers.exe licenca|atualizacao|saas|monitoramento|backend|middleware|cep|regimento|documentos|smtp|google [bucket...]|bradesco|santander");
                 return 2;
@@ -37,14 +37,5 @@ internal static class Program
             Console.In.ReadLine();
         }
         return 0;
-    }
-
-    private static int PortaLivre()
-    {
-        var livre = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        livre.Start();
-        int porta = ((System.Net.IPEndPoint)livre.LocalEndpoint).Port;
-        livre.Stop();
-        return porta;
     }
 }

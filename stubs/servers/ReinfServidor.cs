@@ -57,10 +57,7 @@ namespace servers
         public ReinfServidor(string pastaArquivos)
         {
             PastaArquivos = pastaArquivos;
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int porta = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int porta = ServidorHttp.PortaLivre();
             Url = "http://127.0.0.1:" + porta + "/";
             _listener.Prefixes.Add(Url);
             _listener.Start();

@@ -51,14 +51,21 @@ namespace servers
 
         protected ServidorHttp()
         {
-            TcpListener livre = new TcpListener(IPAddress.Loopback, 0);
-            livre.Start();
-            int porta = ((IPEndPoint)livre.LocalEndpoint).Port;
-            livre.Stop();
+            int porta = PortaLivre();
             Url = "http://127.0.0.1:" + porta + "/";
             _listener.Prefixes.Add(Url);
             _listener.Start();
             new Thread(Atender) { IsBackground = true }.Start();
+        }
+
+        /// <summary>A port of 127.0.0.1 that is free now.</summary>
+        public static int PortaLivre()
+        {
+            TcpListener livre = new TcpListener(IPAddress.Loopback, 0);
+            livre.Start();
+            int porta = ((IPEndPoint)livre.LocalEndpoint).Port;
+            livre.Stop();
+            return porta;
         }
 
         protected abstract Resposta Tratar(Requisicao requisicao);
