@@ -137,9 +137,9 @@ namespace Stimulsoft.Report
             return v != null ? Convert.ToString(v.ValueObject) : "{" + expressao + "}";
         }
 
+        /// <summary>Nothing to release: the registered data stays, so a report handed on still renders it when exported later.</summary>
         public void Dispose()
         {
-            registeredData = null;
         }
     }
 }

@@ -36,16 +36,28 @@ namespace ObteRa.Tests
                 amb.Resposta("CNDSP_LOTES_BAIXA_OPERACAO", Ambiente.Tabela("t", new[] { "p_LOTE" }, new object[] { "12" }));
                 amb.Resposta("cndrecib", Ambiente.Tabela("t", new[] { "nro_bancario", "tipo_ficha" }, new object[] { "000123", "1" }));
                 amb.Resposta("GSG_ARQUIVOS_RETORNO_OPERACAO", Ambiente.Tabela("t", new[] { "P_id_Out" }, new object[] { "31" }));
+                amb.Resposta("CNDSP_OCORRENCIAS_BAIXA", Ambiente.Tabela("t0", new[] { "x" }), Ambiente.Tabela("t1", new[] { "x" }),
+                    Ambiente.Tabela("t2", new[] { "lote" }, new object[] { "12" }),
+                    Ambiente.Tabela("t3", new[] { "lote", "recibo", "valor", "ocorrencia" }, new object[] { "12", "4521", "150,75", "Baixado" }),
+                    Ambiente.Tabela("t4", new[] { "x" }), Ambiente.Tabela("t5", new[] { "x" }), Ambiente.Tabela("t6", new[] { "x" }));
 
                 var descritor = new LeituraDebitoAutomatico(new DateTime(2026, 12, 18), new DateTime(2026, 12, 19), 33, 150, retorno, "DEB1812.RET", "maria", 42, 7);
-                var arquivos = new LeituraDebitoAutomaticoProcess(descritor, amb.StringConexao, 85, "maria").Imprimir();
+                var processo = new LeituraDebitoAutomaticoProcess(descritor, amb.StringConexao, 85, "maria");
+                var arquivos = processo.Imprimir();
+                // O processo do relatório de ocorrências já não é alcançável: seu finalizador roda antes da exportação.
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                descritor.DiretorioGerado = System.IO.Path.GetFullPath(amb.Pasta);
+                processo.GerarPdf();
 
                 string[] cmds = amb.Comandos();
                 Assert.Contains(cmds, c => c.StartsWith("EXEC CNDSP_LOTES_BAIXA_OPERACAO | @p_TP=I | @p_LOTE=NULL | @p_DATA=2026-12-19 00:00:00 | @p_CONTA_BANCARIA=7") && c.Contains("@p_QTDE_RECIBOS=1"));
                 Assert.Contains(cmds, c => c.StartsWith("SQL set dateformat dmy insert into sgrecbxa") && c.EndsWith("Select 12, 1, 4521, '18/12/2026 00:00:00', '150.75', '000123', 1, 0"));
                 Assert.Contains("EXEC CNDSP_BAIXA_RECIBOS_PROCESSA | @p_LOTES=12 | @p_CONCILIACAO=False | @p_PJBANK=False | @p_USUARIO=maria", cmds);
                 Assert.Contains(cmds, c => c.StartsWith("EXEC GSG_ARQUIVOS_RETORNO_OPERACAO | @P_tipo_arq=3 | @p_arquivo=DEB1812.RET | @p_banco=33"));
-                Assert.NotEmpty(arquivos);
+                Assert.Equal(2, arquivos.Count);
+                string ocorrencias = System.IO.Directory.GetFiles(descritor.DiretorioGerado, "RelOcorrenciasBaixa_*.pdf").Single();
+                Assert.Contains("Lote 12 recibo 4521 Baixado 150,75", System.IO.File.ReadAllText(ocorrencias, System.Text.Encoding.GetEncoding("ISO-8859-1")));
             }
         }
     }
