@@ -1,5 +1,6 @@
 // Replacement for Telerik's RadGridView control (see RadGridView.cs): when it raises SelectionChanged
-// (not on first draw nor when disposed; once after a new binding; once when the current cell moves to another row).
+// (not on first draw nor when disposed; once after a new binding; once when the current cell moves to another row),
+// and RowValidating for the current row before the current cell moves to another row.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -52,6 +53,12 @@ namespace Telerik.WinControls.UI
         /// </summary>
         protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
         {
+            // Moving to another row validates the current one first (RadGridView.cs); cancelled, nothing moves.
+            if (rowIndex >= 0 && CurrentCellAddress.Y >= 0 && rowIndex != CurrentCellAddress.Y && !ValidaLinhaAtual())
+            {
+                movimentoRecusado = true;
+                return false;
+            }
             if (selecaoSuspensa > 0 || rowIndex < 0 || rowIndex == CurrentCellAddress.Y)
                 return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
             bool movida = false;
@@ -74,10 +81,35 @@ namespace Telerik.WinControls.UI
             base.OnSelectionChanged(e);
         }
 
-        /// <summary>A click selects its row (and each of its cells, each raising SelectionChanged in Mono's grid) in one go.</summary>
+        /// <summary>Set when RowValidating kept the current row during a click.</summary>
+        private bool movimentoRecusado;
+
+        /// <summary>
+        /// A click selects its row (and each of its cells, each raising SelectionChanged in Mono's grid) in one go.
+        /// Mono's grid selects the clicked row even when the current row stays (RowValidating cancelled); Telerik's
+        /// keeps the current row selected then.
+        /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            SemAvisoDeSelecao(() => base.OnMouseDown(e), Selecao());
+            movimentoRecusado = false;
+            HitTestInfo alvo = HitTest(e.X, e.Y);
+            System.Drawing.Rectangle antes = AreaDaCelula(alvo);
+            SemAvisoDeSelecao(() =>
+            {
+                base.OnMouseDown(e);
+                if (movimentoRecusado && base.CurrentRow != null)
+                {
+                    ClearSelection();
+                    base.CurrentRow.Selected = true;
+                }
+            }, Selecao());
+            System.Drawing.Rectangle depois = AreaDaCelula(alvo);
+            deslocamentoDoClique = antes.IsEmpty || depois.IsEmpty ? System.Drawing.Size.Empty : new System.Drawing.Size(depois.X - antes.X, depois.Y - antes.Y);
+        }
+
+        private System.Drawing.Rectangle AreaDaCelula(HitTestInfo h)
+        {
+            return h.Type == DataGridViewHitTestType.Cell ? GetCellDisplayRectangle(h.ColumnIndex, h.RowIndex, false) : System.Drawing.Rectangle.Empty;
         }
 
         /// <summary>

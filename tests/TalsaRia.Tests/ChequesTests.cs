@@ -26,7 +26,10 @@ namespace TalsaRia.Tests
 
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray()) TelaUi.Fecha(f);
+            // A screen left open by a failed step asks before it closes: it is answered, so that the failure is reported.
+            MDIPrincipal principal = Application.OpenForms.OfType<MDIPrincipal>().FirstOrDefault();
+            using (principal != null ? new TelaUi.Respostas(principal, t => DialogResult.Yes) : null)
+                foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray()) TelaUi.Fecha(f);
             string arq = Path.Combine(config.Pasta, porta + ".txt");
             if (File.Exists(arq)) File.Delete(arq);
             if (anterior.Length == 0) File.Delete(Path.Combine(config.Pasta, "ConfigImpressora.txt"));
@@ -127,25 +130,28 @@ namespace TalsaRia.Tests
             CadaChequeImpresso(Emite<TalsaRia.Imoveis.Pagar.Pagamentos.frmPEmissaoChequesImv, TalsaRia.Imoveis.Pagar.Pagamentos.frmPImpressaoChequeImv>("90", "mnuEmissaoChequesImv", "ProcessaEmissaoChequeIMV", "IMV"));
         }
 
-        /// <summary>T5: a single cheque of the condominium module, for the payables marked on frmImpressaoChequeAvulso.</summary>
-        [Fact]
-        public void Cheque_avulso_de_dois_lancamentos_do_mesmo_favorecido()
+        /// <summary>
+        /// On the module's single-cheque screen (opened from the main menu), Lançamentos opens the list of entries; after
+        /// Filtrar the two entries of one payee are ticked one by one in the grid (a click on each check box) and Imprimir
+        /// prints one cheque for their sum. Returns what the cheque printer received.
+        /// </summary>
+        private string ChequeAvulso<TEmissao, TAvulso>(string sistema, string menu, string sufixo) where TEmissao : Form where TAvulso : Form
         {
             servico.Responde("ListaParametrosValor", new object[0]);
-            servico.Responde("IniciaImpressaoChequeAvulso", ServicoFalso.Tabela("Cheque", "id:i,banco:i,cidade", new object[] { 700, 1, "SAO PAULO" }));
-            servico.Responde("ChequeAvulso_Lista", ServicoFalso.Tabela("Lista", "incluir:b,nrolancto:i,valor:d,favorecido",
+            servico.Responde("IniciaImpressaoChequeAvulso" + sufixo, ServicoFalso.Tabela("Cheque", "id:i,banco:i,cidade", new object[] { 700, 1, "SAO PAULO" }));
+            servico.Responde("ChequeAvulso_Lista" + sufixo, ServicoFalso.Tabela("Lista", "incluir:b,nrolancto:i,valor:d,favorecido",
                 new object[] { false, 11, 100m, "CARLA SERVICOS" }, new object[] { false, 12, 23.45m, "CARLA SERVICOS" }));
             servico.Aceita("Atualiza_Cheque_Aux");
             servico.Aceita("Atualiza_Lanctos_Cheque_Aux");
-            servico.Responde("ValidaImpressaoCheque", true);
+            servico.Responde("ValidaImpressaoCheque" + sufixo, true);
             servico.Responde("Cheque_Avulso_Verifica_Saldo", "");
-            servico.Responde("Confirma_Emissao_Cheque", 950);
-            servico.Aceita("GravarLogChq");
-            servico.Aceita("LiberaContaBancaria_Cheque");
+            servico.Responde("Confirma_Emissao_Cheque" + sufixo, 950);
+            servico.Aceita("GravarLogChq" + sufixo);
+            servico.Aceita("LiberaContaBancaria_Cheque" + sufixo);
 
-            MDIPrincipal principal = TelaUi.Abre(() => new MDIPrincipal(new[] { "85" }));
-            TelaUi.Menu(principal, "mnuChequeAvulso");
-            frmEmissaoChequeAvulso emissao = TelaUi.Form<frmEmissaoChequeAvulso>();
+            MDIPrincipal principal = TelaUi.Abre(() => new MDIPrincipal(new[] { sistema }));
+            TelaUi.Menu(principal, menu);
+            TEmissao emissao = TelaUi.Form<TEmissao>();
             TelaUi.Espera(() => TelaUi.Le(emissao, () => emissao.Controls.Find("txtImpressora", true).Single().Text) != "" ? emissao : null);
             TelaUi.Em(emissao, () =>
             {
@@ -153,24 +159,35 @@ namespace TalsaRia.Tests
                 emissao.Controls.Find("txtSerie", true).Single().Text = "A";
                 emissao.Controls.Find("txtNumeroCheque", true).Single().Text = "200";
             });
-            using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => t.StartsWith("Processados cheques") ? DialogResult.No : t.EndsWith("?") ? DialogResult.Yes : DialogResult.OK))
+            using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => t.EndsWith("?") ? DialogResult.Yes : DialogResult.OK))
             {
                 TelaUi.Clica(emissao, "btnLancamentos");
-                frmImpressaoChequeAvulso avulso = TelaUi.Form<frmImpressaoChequeAvulso>();
+                TAvulso avulso = TelaUi.Form<TAvulso>();
                 TelaUi.Clica(avulso, "btnFiltrar");
-                TelaUi.Espera(() => servico.ChamadasDe("ChequeAvulso_Lista").Length == 1 ? avulso : null);
-                TelaUi.Clica(avulso, "btnMarcar");
-                TelaUi.Espera(() => TelaUi.Le(avulso, () => avulso.Controls.Find("txtFavorecido", true).Single().Text) == "CARLA SERVICOS" ? avulso : null);
-                TelaUi.Clica(avulso, "btnImprimir");
-                TelaUi.Espera(() => servico.ChamadasDe("LiberaContaBancaria_Cheque").Length == 1 ? avulso : null);
+                TelaUi.Espera(() => servico.ChamadasDe("ChequeAvulso_Lista" + sufixo).Length == 1 ? avulso : null);
+                DataGridView lista = (DataGridView)TelaUi.Controle(avulso, "rgvLista");
+                TelaUi.Espera(() => TelaUi.Le(lista, () => lista.Rows.Count) == 2 ? lista : null);
+                TelaUi.CliqueNaCelula(lista, 0, "incluir");
+                TelaUi.CliqueNaCelula(lista, 1, "incluir");
+                TelaUi.Clique(TelaUi.Controle(avulso, "btnImprimir"));
+                TelaUi.Espera(() => servico.ChamadasDe("LiberaContaBancaria_Cheque" + sufixo).Length == 1 ? avulso : null);
             }
-
+            Assert.Equal("123.45", ServicoFalso.Parametro(servico.ChamadasDe("Atualiza_Cheque_Aux").Single(), "valor"));
+            Assert.Equal(new[] { "11", "12" }, servico.ChamadasDe("Atualiza_Lanctos_Cheque_Aux").Select(c => ServicoFalso.Parametro(c, "nrolancto")).ToArray());
+            Assert.Equal("200", ServicoFalso.Parametro(servico.ChamadasDe("Confirma_Emissao_Cheque" + sufixo).Single(), "numero"));
             string impresso = File.ReadAllText(Path.Combine(config.Pasta, porta + ".txt"));
+            Assert.Equal(1, impresso.Split(new[] { "BANCO 001" }, StringSplitOptions.None).Length - 1);
             Assert.Contains("VALOR 123,45", impresso);
             Assert.Contains("FAVORECIDO CARLA SERVICOS", impresso);
+            return impresso;
+        }
+
+        /// <summary>T5: a single cheque of the condominium module, for the payables ticked on frmImpressaoChequeAvulso.</summary>
+        [Fact]
+        public void Cheque_avulso_de_dois_lancamentos_do_mesmo_favorecido()
+        {
+            string impresso = ChequeAvulso<frmEmissaoChequeAvulso, frmImpressaoChequeAvulso>("85", "mnuChequeAvulso", "");
             Assert.Contains("SAO PAULO, " + DateTime.Today.Day.ToString("00") + " DE ", impresso);
-            Assert.Equal(new[] { "11", "12" }, servico.ChamadasDe("Atualiza_Lanctos_Cheque_Aux").Select(c => ServicoFalso.Parametro(c, "nrolancto")).ToArray());
-            Assert.Equal("200", ServicoFalso.Parametro(servico.ChamadasDe("Confirma_Emissao_Cheque").Single(), "numero"));
         }
 
         [Fact]

@@ -47,6 +47,34 @@ namespace TalsaRia.Tests
             form.BeginInvoke(new Action(b.PerformClick));
         }
 
+        /// <summary>
+        /// A click of the mouse's left button at a point of a control (its middle if none), as the window system gives it:
+        /// the control takes the focus (the control left is validated), then mouse down, click, mouse up. Posted, not waited for.
+        /// </summary>
+        public static void Clique(Control c, Func<System.Drawing.Point> ponto = null)
+        {
+            c.BeginInvoke(new Action(() =>
+            {
+                System.Drawing.Point p = ponto != null ? ponto() : new System.Drawing.Point(c.Width / 2, c.Height / 2);
+                foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+                {
+                    object[] args = { Message.Create(c.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((p.Y << 16) | p.X)) };
+                    typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(c, args);
+                }
+            }));
+        }
+
+        /// <summary>A click on the middle of a cell of a grid.</summary>
+        public static void CliqueNaCelula(DataGridView grade, int linha, string coluna)
+        {
+            Clique(grade, () =>
+            {
+                DataGridViewColumn c = grade.Columns[coluna];
+                System.Drawing.Rectangle r = grade.GetCellDisplayRectangle(c.Index, linha, true);
+                return new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+            });
+        }
+
         /// <summary>Shows a screen on its own STA thread with its own message loop; returns it once shown.</summary>
         public static T Abre<T>(Func<T> cria) where T : Form
         {
