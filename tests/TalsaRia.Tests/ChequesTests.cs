@@ -190,6 +190,15 @@ namespace TalsaRia.Tests
             Assert.Contains("SAO PAULO, " + DateTime.Today.Day.ToString("00") + " DE ", impresso);
         }
 
+        /// <summary>The same in the Gerencial module: its list screen opens from Lançamentos and the Gerencial account is released.</summary>
+        [Fact]
+        public void Gerencial_cheque_avulso_de_dois_lancamentos()
+        {
+            ChequeAvulso<TalsaRia.Gerencial.Pagar.Pagamentos.frmEmissaoChequeAvulsoGER, TalsaRia.Gerencial.Pagar.Pagamentos.frmImpressaoChequeAvulsoGER>("88", "mnuChequeAvulsoGER", "_GER");
+            Assert.Contains("EXEC GERSP_LIBERA_CONTABANCARIA_CHEQUE | @p_ContaBancaria=4", servico.Comandos());
+            Assert.Empty(servico.ChamadasDe("LiberaContaBancaria_Cheque"));
+        }
+
         [Fact]
         public void Sem_conta_bancaria_nada_e_processado()
         {

@@ -188,7 +188,7 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
 		private void frmImpressaoChequeAvulso_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
 		{
 			// Closing the form any other way still runs FinalizaImpressao, so the bank account is
-			// always handed back through LiberaContaBancaria_Cheque.
+			// always handed back through LiberaContaBancaria_Cheque_GER.
 			if (!this.bLiberou)
 				FinalizaImpressao();
 		}
@@ -654,7 +654,7 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
 			{
 				if (this.oChq == null)
 					this.oChq = new SyraNor.Cheque(MDIPrincipal._Usuario, MDIPrincipal._Application, MDIPrincipal._WebService);
-				this.oChq.LiberaContaBancaria_Cheque(this._ContaBancaria);
+				this.oChq.LiberaContaBancaria_Cheque_GER(this._ContaBancaria);
 				this.bLiberou = true;
 				this.TerminouProc = true;
 				this.Close();
