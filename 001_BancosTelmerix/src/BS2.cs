@@ -337,14 +337,14 @@ namespace BancosTelmerix
 
                 while (vLinha != null)
                 {
-                    // In this scan the occurrence code is taken at offset 108 and the date at
-                    // offset 80, while LeituraRetornoCobranca400 uses 109 and 111. Both places
+                    // In this scan the occurrence code is taken at offset 109 and the date at
+                    // offset 111, as LeituraRetornoCobranca400 does. Both places
                     // read the same file.
-                    if (vLinha.Substring(108, 2) == "06")
+                    if (vLinha.Substring(109, 2) == "06")
                         return Convert.ToDateTime(
-                                                vLinha.Substring(80, 2) + "/" +
-                                                vLinha.Substring(82, 2) + "/" +
-                                                vLinha.Substring(84, 4)
+                                                vLinha.Substring(111, 2) + "/" +
+                                                vLinha.Substring(113, 2) + "/" +
+                                                vLinha.Substring(115, 4)
                                                 );
                     vLinha = sr.ReadLine();
                 }
@@ -683,7 +683,8 @@ namespace BancosTelmerix
                 */
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString().ToUpper())
                                                 .Trim()
-                                                .PadRight(30, ' '));
+                                                .PadRight(30, ' ')
+                                                .Substring(0, 30));
 
                 //Para o campo “047 A 077” será preenchido com o nome da empresa a ser cedida ou emissora 
                 //do boleto, sendo ela cedente no caso o nome da empresa cedente e emissora no caso o 
@@ -1067,15 +1068,15 @@ namespace BancosTelmerix
             
             //002 A 081 80 Frente de boleto 
             //Alfanumérico - Conteúdo: Mensagem do título a ser impressa a nível de instrução na frente do boleto, memo para o layout 400 posições
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(msg[0].ToUpper().PadRight(80, ' ')));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(msg[0].ToUpper()).PadRight(80, ' ').Substring(0, 80));
 
             //082 A 161 80 Frente de boleto 
             //Alfanumérico - Conteúdo: Mensagem do título a ser impressa a nível de instrução na frente do boleto, memo para o layout 400 posições
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(msg[1].ToUpper().PadRight(80, ' ')));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(msg[1].ToUpper()).PadRight(80, ' ').Substring(0, 80));
 
             //162 A 241 80 Frente de boleto 
             //Alfanumérico - Conteúdo: Mensagem do título a ser impressa a nível de instrução na frente do boleto, memo para o layout 400 posições
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(msg[2].ToUpper().PadRight(80, ' ')));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(msg[2].ToUpper()).PadRight(80, ' ').Substring(0, 80));
 
             //Email para o registro de negativação
 
