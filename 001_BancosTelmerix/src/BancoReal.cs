@@ -331,9 +331,9 @@ namespace BancosTelmerix
                                 _Arquivo.AppendFormat("{0}", "0".PadLeft(15, '0'));
                                 _Arquivo.AppendFormat("{0}", "0".PadLeft(15, '0'));
                                 _Arquivo.AppendFormat("{0}", "0".PadLeft(15, '0'));
-                                // Right-aligned with leading spaces and not truncated. A value
-                                // over 15 characters widens the record.
-                                _Arquivo.AppendFormat("{0}", dr3["uso_empresa"].ToString().Trim().PadLeft(15,' '));
+                                // Right-aligned with leading spaces and cut to 15 characters, so
+                                // the record keeps its width.
+                                _Arquivo.AppendFormat("{0}", dr3["uso_empresa"].ToString().Trim().PadLeft(15,' ').Substring(0, 15));
                                 _Arquivo.AppendFormat("{0}", "0");
                                 _Arquivo.AppendFormat("{0}", cBranco.PadLeft(14, ' '));                                                              
                                 _Arquivo.AppendLine();
@@ -529,7 +529,7 @@ namespace BancosTelmerix
                         else
                         {
                             //Quebra do convenio, agencia e conta empresa
-                            if (convenioAnt != agenciaEmp && contaEmpAnt != contaEmp)
+                            if (convenioAnt != agenciaEmp || contaEmpAnt != contaEmp)
                                 dtC.Rows.Add(new object[] { convenio, nome, empregador, agenciaEmp, contaEmp });
                                                        
                         }
