@@ -459,7 +459,7 @@ namespace BancosTelmerix
 
                 // Pega_Banco has already called InstanciaBancos. A non-zero code that no bank
                 // class handles still leaves oBancos null.
-                if (_Codigo_Banco == 0)
+                if (_Codigo_Banco == 0 || oBancos == null)
                 {
                     _ErroValidacaoRetorno = "Arquivo de retorno de cobrança não é válido ou não está implementado. Não foi possível obter o código do banco";
                     return false;
