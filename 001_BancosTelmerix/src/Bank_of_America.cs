@@ -3,6 +3,7 @@ using System.Data;
 using System.Text;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 namespace BancosTelmerix
 {
@@ -280,27 +281,25 @@ namespace BancosTelmerix
                         _oRemessaCobranca.Append(seuNum);
                         _oRemessaCobranca.Append(drRecibo["recibo"].ToString().PadLeft(10,'0'));
                         _oRemessaCobranca.Append(Convert.ToDateTime(drRecibo["vencimento"]).ToString("ddMMyy"));
-                        // The amount is written without a separator by removing the comma from its
-                        // text form. For example, 150,75 becomes 15075 and is padded to
-                        // 0000000015075. This depends on the current culture using a comma; under
-                        // a culture that uses a dot, the dot stays in the output.
-                        _oRemessaCobranca.Append(drRecibo["Vr_titulo"].ToString().Replace(",", "").PadLeft(13, '0'));
+                        // The amount is written with two implied decimals and no separator. For
+                        // example, 150,75 becomes 15075 and is padded to 0000000015075, whatever
+                        // the current culture.
+                        _oRemessaCobranca.Append(Convert.ToDecimal(drRecibo["Vr_titulo"]).ToString("0.00", CultureInfo.InvariantCulture).Replace(".", "").PadLeft(13, '0'));
                         _oRemessaCobranca.Append(" ".PadRight(8, ' '));
                         _oRemessaCobranca.Append("05");
                         _oRemessaCobranca.Append("N");
                         _oRemessaCobranca.Append(_data_gravacao.ToString("ddMMyy"));
                         _oRemessaCobranca.Append("00");
                         _oRemessaCobranca.Append("00");
-                        // Uses the same comma-stripping rule as the slip amount. A rate stored
-                        // with more decimal places also writes more digits.
-                        _oRemessaCobranca.Append(JuroUnico.ToString().Replace(",", "").PadLeft(13, '0'));
+                        // Uses the same two-implied-decimal rule as the slip amount.
+                        _oRemessaCobranca.Append(JuroUnico.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", "").PadLeft(13, '0'));
                         // When there is no discount date, both the discount date and the discount
                         // value are written as zeros. Vr_desconto is read only when a date is
                         // present.
                         if (!Convert.IsDBNull(drRecibo["data_desconto"]))
                         {
                             _oRemessaCobranca.Append(Convert.ToDateTime(drRecibo["data_desconto"]).ToString("ddMMyy"));
-                            _oRemessaCobranca.Append(drRecibo["Vr_desconto"].ToString().Replace(",", "").PadLeft(13, '0'));
+                            _oRemessaCobranca.Append(Convert.ToDecimal(drRecibo["Vr_desconto"]).ToString("0.00", CultureInfo.InvariantCulture).Replace(".", "").PadLeft(13, '0'));
                         }
                         else
                         {
