@@ -105,7 +105,7 @@ namespace BancosTelmerix
 
                                 //Segmento Q - OBRIGATORIO PARA TIPO DE MOVIMENTO "03" e "08"
 
-                                if (linha_lida.Substring(265, 8) != string.Empty)
+                                if (linha_lida.Substring(265, 8).Trim() != string.Empty)
                                 {
 
                                     // The date is stored as YYYYMMDD at offsets 265..272 and
@@ -119,7 +119,7 @@ namespace BancosTelmerix
                                 agencia_contam = linha_lida.Substring(98, 5);
                                 des_doc = linha_lida.Substring(104, 14).Replace("'", " ");
 
-                                if (linha_lida.Substring(204, 15) != string.Empty)
+                                if (linha_lida.Substring(204, 15).Trim() != string.Empty)
                                 {
                                     // The 15-digit amount holds 13 integer digits and 2 decimals,
                                     // for example "0000000012345" + "," + "67" gives 12345.67. The
@@ -163,7 +163,7 @@ namespace BancosTelmerix
 
                                 //Segmento Q - OBRIGATORIO PARA TIPO DE MOVIMENTO "02" , "05" e "01"
 
-                                if (linha_lida.Substring(265, 8) != string.Empty)
+                                if (linha_lida.Substring(265, 8).Trim() != string.Empty)
                                 {
                                     data_ocorrencia = Convert.ToDateTime((linha_lida.Substring(271, 2) + "/" + linha_lida.Substring(269, 2) + "/" + linha_lida.Substring(265, 4)));
                                 }
@@ -173,7 +173,7 @@ namespace BancosTelmerix
                                 agencia_contam = linha_lida.Substring(98, 5);
                                 des_doc = linha_lida.Substring(104, 14).Replace("'", " ");
 
-                                if (linha_lida.Substring(204, 14) != string.Empty)
+                                if (linha_lida.Substring(204, 14).Trim() != string.Empty)
                                 {
                                     vl_documento = Convert.ToDecimal(linha_lida.Substring(204, 13) + "," + linha_lida.Substring(217, 2));
                                 }
@@ -200,7 +200,7 @@ namespace BancosTelmerix
 
                                 //Segmento T Boleto Bradesco
 
-                                if (linha_lida.Substring(265, 8) != string.Empty)
+                                if (linha_lida.Substring(265, 8).Trim() != string.Empty)
                                 {
                                     data_ocorrencia = Convert.ToDateTime((linha_lida.Substring(271, 2) + "/" + linha_lida.Substring(269, 2) + "/" + linha_lida.Substring(265, 4)));
                                 }
@@ -208,13 +208,13 @@ namespace BancosTelmerix
                                 id_banco = linha_lida.Substring(95, 3);
                                 cnpj_cedente = linha_lida.Substring(251, 10);
 
-                                if (linha_lida.Substring(204, 14) != string.Empty)
+                                if (linha_lida.Substring(204, 14).Trim() != string.Empty)
                                 {
                                     vl_documento = Convert.ToDecimal(linha_lida.Substring(204, 13) + "," + linha_lida.Substring(217, 2));
                                 }
                                 const_nosso_numero_Banco = linha_lida.Substring(119, 16);
 
-                                if (linha_lida.Substring(165, 8) != string.Empty)
+                                if (linha_lida.Substring(165, 8).Trim() != string.Empty)
                                 {
                                     dt_venc_titulo = Convert.ToDateTime((linha_lida.Substring(171, 2) + "/" + linha_lida.Substring(169, 2) + "/" + linha_lida.Substring(165, 4)));
                                 }
@@ -229,7 +229,7 @@ namespace BancosTelmerix
                                     des_doc = linha_lida.Substring(104, 14).Replace("'", " ");
                                     // The debit code is joined into the key as an int, so "007"
                                     // adds "7".
-                                    cod_deb_auto = linha_lida.Substring(135, 3) != string.Empty ? Convert.ToInt32(linha_lida.Substring(135, 3)) : 0;
+                                    cod_deb_auto = linha_lida.Substring(135, 3).Trim() != string.Empty ? Convert.ToInt32(linha_lida.Substring(135, 3)) : 0;
                                     // A null occurrence date converts to DateTime.MinValue, so the
                                     // key then starts with "01010001".
                                     chave_concatenada = Convert.ToDateTime(data_ocorrencia).ToString("dd/MM/yyyy").Replace("/", "") + codigo_registro + cnpj_cedente + agencia_contam + cod_deb_auto + des_codigo_barras + vl_documento.ToString().Replace(",", "");
@@ -353,7 +353,7 @@ namespace BancosTelmerix
 
                                 //Segmento Q - OBRIGATORIO PARA TIPO DE MOVIMENTO "45" e "47"
 
-                                if (linha_lida.Substring(116, 8) != string.Empty)
+                                if (linha_lida.Substring(116, 8).Trim() != string.Empty)
                                 {
 
                                     // Same YYYYMMDD to DD/MM/YYYY rebuild, at offsets 116..123.
@@ -366,7 +366,7 @@ namespace BancosTelmerix
                                 id_banco = linha_lida.Substring(47, 3);
                                 cnpj_cedente = linha_lida.Substring(251, 10);
 
-                                if (linha_lida.Substring(96, 14) != string.Empty)
+                                if (linha_lida.Substring(96, 14).Trim() != string.Empty)
                                 {
                                     // Amount at 96..110 uses the same 13 integer and 2 decimal
                                     // split.
