@@ -38,12 +38,8 @@ namespace BancosTelmerix
                     // which reaches the caller as a plain Exception, so no partial result is
                     // returned.
                     codigo = ocorrencias.Substring(0, 2);
-                    // The chain has no final else, so a code not listed here leaves descricao
-                    // holding the previous code's text. That text is appended again, labelled with
-                    // the old code. If the very first code is unknown, descricao is still empty,
-                    // nothing visible is added, and the next description starts the result without
-                    // a leading "|". New codes have to be added as another branch to be shown
-                    // correctly.
+                    // A code not listed here is reported as the bare code, without a description.
+                    // New codes have to be added as another branch to show their description.
                     if (codigo == "AA") //rejeições da tabela, dos retornos aos bancos
                         descricao = "AA - Arquivo duplicado";
                     else if (codigo == "AB")
@@ -370,6 +366,8 @@ namespace BancosTelmerix
                         descricao = "ZK - Boleto já liquidado";
                     else if (codigo == "99")
                         descricao = "99 - Mais de 5 (cinco) motivos";
+                    else
+                        descricao = codigo;
 
                     // The first description is taken as is, and later ones are appended after a
                     // "|". The result therefore never starts or ends with the separator while
