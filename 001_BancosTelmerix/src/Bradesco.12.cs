@@ -68,14 +68,17 @@ namespace BancosTelmerix
 
 					// Limpa campos.
 					grava = false;
-					// Only these four fields are reset for each line. All other fields keep the
-					// value from the previous detail record until a later record overwrites them.
-					// A row can therefore carry values such as data_venc or valor_cobrado from an
-					// earlier record of another layout.
+					// Every detail field is reset for each line, so a row carries only the values
+					// set by its own record.
 					lancto = 0;
 					data_debito_cc = null;
 					valor_debitado = 0;
 					numerotci = 0;
+					num_docto_sacado = ocorr_pagador = recusado_coment = n_documento = data_mvto = tipo_pedido = codigopedido = banco = agencia = nosso_num = string.Empty;
+					num_parc_especie = num_documento = conta = nome_arquivo = nosso_numero_cartorio = carteira = analise_debito = num_doc = string.Empty;
+					valor_normal = valor_iof = valor_tarifa = valor_motivo1 = valor_custas_protesto = valor_cobrado = 0;
+					data_recebimento = data_leitura = data_credito = data_venc = null;
+					codbanco_cobranca = codbanco = valor_rebate = 0;
 
 					// Blank lines are skipped before any Substring call, so they never throw.
 					if (linha.Trim() != "")
