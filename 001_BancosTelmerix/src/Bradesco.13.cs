@@ -370,7 +370,7 @@ namespace BancosTelmerix
                                 if (Linha.Substring(116, 2) == "01")
                                     Cedente_Cpfcnpj = Linha.Substring(118, 14).Trim();
                                 else if (Linha.Substring(116, 2) == "02")
-                                    Cedente_Cpfcnpj = Linha.Substring(118, 11).Trim();
+                                    Cedente_Cpfcnpj = Linha.Substring(121, 11).Trim();
                                 else
                                     Cedente_Cpfcnpj = Linha.Substring(121, 14).Trim();
                                 if (Linha.Substring(140, 15).Trim() != "")
