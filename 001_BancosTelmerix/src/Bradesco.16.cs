@@ -428,6 +428,21 @@ namespace BancosTelmerix
 		}
 
 		
+		private int QtdeLotesCobranca240()
+		{
+			string expCondo = "conta_bancaria = " + Convert.ToInt32(_drCobranca["conta_bancaria"]) 
+				+ " and carteira = '"+ _drCobranca["carteira"] +"' and tam_linha = 240 ";
+			int qtde = 0;
+			foreach (DataRow dr in _odsRemessaCobranca.Tables["Lotes"].Select(expCondo))
+			{
+				string expRecibo = "id_Header = " + this._idRemessa + 
+					" and conta_bancaria_condo = " + Convert.ToInt32(dr["conta_bancaria_condo"]) + " and isento = 0";
+				if (_odsRemessaCobranca.Tables["Recibos"].Select(expRecibo).Length > 0)
+					qtde++;
+			}
+			return qtde;
+		}
+
 		private void TraillerCobranca240()
 		{
 			try
@@ -439,9 +454,9 @@ namespace BancosTelmerix
 				_oRemessaCobranca.Append("9999");
 				_oRemessaCobranca.Append("9");
 				_oRemessaCobranca.Append(" ".PadLeft(9,' '));
-				// Counts every row in Lotes, including batches skipped because they had no
-				// non-exempt slips, so it can exceed the number of batches actually written.
-				_oRemessaCobranca.Append(this._odsRemessaCobranca.Tables["Lotes"].Rows.Count.ToString().PadLeft(6,'0'));
+				// Counts only the batches actually written, using the same selection as
+				// LoteCobranca240.
+				_oRemessaCobranca.Append(QtdeLotesCobranca240().ToString().PadLeft(6,'0'));
 				_oRemessaCobranca.Append(_SequencialCobranca.ToString().PadLeft(6,'0'));
 				_oRemessaCobranca.Append(" ".PadRight(6,' '));
 				_oRemessaCobranca.AppendLine(" ".PadRight(205,' '));
