@@ -451,12 +451,16 @@ namespace BancosTelmerix
                         {
                             sCom_TipoPagto = "OP";
                         }
+                        else if (sFormaPago == "45")
+                        {
+                            sCom_TipoPagto = "PIX";
+                        }
 
                         if (sCom_CtaEmp == "") { dtLote.Rows.Add(sConvenio, sNome, sCgc, sAgencia, sConta); }
                         else
                         {
                             //Se for diferente de qualquer header grava
-                            if (sCom_AgEmp != sAgencia && sCom_CtaEmp != sConta) { dtLote.Rows.Add(sConvenio, sNome, sCgc, sAgencia, sConta); }
+                            if (sCom_AgEmp != sAgencia || sCom_CtaEmp != sConta) { dtLote.Rows.Add(sConvenio, sNome, sCgc, sAgencia, sConta); }
                         }
 
                         if (sCom_AgEmp != sAgencia)
