@@ -602,6 +602,8 @@ namespace BancosTelmerix
                     // Each company starts a new builder, so the value returned is the one built
                     // for the last matching company.
                     _Arquivo = new StringBuilder(String.Empty);
+                    wRegistros = 0;
+                    wdValor_total = 0;
 
                     // The agreement is padded to 14 digits and characters 9-13, which are its last
                     // five digits, are kept. For example, "1234567" becomes "00000001234567" and
