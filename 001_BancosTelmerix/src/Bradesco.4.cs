@@ -393,7 +393,7 @@ namespace BancosTelmerix
                                     {
                                         Qtde_Entradas_Confirmadas++;
                                         JurosManual = 0;
-                                        Valor_Entrada = Valor_Entrada + ((decimal)Valor_Rejeicao / 100);
+                                        Valor_Entrada = Valor_Entrada + ((decimal)vJurosManual / 100);
 
                                         oTab_Titulos.Rows.Add(null, lid, lNro_Doc, COD_OCORRENCIA_ESCRITURAL);
                                     }
