@@ -79,9 +79,8 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowDetalhe["conta"].ToString().PadLeft(13, '0').Substring(0, 13));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["digito_conta"].ToString().PadRight(2, ' ').Substring(0, 2));
                 _Arquivo.AppendFormat("{0}", nro_remessa.ToString().PadLeft(8, '0'));
-                // Substring(0, 8) runs before padding, so any seu_numero shorter than 8 characters
-                // throws, and the pad after it never has an effect.
-                _Arquivo.AppendFormat("{0}", RowDetalhe["seu_numero"].ToString().Substring(0, 8).PadLeft(8, '0'));
+                // seu_numero is left-padded to 8 and then cut to its first 8 characters.
+                _Arquivo.AppendFormat("{0}", RowDetalhe["seu_numero"].ToString().PadLeft(8, '0').Substring(0, 8));
                 _Arquivo.AppendFormat("{0}", brancos.PadLeft(3, '0'));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["nosso_numero"].ToString().PadLeft(12, '0').Substring(0, 12));
                 _Arquivo.AppendFormat("{0}", brancos.PadLeft(15, ' '));
@@ -201,7 +200,7 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowDetalhe["conta"].ToString().PadLeft(13, '0').Substring(0, 13));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["digito_conta"].ToString().PadRight(2, ' ').Substring(0, 2));
                 _Arquivo.AppendFormat("{0}", nro_remessa.ToString().PadLeft(8, '0'));
-                _Arquivo.AppendFormat("{0}", RowDetalhe["seu_numero"].ToString().Substring(0, 8).PadLeft(8, '0'));
+                _Arquivo.AppendFormat("{0}", RowDetalhe["seu_numero"].ToString().PadLeft(8, '0').Substring(0, 8));
                 _Arquivo.AppendFormat("{0}", brancos.PadLeft(3, '0'));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["nosso_numero"].ToString().PadLeft(12, '0').Substring(0, 12));
                 _Arquivo.AppendFormat("{0}", brancos.PadLeft(15, ' '));
@@ -307,9 +306,9 @@ namespace BancosTelmerix
                     nome_fornecedor = RowDetalhe["nome_fornecedor"].ToString().Trim();
                 }
 
-                // The document number is not padded here, so it must already be 15 characters
-                // long. Type 1 takes a 9-digit root after 4 leading digits, and other types also
-                // take a 4-digit branch.
+                // The document number is left-padded to 15 characters first. Type 1 takes a
+                // 9-digit root after 4 leading digits, and other types also take a 4-digit branch.
+                cpf_cnpj = cpf_cnpj.PadLeft(15, '0');
                 if (Convert.ToInt16(inscricao) == 1)
                 {
                     cpf_cnpj_raiz = cpf_cnpj.Substring(4, 9);
@@ -421,7 +420,7 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", cod_controleCodigoBarras.PadLeft(13, '0').Substring(0, 13));
                 _Arquivo.AppendFormat("{0}", cod_beneficiario.PadRight(2, ' ').Substring(0, 2));
                 _Arquivo.AppendFormat("{0}", nro_remessa.ToString().PadLeft(8, '0'));
-                _Arquivo.AppendFormat("{0}", RowDetalhe["seu_numero"].ToString().Substring(0, 8).PadLeft(8, '0'));
+                _Arquivo.AppendFormat("{0}", RowDetalhe["seu_numero"].ToString().PadLeft(8, '0').Substring(0, 8));
                 _Arquivo.AppendFormat("{0}", brancos.PadLeft(3, '0'));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["nosso_numero"].ToString().PadLeft(12, '0').Substring(0, 12));
                 _Arquivo.AppendFormat("{0}", brancos.PadLeft(15, ' '));
