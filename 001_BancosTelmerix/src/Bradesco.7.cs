@@ -450,10 +450,9 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", nro_docto.PadRight(58, ' '));
                 _Arquivo.AppendFormat("{0}", vencto_lancto);
                 _Arquivo.AppendFormat("{0}", nro_docto.PadRight(3, ' '));
-                // The year and month are concatenated, for example "2024" + "5" gives "20245",
-                // then padded to "020245" and cut to 6. A one-digit month is not zero-padded on
-                // its own.
-                _Arquivo.AppendFormat("{0}", (RowDetalhe["ano"].ToString() + RowDetalhe["mes"].ToString()).PadLeft(6, '0').Substring(0, 6));
+                // The month is zero-padded to 2 and appended to the year, for example "2024" + "5"
+                // gives "202405", then padded and cut to 6.
+                _Arquivo.AppendFormat("{0}", (RowDetalhe["ano"].ToString() + RowDetalhe["mes"].ToString().Trim().PadLeft(2, '0')).PadLeft(6, '0').Substring(0, 6));
                 _Arquivo.AppendFormat("{0}", nro_docto.PadRight(42, ' '));
                 _Arquivo.AppendFormat("0", this);
                 _Arquivo.AppendFormat("{0}", nro_docto.PadRight(496, ' '));
