@@ -65,7 +65,7 @@ namespace BancosTelmerix
                 }
 
                 //Segmento 1
-                _Arquivo.AppendFormat("1", null);
+                _Arquivo.Append("1");
                 // Segment 1 holds the company identification. Its field widths add up to a fixed
                 // record length, so each field is padded and then cut to exactly its width.
                 _Arquivo.AppendFormat("{0}", RowHeader["convenio"].ToString().PadLeft(8, '0').Substring(0, 8));
@@ -78,10 +78,10 @@ namespace BancosTelmerix
                 // This uses the machine's current date, not a date from the rows, so the same data
                 // produces a different record on a different day.
                 _Arquivo.AppendFormat("{0}", System.DateTime.Now.ToString("yyyyMMdd"));
-                _Arquivo.AppendFormat("006", null);
+                _Arquivo.Append("006");
                 _Arquivo.AppendFormat("{0}", zeros.PadLeft(26, '0'));
                 //Segmento 2
-                _Arquivo.AppendFormat("I", null);
+                _Arquivo.Append("I");
                 // This is the 44-digit barcode rebuilt above, with no separator before the payment
                 // date that follows.
                 _Arquivo.AppendFormat("{0}", digitavel);
@@ -98,7 +98,7 @@ namespace BancosTelmerix
                 // as authorised.
                 pagamento_autorizado = RowDetalhe["pagto_autorizado"].ToString().PadLeft(1, '0').Substring(0, 1) == "0" ? "S" : "N";
                 _Arquivo.AppendFormat("{0}", pagamento_autorizado);
-                _Arquivo.AppendFormat("000", null);
+                _Arquivo.Append("000");
                 // The remaining blocks are fixed filler that keep later fields at their positions.
                 // Any change to a width here shifts every field after it.
                 _Arquivo.AppendFormat("{0}", zeros.PadRight(80, ' '));
@@ -188,7 +188,7 @@ namespace BancosTelmerix
                 }
 
                 //Segmento 9
-                _Arquivo.AppendFormat("9", null);
+                _Arquivo.Append("9");
                 _Arquivo.AppendFormat("{0}", RowHeader["convenio"].ToString().PadLeft(8, '0').Substring(0, 8));
                 _Arquivo.AppendFormat("{0}", numero_inscricao.PadLeft(9, '0'));
                 _Arquivo.AppendFormat("{0}", filial_cnpj.PadLeft(4, '0'));
