@@ -224,8 +224,8 @@ namespace BancosTelmerix
                         // in the file fails the whole read.
                         if (Linha.Substring(0, 1) == "1")
                         {
-                            // NumeroLinha counts identifiers across the whole file and is never
-                            // reset per chunk. Every chunk after the first therefore starts with a
+                            // NumeroLinha counts identifiers in the current chunk and is reset
+                            // when a chunk closes, so no chunk starts with a
                             // comma.
                             if (NumeroLinha != 0)
                                 RespInList += ",";
@@ -240,6 +240,7 @@ namespace BancosTelmerix
                             {
                                 NovoList.Add(RespInList);
                                 RespInList = String.Empty;
+                                NumeroLinha = 0;
                             }
                         }
                     }
@@ -270,6 +271,7 @@ namespace BancosTelmerix
                         {
                             NovoList.Add(RespInList);
                             RespInList = String.Empty;
+                            NumeroLinha = 0;
                         }
                     }
                 }
