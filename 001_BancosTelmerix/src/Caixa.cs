@@ -47,8 +47,8 @@ namespace BancosTelmerix
 		/// </summary>
 		private int _SeqCampo = 0;
 		/// <summary>
-		/// Counts company groups for the registration trailer. It is never reset inside
-		/// Montar_Arquivo_CadNIS, so a second call on the same instance keeps adding to it.
+		/// Counts company groups for the registration trailer. It is reset at the start of
+		/// Montar_Arquivo_CadNIS, so each build counts only its own companies.
 		/// </summary>
 		private int _ContaEmpresas = 0;
 
@@ -161,6 +161,7 @@ namespace BancosTelmerix
 				this._Arquivo = new StringBuilder(string.Empty);
 				this._SeqCampo = 0;
 				this._SeqGeral = 0;
+				this._ContaEmpresas = 0;
 
 				// Header fields are written before any counter changes, so the header lines get
 				// global sequence numbers 1 to 6.
@@ -1400,7 +1401,7 @@ namespace BancosTelmerix
 						{
 							dtHeaderLote.Rows.Add(new object[] { v1, v2, v3, v4, v5 });
 						}
-						else if (v_loteunico != v4 && v_segloteunico != v5)
+						else if (v_loteunico != v4 || v_segloteunico != v5)
 						{
 							dtHeaderLote.Rows.Add(new object[] { v1, v2, v3, v4, v5 });
 						}
@@ -2797,9 +2798,8 @@ namespace BancosTelmerix
 			{
 				_strLinha = strArq.ReadLine();
 				_strLinha = strArq.ReadLine();
-				// The date text at 297 uses 4 characters here while the 400 reader uses 2 with a
-				// "20" prefix.
-				dtCredito = Convert.ToDateTime(_strLinha.Substring(293, 2) + "/" + _strLinha.Substring(295, 2) + "/" + _strLinha.Substring(297, 4));
+				// The year at 297 has 2 characters and gets a "20" prefix, as in the 400 reader.
+				dtCredito = Convert.ToDateTime(_strLinha.Substring(293, 2) + "/" + _strLinha.Substring(295, 2) + "/20" + _strLinha.Substring(297, 2));
 			}
 
 			return dtCredito;
@@ -4264,6 +4264,7 @@ namespace BancosTelmerix
 			{
 				this._odsRemessaCobranca = Movimento;
 				this._oRemessaCobranca = new StringBuilder();
+				this._SequencialCobranca = 0;
 				this._idRemessa = id_Remessa;
 				// Throws IndexOutOfRangeException when no Headers row has this id.
 				this._drCobranca = this._odsRemessaCobranca.Tables["Headers"].Select("id = " + this._idRemessa.ToString())[0];
@@ -4902,12 +4903,13 @@ namespace BancosTelmerix
 					if (strLinha.Substring(208, 4) == "0000")
 					{
 						ArrayEretornar.Add(strLinha.Substring(212, 8));
-						// Once set false, the flag never goes back to true, so after the first
-						// rejected P every later Q goes to the rejected list.
+						// The flag stays false until the next accepted P, so the Q of a
+						// rejected P goes to the rejected list.
 						bStatusLayout = false;
 					}
 					else
 					{
+						bStatusLayout = true;
 						strNumConvenio = strLinha.Substring(40, 17);
 						strNrDocumento = strNumConvenio;
 						strRecibo = strLinha.Substring(208, 4);
