@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 
 namespace CobrancaOnline.Bradesco
 {
@@ -217,7 +218,7 @@ namespace CobrancaOnline.Bradesco
 
         /// <summary>
         /// Turns a decimal into whole units scaled by 10^tamanho, e.g. 150.75 with 2 gives "15075".
-        /// Going through double can give non-integer text, such as "1507.4999999". A value that
+        /// The scaled value is rounded to a whole number and written without separators. A value that
         /// cannot be parsed is sent as "0".
         /// </summary>
         private string Dados_Decimal(string coluna, int tamanho)
@@ -232,9 +233,9 @@ namespace CobrancaOnline.Bradesco
 
                 double raiz = Math.Pow(Convert.ToDouble(10), Convert.ToDouble(tamanho));
 
-                double valor = Convert.ToDouble(_decimal) * raiz;
+                decimal valor = Math.Round(_decimal * Convert.ToDecimal(raiz), 0, MidpointRounding.AwayFromZero);
 
-                return valor.ToString();
+                return valor.ToString("0", CultureInfo.InvariantCulture);
             }
             catch (Exception ex)
             {
