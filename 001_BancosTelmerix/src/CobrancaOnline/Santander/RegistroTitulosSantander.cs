@@ -292,7 +292,7 @@ namespace CobrancaOnline.Santander
                 entry_santander[15] = new ticketRequestEntry { key = "TITULO.VL-NOMINAL", value = valor_titulo };
 
                 //MORA
-                entry_santander[16] = new ticketRequestEntry { key = "TITULO.TITULO.PC-MULTA", value = perc_multa };
+                entry_santander[16] = new ticketRequestEntry { key = "TITULO.PC-MULTA", value = perc_multa };
                 entry_santander[17] = new ticketRequestEntry { key = "TITULO.QT-DIAS-MULTA", value = dias_multa };
 
                 //DESCONTO
