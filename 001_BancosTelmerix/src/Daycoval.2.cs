@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 
 namespace BancosTelmerix
@@ -160,12 +161,12 @@ namespace BancosTelmerix
                         string funcCodigo = linha.Substring(77, 6).Trim();
                         string residuOcorr = linha.Substring(230, 10).Trim();
                         DateTime dataPagto = Convert.ToDateTime(dataPagtoStr.Substring(0, 2) + "/" + dataPagtoStr.Substring(2, 2) + "/" + dataPagtoStr.Substring(4, 4));
-                        // The amount has two implied decimal places, and a comma is inserted
+                        // The amount has two implied decimal places, and a dot is inserted
                         // before the last two digits. For example, "000000000012345" becomes
-                        // "0000000000123,45", which is 123.45. This relies on the current culture
-                        // using a comma as the decimal separator.
-                        vlrPagtoStr = vlrPagtoStr.Insert(vlrPagtoStr.Length - 2, ",");
-                        decimal vlrPagto = Convert.ToDecimal(vlrPagtoStr);
+                        // "0000000000123.45", which is 123.45. It is parsed with the invariant
+                        // culture, so the current culture does not matter.
+                        vlrPagtoStr = vlrPagtoStr.Insert(vlrPagtoStr.Length - 2, ".");
+                        decimal vlrPagto = Convert.ToDecimal(vlrPagtoStr, CultureInfo.InvariantCulture);
                         int i = 0;
 
                         if (remessaOuRetorno != "1")
