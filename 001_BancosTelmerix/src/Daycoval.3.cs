@@ -152,8 +152,8 @@ namespace BancosTelmerix
             }
         }
         /// <summary>
-        /// Builds the 240-column debit file. For each layout-1 row of Tables[0], it writes a file
-        /// header, then a batch header, details and batch trailer for each layout-1 row of
+        /// Builds the 240-column debit file. For the given account row, when it is a layout-1 row of
+        /// Tables[0], it writes a file header, then a batch header, details and batch trailer for each layout-1 row of
         /// Tables[1], then a file trailer.
         /// </summary>
         public StringBuilder Montar_Arquivo_Debito_CC240(DataSet oDs, DateTime dataremessa, string convenio, int tipo_debito, DataRow conta)
@@ -168,7 +168,7 @@ namespace BancosTelmerix
                 _oDs.Merge(oDs);
 
                 // The batch number restarts at 1 in each file. _TotalRegistros and
-                // _ContadorLinhasLotes are not reset here.
+                // _ContadorLinhasLotes are also reset for each file.
                 _ContadorLotes = 0;
 
                 int layout = 1;
@@ -176,6 +176,13 @@ namespace BancosTelmerix
                 
                 foreach (DataRow Row in oDs.Tables[0].Select("layout_cnab = '" + layout + "'"))
                 {
+                    if (!ReferenceEquals(Row, conta))
+                        continue;
+
+                    _ContadorLotes = 0;
+                    _TotalRegistros = 0;
+                    _ContadorLinhasLotes = 0;
+
                     Header_Arquivo_Debito_CC(Row);
 
 
