@@ -537,6 +537,9 @@ namespace BancosTelmerix
                         decimal.TryParse(odr["valor_Desconto"].ToString(), out Vr_Desconto);
                         decimal.TryParse(odr["valor_abatimento"].ToString(), out Vr_Abatimento);
                         decimal.TryParse(odr["Valor_Juros"].ToString(), out Vr_Juros);
+                        if (Nro_Carteira == "112")
+                        { int.TryParse(odr["numeroDocumento"].ToString(), out Recibo); }
+                        if (Recibo == 0) { int.TryParse(odr["nr_boleto"].ToString(), out Recibo); }
                         Dt_Pagamento = Convert.ToDateTime(odr["data_pagamento"]);
                         Dt_Credito = Convert.ToDateTime(odr["data_credito"]);
                         Cta_Corrente = odr["conta"].ToString() + odr["conta_digito"].ToString();
