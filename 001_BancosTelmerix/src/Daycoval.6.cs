@@ -956,14 +956,14 @@ namespace BancosTelmerix
                                 // the loop strips the leading separator. For example, two codes
                                 // give "X - a | Y - b".
                                 Ocorrencias_04 = Ocorrencias_04 + " | " + Ocorrencias_02;
-                                Ocorrencias = Ocorrencias.Remove(0, 3);
+                                Ocorrencias = Ocorrencias.PadRight(3, ' ').Remove(0, 3);
                             }
 
                             // The raw codes are read again because the loop consumed Ocorrencias.
                             Ocorrencias = linha.Substring(667, 30).Trim();
-                            // If the field is blank, the loop never runs and this Remove on an
-                            // empty string throws.
-                            Ocorrencias_04 = Ocorrencias_04.Remove(0, 3);
+                            // If the field is blank, the loop never runs and the text stays
+                            // empty.
+                            Ocorrencias_04 = Ocorrencias_04 == "" ? "" : Ocorrencias_04.Remove(0, 3);
 
                             // The first column is left to its default. The raw codes and the
                             // readable text are stored side by side.
