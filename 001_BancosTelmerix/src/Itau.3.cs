@@ -795,19 +795,19 @@ namespace BancosTelmerix
                 // The agreement is put inside the filter's quotes as given, so it must not itself
                 // contain a single quote.
                 DataRow[] row = oDs.Tables[0].Select("cod_banco = 341 " + " and conv_deb_aut = '" + convenio + "'");
+                StringBuilder sbRemessa = new StringBuilder(string.Empty);
 
                 foreach (DataRow dr in row)
                 {
-                    // Each matching account replaces _Arquivo, so the builder returned holds the
-                    // file of the last match. With no match, the value _Arquivo already had is
-                    // returned.
-                    _Arquivo = new StringBuilder(string.Empty);
+                    // Each matching account's file is appended in turn, so the builder returned
+                    // holds the files of all matches. With no match, it is empty.
                     if (dr["layout_cnab"].ToString() == "1")
-                        _Arquivo.AppendFormat("{0}",Montar_Arquivo_Debito_CC240(oDs, dataremessa, convenio, tipo_debito, dr));
+                        sbRemessa.AppendFormat("{0}",Montar_Arquivo_Debito_CC240(oDs, dataremessa, convenio, tipo_debito, dr));
                     else
-                        _Arquivo.AppendFormat("{0}",Montar_Arquivo_DebitoCC150(oDs, dataremessa, convenio, tipo_debito, dr));
+                        sbRemessa.AppendFormat("{0}",Montar_Arquivo_DebitoCC150(oDs, dataremessa, convenio, tipo_debito, dr));
                 }
 
+                _Arquivo = sbRemessa;
                 return _Arquivo;
             }
             catch (Exception ex)
