@@ -17,12 +17,13 @@ namespace BancosTelmerix
                 string fill = "";
 
                 // Numeric fields are padded on the right with '0' and then cut. A short value gets
-                // trailing zeros: codigo_lote "12" becomes "1200", and "12345" becomes "1234".
+                // trailing zeros: codigo_lote "12" becomes "1200", and "12345" becomes "1234". The
+                // record count is zero-padded on the left.
                 _Arquivo.AppendFormat("{0}", RowTrailer_Lote["codigo_banco"].ToString().PadRight(3, '0').Substring(0, 3));
                 _Arquivo.AppendFormat("{0}", RowTrailer_Lote["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
                 _Arquivo.AppendFormat("{0}", RowTrailer_Lote["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));
                 _Arquivo.AppendFormat("{0}", fill.ToString().PadRight(9, ' ').Substring(0, 9));
-                _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadRight(6, '0').Substring(0, 6));
+                _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
                 // This is the only field in the trailer that is not cut. A value over 18
                 // characters makes the line longer and pushes the last three fillers out of place.
                 // A DBNull value gives "" and is written as 18 zeros.
@@ -105,9 +106,8 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", fill.ToString().PadRight(18, ' ').Substring(0, 18));
                 _Arquivo.AppendFormat("{0}", fill.ToString().PadRight(2, ' '));
                 _Arquivo.AppendFormat("{0}", fill.ToString().PadRight(6, '0'));
-                // Right-padding with '0' turns a short document number such as "123" into
-                // "12300000000000". The row has to hold the full-width value.
-                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadRight(14, '0').Substring(0, 14));
+                // The inscription is zero-padded on the left, like the file and batch headers.
+                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadLeft(14, '0').Substring(0, 14));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["finalidade"].ToString().PadRight(2, '0').Substring(0, 2));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["finalidade_ted"].ToString().PadRight(5, '0').Substring(0, 5));
                 _Arquivo.AppendFormat("{0}", fill.ToString().PadRight(5, ' ').Substring(0, 5));
@@ -136,18 +136,18 @@ namespace BancosTelmerix
             try
             {
                 _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_banco"].ToString().PadRight(3, '0').Substring(0, 3));
-                _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
+                _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_lote"].ToString().PadLeft(4, '0').Substring(0, 4));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));
-                _Arquivo.AppendFormat("{0}", RowDetalhe["numero_registro"].ToString().PadRight(5, '0').Substring(0, 5));
+                _Arquivo.AppendFormat("{0}", RowDetalhe["numero_registro"].ToString().PadLeft(5, '0').Substring(0, 5));
                 _Arquivo.AppendFormat("{0}", "B");
                 // This field is not cut, so a type code longer than 2 characters widens the line.
-                // A one-digit code gets a leading space, not a zero.
-                _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_chave_pix"].ToString().PadLeft(2, ' '));
+                // A one-digit code gets a leading zero.
+                _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_chave_pix"].ToString().PadLeft(2, '0'));
                 _Arquivo.AppendFormat("{0}", "".PadRight(1, ' '));
                 // An empty favorecido kind is written as "1". A longer value is not cut and widens
                 // the line.
                 _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_favorecido"].ToString().PadLeft(1, '1'));
-                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadRight(14, '0').Substring(0, 14));
+                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadLeft(14, '0').Substring(0, 14));
                 // The 30- and 65-character blanks, plus the 100-character key, hold the line at
                 // 240. Resize them only together.
                 _Arquivo.AppendFormat("{0}", "".PadRight(30, ' '));
@@ -192,9 +192,9 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowDetalhe["data_pagto"].ToString().PadRight(8, ' ').Substring(0, 8));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["moeda"].ToString().PadRight(3, ' ').Substring(0, 3));
                 _Arquivo.AppendFormat("{0}", fill.ToString().PadRight(15, '0').Substring(0, 15));
-                // This amount is padded on the left with spaces, not zeros as in the other
-                // amounts. "1500" becomes eleven spaces followed by 1500.
-                _Arquivo.AppendFormat("{0}", RowDetalhe["valor_pagto"].ToString().PadLeft(15, ' ').Substring(0, 15));
+                // This amount is padded on the left with zeros, as in the other
+                // amounts. "1500" becomes eleven zeros followed by 1500.
+                _Arquivo.AppendFormat("{0}", RowDetalhe["valor_pagto"].ToString().PadLeft(15, '0').Substring(0, 15));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["nosso_numero"].ToString().PadRight(15, ' ').Substring(0, 15));
                 // These three fillers are not cut. Their width depends only on the pad count,
                 // because fill is always "".
@@ -204,7 +204,7 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", fill.ToString().PadRight(18, ' ').Substring(0, 18));
                 _Arquivo.AppendFormat("{0}", fill.ToString().PadRight(2, ' '));
                 _Arquivo.AppendFormat("{0}", fill.ToString().PadRight(6, '0'));
-                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadRight(14, '0').Substring(0, 14));
+                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadLeft(14, '0').Substring(0, 14));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["finalidade"].ToString().PadRight(2, '0').Substring(0, 2));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["finalidade_ted"].ToString().PadRight(5, '0').Substring(0, 5));
                 _Arquivo.AppendFormat("{0}", fill.ToString().PadRight(5, ' ').Substring(0, 5));
@@ -341,11 +341,11 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_movimento"].ToString().PadRight(3, ' ').Substring(0, 3));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_registro"].ToString().PadRight(2, '0').Substring(0, 2));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_pagto"].ToString().PadRight(4, '0').Substring(0, 4));
-                // Month and year are padded on the right with '0'. Month "3" becomes "30", so the
-                // row must already hold "03".
-                _Arquivo.AppendFormat("{0}", RowDetalhe["mes"].ToString().PadRight(2, '0').Substring(0, 2));
+                // The month is zero-padded on the left, so "3" becomes "03". The year is padded on
+                // the right with '0'.
+                _Arquivo.AppendFormat("{0}", RowDetalhe["mes"].ToString().PadLeft(2, '0').Substring(0, 2));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["ano"].ToString().PadRight(4, '0').Substring(0, 4));
-                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadRight(14, '0').Substring(0, 14));
+                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadLeft(14, '0').Substring(0, 14));
                 // The tax amounts are 14 wide here, not the 15 used for valor_pagto in the other
                 // segments. The cut keeps the leftmost 14 characters.
                 _Arquivo.AppendFormat("{0}", RowDetalhe["valor_tributo"].ToString().PadLeft(14, '0').Substring(0, 14));
@@ -422,7 +422,7 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_pagto"].ToString().PadRight(4, '0').Substring(0, 4));
                 // The kind takes one character, and an empty value becomes "0".
                 _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_favorecido"].ToString().PadRight(1, '0').Substring(0, 1));
-                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadRight(14, '0').Substring(0, 14));
+                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadLeft(14, '0').Substring(0, 14));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["data_apuracao"].ToString().PadRight(8, '0').Substring(0, 8));
                 _Arquivo.AppendFormat("{0}", fill.ToString().PadRight(17, '0').Substring(0, 17));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["valor_tributo"].ToString().PadLeft(14, '0').Substring(0, 14));
