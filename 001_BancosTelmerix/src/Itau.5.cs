@@ -33,12 +33,13 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowDetalhe["numero_registro"].ToString().PadRight(5, '0').Substring(0, 5));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["segmento"].ToString().PadRight(1, '0').Substring(0, 1));
                 // Text fields are padded with spaces and numeric-looking ones with '0'. Both are
-                // padded on the right, so shorter values are left-aligned.
+                // padded on the right, so shorter values are left-aligned; only the inscription is
+                // zero-padded on the left.
                 _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_movimento"].ToString().PadRight(3, ' ').Substring(0, 3));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_registro"].ToString().PadRight(2, '0').Substring(0, 2));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_pagto"].ToString().PadRight(4, ' ').Substring(0, 4));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["tipo_favorecido"].ToString().PadRight(1, '0').Substring(0, 1));
-                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadRight(14, '0').Substring(0, 14));
+                _Arquivo.AppendFormat("{0}", RowDetalhe["nro_inscricao"].ToString().PadLeft(14, '0').Substring(0, 14));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["codigo_barras"].ToString().PadRight(48, '0').Substring(0, 48));
                 _Arquivo.AppendFormat("{0}", RowDetalhe["identificacao"].ToString().PadRight(16, ' ').Substring(0, 16));
                 // sHoraMensagemFinal is always empty here, so this and the later uses of it only
@@ -460,10 +461,10 @@ namespace BancosTelmerix
                             odt.Rows.Remove(odt.Rows[0]);
                         }
 
-                        // In the 240 layout, a row is written only once usoEmpresaBancoRec is set,
-                        // so header lines before the first segment A add nothing. In the 150
+                        // In the 240 layout, a row is written only for segment A lines once
+                        // usoEmpresaBancoRec is set, so headers and other segments add nothing. In the 150
                         // layout every kept line is written, the "A" header included.
-                        if (linha.Length == 240 && usoEmpresaBancoRec != "")
+                        if (linha.Length == 240 && usoEmpresaBancoRec != "" && linha.Substring(7, 1) != "0" && linha.Substring(13, 1) == "A")
                         {
                             //Gravar no DataTable
                             odt.Rows.Add(new object[] { codBancoReceituado,
@@ -1215,7 +1216,7 @@ namespace BancosTelmerix
                         {
                             // A receipt is counted only the first time its control number appears,
                             // even when it has several occurrence codes.
-                            if (!sNossoNumeroRegprocessado.Contains(nBaixas.ToString()))
+                            if (!("," + sNossoNumeroRegprocessado + ",").Contains("," + nBaixas.ToString() + ","))
                             {
                                 //adicionar sequencia de recibos do arquivo
                                 nRec++;
@@ -1253,7 +1254,7 @@ namespace BancosTelmerix
                             {
                                 // A control number is counted as rejected once, although each
                                 // rejection code is still recorded.
-                                if (!sNumeroBpRegistroProcessado.Contains(nBaixas.ToString()))
+                                if (!("," + sNumeroBpRegistroProcessado + ",").Contains("," + nBaixas.ToString() + ","))
                                 {
                                     //adicionar sequencia de rejeitados
                                     nRej++;
@@ -1404,7 +1405,7 @@ namespace BancosTelmerix
 
                         if (!sMotivoArqRegprocessado.Contains(sMotivoArq.ToString()))
                         {
-                            if (!sNossoNumeroRegprocessado.Contains(nBaixas.ToString()))
+                            if (!("," + sNossoNumeroRegprocessado + ",").Contains("," + nBaixas.ToString() + ","))
                             {
                                 //adicionar sequencia de recibos do arquivo
                                 nRec++;
@@ -1438,7 +1439,7 @@ namespace BancosTelmerix
                             }
                             else
                             {
-                                if (!sNumeroBpRegistroProcessado.Contains(nBaixas.ToString()))
+                                if (!("," + sNumeroBpRegistroProcessado + ",").Contains("," + nBaixas.ToString() + ","))
                                 {
                                     //adicionar sequencia de rejeitados
                                     nRej++;
