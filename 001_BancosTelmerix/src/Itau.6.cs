@@ -200,6 +200,7 @@ namespace BancosTelmerix
             decimal vr;
 
             int qtde_outros_codigos_rejeicao = 0;
+            decimal vr_outros_codigos_rejeicao = 0;
 
             foreach (var oRT in _ResProc)
             {
@@ -229,20 +230,21 @@ namespace BancosTelmerix
                 }
                 else
                 {
-                    // The counter lets only the first rejection code reach the table, so later
-                    // rejection codes are not added. The row written carries that first code's
-                    // description and value, with a null quantity.
-                    if (qtde_outros_codigos_rejeicao == 0)
-                    {
-                        qtde_outros_codigos_rejeicao++;
-                        cod = "03";
-                        oDs.Tables["OcorrenciasDebAutomatico"].Rows.Add(
-                                   cod,
-                                   descricao,
-                                   null,
-                                   vr);
-                    }
+                    // Every rejection code adds its quantity and value to the totals written
+                    // below as a single "03" row.
+                    qtde_outros_codigos_rejeicao += qtde;
+                    vr_outros_codigos_rejeicao += vr;
                 }
+            }
+
+            if (qtde_outros_codigos_rejeicao > 0)
+            {
+                cod = "03";
+                oDs.Tables["OcorrenciasDebAutomatico"].Rows.Add(
+                           cod,
+                           "ENTRADA REJEITADA",
+                           qtde_outros_codigos_rejeicao,
+                           vr_outros_codigos_rejeicao);
             }
         }
 
@@ -686,9 +688,8 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append("00");
                 _oRemessaCobranca.Append(_drCobranca["conta_corrente"].ToString().Trim().PadLeft(6, '0'));
                 _oRemessaCobranca.Append(" ".PadRight(8, ' '));
-                // The company name has special characters removed and is padded to 30. It is not
-                // cut, so a name longer than 30 shifts every later field.
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString().ToUpper()).Trim().PadRight(30, ' '));
+                // The company name has special characters removed and is padded and cut to 30.
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString().ToUpper()).Trim().PadRight(30, ' ').Substring(0, 30));
                 _oRemessaCobranca.Append("341");
                 _oRemessaCobranca.Append("BANCO ITAU SA".PadRight(15, ' '));
                 _oRemessaCobranca.Append(_data_gravacao.ToString("ddMMyy"));
