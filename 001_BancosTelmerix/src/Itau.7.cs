@@ -60,11 +60,10 @@ namespace BancosTelmerix
                     }
                 }
 
-                // This recomputes sDataOferta from data_limite_oferta for every carteira,
-                // replacing what the branch above set. Only dcVrOferta still depends on that
-                // branch, so a non-109 title with an offer date takes the offer layout with a zero
-                // value.
-                if (Convert.IsDBNull(oRecs["data_limite_oferta"]))
+                // The offer fields are used only when the branch above set an offer value.
+                // Otherwise sDataOferta stays 000000, so the record keeps unit data and the fine
+                // date.
+                if (dcVrOferta == 0)
                 {
                     sDataOferta = "000000";
                 }
@@ -137,14 +136,13 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append("0000000000000");															    // 205 217	 Valor do abatimento em moeda corrente
                 _oRemessaCobranca.Append(oRecs["tipo_inscricao_sacado"].ToString().Trim());									// 218 219	 2= CGC, 1= CPF
                 _oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().Trim().PadLeft(14, '0'));						// 220 233	 Nº de inscrição pagador
-                // Name and district are cut to their field widths. Address and city are only
-                // padded, so longer values push later fields right.
+                // Name, address, district and city are cut to their field widths.
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_sacado"].ToString()).ToUpper().PadRight(30, ' ').Substring(0, 30));				// 234 263	 Nome Pagador
                 _oRemessaCobranca.Append(" ".PadLeft(10, ' '));																			// 264 273	 Brancos
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' '));				// 274 313	 Endereço pagador
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ').Substring(0, 40));				// 274 313	 Endereço pagador
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["bairro_sacado"].ToString().Trim()).ToUpper().PadRight(12, ' ').Substring(0, 12));				// 314 325	 Bairro devedor
                 _oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0'));												// 326 333	 CEP
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_sacado"].ToString()).ToUpper().PadRight(15, ' '));				// 334 348	 Cidade pagador
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_sacado"].ToString()).ToUpper().PadRight(15, ' ').Substring(0, 15));				// 334 348	 Cidade pagador
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["estado_sacado"].ToString()).ToUpper());
 
                 // With an offer date, columns 349 to 398 hold offer date and value. Without one
