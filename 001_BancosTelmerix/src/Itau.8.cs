@@ -153,7 +153,7 @@ namespace BancosTelmerix
             // Endereco do Sacado
             _oRemessaCobranca.Append(
                 Utility.RetiraCaracteresEspeciais(
-                    oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' '));
+                    oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ').Substring(0, 40));
 
             // Bairro do Sacado
             _oRemessaCobranca.Append(
@@ -166,7 +166,7 @@ namespace BancosTelmerix
             // Cidade do Sacado
             _oRemessaCobranca.Append(
                 Utility.RetiraCaracteresEspeciais(
-                    oRecs["cidade_sacado"].ToString()).ToUpper().PadRight(15, ' '));
+                    oRecs["cidade_sacado"].ToString()).ToUpper().PadRight(15, ' ').Substring(0, 15));
 
             // Estado do Sacado
             _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(
@@ -486,6 +486,13 @@ namespace BancosTelmerix
                         // the 13/91 check and before the type 35 check, so any other O segment
                         // goes to layout 5.
                         char segmento = Convert.ToChar(strLinha.Substring(13, 1));
+
+                        // A new payment segment clears the flag; it is set again only if this segment is stored.
+                        if (segmento == 'A' || segmento == 'O' || segmento == 'N' ||
+                            (segmento == 'J' && strLinha.Substring(17, 2) != "52"))
+                        {
+                            achou = false;
+                        }
 
                         // String.Contains matches substrings, so a code such as "1," or "0," would
                         // also match. Two-digit codes match only when they appear in the list.
@@ -1223,9 +1230,12 @@ namespace BancosTelmerix
                 {
                     descrOcorrencia = "X4 - Forma 32 inválida";
                 }
+                else
+                {
+                    descrOcorrencia = strOcorrencia;
+                }
                 #endregion
-                // An unknown code repeats the previous description, or adds an empty entry if it
-                // is the first, because descrOcorrencia is not reset.
+                // An unknown code is reported as the bare code.
                 if (retOcorrencias == "") { retOcorrencias = descrOcorrencia; }
                 else
                 {
