@@ -341,9 +341,9 @@ namespace BancosTelmerix
                                 // Reason codes come as consecutive 3-character groups in a
                                 // 30-position field, so up to ten codes. Each pass removes three
                                 // characters; the PadRight on the next line keeps a short last
-                                // group from failing Substring, and Remove(0, 3) on a remainder
-                                // shorter than three throws.
-                                for (; stOcorrencias != ""; stOcorrencias = stOcorrencias.Remove(0, 3))
+                                // group from failing Substring, and the PadRight before Remove(0, 3)
+                                // lets a remainder shorter than three end the loop.
+                                for (; stOcorrencias != ""; stOcorrencias = stOcorrencias.PadRight(3, ' ').Remove(0, 3))
                                 {
                                     stOco = stOcorrencias.PadRight(3, ' ').Substring(0, 3);
                                     stOcorrencia = string.Empty;
@@ -366,8 +366,8 @@ namespace BancosTelmerix
                                 // characters are a leading separator. Example: codes "001002" give
                                 // " | 001 - ... | 002 - ...", which becomes "001 - ... | 002 -
                                 // ...". When the field is blank the loop never runs, the string is
-                                // empty, and Remove(0, 3) throws.
-                                stMotivo_rejeicao = stMotivo_rejeicao.Remove(0, 3);                                             // Remove os caracteres adicionados através da concatenação.
+                                // empty, and it is kept empty.
+                                if (stMotivo_rejeicao.Length >= 3) stMotivo_rejeicao = stMotivo_rejeicao.Remove(0, 3);          // Remove os caracteres adicionados através da concatenação.
 
                                 /* Adiciona dados gerais da transação */
                                 oDtPixRejeitados.Rows.Add(new object[] {
