@@ -17,9 +17,8 @@ namespace BancosTelmerix
         {
             try
             {
-                // The file, the working copy of the tables and the batch counter are reset here,
-                // but _TotalRegistros and _ContadorLinhasLotes are not, so a second call on the
-                // same instance carries earlier counts into the file trailer.
+                // The file, the working copy of the tables, the batch counter and _TotalRegistros
+                // are reset here. _ContadorLinhasLotes is not, but each batch trailer clears it.
                 _Arquivo = new StringBuilder(String.Empty);
                 _oDs = new DataSet();
                 // Merge copies the caller's tables into _oDs, which the detail writer reads
@@ -27,10 +26,15 @@ namespace BancosTelmerix
                 _oDs.Merge(oDs);
 
                 _ContadorLotes = 0;
+                _TotalRegistros = 0;
 
-                // The filter compares layout_cnab as text with the string '1'.
+                // The filter compares layout_cnab as text with the string '1'. Only the given
+                // account row is written, so each account gets its own file.
                 foreach (DataRow rowHeaderArquivo in oDs.Tables[0].Select("layout_cnab = '" + 1.ToString() + "'"))
                 {
+                    if (!ReferenceEquals(rowHeaderArquivo, conta))
+                        continue;
+
                     Header_Arquivo_Debito_CC(rowHeaderArquivo);
 
                     foreach (DataRow rowHeaderLote in oDs.Tables[1].Select("layout_cnab = '" + 1.ToString() + "'"))
