@@ -55,13 +55,13 @@ namespace BancosTelmerix
 
                 brancos = "";
                 _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["codigo_banco"].ToString().PadRight(3, '0').Substring(0, 3));
-                // Batch number and counts use PadRight with '0', so the input must already hold
-                // them at full width with leading zeros.
+                // The batch number uses PadRight with '0', so the input must already hold it at
+                // full width with leading zeros. The counts are zero-padded on the left.
                 _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
                 _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));
                 _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(9, ' ').Substring(0, 9));
-                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_registros"].ToString().PadRight(6, '0').Substring(0, 6));
-                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_total_registros"].ToString().PadRight(6, '0').Substring(0, 6));
+                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
+                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_total_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
                 _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(211, ' ').Substring(0, 211));
                 _Arquivo.AppendLine();
 
@@ -256,7 +256,7 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowLote["layout_lote"].ToString().PadRight(3, '0').Substring(0, 3));
                 _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(1, ' ').Substring(0, 1));
                 _Arquivo.AppendFormat("{0}", RowLote["tipo_inscricao"].ToString().PadRight(1, ' ').Substring(0, 1));
-                _Arquivo.AppendFormat("{0}", RowLote["numero_inscricao"].ToString().PadRight(14, '0').Substring(0, 14));
+                _Arquivo.AppendFormat("{0}", RowLote["numero_inscricao"].ToString().PadLeft(14, '0').Substring(0, 14));
                 _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(4, ' ').Substring(0, 4));
                 _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(16, ' ').Substring(0, 16));
                 _Arquivo.AppendFormat("{0}", RowLote["agencia"].ToString().PadRight(5, '0').Substring(0, 5));
@@ -319,7 +319,7 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowTrailer_Lote["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
                 _Arquivo.AppendFormat("{0}", RowTrailer_Lote["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));
                 _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(9, ' ').Substring(0, 9));
-                _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadRight(6, '0').Substring(0, 6));
+                _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
                 _Arquivo.AppendFormat("{0}", RowTrailer_Lote["valor_principal"].ToString().PadLeft(14, '0').Substring(0, 14));
 
                 if (RowTrailer_Lote["tipo_pagto_sigadm"].ToString() == "F")
@@ -363,7 +363,7 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowTrailer_Lote["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
                 _Arquivo.AppendFormat("{0}", RowTrailer_Lote["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));
                 _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(9, ' ').Substring(0, 9));
-                _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadRight(6, '0').Substring(0, 6));
+                _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
                 _Arquivo.AppendFormat("{0}", RowTrailer_Lote["valor_total"].ToString().PadLeft(18, '0'));
                 _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(18, '0').Substring(0, 18));
                 _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(181, ' ').Substring(0, 181));
