@@ -630,6 +630,9 @@ namespace BancosTelmerix {
                 _odsRemessaCobranca = Movimento;
                 _oRemessaCobranca = new StringBuilder();
                 _idRemessa = id_Remessa;
+                _SequencialCobranca = 0;
+                _tot_titulos_cobranca = 0;
+                _qtde_titulos_cobranca = 0;
 
                 // The header row with this id must exist; an empty Select makes [0] throw.
                 _drCobranca = _odsRemessaCobranca.Tables["Headers"].Select("id = " + _idRemessa.ToString())[0];
@@ -656,8 +659,8 @@ namespace BancosTelmerix {
                         if(_drCobranca["Ocorrencia_Remessa"].ToString() == "R") {
                             DetalhesCobranca_Segmento_R(oRecs);
                         }
-                        // These totals feed the lot trailer. They are instance fields and keep
-                        // adding up on the same instance.
+                        // These totals feed the lot trailer. They are instance fields and are
+                        // reset at the start of each remittance.
                         _tot_titulos_cobranca += Convert.ToDecimal(oRecs["Vr_titulo"]);
                         _qtde_titulos_cobranca += 1;
                     }
@@ -708,7 +711,7 @@ namespace BancosTelmerix {
                 _oRemessaCobranca.Append(_drCobranca["cod_agencia"].ToString().Trim().PadLeft(6, '0'));
                 _oRemessaCobranca.Append(_drCobranca["conta_corrente"].ToString().Trim().PadLeft(13, '0'));
                 _oRemessaCobranca.Append(" ");
-                _oRemessaCobranca.Append(Utility.RemoveCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RemoveCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' ').Substring(0, 30));
                 _oRemessaCobranca.Append("IXBEVIK".PadRight(30, ' '));
                 _oRemessaCobranca.Append(" ".PadRight(10, ' '));
                 _oRemessaCobranca.Append("1");  //Código de Remessa
@@ -763,7 +766,7 @@ namespace BancosTelmerix {
                 _oRemessaCobranca.Append(_drCobranca["cod_agencia"].ToString().Trim().PadLeft(6, '0'));
                 _oRemessaCobranca.Append(_drCobranca["conta_corrente"].ToString().Trim().PadLeft(13, '0'));
                 _oRemessaCobranca.Append(" ");
-                _oRemessaCobranca.Append(Utility.RemoveCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RemoveCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' ').Substring(0, 30));
                 _oRemessaCobranca.Append(" ".PadRight(80, ' '));
                 _oRemessaCobranca.Append(seq.ToString().PadLeft(8, '0'));
                 _oRemessaCobranca.Append(Convert.ToDateTime(_drCobranca["data_gravacao"]).ToString("ddMMyyyy"));
@@ -928,10 +931,10 @@ namespace BancosTelmerix {
                 _oRemessaCobranca.Append(oRecs["tipo_inscricao_sacado"].ToString());
                 _oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().Trim().PadLeft(15, '0'));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_Sacado"].ToString()).Trim().PadRight(40, ' '));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' ').Substring(0, 40));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["bairro_Sacado"].ToString()).Trim().PadRight(15, ' '));
                 _oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0'));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' ').Substring(0, 15));
                 _oRemessaCobranca.Append(oRecs["estado_sacado"].ToString());
                 _oRemessaCobranca.Append("0");
                 _oRemessaCobranca.Append("0".PadRight(15, '0'));
