@@ -278,7 +278,7 @@ namespace BancosTelmerix
                 // lengthen the line.
                 _oRemessaCobranca.Append(_drCobranca["inscricao_cedente"].ToString().PadLeft(15, '0'));
                 _oRemessaCobranca.Append(" ");
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString().ToUpper()).Trim().PadRight(30, ' ')); //47:76 -> Nome da Empresa
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString().ToUpper()).Trim().PadRight(30, ' ').Substring(0, 30)); //47:76 -> Nome da Empresa
                 _oRemessaCobranca.Append("389"); //77:79 -> Número do Banco
                 _oRemessaCobranca.Append("BANCANTIL".PadRight(15, ' ')); //80:94 -> Nome do banco
                 _oRemessaCobranca.Append(_data_gravacao.ToString("ddMMyy")); //95:100 -> Data da Gravação
@@ -403,12 +403,12 @@ namespace BancosTelmerix
                     _oRemessaCobranca.Append(dr["tipo_inscricao_sacado"].ToString().Trim().PadLeft(2,'0'));//220:221 -> 01=CPF; 02=CGC
                     _oRemessaCobranca.Append(dr["inscricao_sacado"].ToString().PadLeft(14, '0'));//222:235 -> CPF/CNPJ do Sacado
                     _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(dr["nome_sacado"].ToString()).ToUpper().PadRight(40, ' '));//236:275 -> Nome do Sacado
-                    _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(dr["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' '));//276:315 -> Endereço do Sacado
-                    // Padding happens before the special characters are removed. If the removal
-                    // shortens the text, this field comes out narrower than 12 positions.
-                    _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(dr["bairro_sacado"].ToString().ToUpper().PadRight(12, ' ')));//316:327 -> Bairro do Sacado
+                    _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(dr["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ').Substring(0, 40));//276:315 -> Endereço do Sacado
+                    // Padding happens after the special characters are removed, so this field keeps
+                    // its 12 positions.
+                    _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(dr["bairro_sacado"].ToString().ToUpper()).PadRight(12, ' '));//316:327 -> Bairro do Sacado
                     _oRemessaCobranca.Append(dr["cep_sacado"].ToString().PadLeft(8, '0'));//328:335 -> CEP do Sacado
-                    _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(dr["cidade_sacado"].ToString().ToUpper().PadRight(15, ' ')));//336:350 -> Cidade
+                    _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(dr["cidade_sacado"].ToString().ToUpper()).PadRight(15, ' ').Substring(0, 15));//336:350 -> Cidade
                     // Written as stored, with no padding, so the state must be exactly two
                     // characters.
                     _oRemessaCobranca.Append(dr["estado_sacado"]);//351:352 -> Estado
@@ -505,7 +505,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(" ");
                 _oRemessaCobranca.Append(_drCobranca["conta_corrente"].ToString().Trim().PadLeft(13, '0'));
                 _oRemessaCobranca.Append(" ");
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' '));//026:075
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' ').Substring(0, 30));//026:075
                 _oRemessaCobranca.Append("MERCANTIL DO BRASIL".PadRight(30, ' '));
                 _oRemessaCobranca.Append(" ".PadRight(10, ' '));
                 _oRemessaCobranca.Append("1");//025:025
@@ -590,7 +590,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(" ");
                 _oRemessaCobranca.Append(_drCobranca["conta_corrente"].ToString().Trim().PadLeft(13, '0'));
                 _oRemessaCobranca.Append(" ");
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' '));// 075:104
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' ').Substring(0, 30));// 075:104
                 _oRemessaCobranca.Append(" ".PadLeft(40, ' '));
                 _oRemessaCobranca.Append(" ".PadLeft(40, ' '));
                 _oRemessaCobranca.Append(_drCobranca["numero_arquivo"].ToString().PadLeft(8, '0'));
@@ -790,10 +790,10 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(oRecs["tipo_inscricao_sacado"].ToString().Trim());
                 _oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().Trim().PadLeft(15, '0'));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_Sacado"].ToString()).Trim().PadRight(40, ' '));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' ').Substring(0, 40));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["bairro_Sacado"].ToString()).Trim().PadRight(15, ' '));
                 _oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0'));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' ').Substring(0, 15));
                 // Written without padding, so the state must be exactly two characters.
                 _oRemessaCobranca.Append(oRecs["estado_sacado"].ToString());
                 _oRemessaCobranca.Append("0"); //Cedente não é sacador avalista
@@ -816,9 +816,9 @@ namespace BancosTelmerix
         {
             try
             {
-                // Counts two records per receipt of this header. The filter is "id_Header" only,
-                // so no receipt is left out of the count. With 10 receipts the value is 20.
-                int QuantidadeRegistros = _odsRemessaCobranca.Tables["Recibos"].Select("id_Header = " + _idRemessa.ToString()).Length * 2;
+                // Counts the P and Q records actually written, two per non-exempt receipt of this
+                // header. With 10 such receipts the value is 20.
+                int QuantidadeRegistros = _SequencialCobranca;
                 /***************************
             
                 *******Layout Banco********
@@ -855,9 +855,9 @@ namespace BancosTelmerix
         {
             try
             {
-                // Two records per receipt plus 4: file header, lot header, lot trailer and file
-                // trailer. With 10 receipts the total is 24.
-                int QuantidadeRegistros = _odsRemessaCobranca.Tables["Recibos"].Select("id_Header = " + _idRemessa.ToString()).Length * 2 + 4;
+                // Two records per non-exempt receipt plus 4: file header, lot header, lot trailer
+                // and file trailer. With 10 such receipts the total is 24.
+                int QuantidadeRegistros = _SequencialCobranca + 4;
                 /***************************
             
                 *******Layout Banco********
