@@ -1225,7 +1225,7 @@ namespace BancosTelmerix
 			_oRemessaCobranca.Append("".PadRight(7, ' '));
 			_oRemessaCobranca.Append(_drCobranca["agencia_cedente"].ToString().Trim().PadLeft(14, '0'));
 			_oRemessaCobranca.Append("".PadRight(6, ' '));
-			_oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString().ToUpper().Trim()).PadRight(30, ' '));
+			_oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString().ToUpper().Trim()).PadRight(30, ' ').Substring(0, 30));
 			_oRemessaCobranca.Append("422");
 			_oRemessaCobranca.Append("SAFRA".PadRight(11, ' '));
 			_oRemessaCobranca.Append("".PadRight(4, ' '));
@@ -1342,14 +1342,13 @@ namespace BancosTelmerix
 						_oRemessaCobranca.Append(drRecibo["tipo_inscricao_sacado"].ToString().Trim());
 						_oRemessaCobranca.Append(drRecibo["inscricao_sacado"].ToString().Trim().PadLeft(14, '0'));
 						_oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["nome_sacado"].ToString().ToUpper()).PadRight(40, ' '));
-						_oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["endereco_sacado"].ToString().ToUpper()).PadRight(40, ' '));
-						// The neighbourhood is the only name field cut to its width. The other
-						// name fields are padded but not truncated, so a longer value shifts every
-						// later column.
+						_oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["endereco_sacado"].ToString().ToUpper()).PadRight(40, ' ').Substring(0, 40));
+						// Address, neighbourhood and city are cut to their widths. The payer name
+						// is padded but not truncated, so a longer value shifts every later column.
 						_oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["bairro_sacado"].ToString().ToUpper()).PadRight(10, ' ').Substring(0, 10));
 						_oRemessaCobranca.Append("  ");
 						_oRemessaCobranca.Append(drRecibo["cep_sacado"].ToString().PadLeft(8, '0'));
-						_oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["cidade_sacado"].ToString().ToUpper()).PadRight(15, ' '));
+						_oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["cidade_sacado"].ToString().ToUpper()).PadRight(15, ' ').Substring(0, 15));
 						_oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["estado_sacado"].ToString().ToUpper()));
 						_oRemessaCobranca.Append(" ".PadRight(30, ' '));
 						_oRemessaCobranca.Append(" ".PadRight(7, ' '));
@@ -2226,10 +2225,9 @@ namespace BancosTelmerix
 
 					if (sLine.Substring(0, 1) == "1")
 					{
-						// The separator is added before the check that may flush the chunk. After
-						// a flush the next chunk starts with a comma, because the counter i keeps
-						// increasing.
-						if (i != 0) { oRecibos = oRecibos + ","; }
+						// The separator is added before the check that may flush the chunk, and
+						// only when the current chunk already holds a number.
+						if (oRecibos != "") { oRecibos = oRecibos + ","; }
 
 						if (tipo == 1)
 						{
