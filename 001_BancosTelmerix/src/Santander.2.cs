@@ -531,13 +531,16 @@ namespace BancosTelmerix
             string sNumero_Recibo = "";
             try
             {
+                _Arquivo = new StringBuilder(string.Empty);
+
                 // Only rows for bank code 33 with the requested agreement are used; single quotes
                 // in the agreement are doubled so the value stays one string literal inside the
                 // Select filter.
                 foreach (System.Data.DataRow oLinha in oDs.Tables[0].Select("cod_banco = 33  and conv_deb_aut = '" + (convenio ?? "").Replace("'", "''") + "'"))
                 {
-                    // The builder is started again for every bank row that matches the filter.
-                    _Arquivo = new StringBuilder(string.Empty);
+                    // The trailer count and total are started again for every bank row that matches the filter.
+                    iCont_Reg = 0;
+                    decTotal = 0;
 
 
                     string sCodBanco = "0033";
