@@ -273,6 +273,7 @@ namespace BancosTelmerix
                                 if (linha.Substring(13, 1) == "U")
                                 {
                                     Tot_Reg += 1;
+                                    Totarifa += Valor_Registro / 100;
                                     if (Ocorrencia == "02")
                                     {
                                         Tot_Rej += 1;
@@ -679,13 +680,14 @@ namespace BancosTelmerix
             try
             {
                 String brancos = "";
-                // PadRight puts the fill characters after the value, including on numeric fields.
+                // PadRight puts the fill characters after the value. The record counts are
+                // zero-padded on the left.
                 _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["codigo_banco"].ToString().PadRight(3, '0').Substring(0, 3));
                 _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
                 _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));
                 _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(9, ' ').Substring(0, 9));
-                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_registros"].ToString().PadRight(6, '0').Substring(0, 6));
-                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_total_registros"].ToString().PadRight(6, '0').Substring(0, 6));
+                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
+                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_total_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
                 _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(211, ' ').Substring(0, 211));
                 _Arquivo.AppendLine();
             }
