@@ -77,9 +77,9 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowTrailer_Lote["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));// 004-007 Lote de serviço
                 _Arquivo.AppendFormat("{0}", RowTrailer_Lote["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));// 008-008 Tipo de registro
                 _Arquivo.AppendFormat("{0}", sEspacos.ToString().PadRight(9, ' ').Substring(0, 9));// 009-017 Uso exclusivo da FEBRABAN/CNAB
-                // The record count is padded with zeros on the right, so its digits start at
-                // position 18 of the field.
-                _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadRight(6, '0').Substring(0, 6));// 018-023 Qtde de registros no lote
+                // The record count is padded with zeros on the left, so its digits end at
+                // position 23 of the field.
+                _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadLeft(6, '0').Substring(0, 6));// 018-023 Qtde de registros no lote
                 // The total is right-aligned with zeros. Example: "150000" becomes twelve zeros
                 // followed by "150000". The text is used as given, so it must already be in
                 // whole-digit form without separators.
