@@ -347,8 +347,7 @@ namespace BancosTelmerix
                 if (strLinha.Substring(7, 1) == "3" && strLinha.Substring(13, 1) == "P")
                 {
                     // Code "0000" at column 208 sends the slip number to Recibo_Rejeitado and
-                    // clears bRejeicao. The flag is not set back afterwards, so later Q segments
-                    // also go to that list.
+                    // clears bRejeicao. The next P segment with another code sets the flag back.
                     if (strLinha.Substring(208, 4) == "0000")
                     {
                         Recibo_Rejeitado.Add(strLinha.Substring(212, 8));
@@ -361,6 +360,7 @@ namespace BancosTelmerix
                         else
                             Num_inscricao = strLinha.Substring(37, 13);
 
+                        bRejeicao = true;
                         Cod_Rej = strLinha.Substring(208, 4);
                         Seu_Numero = strLinha.Substring(212, 8);
                         Nosso_Numero = strLinha.Substring(85, 15);
@@ -497,7 +497,7 @@ namespace BancosTelmerix
                         // Keys are kept in a comma-separated string and checked with Contains.
                         if (!sRecibos_chave.Contains(sNumDocto.ToString()))
                         {
-                            if (!sRecibos_Unicos.Contains(iRecibos.ToString()))
+                            if (!("," + sRecibos_Unicos + ",").Contains("," + iRecibos.ToString() + ","))
                                 iRecibos_Unicos += 1;
 
                             // 00 is a completed debit and counts value plus late charge. BD and AT
@@ -521,7 +521,7 @@ namespace BancosTelmerix
                             }
                             else
                             {
-                                if (!sRecibos_rejeitados.Contains(iRecibos.ToString()))
+                                if (!("," + sRecibos_rejeitados + ",").Contains("," + iRecibos.ToString() + ","))
                                     iRecibosRejeitados += 1;
 
                                 sRejeicao = sOcoId;
@@ -683,8 +683,8 @@ namespace BancosTelmerix
         }
 
         /// <summary>
-        /// Writes one row for each of 00, BD, AT and 31. Of all other codes, only the first in key
-        /// order is written, as a single row with code 03, no count and only that code's value.
+        /// Writes one row for each of 00, BD, AT and 31. All other codes are added up into a
+        /// single row with code 03, their count and their value.
         /// </summary>
         private void Gravar_Totais_Transacao_Debito_Automatico(ref DataSet oDs)
         {
@@ -696,6 +696,7 @@ namespace BancosTelmerix
             int itemQtde = 0;
             decimal itemvalor = 0;
             int iCont = 0;
+            decimal dValorRejeitados = 0;
 
             foreach (KeyValuePair<string, TransacoesRetornoCobranca> dSL in _ResProc)
             {
@@ -720,14 +721,15 @@ namespace BancosTelmerix
                 }
                 else
                 {
-                    if (iCont == 0)
-                    {
-                        iCont += 1;
-                        itemArq = "03";
-                        oDs.Tables["OcorrenciasDebAutomatico"].Rows.Add(new object[] { itemArq, itemDescr, null, itemvalor });
-                    }
+                    iCont += itemQtde;
+                    dValorRejeitados += itemvalor;
                 }
 
+            }
+
+            if (iCont > 0)
+            {
+                oDs.Tables["OcorrenciasDebAutomatico"].Rows.Add(new object[] { "03", "ENTRADA REJEITADA", iCont, dValorRejeitados });
             }
 
         }
