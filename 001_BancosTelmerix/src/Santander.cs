@@ -160,10 +160,10 @@ namespace BancosTelmerix
                     _Arquivo.AppendFormat("{0}", brancos.PadRight(1, ' '));                                                             // DÍGITO VERIFICADOR DA AG/CONTA               X(001)
                     _Arquivo.AppendFormat("{0}", Utility.SoNumeros(dr["conta_salario"].ToString().Trim(), 13).PadLeft(13, '0').Substring(0, 13));// NÚMERO DA CONTA CORRENTE                     9(013)
                     _Arquivo.AppendFormat("{0}", brancos.PadRight(1, ' '));                                                             // DÍGITO VERIFICADOR DA AG/CONTA               X(001)
-                    // Padding comes before removing special characters and before the cut to 30.
-                    // Removing characters can shorten the text, and the cut then fails on text
-                    // shorter than 30.
-                    _Arquivo.AppendFormat("{0}", Utility.RetiraCaracteresEspeciais(dr["nome"].ToString().Trim().PadRight(30, ' ')).Substring(0, 30));//NOME DA EMPRESA                                   X(030)
+                    // Special characters are removed before padding and before the cut to 30.
+                    // Removing characters can shorten the text, so padding afterwards keeps at
+                    // least 30 characters for the cut.
+                    _Arquivo.AppendFormat("{0}", Utility.RetiraCaracteresEspeciais(dr["nome"].ToString().Trim()).PadRight(30, ' ').Substring(0, 30));//NOME DA EMPRESA                                   X(030)
                     _Arquivo.AppendFormat("{0}", "BANCO SANTANDER".PadRight(30, ' '));                                          //NOME DO BANCO                                 X(030) 
                     _Arquivo.AppendFormat("{0}", brancos.PadRight(10, ' '));                                                            //USO FEBRABAN                                  X(010)	
                     _Arquivo.AppendFormat("{0}", "1");                                                                                  //CÓDIGO REMESSA/RETORNO                        9(001)
@@ -329,7 +329,10 @@ namespace BancosTelmerix
                             _Arquivo.AppendLine();
                             // The batch total is summed from A segments only; B segments repeat
                             // the amount and are not added again.
-                            valor_total_pagamento += Convert.ToDecimal(drB["valor"].ToString());
+                            if (drB["valor"].ToString().Trim() != "")
+                            {
+                                valor_total_pagamento += Convert.ToDecimal(drB["valor"].ToString());
+                            }
                             log_ctsg++;
                             log_total++;
 
@@ -550,7 +553,7 @@ namespace BancosTelmerix
                         string stucgc = linha.Substring(18, 14).Trim();
                         string stuag = linha.Substring(52, 6).Trim();
                         string stuct = linha.Substring(58, 13).Trim();
-                        // Batch payment type: "01", "03" and "10" are mapped to a form label.
+                        // Batch payment type: "01", "03", "10" and "45" are mapped to a form label.
                         // Other types keep the label of the previous batch.
                         string stuItipo = linha.Substring(11, 2).Trim();
                         if (stuItipo == "01")
@@ -565,15 +568,17 @@ namespace BancosTelmerix
                         {
                             stuiforma = "OP";
                         }
+                        else if (stuItipo == "45")
+                        {
+                            stuiforma = "PIX";
+                        }
                         // A batch header is recorded when it is the first one after a file header,
-                        // or when both its agency and its account differ from the last ones seen.
-                        // A change in only one of the two adds no row, but the remembered values
-                        // are still updated below.
+                        // or when its agency or its account differs from the last ones seen.
                         if (hctEmp == "")
                         {
                             oDh.Rows.Add(new object[] { stuco, stunome, stucgc, stuag, stuct });
                         }
-                        else if ((hagEmp != stuag) && (hctEmp != stuct))
+                        else if ((hagEmp != stuag) || (hctEmp != stuct))
                         {
                             oDh.Rows.Add(new object[] { stuco, stunome, stucgc, stuag, stuct });
                         }
