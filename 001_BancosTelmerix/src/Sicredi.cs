@@ -1373,9 +1373,9 @@ namespace BancosTelmerix
                 // The type is zero-padded to two digits before the comparisons below, so a stored
                 // "1" matches "01".
                 Chave_Tipo = RowTransacao["tipo_chave_pix"].ToString().PadLeft(2, '0');
-                // The inscription is padded on the right with zeros and cut to 14, unlike the left
-                // padding used for the same field in other segments.
-                Inscricao_Benef_Txt = RowTransacao["nro_inscricao"].ToString().PadRight(14, '0').Substring(0, 14);
+                // The inscription is padded on the left with zeros and cut to 14, like the same
+                // field in other segments.
+                Inscricao_Benef_Txt = RowTransacao["nro_inscricao"].ToString().PadLeft(14, '0').Substring(0, 14);
                 string Ident_Transferencia = RowTransacao["ident_transferencia"].ToString();
                 string Cod_Ispb = RowTransacao["codigo_ispb"].ToString().PadRight(8, '0').Substring(0, 8);
                 // Key type "01" gets a "+" in front.
@@ -1389,15 +1389,15 @@ namespace BancosTelmerix
                 //POSIÇÃO 001 A 003 - CÓDIGO BANCO NA COMPENSAÇÃO
                 _Arquivo.Append("748");
                 //POSIÇÃO 004 A 007 - LOTE DO PAGAMENTO
-                _Arquivo.AppendFormat("{0}", RowTransacao["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
+                _Arquivo.AppendFormat("{0}", RowTransacao["codigo_lote"].ToString().PadLeft(4, '0').Substring(0, 4));
                 //POSIÇÃO 008 A 008 - TIPO DE REGISTRO = 3
                 _Arquivo.Append("3");
                 //POSIÇÃO 009 A 013 - NÚMERO SEQUENCIAL DO REGISTRO NO LOTE
-                _Arquivo.AppendFormat("{0}", RowTransacao["numero_registro"].ToString().PadRight(5, '0').Substring(0, 5));
+                _Arquivo.AppendFormat("{0}", RowTransacao["numero_registro"].ToString().PadLeft(5, '0').Substring(0, 5));
                 //POSIÇÃO 014 A 014 - CÓDIGO DE SEGMENTO DO REGISTRO DETALHE = B
                 _Arquivo.AppendFormat("{0}", "B");
                 //POSIÇÃO 015 AA 016 - Tipo Chave Pix
-                _Arquivo.AppendFormat("{0}", RowTransacao["tipo_chave_pix"].ToString().PadLeft(2, ' '));
+                _Arquivo.AppendFormat("{0}", RowTransacao["tipo_chave_pix"].ToString().PadLeft(2, '0'));
                 //POSIÇÃO 017 AA 017 - USO EXCLUSIVO FEBRABAN - ESPAÇO EM BRANCO
                 _Arquivo.AppendFormat("{0}", "".PadRight(1, ' '));
                 //POSIÇÃO 018 A 018 - TIPO INSCRIÇÃO FAVORECIDO
@@ -1832,9 +1832,9 @@ namespace BancosTelmerix
                                     {
                                         break;
                                     }
-                                    // The comma goes before every entry except the first one ever
-                                    // read. Cont is never reset after a flush, so every chunk
-                                    // after the first starts with a leading comma.
+                                    // The comma goes before every entry except the first one of a
+                                    // chunk. Cont is reset after a flush, so no chunk starts with
+                                    // a comma.
                                     if (Cont != 0)
                                     {
                                             Autenticacao += ",";
@@ -1874,6 +1874,7 @@ namespace BancosTelmerix
                         loAutenticacoes.Add(Autenticacao);
 
                         Autenticacao = string.Empty;
+                        Cont = 0;
                     }
                 }
 
@@ -1983,6 +1984,7 @@ namespace BancosTelmerix
                 string Cod_Rejeicao_Banco = string.Empty;
                 string Descricao_Rejeicao_Banco = string.Empty;
                 bool Grava = false;
+                bool Autentica = false;
                 string Segmento_M_Barras = string.Empty;
 
                 odtTransacao = new DataTable();
@@ -2019,6 +2021,9 @@ namespace BancosTelmerix
                         // The segment letter sits at index 13. Convert.ToChar of a one-character
                         // string gives that character.
                         char ch = Convert.ToChar(linha_det.Substring(13, 1));
+                        // A new payment segment clears the flag; it is set again only if this segment is stored.
+                        if (ch == 'A' || ch == 'N' || ch == 'O' || (ch == 'J' && linha_det.Substring(17, 2) != "52"))
+                            Autentica = false;
                         // Contains checks for a substring, and before any lot header
                         // Segmento_M_Barras is empty; Contains("") is true. So an A line that
                         // comes before the first lot header is still read.
@@ -2100,11 +2105,11 @@ namespace BancosTelmerix
                         else if (ch == 'Z')
                         {
                             //pega a autenticação do segmento Z que esta em outra linha
-                            if (odtTransacao.Rows.Count > 0)
+                            if (odtTransacao.Rows.Count > 0 && Autentica)
                             {
                                 // A Z line carries the authentication for the detail line just
                                 // before it. It replaces that row's value, and is ignored when no
-                                // row exists yet.
+                                // row exists yet or that detail line was not stored.
                                 odtTransacao.Rows[odtTransacao.Rows.Count - 1]["Autenticacao"] = linha_det.Substring(46, 57).Trim();
                             }
                             Grava = false;
@@ -2114,6 +2119,7 @@ namespace BancosTelmerix
 
                         if (Grava)
                         {
+                            Autentica = true;
                             // Lancto 0 (no document number) is always added as a new row. A number
                             // already present updates its existing row instead, so each document
                             // keeps a single row.
@@ -2188,8 +2194,7 @@ namespace BancosTelmerix
             string TemplateRejeicoes = string.Empty;
             string Ocorrencia = string.Empty;
             // Reads two characters at a time until only blanks remain. An odd-length leftover
-            // makes Substring throw. An unknown pair leaves Ocorrencia as it was, so the previous
-            // text (or an empty one) is appended again.
+            // makes Substring throw. An unknown pair is reported as the bare code.
             while(ocorrencias.Trim() != "")
             {
                 switch (ocorrencias.Substring(0,2))
@@ -2566,6 +2571,9 @@ namespace BancosTelmerix
                     case "ZD":
                         Ocorrencia = "ZD - Antecipação parcial de valor";
                         break;
+                    default:
+                        Ocorrencia = ocorrencias.Substring(0, 2);
+                        break;
                 }
                 // Example: "00BD" gives "00 - Crédito ou débito efetuado|BD - Inclusão efetuada
                 // com sucesso".
@@ -2779,7 +2787,7 @@ namespace BancosTelmerix
                         _oRemessaCobranca.Append("0");
                         _oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().Trim().PadLeft(14, '0'));
                         _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_sacado"].ToString()).ToUpper().PadRight(40, ' '));
-                        _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' '));
+                        _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ').Substring(0, 40));
                         _oRemessaCobranca.Append("0".PadLeft(5, '0'));
                         _oRemessaCobranca.Append("0".PadLeft(6, '0'));
                         _oRemessaCobranca.Append(" ");
