@@ -416,7 +416,7 @@ namespace BancosTelmerix
 
                         string usoexclusivo = sLinha.Substring(230, 10).Trim();
 
-                        // Form codes other than 01/03/07/10 leave forma_pagto as it was, so
+                        // Form codes other than 01/03/07/10/45 leave forma_pagto as it was, so
                         // payments take the previous batch's form (empty if none came before).
                         if (tipo_pagto == "01")
                         {
@@ -433,6 +433,10 @@ namespace BancosTelmerix
                         else if (tipo_pagto == "10")
                         {
                             forma_pagto = "OP";
+                        }
+                        else if (tipo_pagto == "45")
+                        {
+                            forma_pagto = "PIX";
                         }
 
                         // A header_lote row is added only when agency or account differs from the
