@@ -134,9 +134,9 @@ namespace BancosTelmerix
             _oRemessaCobranca.Append("01");// Identificação do tipo de serviço 10- 11 
             _oRemessaCobranca.Append("COBRANCA".PadRight(15, ' ')); // Identificação por extenso do tipo de serviço 12- 26
             // PadLeft never cuts text. A value longer than 20 characters shifts every later column
-            // of the 400-column line, and the same holds for each padded field below.
+            // of the 400-column line, and the same holds for each padded field below that is not cut.
             _oRemessaCobranca.Append(_drCobranca["agencia_cedente"].ToString().Trim().PadLeft(20, '0')); //Agência cedente 27- 46
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().ToUpper().PadRight(30, ' '));// Nome da empresa 47- 76
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().ToUpper().PadRight(30, ' ').Substring(0, 30));// Nome da empresa 47- 76
             _oRemessaCobranca.Append(_drCobranca["banco_cobranca"].ToString().PadLeft(3, '0')); // Código do Banco 77- 79
             _oRemessaCobranca.Append("BRADESCO".PadRight(15, ' ')); // Nome do Banco 80- 94
             _oRemessaCobranca.Append(_data_gravacao.ToString("ddMMyy")); //Data de gravação  da remessa 95- 100
@@ -316,10 +316,10 @@ namespace BancosTelmerix
             // count toward its 14 positions.
             _oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().PadLeft(14, '0')); // Inscrição Sacado
             // RetiraCaracteresEspeciais is applied before the name is padded to 40. Longer names
-            // are not cut and push later fields to the right. The address and the unit data have
-            // the same limit.
+            // are not cut and push later fields to the right. The unit data has the same limit;
+            // the address is cut to its 40 positions.
             _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_sacado"].ToString()).ToUpper().PadRight(40, ' ')); //Nome Sacado
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ')); //Endereço Sacado
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ').Substring(0, 40)); //Endereço Sacado
             _oRemessaCobranca.Append(" ".PadLeft(12, ' ')); // Brancos
             _oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0')); // CEP Sacado
            
@@ -370,6 +370,7 @@ namespace BancosTelmerix
                 //Transação (Tipo de Registro - 1) 
                 while ((linha = leitor.ReadLine()) != null)
                 {
+                    nro_linha++;
                     // Only detail lines starting with record type "1" are read, and the header
                     // line has already been consumed, so the trailer starting with "9" is passed
                     // over. A line shorter than the largest offset read, 274 characters, makes
