@@ -183,7 +183,7 @@ namespace BancosTelmerix
             //27,46 - CODIGO DA EMPRESA
             _oRemessaCobranca.Append(_drCobranca["agencia_cedente"].ToString().Trim().PadLeft(20, '0'));
             //47/69 - NOME DA EMPRESA
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().ToUpper().PadRight(30, ' '));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().ToUpper().PadRight(30, ' ').Substring(0, 30));
             //76/78 - CODIGO DO BANCO
             _oRemessaCobranca.Append("136");
             //79/93 - NOME DO BANCO
@@ -1661,8 +1661,8 @@ namespace BancosTelmerix
                         switch (linha.Substring(13, 1)) // Verifica segmento
                         {
                             case "A":
-                                // semaforo counts ids over the whole file and is never reset per
-                                // chunk, so every chunk after the first starts with a comma.
+                                // semaforo counts the ids of the current chunk and is reset when a
+                                // chunk is closed, so no chunk starts with a comma.
                                 if (semaforo != 0) //separa caso não for ultima iteração do loop
                                     identrec += ",";
                                 // Positions 74–81 hold the 8-digit receipt id written into "Seu
@@ -1713,6 +1713,7 @@ namespace BancosTelmerix
                         // The chunk is reset to empty rather than null, so the length check and
                         // the final "not empty" test keep working for the next chunk.
                         identrec = string.Empty; //recomeça a adição 
+                        semaforo = 0;
                     }
                 }
                 if (identrec != "")
@@ -1820,6 +1821,7 @@ namespace BancosTelmerix
                 string ocorrencia = string.Empty;
                 string descr_ocorrencia = String.Empty;
                 bool Novo_Registro = false;
+                bool Autentica = false;
                 string nro_documento = String.Empty;
                 oDt = new DataTable();
                 oDt.Columns.Add("IdArquivos_Retorno", typeof(int));
@@ -1850,6 +1852,9 @@ namespace BancosTelmerix
                     else if (linha.Substring(7, 1) == "3")
                     {
                         char tipo_seg = Convert.ToChar(linha.Substring(13, 1));
+                        // A new payment segment clears the flag; it is set again only if this segment is stored.
+                        if (tipo_seg == 'A' || tipo_seg == 'N' || tipo_seg == 'O' || (tipo_seg == 'J' && linha.Substring(17, 2) != "52"))
+                            Autentica = false;
                         // The service test is a substring match on the literal list, so
                         // "01,03,41,43,45" also accepts any two-character piece of it such as
                         // "1,".
@@ -1942,8 +1947,9 @@ namespace BancosTelmerix
                         {  // 014 - 014 SEGMENTO Z
                             // Segment Z carries no payment of its own. Its authentication
                             // (positions 47–103) is written onto the last row added, which must be
-                            // the payment it follows. A Z before any row is ignored.
-                            if (oDt.Rows.Count > 0)
+                            // the payment it follows. A Z before any row, or after a payment that
+                            // added none, is ignored.
+                            if (oDt.Rows.Count > 0 && Autentica)
                                 oDt.Rows[oDt.Rows.Count - 1]["Autenticacao"] = linha.Substring(46, 57).Trim();
                             Novo_Registro = false;
                         }
@@ -1954,6 +1960,8 @@ namespace BancosTelmerix
 
                         // Only recognised segment/service pairs create a row. The authentication
                         // starts empty and is filled by a following Z.
+                        if (Novo_Registro)
+                            Autentica = true;
                         if (Novo_Registro)//Só salva o registro se ele faz parte de alguma ocorrência
                             oDt.Rows.Add(new Object[] {
                             id_Arquivo_Retorno,
@@ -2005,8 +2013,7 @@ namespace BancosTelmerix
             while (ocorrencias.Trim() != "")
             {
 
-                // An unlisted code leaves descr_ocorrencia as set by the previous code, or empty
-                // for the first code.
+                // An unlisted code is reported as the bare code.
                 switch (ocorrencias.Substring(0, 2))
                 {
                     case "00":
@@ -2402,6 +2409,9 @@ namespace BancosTelmerix
                         break;
                     case "PN":
                         descr_ocorrencia = "PN - Chave de pagamento não informada";
+                        break;
+                    default:
+                        descr_ocorrencia = ocorrencias.Substring(0, 2);
                         break;
                 }
 
