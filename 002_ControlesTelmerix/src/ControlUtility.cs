@@ -37,17 +37,17 @@ public static class ControlUtility
     {
         if (!string.IsNullOrWhiteSpace(classe))
         {
-            // Every direct child is cast to WebControl, so a LiteralControl or other plain Control
-            // child throws InvalidCastException.
-            foreach (WebControl c in control.Controls)
+            // Only direct children that are WebControls are examined; a LiteralControl or other
+            // plain Control child is skipped.
+            foreach (WebControl c in control.Controls.OfType<WebControl>())
             {
                 // The match is a case-insensitive substring test, so "Req" also matches "ctgReq".
                 // A null CssClass would throw.
                 if (c.CssClass.ToLower().Contains(classe.ToLower())) return c as TControl;
 
-                // The recursion goes through FindControl, which compares IDs, so below the first
-                // level the class name is matched against control IDs.
-                var result = FindControl<TControl>(c, classe);
+                // The recursion goes through FindControlByCssClass, so every level is matched by
+                // CSS class.
+                var result = FindControlByCssClass<TControl>(c, classe);
                 if (result != null) return result;
             }
         }
