@@ -8,6 +8,7 @@ using System.Web.Security.AntiXss;
 using ControlesTelmerix.Properties;
 using Telerik.Web.UI;
 using System.IO;
+using System.Globalization;
 
 namespace ControlesTelmerix
 {
@@ -140,6 +141,8 @@ namespace ControlesTelmerix
         /// </summary>
         public override void RenderControl(HtmlTextWriter writer)
         {
+            if (!this.Visible)
+                return;
             writer.WriteBeginTag("span");
             writer.Write(" class=\"" + this.CssClass + "\"" + " name=\"" + UniqueID + "\"" + " data-ripple=\"true\"" + " daterangepicker");
             writer.Write(HtmlTextWriter.TagRightChar);
@@ -160,10 +163,9 @@ namespace ControlesTelmerix
             string postedValueDtFim = postCollection[this.UniqueID + "_DataFinal"];
             bool result = false;
 
-            // TryParse uses the server's current culture, so "dd/MM/yyyy" only round-trips where
-            // that culture reads day first. For example, 03/04/2025 is 3 April under pt-BR but
-            // March 4 under en-US.
-            if (DateTime.TryParse(postedValueDtIni, out DateTime novaDtIni))
+            // Parsed with the same "dd/MM/yyyy" format used when rendering, so the day always
+            // comes first whatever the server culture.
+            if (DateTime.TryParseExact(postedValueDtIni, "dd/MM/yyyy", CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime novaDtIni))
             {
                 result = DataInicial == null || DataInicial != novaDtIni;
                 DataInicial = novaDtIni;
@@ -173,7 +175,7 @@ namespace ControlesTelmerix
                 result = DataInicial != null;
                 DataInicial = null;
             }
-            if (DateTime.TryParse(postedValueDtFim, out DateTime novaDtFim))
+            if (DateTime.TryParseExact(postedValueDtFim, "dd/MM/yyyy", CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime novaDtFim))
             {
                 // The || keeps a change already found on the start date, even when the end date is
                 // unchanged.
