@@ -359,7 +359,7 @@ public class Alertas
                         {
                             "VENCIMENTO_SEGURO_INCENDIO",
                             "CONTRATO_VENCIMENTO", "CONTRATO_PROX_REAJUSTE", "VENCIMENTO_GARANTIA_LOCATICIA",
-                            "RESPONSAVEL_PRONTUARIO_LOCADOR", "RESPONSAVEL_PRONTUARIO_IMOVEL", "RESPONSAVEL_PRONTUARIO_CONTRATO,RESPONSAVEL_PRONTUARIO_CONTRATO_JUR"
+                            "RESPONSAVEL_PRONTUARIO_LOCADOR", "RESPONSAVEL_PRONTUARIO_IMOVEL", "RESPONSAVEL_PRONTUARIO_CONTRATO", "RESPONSAVEL_PRONTUARIO_CONTRATO_JUR"
                         }
                     );
                     break;
@@ -396,7 +396,7 @@ public class Alertas
             switch (codigo_sistema)
             {
                 case 85:
-                    siglas_usam_imagens.AddRange(
+                    siglas_com_logomarca.AddRange(
                         new List<string>()
                         {
                             "SEGUROS", "CONTRATOS", "MANDATO_CORPO_DIR", "ANIVERSARIO_CORPO_DIR", "CERTIF_DIGITAL", "ALTERACAO_CADASTRAL", "RATEIO_SOLICITACAO", "RATEIO_PROCESSAMENTO", "RATEIO_ENVIO", "AVCB", "FATURAS_MENSAIS", "RECEBIMENTO_CONTAS_PAGAR", "RECEBIMENTO_CONTAS_PAGAR_AUT", "ATENDIMENTO_COBRANCA", "APROVACAO", "CONTRATOS_PROXIMO_REAJUSTE", "RESPONSAVEL_PRONTUARIO_CND", "RESPONSAVEL_PRONTUARIO_UND"
@@ -405,11 +405,11 @@ public class Alertas
                     break;
 
                 case 90:
-                    siglas_usam_imagens.AddRange(
+                    siglas_com_logomarca.AddRange(
                         new List<string>()
                         {
                             "VENCIMENTO_SEGURO_INCENDIO", "CONTRATO_VENCIMENTO", "CONTRATO_PROX_REAJUSTE", "VENCIMENTO_GARANTIA_LOCATICIA",
-                            "RESPONSAVEL_PRONTUARIO_LOCADOR", "RESPONSAVEL_PRONTUARIO_IMOVEL", "RESPONSAVEL_PRONTUARIO_CONTRATO,RESPONSAVEL_PRONTUARIO_CONTRATO_JUR"
+                            "RESPONSAVEL_PRONTUARIO_LOCADOR", "RESPONSAVEL_PRONTUARIO_IMOVEL", "RESPONSAVEL_PRONTUARIO_CONTRATO", "RESPONSAVEL_PRONTUARIO_CONTRATO_JUR"
                         }
                     );
                     break;
@@ -881,16 +881,15 @@ public class Alertas
                 // moves eight slots, so e = 0 reads 0..7 and the next pass starts at 8.
                 for (int e = 0; e < avisos.Length; e += 7, e++)
                 {
-                    // The key passed to GravarAvisos is the value held before this record's slot 4
-                    // is read. A non-blank slot 4 changes chaveAvisos only from the next record
-                    // on.
-                    string chave_antiga = chaveAvisos;
+                    // The key passed to GravarAvisos is this record's own slot 4 when not blank.
+                    // A blank slot 4 uses the key passed in as chaveAvisos.
+                    string chave = chaveAvisos;
                     if (!string.IsNullOrWhiteSpace(avisos[e + 4].ToString()))
                     {
-                        chaveAvisos = avisos[e + 4].ToString();
+                        chave = avisos[e + 4].ToString();
                     }
 
-                    this.GravarAvisos(chave_antiga, Convert.ToDateTime(avisos[e + 2]), null, Convert.ToInt32(avisos[e]), avisos[e + 1].ToString(),
+                    this.GravarAvisos(chave, Convert.ToDateTime(avisos[e + 2]), null, Convert.ToInt32(avisos[e]), avisos[e + 1].ToString(),
                         null, Convert.ToDateTime(avisos[e + 3]), null, null, Convert.ToBoolean(avisos[e + 5]), avisos[e + 6].ToString(),
                         avisos[e + 7].ToString() == "0" ? null : (DateTime?)DateTime.Parse(avisos[e + 7].ToString()));
                 }
