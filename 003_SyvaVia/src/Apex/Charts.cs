@@ -411,14 +411,15 @@ namespace Apex
                         if (objConteudo.Options.Chart.Events == null)
                             objConteudo.Options.Chart.Events = new ChartEvents();
 
-                        // The handler is appended with +=, so the BeforeMount text already present
-                        // is kept ahead of it. At mount time it returns early if a height other
+                        // Any BeforeMount handler already present is called first from inside this
+                        // one. At mount time it returns early if a height other
                         // than 'auto' was given. Otherwise it takes the .dash-card-container
                         // height, subtracts the title, the sibling elements not marked
                         // chart-ignore, and the footer, and uses 88% of what is left. Example:
                         // container 400, title 40, footer 60 gives 300 * 88 / 100 = 264. Outside a
                         // card the height stays 'auto'.
-                        objConteudo.Options.Chart.Events.BeforeMount += "\r\nfunction (cc, opt) {\r\n" +
+                        objConteudo.Options.Chart.Events.BeforeMount = "\r\nfunction (cc, opt) {\r\n" +
+                                                                (string.IsNullOrWhiteSpace(objConteudo.Options.Chart.Events.BeforeMount?.Value) ? "" : "(" + objConteudo.Options.Chart.Events.BeforeMount?.Value + ")(cc, opt);\r\n") +
                                                                 "if (opt.config.chart.height !== null && opt.config.chart.height !== undefined && opt.config.chart.height !== 'auto') return;\r\n" +
                                                                 "opt.config.chart.height = 'auto';\r\n" +
                                                                 "let altura = 0;\r\n" +
