@@ -51,6 +51,7 @@ public class CadastroGo
     public void SetaEdicao(Control Panel)
     {
         _Edicao = true;
+        _Insercao = false;
         ProcuraObjeto(Panel);
     }
 
@@ -60,14 +61,14 @@ public class CadastroGo
     public void SetaConsulta(Control Panel)
     {
         _Edicao = false;
+        _Insercao = false;
         ProcuraObjeto(Panel);
     }
 
     public void SetaInsercao(Control Panel)
     {
-        // _Insercao is never reset anywhere in this class. Once insert mode is set, later
-        // SetaEdicao or SetaConsulta calls on the same instance still clear and unlock every
-        // field.
+        // SetaEdicao and SetaConsulta reset _Insercao, so insert mode lasts only until one of
+        // them is called on the same instance.
         _Insercao = true;
         ProcuraObjeto(Panel);
     }
@@ -520,8 +521,8 @@ public class CadastroGo
 
             if (_Linha != null)
             {
-                // Existing SelectedDates are not cleared before adding, so dates already selected
-                // on the control stay selected alongside the record's dates.
+                // Existing SelectedDates are cleared before the record's dates are added.
+                ObjCampo.SelectedDates.Clear();
                 if (!Convert.IsDBNull(_Linha[ObjCampo.NomeColuna]))
                 {
                     var valorDatas = _Linha[ObjCampo.NomeColuna].ToString();
