@@ -1842,7 +1842,7 @@ public class Catalogo_Documentos
                     // For functions "5" and "K" the log shows the caller's lancamentoLog text. For
                     // all others it shows the numeric entry.
                     if (Funcao == "5" || Funcao == "K")
-                        idDocumentoLog = lancamentoLog.ToString();
+                        idDocumentoLog = lancamentoLog ?? Lancamento.ToString();
                     else
                         idDocumentoLog = Lancamento.ToString();
 
@@ -2317,7 +2317,10 @@ public class Catalogo_Documentos
 
         try
         {
-            oLog = new GoLOG();
+            if (_SegPlano)
+                oLog = new GoLOG(BaseUtility.Recupera_StringConexao_Log(_StringConexao));
+            else
+                oLog = new GoLOG();
             logGravar = new StringBuilder(string.Empty);
 
             logGravar.AppendFormat("<strong>Identificação</strong>: {0}", oDt.Rows[0]["id"]); logGravar.AppendLine();
@@ -2351,10 +2354,11 @@ public class Catalogo_Documentos
         {
 
             // The log is written in finally, so it is attempted even when building the text
-            // failed. The user comes from the membership session, not from _Usuario.
+            // failed. The user comes from the membership session, or from _Usuario when there is
+            // no session user.
             oLog.Gravar(
                 cod_sistema,
-                Membership.GetUser().UserName,
+                Membership.GetUser()?.UserName ?? _Usuario,
                 "Catálogo de Documentos",
                 'D',
                 logGravar.ToString(),
