@@ -231,7 +231,9 @@ public bool Limpar(DateTime? dataLimpeza, byte diasExpiracao, Funcionalidade? fu
             case Funcionalidade.ControleDocumentos:
                 // For document control, whole document folders, which carry the stamp, are the
                 // unit. The other features stamp individual files and are searched recursively.
-                resultado = Directory.EnumerateDirectories(caminhoCache);
+                resultado = todosExpirados
+                    ? Directory.EnumerateDirectories(caminhoCache).SelectMany(p => Directory.EnumerateDirectories(p))
+                    : Directory.EnumerateDirectories(caminhoCache);
                 break;
             default:
                 arquivoLength = 50;
@@ -245,6 +247,7 @@ public bool Limpar(DateTime? dataLimpeza, byte diasExpiracao, Funcionalidade? fu
             // than the threshold are selected without any date check.
             if (c.Length < arquivoLength) return true;
             var caminhoRelativo = Path.GetFileNameWithoutExtension(c);
+            if (caminhoRelativo.Length < 14) return true;
             // The last 14 characters of the name, without extension, must be the "yyyyMMddHHmmss"
             // stamp written by MontarCaminhoArquivo. Names that do not parse are selected for
             // deletion.
@@ -325,15 +328,15 @@ public bool Limpar(DateTime? dataLimpeza, byte diasExpiracao, Funcionalidade? fu
         {
             if (funcionalidade == Funcionalidade.ControleDocumentos)
             {
-                var diretorio = Path.GetDirectoryName(caminhoArquivo);
-                // The directory part still holds the "_*" pattern, so this resolves it to the real
+                var diretorio = caminhoArquivo.Split(_directorySeparators)[0];
+                // The first folder still holds the "_*" pattern, so this resolves it to the real
                 // stamped folder name before searching inside it.
                 diretorio = Directory.EnumerateDirectories(caminhoBase, diretorio).FirstOrDefault();
                 if (string.IsNullOrEmpty(diretorio))
                 {
                     return null;
                 }
-                caminhoArquivo = Path.Combine(Path.GetFileName(diretorio), Path.GetFileName(caminhoArquivo));
+                caminhoArquivo = Path.Combine(Path.GetFileName(diretorio), caminhoArquivo.Substring(caminhoArquivo.IndexOfAny(_directorySeparators) + 1));
 
             }
 
@@ -367,13 +370,13 @@ public bool Limpar(DateTime? dataLimpeza, byte diasExpiracao, Funcionalidade? fu
         {
             if (funcionalidade == Funcionalidade.ControleDocumentos)
             {
-                var diretorio = Path.GetDirectoryName(caminhoArquivo);
+                var diretorio = caminhoArquivo.Split(_directorySeparators)[0];
                 diretorio = Directory.EnumerateDirectories(caminhoBase, diretorio).FirstOrDefault();
                 if (string.IsNullOrEmpty(diretorio))
                 {
                     return false;
                 }
-                caminhoArquivo = Path.Combine(Path.GetFileName(diretorio), Path.GetFileName(caminhoArquivo));
+                caminhoArquivo = Path.Combine(Path.GetFileName(diretorio), caminhoArquivo.Substring(caminhoArquivo.IndexOfAny(_directorySeparators) + 1));
             }
 
             caminhoArquivo = Directory.EnumerateFiles(caminhoBase, caminhoArquivo).FirstOrDefault();
@@ -415,13 +418,13 @@ public bool Limpar(DateTime? dataLimpeza, byte diasExpiracao, Funcionalidade? fu
 
             if (funcionalidade == Funcionalidade.ControleDocumentos)
             {
-                var diretorio = Path.GetDirectoryName(caminhoCompleto);
+                var diretorio = caminhoCompleto.Split(_directorySeparators)[0];
                 diretorio = Directory.EnumerateDirectories(caminhoBase, diretorio).FirstOrDefault();
                 if (string.IsNullOrEmpty(diretorio))
                 {
                     return null;
                 }
-                caminhoCompleto = Path.Combine(Path.GetFileName(diretorio), Path.GetFileName(caminhoCompleto));
+                caminhoCompleto = Path.Combine(Path.GetFileName(diretorio), caminhoCompleto.Substring(caminhoCompleto.IndexOfAny(_directorySeparators) + 1));
             }
 
             caminhoCompleto = Directory.EnumerateFiles(caminhoBase, caminhoCompleto).FirstOrDefault();
@@ -615,8 +618,7 @@ public bool Limpar(DateTime? dataLimpeza, byte diasExpiracao, Funcionalidade? fu
     {
         caminhoBase = caminhoBase ?? CaminhoCache(funcionalidade);
         var caminhoArquivo = Path.GetDirectoryName(arquivo);
-        // A file sitting directly in the cache folder is not deleted here, and the method returns
-        // false.
+        // A file sitting directly in the cache folder is deleted alone, and no folder is removed.
         if (NormalizePath(caminhoArquivo) != NormalizePath(caminhoBase))
         {
             var pathParaExclusao = string.Empty;
@@ -648,7 +650,8 @@ public bool Limpar(DateTime? dataLimpeza, byte diasExpiracao, Funcionalidade? fu
                 return true;
             }
         }
-        return false;
+        File.Delete(arquivo);
+        return true;
     }
     public string NormalizePath(string path)
     {
