@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace ControleHTML_Demo._Formulario
@@ -57,22 +58,29 @@ namespace ControleHTML_Demo._Formulario
 
                 int x = 0;
                 if (value.GetType() == typeof(HexColor[]))
-                    for (x = 0; x < outPut.Length; x++) outPut[x] = (value as HexColor[])[x].Value.ToString();
+                    for (x = 0; x < outPut.Length; x++) outPut[x] = (value as HexColor[])[x].Value;
                 else
-                    for (x = 0; x < outPut.Length; x++) outPut[x] = (value as HexColor?[])[x].GetValueOrDefault("").Value.ToString();
+                    for (x = 0; x < outPut.Length; x++) outPut[x] = (value as HexColor?[])[x].GetValueOrDefault("").Value;
 
                 serializer.Serialize(writer, outPut);
             }
             else
             {
                 // Single values are written as their string form.
-                string retorno = (value as HexColor?).GetValueOrDefault("").Value.ToString();
+                string retorno = (value as HexColor?).GetValueOrDefault("").Value;
                 serializer.Serialize(writer, retorno);
             }
         }
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.StartArray)
+            {
+                string[] textos = serializer.Deserialize<string[]>(reader);
+                if (objectType == typeof(HexColor?[])) return textos.Select(t => t == null ? (HexColor?)null : LeCor(t)).ToArray();
+                return textos.Select(t => LeCor(t)).ToArray();
+            }
+
             string texto = (string)reader.Value;
             // The implicit string conversion lets the null assignment compile. If the text read
             // fails validation, the exception is swallowed and this value is returned unchanged.
@@ -84,6 +92,17 @@ namespace ControleHTML_Demo._Formulario
             }
             catch { }
 
+            return retorno;
+        }
+
+        private static HexColor LeCor(string texto)
+        {
+            HexColor retorno = default(HexColor);
+            try
+            {
+                retorno = texto;
+            }
+            catch { }
             return retorno;
         }
 
@@ -130,8 +149,9 @@ namespace ControleHTML_Demo._Formulario
         {
             string texto = (string)reader.Value;
 
-            // Returns a plain string, not a RawString.
-            return texto;
+            // Returns a RawString, or null when the read value is null.
+            if (texto == null) return null;
+            return new RawString(texto);
         }
 
         private readonly Type[] _Tipos = { typeof(RawString), typeof(RawString?) };
@@ -173,9 +193,9 @@ namespace ControleHTML_Demo._Formulario
 
                 int x = 0;
                 if (value.GetType() == typeof(DoubleOrString[]))
-                    for (x = 0; x < outPut.Length; x++) outPut[x] = (value as DoubleOrString[])[x].Value.ToString();
+                    for (x = 0; x < outPut.Length; x++) outPut[x] = (value as DoubleOrString[])[x].Value ?? "";
                 else
-                    for (x = 0; x < outPut.Length; x++) outPut[x] = (value as DoubleOrString?[])[x].GetValueOrDefault("").Value.ToString();
+                    for (x = 0; x < outPut.Length; x++) outPut[x] = (value as DoubleOrString?[])[x].GetValueOrDefault("").Value ?? "";
 
                 // Commas are replaced with dots so that culture-formatted numbers reach JSON with
                 // dots. For example, "1,5" becomes "1.5". Values are still written as JSON
@@ -184,14 +204,14 @@ namespace ControleHTML_Demo._Formulario
             }
             else
             {
-                string aux = (value as DoubleOrString?).GetValueOrDefault("").Value.ToString();
+                string aux = (value as DoubleOrString?).GetValueOrDefault("").Value ?? "";
                 dynamic retorno;
                 try
                 {
-                    // Parsing and re-printing with the current culture normalizes the number text
-                    // before the comma is swapped. Text that is not a number is left untouched
-                    // apart from that swap.
-                    retorno = float.Parse(aux);
+                    // Parsing dot-decimal text and re-printing with the current culture normalizes
+                    // the number text before the comma is swapped. Text that is not a number is
+                    // left untouched apart from that swap.
+                    retorno = float.Parse(aux, NumberStyles.Float, CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -204,7 +224,14 @@ namespace ControleHTML_Demo._Formulario
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            string texto = (string)reader.Value;
+            if (reader.TokenType == JsonToken.StartArray)
+            {
+                string[] textos = serializer.Deserialize<string[]>(reader);
+                if (objectType == typeof(DoubleOrString?[])) return textos.Select(t => t == null ? (DoubleOrString?)null : LeValor(t)).ToArray();
+                return textos.Select(t => LeValor(t)).ToArray();
+            }
+
+            string texto = reader.Value == null ? null : Convert.ToString(reader.Value, CultureInfo.InvariantCulture);
             DoubleOrString retorno = default(DoubleOrString);
 
             try
@@ -215,6 +242,17 @@ namespace ControleHTML_Demo._Formulario
             }
             catch { }
 
+            return retorno;
+        }
+
+        private static DoubleOrString LeValor(string texto)
+        {
+            DoubleOrString retorno = default(DoubleOrString);
+            try
+            {
+                retorno = texto;
+            }
+            catch { }
             return retorno;
         }
 
