@@ -54,7 +54,7 @@ public class CotacaoSeguroPJBank
             Modelo.agencia = new PJBank_Cotacao_Seguros_Agencia_Model();
             // Pads to 14 digits, e.g. 1234567000189 becomes 01234567000189.
             Modelo.agencia.cnpj = DtrRegistro["administradora_cnpj"].ToString().PadLeft(14, '0');
-            Modelo.agencia.razao_social = DtrRegistro["administradora_nome"].ToString();
+            Modelo.agencia.razao_social = BaseUtility.RetiraCaracteresEspeciais(DtrRegistro["administradora_nome"].ToString());
 
             Modelo.cliente = new PJBank_Cotacao_Seguros_Cliente_Model();
             Modelo.cliente.nome = BaseUtility.RetiraCaracteresEspeciais(DtrRegistro["nome_condo"].ToString());
@@ -143,7 +143,7 @@ public class CotacaoSeguroPJBank
 
             if (!String.IsNullOrWhiteSpace(DtrRegistro["seguradora"].ToString()))
             {
-                Modelo.cotacao.seguradora_anterior = DtrRegistro["seguradora"].ToString();
+                Modelo.cotacao.seguradora_anterior = BaseUtility.RetiraCaracteresEspeciais(DtrRegistro["seguradora"].ToString());
             }
 
             if (!String.IsNullOrWhiteSpace(DtrRegistro["vigencia_final"].ToString()))
