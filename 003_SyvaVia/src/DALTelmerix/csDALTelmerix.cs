@@ -331,6 +331,9 @@ namespace DALTelmerix
             }
 
 
+            // restaura a configuração original de manter a conexão aberta
+            _bManterconexao = _bManterconexaoLog;
+
             // adiciona a gravação do log na execução do comando
             LogOperacao(ref _cmd);
 
