@@ -98,9 +98,9 @@ public static class DadosLicenca {
 		HttpContext httpContext = HttpContext.Current;
 		HttpResponse httpResponse = httpContext.Response;
 		HttpRequest httpRequest = httpContext.Request;
-		// Redirects only when the URL contains /CloudConexao.aspx; on any other page nothing
+		// Redirects only when the URL does not contain /CloudConexao.aspx; on that page nothing
 		// happens here and the caller gets default(T).
-		bool emAplicacao = httpRequest.Url.AbsoluteUri == null || httpRequest.Url.AbsoluteUri.Contains("/CloudConexao.aspx");
+		bool emAplicacao = httpRequest.Url.AbsoluteUri == null || !httpRequest.Url.AbsoluteUri.Contains("/CloudConexao.aspx");
 		if (emAplicacao) {
 			string tokenDeErro = Guid.NewGuid().ToString();
 
@@ -115,7 +115,7 @@ public static class DadosLicenca {
 			httpContext.Cache["EXCEPTION_" + tokenDeErro] = ex;
 			httpContext.ClearError();
 
-			httpResponse.Headers["Location"] = httpRequest.ApplicationPath + "/CloudConexao.aspx?prop=" + nomePropriedade + "&tkn=" + httpContext.Server.UrlEncode(tokenDeErro);
+			httpResponse.Headers["Location"] = httpRequest.ApplicationPath.TrimEnd('/') + "/CloudConexao.aspx?prop=" + nomePropriedade + "&tkn=" + httpContext.Server.UrlEncode(tokenDeErro);
 			// Response.End stops the request at this point.
 			httpResponse.End();
 		}
