@@ -53,14 +53,14 @@ public class Dashboard
             SELECT d.ID, d.NOME, d.CONTROLE, ISNULL(d.PARAMETROS,'') AS PARAMETROS, ISNULL(d.SISTEMA,0) AS SISTEMA, ISNULL(d.PUBLICO,0) AS PUBLICO
                  , ISNULL(d.DIMENSOES,'') AS DIMENSOES, ISNULL(d.CONFIGURACOES,'') AS CONFIGURACOES, ISNULL(d.MULTIPLOS,1) AS MULTIPLOS, ISNULL(d.EXPANDIR,0) AS EXPANDIR, ISNULL(d.PADRAO,0) AS PADRAO, ISNULL(p.ID, 0) AS CHECADO 
             FROM GLB_DASHBOARD_CARD as d
-            LEFT JOIN ( SELECT CARD_ID, ID FROM GLB_CARDINPERFIL WHERE PERFIL_ID = @p_perfilId AND ISNULL(SISTEMA,'') like '%' + @p_sistema + '%' ) as p on d.ID = p.CARD_ID
-            WHERE ( ISNULL(d.SISTEMA,'') = '' OR ISNULL(d.SISTEMA,'') like '%' + @p_sistema + '%' )");
+            LEFT JOIN ( SELECT CARD_ID, ID FROM GLB_CARDINPERFIL WHERE PERFIL_ID = @p_perfilId AND @p_sistema IN ( SELECT item FROM dbo.GLBSF_SPLIT(ISNULL(SISTEMA,''), ',') ) ) as p on d.ID = p.CARD_ID
+            WHERE ( ISNULL(d.SISTEMA,'') = '' OR @p_sistema IN ( SELECT item FROM dbo.GLBSF_SPLIT(d.SISTEMA, ',') ) )");
         cmmDataGrid.CommandType = CommandType.Text;
 
         DbParameter[] pars = new DbParameter[2];
         pars[0] = CSD_AdOrd.Cria_Parametro("@p_perfilId", perfilId);
-        // Uses the current system when none is given. The value is matched as a substring, so
-        // system 1 would also match a SISTEMA list that contains 12.
+        // Uses the current system when none is given. The value is matched against each entry
+        // of the comma-separated SISTEMA list.
         pars[1] = CSD_AdOrd.Cria_Parametro("@p_sistema", (sistema ?? BaseUtility.GetCodigoSistema()).ToString());
         cmmDataGrid.Parameters.AddRange(pars);
         try
@@ -426,8 +426,8 @@ public class Dashboard
                                                 card.Nome = r["NOME"].ToString();
                                                 card.Controle = r["CONTROLE"].ToString();
                                                 card.Parametros = dashboard.MontaDicionario(r["PARAMETROS"].ToString());
-                                                card.Altura = card.Altura ?? int.Parse(dimensoes.Where(w => w.Key == "defaultHeight").First().Value);
-                                                card.Largura = card.Largura ?? int.Parse(dimensoes.Where(w => w.Key == "defaultWidth").First().Value);
+                                                card.Altura = card.Altura ?? (dimensoes.ContainsKey("defaultHeight") ? int.Parse(dimensoes["defaultHeight"]) : (int?)null);
+                                                card.Largura = card.Largura ?? (dimensoes.ContainsKey("defaultWidth") ? int.Parse(dimensoes["defaultWidth"]) : (int?)null);
                                                 card.TemExpandir = r["EXPANDIR"] != null && !string.IsNullOrWhiteSpace(r["EXPANDIR"].ToString()) ? bool.Parse(r["EXPANDIR"].ToString()) : false;
 
                                                 if (divToggle != null && divToggle.Visible)
