@@ -72,7 +72,7 @@ public class DoubleZeroUmConverter : JsonConverter
                         resultado[i] = lista[i].GetValueOrDefault();
                     }
                 }
-                serializer.Serialize(writer, resultado.ToString().Replace(",", "."));
+                serializer.Serialize(writer, resultado.Select(r => r.Value).ToArray());
             }
             else
             {
@@ -93,15 +93,30 @@ public class DoubleZeroUmConverter : JsonConverter
 
     public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue, JsonSerializer serializer)
     {
-        string value = (string)reader.Value;
+        if (reader.TokenType == JsonToken.StartArray)
+        {
+            DoubleZeroUm?[] itens = serializer.Deserialize<double?[]>(reader).Select(LerDoubleZeroUm).ToArray();
+            if (objectType == typeof(DoubleZeroUm[]))
+            {
+                return itens.Select(d => d.GetValueOrDefault()).ToArray();
+            }
+            return itens;
+        }
+        object value = reader.Value;
         DoubleZeroUm? resultado = null;
         try
         {
             // Any failure, including out of range, is swallowed and yields null.
-            resultado = new DoubleZeroUm(value);
+            resultado = new DoubleZeroUm(System.Convert.ToDouble(value ?? string.Empty, System.Globalization.CultureInfo.InvariantCulture));
         }
         catch { }
         return resultado;
+    }
+
+    private static DoubleZeroUm? LerDoubleZeroUm(double? value)
+    {
+        try { return new DoubleZeroUm(value.Value); }
+        catch { return null; }
     }
 
     public override bool CanConvert(System.Type objectType)
