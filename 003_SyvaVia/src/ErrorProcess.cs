@@ -29,15 +29,15 @@ public class ErrorProcess
         // object goes to the error window with its page, message and stack.
         if (erro is GoExceptionOperacional)
         {
-            // The message is placed inside a single-quoted script string, so a quote in the
-            // message ends the string early.
+            // The message is placed inside a single-quoted script string, so it is encoded for
+            // script first.
             string mensagem = (erro as Exception).Message;
             if ((erro as GoExceptionOperacional).ShowConfirm)
             {
                 // The confirm text is HTML, and the answer is handled by the client function
                 // OnClientConfirmSql.
                 mensagem += "<br/><br/><b>Deseja continuar?</b>";
-                ((Telerik.Web.UI.RadAjaxControl)(page as GoPageBase).oRadAjaxManager).ResponseScripts.Add("radconfirm('" + mensagem + "', OnClientConfirmSql, 450, 200, null, 'Atenção');");
+                ((Telerik.Web.UI.RadAjaxControl)(page as GoPageBase).oRadAjaxManager).ResponseScripts.Add("radconfirm('" + HttpUtility.JavaScriptStringEncode(mensagem) + "', OnClientConfirmSql, 450, 200, null, 'Atenção');");
             }
             else
                 BaseUtility.MessageBox(page, mensagem, sys);
