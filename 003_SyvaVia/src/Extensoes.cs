@@ -32,7 +32,7 @@ public static class Extensoes
             return "NULL";
 
         if (value == string.Empty)
-            return "''";
+            return string.Empty;
 
         // Same escaping as the quoted form but without surrounding quotes, so the caller must
         // supply them; null still yields bare NULL.
