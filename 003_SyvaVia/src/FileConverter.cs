@@ -30,7 +30,7 @@ public class FileConverter
             {
                 foreach (object column in arList)
                 {
-                    ret.Columns.Add(column.ToString());
+                    ret.Columns.Add(column == null ? string.Empty : column.ToString());
                 }
             }
             else
