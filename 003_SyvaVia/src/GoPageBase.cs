@@ -586,7 +586,7 @@ public class GoPageBase : Page, IGoPage
                     if (BaseUtility.AplicacaoNuvem())
                     {
                         this.ViewState["LICENCA_COOKIE"] = null;
-                        Response.Redirect(Request.ApplicationPath + "/CloudConexao.aspx", true);
+                        Response.Redirect(Request.ApplicationPath.TrimEnd('/') + "/CloudConexao.aspx", true);
                         return;
                     }
                     FormsAuthentication.RedirectToLoginPage();
@@ -1625,7 +1625,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Condominio_LK(Control txt, string MetodoClose)
     {
-        return Condominio_LK(null, txt, "OnClientClose");
+        return Condominio_LK(null, txt, MetodoClose);
     }
 
     protected virtual string Condominio_LK(string tipo_inscricao, Control txt, string MetodoClose)
@@ -2760,17 +2760,17 @@ public class GoPageBase : Page, IGoPage
             FormsAuthentication.SignOut();
             if (BaseUtility.AplicacaoNuvem())
             {
-                Response.Redirect("http://www.talnevan.com");
+                Response.Redirect("http://www.talnevan.com", false);
             }
             else if (!String.IsNullOrWhiteSpace(msg))
             {
-                Response.Redirect("~/default.aspx?msg=" + msg);
+                Response.Redirect("~/default.aspx?msg=" + msg, false);
             }
             else
             {
-                Response.Redirect("~/default.aspx");
+                Response.Redirect("~/default.aspx", false);
             }
-            this.oRadAjaxManager.ResponseScripts.Add("logoutZD()");
+            this.oRadAjaxManager?.ResponseScripts.Add("logoutZD()");
         }
         Session.RemoveAll();
         Session.Abandon();
@@ -3604,7 +3604,7 @@ CREATE TABLE #TEMASDOCTOS ( id int, idgrupo int, iddocto int, ordem int) ";
                 }
                 id = id ?? webControl.ID;
 
-                if (keyValues.ContainsKey(id))
+                if (id != null && keyValues.ContainsKey(id))
                 {
                     RadTextBox radTxt = c as RadTextBox;
                     if (radTxt != null)
