@@ -586,6 +586,13 @@ public class SolicitacaoProcess
         // Processo.
         _Zipar = (obj as Processo).Zipar;
 
+        ConfiguraDiretorio(obj);
+
+        DefineTipoProcess(obj);
+    }
+
+    private void ConfiguraDiretorio(object obj)
+    {
         // The output directory is created once per instance, on the first request that needs
         // zipping, and every later request reuses it.
         if (_DiretorioGerado == string.Empty)
@@ -614,8 +621,6 @@ public class SolicitacaoProcess
         }
 
         (obj as Processo).ConfiguraPath(_UrlAplicacao, _PathFisico, _PathTemp + _DiretorioGerado);
-
-        DefineTipoProcess(obj);
     }
 
     #region Processos
@@ -750,15 +755,18 @@ public class SolicitacaoProcess
                 return;
             }
 
+            // Raising the count to 2 forces ProcessaLista to zip the files written by GerarPdf,
+            // even though only one request exists, so their work directory is created first.
+            if (_TotalSolicitacao == 1)
+            {
+                _TotalSolicitacao = 2;
+                ConfiguraDiretorio(obj);
+            }
+
             //Gera Múltiplos Relatórios
             (oObjRelatorio as IMultiplosRelatoriosProcess).GerarPdf();
 
             _ArquivoGerado = (oObjRelatorio as IMultiplosRelatoriosProcess).ArquivoGerado;
-
-            // Raising the count to 2 forces ProcessaLista to zip the files written by GerarPdf,
-            // even though only one request exists.
-            if (_TotalSolicitacao == 1)
-                _TotalSolicitacao = 2;
         }
     }
 
@@ -1071,7 +1079,7 @@ public class SolicitacaoProcess
 
         // If the directory holds no files, ArquivoZipGerado is set to null so callers can tell
         // that no archive exists.
-        if (Directory.GetFiles(_PathTemp + _DiretorioGerado).Length > 0)
+        if (_DiretorioGerado != string.Empty && Directory.GetFiles(_PathTemp + _DiretorioGerado).Length > 0)
         {
             string identifCliente = string.Empty;
 
