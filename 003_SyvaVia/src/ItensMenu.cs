@@ -314,9 +314,8 @@ public class ItensMenu    {
         string ret = null;
         string sql = string.Empty;
 
-        // This uses the parameterless data access object, not the connection string held by this
-        // instance.
-        DALTelmerix.csDALTelmerix banco = new DALTelmerix.csDALTelmerix();
+        // This uses the connection string held by this instance.
+        DALTelmerix.csDALTelmerix banco = new DALTelmerix.csDALTelmerix(_StringConexao, "System.Data.SqlClient", false);
 
         if (string.IsNullOrEmpty(nomeClasse))
         {
