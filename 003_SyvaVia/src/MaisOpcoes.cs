@@ -193,6 +193,7 @@ public class MaisOpcoes
         // Verifica todos os controles pertencentes ao Panel
         foreach (Control ctr in Panel.Controls)
         {
+            if (_NaoLerControles != null && _NaoLerControles.Contains(ctr.ID)) { continue; }
             // Verifica se controle é container ou não. Caso seja, procura o container no controle passado, caso contrário, segue a operação
             if (VerificaObjeto(ctr))
             {
@@ -292,7 +293,11 @@ public class MaisOpcoes
         else if (Obj is DropDownList)
         {
             DropDownList cb = (DropDownList)Obj;
-            cb.SelectedValue = ProcuraChave(cb.ID);
+            string svalor = ProcuraChave(cb.ID);
+            if (cb.Items.Count == 0 || cb.Items.FindByValue(svalor) != null)
+            {
+                cb.SelectedValue = svalor;
+            }
         }
         else if (Obj is ControlesTelmerix.RadDatePickerGo)
         {
