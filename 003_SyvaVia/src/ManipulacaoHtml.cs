@@ -69,7 +69,7 @@ public class ManipulacaoHtml
             int caminhoImagemInicio = 0;
 
             // The array length is the count of "<img" in the text; a tag whose src has none of the
-            // listed extensions leaves its slot null, and the Replace further down then throws.
+            // listed extensions leaves its slot null, and that slot is skipped further down.
             int ocorrenciasImagem = CountRepeticaoOcorrencia(arquivoHtml, "<img");
             string[] caminhoCompletoImagens = new string[ocorrenciasImagem];
 
@@ -118,7 +118,8 @@ public class ManipulacaoHtml
                 #endregion
 
                 // Quotes become spaces and are trimmed, so "\"a.jpg" ends up as a.jpg.
-                caminhoCompletoImagens[i] = caminhoCompletoImagens[i].Replace("src=", "").Replace('"', ' ').Trim();
+                if (caminhoCompletoImagens[i] != null)
+                    caminhoCompletoImagens[i] = caminhoCompletoImagens[i].Replace("src=", "").Replace('"', ' ').Trim();
             }
             return caminhoCompletoImagens;
         }
@@ -137,7 +138,7 @@ public class ManipulacaoHtml
         foreach (string src in caminhoImagens)
         {
             // Absolute web links are left as they are; only relative or local paths are rewritten.
-            if (!src.Contains("http://") && !src.Contains("https://"))
+            if (src != null && !src.Contains("http://") && !src.Contains("https://"))
             {
                 string nomeArquivoImagem = GetNomeArquivo(src);
                 // A file name already handled is skipped, since the first Replace has already
@@ -231,13 +232,17 @@ public class ManipulacaoHtml
         {
             int inicioProcura = 0;
             int caminhoImagemInicio = 0;
-            // The loop count is the number of data URIs, but the loop walks "<img" tags in order,
-            // so it only lines up when the embedded images come before any others.
+            // The loop count is the number of data URIs, and each pass moves to the "<img" tag
+            // that holds the next one.
             int ocorrenciasImagem = CountRepeticaoOcorrencia(arquivoHtml, "src=\"data:image/");
             string caminhoCompletoImagens = string.Empty;
+            int posDados = -1;
 
             for (int i = 0; i < ocorrenciasImagem; i++)
             {
+                posDados = arquivoHtml.IndexOf("src=\"data:image/", posDados + 1);
+                if (posDados == -1) { break; }
+                inicioProcura = arquivoHtml.LastIndexOf("<img", posDados);
                 string src = arquivoHtml.Substring(arquivoHtml.IndexOf("<img", inicioProcura), (arquivoHtml.Substring(arquivoHtml.IndexOf("<img", inicioProcura)).IndexOf(">")));
                 inicioProcura = (arquivoHtml.IndexOf("<img", inicioProcura)) + 4;
                 caminhoImagemInicio = (src.IndexOf("src=")) + 4;
@@ -246,9 +251,8 @@ public class ManipulacaoHtml
 
                 if (src.Contains("/jpg") || src.Contains("/jpeg") || src.Contains("/gif") || src.Contains("/png") || src.Contains("/bmp"))
                 {
-                    // The captured text runs from the value start to just past " /", so it relies
-                    // on the tag ending in a self-closing " /".
-                    caminhoCompletoImagens = src.Substring(caminhoImagemInicio, (src.IndexOf(" /") - caminhoImagemInicio + 2));
+                    // The captured text runs from the value's opening quote to its closing quote.
+                    caminhoCompletoImagens = src.Substring(caminhoImagemInicio, (src.IndexOf('"', caminhoImagemInicio + 1) - caminhoImagemInicio + 1));
                 }
 
                 // A later match in the chain runs Replace again with text that has already been
