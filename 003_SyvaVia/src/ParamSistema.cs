@@ -247,6 +247,7 @@ public class ParamSistema
             case Sigla.STM_GOSIST:
                 break;
             case Sigla.STM_SIGADM:
+                tabela_parametro = "paramsistema";
                 break;
         }
 
@@ -635,15 +636,14 @@ public class ParamSistema
     {
         DataTable ret = new DataTable();
 
-        csDALTelmerix DB = new csDALTelmerix();
+        csDALTelmerix DB = new csDALTelmerix(_StringConexao, "System.Data.SqlClient", false);
 
         string sWherePerido = null;
               
-        // Only codigoIni is checked. A null codigoFin then ends up as an empty operand after
-        // "and".
+        // Only codigoIni is checked. A null codigoFin leaves the range open at the top.
         if (codigoIni != null )
         {
-            sWherePerido = " and codigo between "+codigoIni+" and "+codigoFin  ;
+            sWherePerido = codigoFin != null ? " and codigo between "+codigoIni+" and "+codigoFin : " and codigo >= "+codigoIni;
         }
 
         if (desc_valor != null)
@@ -722,9 +722,9 @@ public class ParamSistema
     {
         csDALTelmerix DB = new csDALTelmerix(_StringConexao, "System.Data.SqlClient", false);
 
-        // The key filter is a substring match, so every key for the code that contains chave is
-        // deleted. A null or empty chave deletes all keys for that code.
-        DbCommand cm = DB.Cria_Comando("Delete " + PegaTabelaParamSistema(sistema) + " Where chave like '%' + @p_CHAVE + '%' and codigo = " + codigo.ToString());
+        // The key filter is an exact match, so only the key equal to chave is deleted for that
+        // code.
+        DbCommand cm = DB.Cria_Comando("Delete " + PegaTabelaParamSistema(sistema) + " Where chave = @p_CHAVE and codigo = " + codigo.ToString());
 
         cm.CommandType = CommandType.Text;
 
