@@ -83,16 +83,31 @@ public class PercentualConverter : JsonConverter
 
     public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue, JsonSerializer serializer)
     {
-        // Expects a bare number string such as "25"; text with a "%" sign fails sbyte.Parse.
+        // Expects a number string such as "25" or "25%"; a trailing "%" sign is ignored.
+        if (reader.TokenType == JsonToken.StartArray)
+        {
+            Percentual?[] itens = serializer.Deserialize<string[]>(reader).Select(LerPercentual).ToArray();
+            if (objectType == typeof(Percentual[]))
+            {
+                return itens.Select(p => p.GetValueOrDefault()).ToArray();
+            }
+            return itens;
+        }
         string value = (string)reader.Value;
         Percentual? resultado = null;
         try
         {
             // Parse errors, overflow beyond sbyte and out of range all yield null.
-            resultado = new Percentual(sbyte.Parse(value));
+            resultado = new Percentual(sbyte.Parse(value.TrimEnd('%')));
         }
         catch { }
         return resultado;
+    }
+
+    private static Percentual? LerPercentual(string value)
+    {
+        try { return new Percentual(sbyte.Parse(value.TrimEnd('%'))); }
+        catch { return null; }
     }
 
     public override bool CanConvert(System.Type objectType)
