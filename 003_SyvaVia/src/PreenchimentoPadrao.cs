@@ -909,6 +909,7 @@ public class PreenchimentoPadrao
         {
             SetaValorProfile(c, PegaNomePropriedade("CodigoIni"));
         }
+        c = null;
 
         if (_glb_CodigoFinal != string.Empty)
         {
@@ -933,6 +934,7 @@ public class PreenchimentoPadrao
         }
 
         //Faturamento, Financeiro, Gerenciamento de usuario, Imobiliaria
+        c = null;
         if (_glb_DataInicial != string.Empty)
         {
             if (_glb_DataInicial.Contains("|"))
@@ -950,6 +952,7 @@ public class PreenchimentoPadrao
         }
 
         //Faturamento, Financeiro, Gerenciamento de usuario, Imobiliaria
+        c = null;
         if (_glb_DataFinal != string.Empty)
         {
             if (_glb_DataFinal.Contains("|"))
@@ -967,6 +970,7 @@ public class PreenchimentoPadrao
         }
 
         //Faturamento, Financeiro, Gerenciamento de usuario, Imobiliaria
+        c = null;
         if (_glb_Mes != string.Empty)
         {
             if (_glb_Mes.Contains("|"))
@@ -984,6 +988,7 @@ public class PreenchimentoPadrao
         }
 
         //Faturamento, Financeiro, Gerenciamento de usuario, Imobiliaria
+        c = null;
         if (_glb_Ano != string.Empty)
         {
             if (_glb_Ano.Contains("|"))
@@ -1001,6 +1006,7 @@ public class PreenchimentoPadrao
         }
 
         //Faturamento
+        c = null;
         if (_glb_Codigo_Tabela != string.Empty)
         {
             if (_glb_Codigo_Tabela.Contains("|"))
@@ -1019,6 +1025,7 @@ public class PreenchimentoPadrao
         }
 
         //Imobiliaria
+        c = null;
         if (_glb_Codigo_Contrato != string.Empty)
         {
             if (_glb_Codigo_Contrato.Contains("|"))
@@ -1037,6 +1044,7 @@ public class PreenchimentoPadrao
         }
 
         //Imobiliaria
+        c = null;
         if (_glb_Codigo_Imovel != string.Empty)
         {
             if (_glb_Codigo_Imovel.Contains("|"))
@@ -1054,6 +1062,7 @@ public class PreenchimentoPadrao
         }
 
         //Imobiliaria
+        c = null;
         if (_glb_Codigo_Locador != string.Empty)
         {
             if (_glb_Codigo_Locador.Contains("|"))
