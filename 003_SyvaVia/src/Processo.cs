@@ -440,9 +440,8 @@ public class Processo
 	{
 		if (_ListaPropriedadesCustom != null)
 		{
-			// Type.GetField(string) finds only public fields. A name that matches no public field
-			// is skipped silently instead of throwing.
-			System.Type t = this.GetType();
+			// Public and private instance fields are looked up by name (PegaCampo). A name that
+			// matches no field is skipped silently instead of throwing.
 			System.Reflection.FieldInfo fi1, fi2;
 			foreach (var item in _ListaPropriedadesCustom)
 			{
@@ -450,7 +449,7 @@ public class Processo
 				// together, since a month step can also move the year.
 				if (item._tipo != Tipo_PropriedadeCustomizada.MesAno)
 				{
-					fi1 = t.GetField(item._nome_prop1);
+					fi1 = PegaCampo(item._nome_prop1);
 					if (fi1 != null)
 					{
 						fi1.SetValue(this, item.NovoValor(fi1.GetValue(this)));
@@ -458,8 +457,8 @@ public class Processo
 				}
 				else
 				{
-					fi1 = t.GetField(item._nome_prop1);
-					fi2 = t.GetField(item._nome_prop2);
+					fi1 = PegaCampo(item._nome_prop1);
+					fi2 = PegaCampo(item._nome_prop2);
 					// Both fields must resolve, or the pair is left untouched, so month and year
 					// are never changed one without the other.
 					if (fi1 != null && fi2 != null)
@@ -487,15 +486,24 @@ public class Processo
 	}
 
 	/// <summary>
-	/// Sets one field by name. An empty or whitespace name, or a name that matches no public field,
+	/// Instance field by name: public or private of this object's own type, or a private field of
+	/// Processo, which a derived job's type does not return. Null when no field matches.
+	/// </summary>
+	private System.Reflection.FieldInfo PegaCampo(string nome)
+	{
+		System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+		return this.GetType().GetField(nome, flags) ?? typeof(Processo).GetField(nome, flags);
+	}
+
+	/// <summary>
+	/// Sets one field by name. An empty or whitespace name, or a name that matches no instance field,
 	/// does nothing. The value must be assignable to the field's type, or SetValue throws.
 	/// </summary>
 	public void  SetarNovoValor(string controle, object novovalor)
 	{
 		if (!String.IsNullOrWhiteSpace(controle))
 		{
-			System.Type t = this.GetType();
-			System.Reflection.FieldInfo fi = t.GetField(controle);
+			System.Reflection.FieldInfo fi = PegaCampo(controle);
 			if (fi != null)
 			{
 				fi.SetValue(this, novovalor);
