@@ -162,9 +162,9 @@ public class ProcessoEnvio
 
             dal.ExecuteNonQuery(ref com);
 
-            // The procedure fills the id on inserts; for other operations a null value returns 0,
-            // while a DBNull value would make Convert.ToInt32 throw.
-            if (PAR[20].Value != null) { return Convert.ToInt32(PAR[20].Value); }
+            // The procedure fills the id on inserts; for other operations a null or DBNull value
+            // returns 0.
+            if (PAR[20].Value != null && PAR[20].Value != DBNull.Value) { return Convert.ToInt32(PAR[20].Value); }
             else { return 0; }
         }
         catch (Exception e)
