@@ -20,8 +20,8 @@ public class Serializa
         try
         {
             formatter.Serialize(stream, obj);
-            // GetBuffer returns the stream's internal array as-is, without copying it.
-            byte[] buffer = (stream as MemoryStream).GetBuffer();
+            // ToArray copies only the bytes actually written to the stream.
+            byte[] buffer = (stream as MemoryStream).ToArray();
             stream.Close();
 
             return buffer;
