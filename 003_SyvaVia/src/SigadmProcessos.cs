@@ -889,9 +889,9 @@ public class SigadmProcessos
                         break;
                     /* SP_SAAS */
                     case 88:
-                        // "1028,1046" uses a comma, so it stays one token, int.Parse fails on it,
-                        // and neither card shows.
-                        cod_paineisExibir = "1003;1009;1000;1025;1015;1024;1026;1027;1019;1028,1046";
+                        // 1028 has no entry in Processos, so its card is skipped quietly and 1046
+                        // still shows.
+                        cod_paineisExibir = "1003;1009;1000;1025;1015;1024;1026;1027;1019;1028;1046";
                         break;
                     /* Desenvolvimento */
                     case 89:
