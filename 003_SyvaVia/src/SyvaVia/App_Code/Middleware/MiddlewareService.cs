@@ -101,6 +101,7 @@ namespace SyvaVia.App_Code.Middleware
             // Sets the process-wide allowed protocols, affecting every connection in the
             // application domain, not just this client.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13; // TLS 1.1, TLS 1.2 e TLS 1.3
+            Task autenticarTask;
             lock (_lock)
             {
                 // An expired or never-set expiry (default DateTime.MinValue) starts a new token
@@ -116,9 +117,10 @@ namespace SyvaVia.App_Code.Middleware
                     // Authorization header.
                     httpClient.DefaultRequestHeaders.Authorization = _authToken;
                 }
+                autenticarTask = _autenticarTask;
             }
             // Awaited outside the lock, because a lock cannot span an await.
-            await _autenticarTask;
+            await autenticarTask;
         }
 
         /// <summary>
