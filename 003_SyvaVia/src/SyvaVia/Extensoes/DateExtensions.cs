@@ -137,6 +137,30 @@ namespace SyvaVia.Extensoes
 				minutes--;
 			}
 
+			if (minutes < 0)
+			{
+				minutes += MINUTES_IN_HOURS;
+				hours--;
+			}
+
+			if (hours < 0)
+			{
+				hours += HOURS_IN_DAY;
+				days--;
+			}
+
+			if (days < 0)
+			{
+				days += DateTime.DaysInMonth(startDate.Year, startDate.Month);
+				months--;
+			}
+
+			if (months < 0)
+			{
+				months += MONTHS_IN_YEAR;
+				years--;
+			}
+
 			var totalInYears = years;
 			// E.g. 1 year and 2 months gives 14.
 			var totalInMonths = (years * MONTHS_IN_YEAR) + months;
