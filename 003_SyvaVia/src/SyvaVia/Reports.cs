@@ -231,9 +231,9 @@ namespace SyvaVia
                 {
                     // A null Valor skips the image and leaves the template's own value. A non-null
                     // Valor that is not a byte array throws InvalidCastException here.
-                    if ((Byte[])Var.Valor != null)
+                    if ((Byte[])Var.Valor != null && sti.Dictionary.Variables.Contains(Var.Nome))
                     {
-                        using (System.IO.MemoryStream ms = new System.IO.MemoryStream((Byte[])Var.Valor))
+                        System.IO.MemoryStream ms = new System.IO.MemoryStream((Byte[])Var.Valor);
                         {
                             // The type is set before the value so that the variable holds an Image
                             // object rather than the type the template declared.
