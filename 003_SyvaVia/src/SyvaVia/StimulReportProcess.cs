@@ -52,7 +52,7 @@ namespace SyvaVia
              StiOptions.Engine.ReportCache.ThreadMode = StiReportCacheThreadMode.None;
                       
             //Carrega o arquivo de definição da linguagem
-            StiOptions.Localization.Load(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(Properties.Resources.pt_BR)));
+            StiOptions.Localization.Load(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(Properties.Resources.pt_BR)));
         }
 
         /// <summary>
