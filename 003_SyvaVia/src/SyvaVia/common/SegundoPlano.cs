@@ -210,8 +210,8 @@ namespace SyvaVia.common
             oParam[2].Value = Objeto;
             oParam[3].Value = Sistema;
             oParam[4].Value = Id_Solicitacao;
-            // A null codigo leaves Value null rather than DBNull; this method does not convert it.
-            oParam[5].Value = codigo;
+            // A null codigo is sent as DBNull so the provider receives SQL NULL.
+            oParam[5].Value = codigo.HasValue ? (object)codigo.Value : DBNull.Value;
             oParam[6].Value = Iniciar_em;
             oParam[7].Value = id_ProcSegPlano_Depende;
             oParam[8].Value = qtde_tentativas;
@@ -658,8 +658,8 @@ namespace SyvaVia.common
 
             oParam[0].Value = id_tarefa;
             oParam[1].Value = status;
-            // excecao is assigned as it is; a null message is not turned into DBNull here.
-            oParam[2].Value = excecao;
+            // A null message is turned into DBNull here.
+            oParam[2].Value = excecao == null ? DBNull.Value : (object)excecao;
 
             if (!iniciarEm.HasValue)
             {
@@ -818,7 +818,7 @@ namespace SyvaVia.common
 
             oParam[0].Value = id_tarefa;
             oParam[1].Value = status;
-            oParam[2].Value = excecao;
+            oParam[2].Value = excecao == null ? DBNull.Value : (object)excecao;
 
             if (!iniciarEm.HasValue)
             {
@@ -1447,8 +1447,7 @@ namespace SyvaVia.common
         }
 
         /// <summary>
-        /// Stores the FTP delivery data for a task. A missing port is left with a null Value, not
-        /// DBNull.
+        /// Stores the FTP delivery data for a task. A missing port is sent as DBNull.
         /// </summary>
         public void Gravar_Dados_Ftp(int id_ProcSegPlano, string servidor, int? porta, string usuario, string senha)
         {
@@ -1472,7 +1471,7 @@ namespace SyvaVia.common
 
             oParam[0].Value = id_ProcSegPlano;
             oParam[1].Value = servidor;
-            oParam[2].Value = porta;
+            oParam[2].Value = porta.HasValue ? (object)porta.Value : DBNull.Value;
             oParam[3].Value = usuario;
             oParam[4].Value = senha;
 
