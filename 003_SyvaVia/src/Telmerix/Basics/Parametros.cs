@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Net;
 
 namespace Telmerix.Basics
 {
@@ -337,17 +338,17 @@ namespace Telmerix.Basics
                 // linha diferente
                 if (diferente)
                 {
-                    // descricao and valor are concatenated as is, without HTML encoding.
-                    ret_coluna = "<div style='color: Red'><strong>" + descricao + "</strong>: " + valor + "</div>";
+                    // descricao is concatenated as is; valor is HTML encoded.
+                    ret_coluna = "<div style='color: Red'><strong>" + descricao + "</strong>: " + WebUtility.HtmlEncode(valor) + "</div>";
                 }
                 else
                 {
-                    ret_coluna = "<strong>" + descricao + "</strong>: " + valor + "<br />";
+                    ret_coluna = "<strong>" + descricao + "</strong>: " + WebUtility.HtmlEncode(valor) + "<br />";
                 }
             }
             else
             {
-                ret_coluna = "<strong>" + descricao + "</strong>: " + valor + "<br />";
+                ret_coluna = "<strong>" + descricao + "</strong>: " + WebUtility.HtmlEncode(valor) + "<br />";
             }
             return ret_coluna;
         }
