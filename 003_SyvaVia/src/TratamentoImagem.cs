@@ -66,6 +66,7 @@ public class TratamentoImagem
             Img.Dispose();
             // From here on the image is decoded from the JPEG copy, so RawFormat is JPEG and every
             // later save keeps that format.
+            tempStream.Position = 0;
             Img = Image.FromStream(tempStream);
 
             // The first pass keeps the full dimensions and only re-saves; scaling starts in the
