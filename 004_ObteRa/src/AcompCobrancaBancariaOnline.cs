@@ -60,15 +60,15 @@ public class AcompCobrancaBancariaOnline
         // The system code is always taken from the application and is never supplied by the
         // caller.
         parameters[0].Value = BaseUtility.GetCodigoSistema();
-        parameters[1].Value = data_inicial;
-        parameters[2].Value = data_final;
-        parameters[3].Value = conta_bancaria;
-        parameters[4].Value = usuario;
-        parameters[5].Value = id_remessa;
-        parameters[6].Value = cod_banco;
-        parameters[7].Value = com_rejeicoes;
-        parameters[8].Value = recibo;
-        parameters[9].Value = nro_bancario;
+        parameters[1].Value = (object)data_inicial ?? DBNull.Value;
+        parameters[2].Value = (object)data_final ?? DBNull.Value;
+        parameters[3].Value = (object)conta_bancaria ?? DBNull.Value;
+        parameters[4].Value = (object)usuario ?? DBNull.Value;
+        parameters[5].Value = (object)id_remessa ?? DBNull.Value;
+        parameters[6].Value = (object)cod_banco ?? DBNull.Value;
+        parameters[7].Value = (object)com_rejeicoes ?? DBNull.Value;
+        parameters[8].Value = (object)recibo ?? DBNull.Value;
+        parameters[9].Value = (object)nro_bancario ?? DBNull.Value;
 
         cmd.Parameters.AddRange(parameters);
 
@@ -185,8 +185,8 @@ public class AcompCobrancaBancariaOnline
             parameters[i].IsNullable = true;
         }
 
-        parameters[0].Value = int_remessa;
-        parameters[1].Value = recibo;
+        parameters[0].Value = (object)int_remessa ?? DBNull.Value;
+        parameters[1].Value = (object)recibo ?? DBNull.Value;
         // The user name comes from the signed-in Membership user. When no one is signed in,
         // GetUser returns null and this line throws before the try block, so nothing is logged.
         parameters[2].Value = System.Web.Security.Membership.GetUser().UserName;
@@ -404,11 +404,11 @@ public class AcompCobrancaBancariaOnline
             parameters[i].IsNullable = true;
         }
 
-        parameters[0].Value = int_remessa;
-        parameters[1].Value = recibo;
+        parameters[0].Value = (object)int_remessa ?? DBNull.Value;
+        parameters[1].Value = (object)recibo ?? DBNull.Value;
         parameters[2].Value = System.Web.Security.Membership.GetUser().UserName;
         // id_lista may be null, and the parameter was marked nullable above.
-        parameters[3].Value = id_lista; 
+        parameters[3].Value = (object)id_lista ?? DBNull.Value; 
         cmd.Parameters.AddRange(parameters);
 
         try
