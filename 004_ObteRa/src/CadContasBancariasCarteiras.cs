@@ -202,9 +202,9 @@ public class CadContasBancariasCarteiras
 		objParam[28].Value = estado_agenteFinanc;
 		// The CEP arrives as a string and is sent as a decimal. A non-numeric value throws
 		// FormatException here, before the try block, so it does not go through the catches below.
-		// A CEP with a hyphen such as "01310-100" also fails, and leading zeros are lost:
-		// "01310100" becomes 1310100.
-		objParam[29].Value = cep_agenteFinanc == null ? (decimal?)null : Convert.ToDecimal(cep_agenteFinanc);
+		// A hyphen such as in "01310-100" is dropped and an empty CEP is sent as null. Leading
+		// zeros are still lost, since the value is sent as a decimal: "01310100" becomes 1310100.
+		objParam[29].Value = cep_agenteFinanc == null || cep_agenteFinanc.Trim().Length == 0 ? (decimal?)null : Convert.ToDecimal(cep_agenteFinanc.Replace("-", "").Trim());
 		objParam[30].Value = variacaoCarteira;
 		objParam[31].Value = id;
 		objParam[32].Direction = ParameterDirection.Output;
