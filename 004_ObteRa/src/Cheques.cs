@@ -375,7 +375,7 @@ public class Cheques
         parametros[0].Value = conta_bancaria;
         // serie is taken as object so callers can pass a grid or DataRow value. ToString() gives
         // the text sent to the procedure.
-        if (serie != null) parametros[1].Value = serie.ToString();
+        if (serie != null && !Convert.IsDBNull(serie)) parametros[1].Value = serie.ToString();
         if (numero != null) parametros[2].Value = numero;
 
         objCmd.Parameters.AddRange(parametros);
