@@ -827,11 +827,11 @@ public class Clientes
         }
 
         // The postal code is sent as a number. For example, "01310100" becomes 1310100, so a
-        // leading zero is not kept. This branch tests for null, so an empty string reaches
-        // Convert.ToDecimal.
-        if (cep != null)
+        // leading zero is not kept. Hyphens are removed, and a null or empty value is sent as
+        // null.
+        if (cep != null && cep.Replace("-", "") != "")
         {
-            param[11].Value = Convert.ToDecimal(cep);
+            param[11].Value = Convert.ToDecimal(cep.Replace("-", ""));
         }
 
         else
@@ -946,11 +946,11 @@ public class Clientes
             param[33].Value = null;
         }
 
-        // This branch tests for an empty string, so "" becomes null, and any other text must parse
-        // as a decimal.
-        if (er_cep != "")
+        // Hyphens are removed, and a null or empty value is sent as null; any other text must
+        // parse as a decimal.
+        if (er_cep != null && er_cep.Replace("-", "") != "")
         {
-            param[34].Value = Convert.ToDecimal(er_cep);
+            param[34].Value = Convert.ToDecimal(er_cep.Replace("-", ""));
         }
 
         else
