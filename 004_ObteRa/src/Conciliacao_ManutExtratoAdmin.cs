@@ -35,11 +35,11 @@ using System.Data.Common;
             for (int i = 0; i < oParam.Length; i++)
                 oParam[i].IsNullable = true;
 
-            oParam[0].Value = contabancaria;
-            oParam[1].Value = mostrar_lancto;
-            oParam[2].Value = dfrecnum;
-            oParam[3].Value = dataPeriodoIni;
-            oParam[4].Value = dataPeriodoFin;
+            oParam[0].Value = (object)contabancaria ?? DBNull.Value;
+            oParam[1].Value = (object)mostrar_lancto ?? DBNull.Value;
+            oParam[2].Value = (object)dfrecnum ?? DBNull.Value;
+            oParam[3].Value = (object)dataPeriodoIni ?? DBNull.Value;
+            oParam[4].Value = (object)dataPeriodoFin ?? DBNull.Value;
 
             cmd.Parameters.AddRange(oParam);
             
@@ -86,13 +86,13 @@ using System.Data.Common;
                 oParam[i].IsNullable = true;
 
             oParam[0].Value = operacao;
-            oParam[1].Value = dfrecnum;
-            oParam[2].Value = contabancaria;
-            oParam[3].Value = data_lancto;
-            oParam[4].Value = categoria;
-            oParam[5].Value = historico;
-            oParam[6].Value = documento;
-            oParam[7].Value = valor;
+            oParam[1].Value = (object)dfrecnum ?? DBNull.Value;
+            oParam[2].Value = (object)contabancaria ?? DBNull.Value;
+            oParam[3].Value = (object)data_lancto ?? DBNull.Value;
+            oParam[4].Value = (object)categoria ?? DBNull.Value;
+            oParam[5].Value = (object)historico ?? DBNull.Value;
+            oParam[6].Value = (object)documento ?? DBNull.Value;
+            oParam[7].Value = (object)valor ?? DBNull.Value;
             oParam[8].Direction = ParameterDirection.Output;
             oParam[8].DbType = DbType.Int32;
 
