@@ -9,6 +9,7 @@ using System.Data.SqlClient;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Web.Security;
+using System.Security;
 using SyvaVia;
 
 /// <summary>
@@ -580,8 +581,8 @@ public class ContasBancarias
             0,
             null,
             null,
-            1,
             null,
+            1,
             null,
             null,
             null,
@@ -1118,115 +1119,115 @@ public class ContasBancarias
             // Only the first row is used; any extra rows are ignored.
             DataRow diarow = dados_cedente.Rows[0];
 
-            // Values are appended as trimmed text with no escaping. The element names and their
+            // Values are appended as trimmed text escaped for XML. The element names and their
             // order make up the layout the receiving side reads. A column missing from the
             // procedure's result makes the indexer throw.
             strxml.Append("<arquivo>");
             strxml.Append("<empresaDocumento>");
-            strxml.Append(diarow["empresaDocumento"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["empresaDocumento"].ToString().Trim()));
             strxml.Append("</empresaDocumento>");
 
             strxml.Append("<detalhe>");
 
             strxml.Append("<codigo>");
-            strxml.Append(diarow["codigo"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["codigo"].ToString().Trim()));
             strxml.Append("</codigo>");
             strxml.Append("<nome>");
-            strxml.Append(diarow["nome"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["nome"].ToString().Trim()));
             strxml.Append("</nome>");
             strxml.Append("<razaoSocial>");
-            strxml.Append(diarow["razaoSocial"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["razaoSocial"].ToString().Trim()));
             strxml.Append("</razaoSocial>");
             strxml.Append("<endereco>");
-            strxml.Append(diarow["endereco"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["endereco"].ToString().Trim()));
             strxml.Append("</endereco>");
             strxml.Append("<numero>");
-            strxml.Append(diarow["numero"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["numero"].ToString().Trim()));
             strxml.Append("</numero>");
             strxml.Append("<compl>");
-            strxml.Append(diarow["compl"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["compl"].ToString().Trim()));
             strxml.Append("</compl>");
             strxml.Append("<cep>");
-            strxml.Append(diarow["cep"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["cep"].ToString().Trim()));
             strxml.Append("</cep>");
             strxml.Append("<cidade>");
-            strxml.Append(diarow["cidade"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["cidade"].ToString().Trim()));
             strxml.Append("</cidade>");
             strxml.Append("<estado>");
-            strxml.Append(diarow["estado"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["estado"].ToString().Trim()));
             strxml.Append("</estado>");
             strxml.Append("<email>");
-            strxml.Append(diarow["email"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["email"].ToString().Trim()));
             strxml.Append("</email>");
             strxml.Append("<site>");
-            strxml.Append(diarow["site"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["site"].ToString().Trim()));
             strxml.Append("</site>");
             strxml.Append("<breve>");
-            strxml.Append(diarow["breve"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["breve"].ToString().Trim()));
             strxml.Append("</breve>");
             strxml.Append("<fone1>");
-            strxml.Append(diarow["fone1"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["fone1"].ToString().Trim()));
             strxml.Append("</fone1>");
             strxml.Append("<fone2>");
-            strxml.Append(diarow["fone2"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["fone2"].ToString().Trim()));
             strxml.Append("</fone2>");
             strxml.Append("<fone3>");
-            strxml.Append(diarow["fone3"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["fone3"].ToString().Trim()));
             strxml.Append("</fone3>");
             strxml.Append("<fax>");
-            strxml.Append(diarow["fax"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["fax"].ToString().Trim()));
             strxml.Append("</fax>");
             strxml.Append("<tipoStatus>");
-            strxml.Append(diarow["tipoStatus"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["tipoStatus"].ToString().Trim()));
             strxml.Append("</tipoStatus>");
             strxml.Append("<tipoPessoa>");
-            strxml.Append(diarow["tipoPessoa"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["tipoPessoa"].ToString().Trim()));
             strxml.Append("</tipoPessoa>");
             strxml.Append("<cnpj_cpf>");
-            strxml.Append(diarow["cnpj_cpf"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["cnpj_cpf"].ToString().Trim()));
             strxml.Append("</cnpj_cpf>");
             strxml.Append("<contato>");
-            strxml.Append(diarow["contato"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["contato"].ToString().Trim()));
             strxml.Append("</contato>");
             strxml.Append("<clienteDesde>");
-            strxml.Append(diarow["clienteDesde"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["clienteDesde"].ToString().Trim()));
             strxml.Append("</clienteDesde>");
 
             strxml.Append("<nr_banco>");
-            strxml.Append(diarow["nr_banco"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["nr_banco"].ToString().Trim()));
             strxml.Append("</nr_banco>");
             strxml.Append("<agencia>");
-            strxml.Append(diarow["agencia"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["agencia"].ToString().Trim()));
             strxml.Append("</agencia>");
             strxml.Append("<agencia_digito>");
-            strxml.Append(diarow["agencia_digito"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["agencia_digito"].ToString().Trim()));
             strxml.Append("</agencia_digito>");
             strxml.Append("<conta>");
-            strxml.Append(diarow["conta"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["conta"].ToString().Trim()));
             strxml.Append("</conta>");
             strxml.Append("<conta_digito>");
-            strxml.Append(diarow["conta_digito"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["conta_digito"].ToString().Trim()));
             strxml.Append("</conta_digito>");
             strxml.Append("<nr_carteira>");
-            strxml.Append(diarow["nr_carteira"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["nr_carteira"].ToString().Trim()));
             strxml.Append("</nr_carteira>");
             strxml.Append("<convenio_cobranca>");
-            strxml.Append(diarow["convenio_cobranca"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["convenio_cobranca"].ToString().Trim()));
             strxml.Append("</convenio_cobranca>");
             strxml.Append("<convenio_pagfor>");
-            strxml.Append(diarow["convenio_pagfor"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["convenio_pagfor"].ToString().Trim()));
             strxml.Append("</convenio_pagfor>");
             strxml.Append("<convenio_ptrb>");
-            strxml.Append(diarow["convenio_ptrb"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["convenio_ptrb"].ToString().Trim()));
             strxml.Append("</convenio_ptrb>");
             strxml.Append("<convenio_folha>");
-            strxml.Append(diarow["convenio_folha"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["convenio_folha"].ToString().Trim()));
             strxml.Append("</convenio_folha>");
             strxml.Append("<convenio_conciliacao>");
-            strxml.Append(diarow["convenio_conciliacao"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["convenio_conciliacao"].ToString().Trim()));
             strxml.Append("</convenio_conciliacao>");
             strxml.Append("<convenio_debito>");
-            strxml.Append(diarow["convenio_debito"].ToString().Trim());
+            strxml.Append(SecurityElement.Escape(diarow["convenio_debito"].ToString().Trim()));
             strxml.Append("</convenio_debito>");
 
             strxml.Append("</detalhe>");
