@@ -29,8 +29,8 @@ public class CorretorasContatos
         for ( int i = 0; i < dbParameter.Length; i++ )
             dbParameter[i].IsNullable = true;
 
-        dbParameter[0].Value = corretora;
-        dbParameter[1].Value = Id;
+        dbParameter[0].Value = (object)corretora ?? DBNull.Value;
+        dbParameter[1].Value = (object)Id ?? DBNull.Value;
 
         dbCommand.Parameters.AddRange( dbParameter );
         try
@@ -83,12 +83,12 @@ public class CorretorasContatos
             dbParameter[i].IsNullable = true;
 
         dbParameter[0].Value = tp;
-        dbParameter[1].Value = corretora;
-        dbParameter[2].Value = tipo;
-        dbParameter[3].Value = tel_email;
-        dbParameter[4].Value = observacao;
-        dbParameter[5].Value = cto_preferencial;
-        dbParameter[6].Value = Id;
+        dbParameter[1].Value = (object)corretora ?? DBNull.Value;
+        dbParameter[2].Value = (object)tipo ?? DBNull.Value;
+        dbParameter[3].Value = (object)tel_email ?? DBNull.Value;
+        dbParameter[4].Value = (object)observacao ?? DBNull.Value;
+        dbParameter[5].Value = (object)cto_preferencial ?? DBNull.Value;
+        dbParameter[6].Value = (object)Id ?? DBNull.Value;
         // @p_id_ret is filled by the procedure. Its DbType is set explicitly because no value is
         // given from which a type could be inferred.
         dbParameter[7].Direction = ParameterDirection.Output;
