@@ -75,11 +75,11 @@ public class ImpPlanoReferencial
                     {
                         // The date arrives as ddMMyyyy digits, left-padded to eight, so 1012020
                         // becomes '01/01/2020'; the server's date format decides how it is read.
-                        DataIni = "'" + Linha[2].ToString().PadLeft(8, '0').Substring(0,2).ToString() + "/" + Linha[2].ToString().PadLeft(8, '0').Substring(2, 2).ToString() + "/" + Linha[2].ToString().PadLeft(8, '0').Substring(4, 4).ToString() + "'";
+                        DataIni = "'" + (Linha[2].ToString().Replace("''", "'").PadLeft(8, '0').Substring(0,2).ToString() + "/" + Linha[2].ToString().Replace("''", "'").PadLeft(8, '0').Substring(2, 2).ToString() + "/" + Linha[2].ToString().Replace("''", "'").PadLeft(8, '0').Substring(4, 4).ToString()).Replace("'", "''") + "'";
                     }
                     if (Linha[3].ToString() != "")
                     {
-                        DataFim = "'" + Linha[3].ToString().PadLeft(8, '0').Substring(0, 2).ToString() + "/" + Linha[3].ToString().PadLeft(8, '0').Substring(2, 2).ToString() + "/" + Linha[3].ToString().PadLeft(8, '0').Substring(4, 4).ToString() + "'";
+                        DataFim = "'" + (Linha[3].ToString().Replace("''", "'").PadLeft(8, '0').Substring(0, 2).ToString() + "/" + Linha[3].ToString().Replace("''", "'").PadLeft(8, '0').Substring(2, 2).ToString() + "/" + Linha[3].ToString().Replace("''", "'").PadLeft(8, '0').Substring(4, 4).ToString()).Replace("'", "''") + "'";
                     }
 
                     _Query += " Insert Into spdplref (conta, nome, data_1, data_2, tipo, conta_superior, nivel, natureza) ";
