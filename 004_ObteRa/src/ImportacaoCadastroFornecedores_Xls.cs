@@ -617,6 +617,16 @@ public class ImportacaoCadastroFornecedores_Xls
                 TamColuna(linha, "Inscricao_Estadual", 14, tabForn, ce_Inscricao_Estadual_irregular);
                 TamColuna(linha, "Nro_INSS", 11, tabForn, ce_Nro_INSS_irregular);
 
+                decimal valor_num;
+                if (linha["CCM"].ToString() != "" && !decimal.TryParse(linha["CCM"].ToString(), out valor_num))
+                {
+                    Grava_Ocorrencia(linha["linha"].ToString(), tabForn, "Coluna CCM não é válida.");
+                }
+                if (linha["Inscricao_Estadual"].ToString() != "" && !decimal.TryParse(linha["Inscricao_Estadual"].ToString(), out valor_num))
+                {
+                    Grava_Ocorrencia(linha["linha"].ToString(), tabForn, "Coluna inscrição estadual não é válida.");
+                }
+
                 TamColuna(linha, "Contato", 40, tabForn, ce_Contato_irregular);
                 TamColuna(linha, "Mensagem", 2048, tabForn, ce_Memsagem_irregular);
                 TamColuna(linha, "Cod_SubItem", 10, tabForn, ce_Cod_SubItem_irregular);
@@ -678,7 +688,7 @@ public class ImportacaoCadastroFornecedores_Xls
                     }
 
 
-                    if (_odsDados.Tables[tabForn].Select("Fornecedor = '" + linha["Fornecedor"].ToString() + "' and Numero_Inscricao = '" + linha["Numero_Inscricao"].ToString() + "'").Length > 1)
+                    if (_odsDados.Tables[tabForn].Select("Numero_Inscricao = '" + linha["Numero_Inscricao"].ToString() + "'").Length > 1)
                     {
                         Grava_Ocorrencia(linha["linha"].ToString(), tabForn, "O número de inscrição "+ linha["Numero_Inscricao"].ToString() + " está informado para mais de um fornecedor.");
                     }
@@ -840,11 +850,11 @@ public class ImportacaoCadastroFornecedores_Xls
                 {
                     Grava_Ocorrencia(linha["linha"].ToString(), tabFavor, "Tipo de conta inválido.");
                 }
-                else if (tipo_conta == "01" && tipo_conta == "11" && linha["Poupanca"].ToString() == "S")
+                else if ((tipo_conta == "01" || tipo_conta == "11") && linha["Poupanca"].ToString() == "S")
                 {
                     Grava_Ocorrencia(linha["linha"].ToString(), tabFavor, "Tipo de conta poupança inválido.");
                 }
-                else if (tipo_conta == "02" && tipo_conta == "12" && linha["Poupanca"].ToString() == "N")
+                else if ((tipo_conta == "02" || tipo_conta == "12") && linha["Poupanca"].ToString() == "N")
                 {
                     Grava_Ocorrencia(linha["linha"].ToString(), tabFavor, "Tipo de conta corrente inválido.");
                 }
@@ -987,11 +997,11 @@ public class ImportacaoCadastroFornecedores_Xls
                 TamColuna(linha, "Cnae", 9, tabAtvEcon, ce_Cnae_irregular);
 
                 classif = linha["Classificacao"].ToString();
-                decimal perc_inss = Convert.ToDecimal(linha["Perc_inss"].ToString());
-                decimal perc_irrf = Convert.ToDecimal(linha["Perc_irrf"].ToString());
-                decimal perc_csll = Convert.ToDecimal(linha["Perc_csll"].ToString());
-                decimal perc_pis = Convert.ToDecimal(linha["Perc_pis"].ToString());
-                decimal perc_cofins = Convert.ToDecimal(linha["Perc_cofins"].ToString());
+                decimal perc_inss; decimal.TryParse(linha["Perc_inss"].ToString(), out perc_inss);
+                decimal perc_irrf; decimal.TryParse(linha["Perc_irrf"].ToString(), out perc_irrf);
+                decimal perc_csll; decimal.TryParse(linha["Perc_csll"].ToString(), out perc_csll);
+                decimal perc_pis; decimal.TryParse(linha["Perc_pis"].ToString(), out perc_pis);
+                decimal perc_cofins; decimal.TryParse(linha["Perc_cofins"].ToString(), out perc_cofins);
 
                 if (decimal.TryParse(linha["Perc_inss"].ToString(), out valoradept))
                 {
@@ -1419,9 +1429,10 @@ public class ImportacaoCadastroFornecedores_Xls
             {
                 codigo = 0;
                 Int32.TryParse(linha[coluna].ToString(), out codigo);
-                if (codigo != 0 && !Codigo_Existe(string.Format(querie, codigo.ToString())))
+                string valor = querie.Contains("'{0}'") ? linha[coluna].ToString().Trim() : codigo.ToString();
+                if (valor != "" && valor != "0" && !Codigo_Existe(string.Format(querie, valor.Replace("'", "''"))))
                 {
-                    Grava_Ocorrencia(linha["linha"].ToString(), tabela, string.Format(ocorrencia, codigo));
+                    Grava_Ocorrencia(linha["linha"].ToString(), tabela, string.Format(ocorrencia, valor));
                 }
             }
         }
