@@ -1192,9 +1192,9 @@ public class ImportacaoCadastroPlanoContas_Xls
                 foreach (DataRow drRefer in _odsDados.Tables[tabGrau2].Rows)
                 {
                     grau1_lin_ant = drRefer["Conta_Grau_1"].ToString();
-                    // Only codes longer than 3 characters are looked up. Shorter ones are reported
-                    // by Verifica_Grau2.
-                    if (drRefer["CodigoPlano"].ToString() != grau1_lin_ant && grau1_lin_ant.Length > 3)
+                    // Only numeric codes longer than 3 characters are looked up. Shorter or
+                    // non-numeric ones are reported by Verifica_Grau2.
+                    if (drRefer["CodigoPlano"].ToString() != grau1_lin_ant && grau1_lin_ant.Length > 3 && int.TryParse(grau1_lin_ant, out gr1))
                     {
                         grau1_lin_ant = drRefer["Conta_Grau_1"].ToString();
                         if (_odsDados.Tables[tabGrau1] != null && numPlano == "")
