@@ -85,6 +85,7 @@ public class ImpressaoFichasValesProcess : IRelatorioObjProcess, IRelatoriosApp
         // and no empty PDF.
         if (_Report is not null)
         {
+            if (oSR is null) oSR = new StimulReportProcess(_Report);
             return oSR.ExportaPdf();
         }
         else
