@@ -316,9 +316,9 @@ public class ImpressaoRemessaPEProcess : IRelatorioObjProcess, IRelatoriosApp, I
                         dtaRow["link"] = BaseUtility.AddIdentifClienteUrl
                             (dtaRow["link"].ToString()
                             + "AbrirDoctos.aspx?LANCTO="
-                            + Uri.EscapeUriString(SolvaDex.CryptorEngine.Encrypt(dtaRow["nrolancto"].ToString(), true))
+                            + Uri.EscapeDataString(SolvaDex.CryptorEngine.Encrypt(dtaRow["nrolancto"].ToString(), true))
                             + "&TIPO="
-                            + Uri.EscapeUriString(SolvaDex.CryptorEngine.Encrypt("P", true)));
+                            + Uri.EscapeDataString(SolvaDex.CryptorEngine.Encrypt("P", true)));
                     }
                 }
             }
