@@ -587,7 +587,7 @@ public class IntegracaoPacto
 
     /// <summary>
     /// This constructor skips loading the API parameters. Status lookups made while printing use
-    /// this instance's fields, which stay empty.
+    /// a separate instance built with the default connection.
     /// </summary>
     public IntegracaoPacto(int? condoInicial, int? condoFinal, int? classificacao, DateTime dataIni,
         DateTime dataFin, int? emissao, int? gerente, int? tipoOcorrencia, int? situacao, Boolean? visualizarEnvioExcluido, Boolean? relatorio, bool separarPagina)
@@ -635,6 +635,7 @@ public class IntegracaoPacto
     {
         string nro_processo = string.Empty;
         DataSet ds_processo = null;
+        IntegracaoPacto oInt = null;
 
         int codigo_licenca = 0;
         int codigo = 0;
@@ -668,7 +669,9 @@ public class IntegracaoPacto
 
             try
             {
-                ds_processo = StatusProcesso(Convert.ToInt32(Convert.ToInt32(nro_processo)));
+                if (oInt == null)
+                    oInt = new IntegracaoPacto();
+                ds_processo = oInt.StatusProcesso(Convert.ToInt32(Convert.ToInt32(nro_processo)));
             }
             catch (Exception)
             {
