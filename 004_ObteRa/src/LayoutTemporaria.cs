@@ -6,10 +6,9 @@ using System.Data;
 public class LayoutTemporaria
 {
     /// <summary>
-    /// The field is static, so every new instance replaces the table that all earlier instances
-    /// return.
+    /// The field belongs to each instance, so every instance returns its own table.
     /// </summary>
-    private static DataTable _Tabela;
+    private DataTable _Tabela;
     public DataTable Tabela
     {
         get
