@@ -445,8 +445,8 @@ public class LeituraArqRetornoPixProcess : IMultiplosRelatoriosProcess
     }
 
     /// <summary>
-    /// Writes every confirmed row under one new list key as (key, receipt, PIX link), all in one
-    /// INSERT with numbered parameters.
+    /// Writes every confirmed row under one new list key as (key, receipt, PIX link), in INSERTs
+    /// of up to 1000 rows each with numbered parameters.
     /// </summary>
     private void Grava_Lista_Atualiza()
     {
@@ -455,37 +455,47 @@ public class LeituraArqRetornoPixProcess : IMultiplosRelatoriosProcess
 
         _Chave = BaseUtility.ChaveLista();
 
-        foreach (DataRow Dr in _oDsRetorno.Tables["Emissoes_Confirmadas"].Rows)
-        {
-            Sql.AppendFormat(", ({0}, @p_Numero{1}, @p_Aux{1})", _Chave, Pos);
-            Pos++;
-        }
-
-        // Drops the leading ", " of the first row. This needs at least one row, which the caller
-        // checks first.
-        Sql = Sql.Remove(0, 2);
-
+        // SQL Server accepts at most 1000 row values in one INSERT, so the rows go in batches.
+        List<DataRow> Linhas = _oDsRetorno.Tables["Emissoes_Confirmadas"].Rows.Cast<DataRow>().ToList();
         DALTelmerix.csDALTelmerix Dal = new DALTelmerix.csDALTelmerix(_StringConexao, "System.Data.SqlClient", false);
-        DbCommand Dbc = Dal.Cria_Comando("Insert Into sglista (chave, numero, aux_1) Values " + Sql.ToString());
-        Dbc.CommandType = CommandType.Text;
-
-        Pos = 0;
-        foreach (DataRow Dr in _oDsRetorno.Tables["Emissoes_Confirmadas"].Rows)
-        {
-            DbParameter PmNumero = Dal.Cria_Parametro("@p_Numero" + Pos);
-            PmNumero.Value = Dr["Recibo"];
-            Dbc.Parameters.Add(PmNumero);
-
-            DbParameter PmAux = Dal.Cria_Parametro("@p_Aux" + Pos);
-            PmAux.Value = Dr["Link_Pix"];
-            Dbc.Parameters.Add(PmAux);
-
-            Pos++;
-        }
+        DbCommand Dbc = null;
 
         try
         {
-            Dal.ExecuteNonQuery(ref Dbc);
+            for (int Inicio = 0; Inicio < Linhas.Count; Inicio += 1000)
+            {
+                List<DataRow> Lote = Linhas.Skip(Inicio).Take(1000).ToList();
+                Sql = new StringBuilder();
+                Pos = 0;
+
+                foreach (DataRow Dr in Lote)
+                {
+                    Sql.AppendFormat(", ({0}, @p_Numero{1}, @p_Aux{1})", _Chave, Pos);
+                    Pos++;
+                }
+
+                // Drops the leading ", " of the first row. Each batch holds at least one row.
+                Sql = Sql.Remove(0, 2);
+
+                Dbc = Dal.Cria_Comando("Insert Into sglista (chave, numero, aux_1) Values " + Sql.ToString());
+                Dbc.CommandType = CommandType.Text;
+
+                Pos = 0;
+                foreach (DataRow Dr in Lote)
+                {
+                    DbParameter PmNumero = Dal.Cria_Parametro("@p_Numero" + Pos);
+                    PmNumero.Value = Dr["Recibo"];
+                    Dbc.Parameters.Add(PmNumero);
+
+                    DbParameter PmAux = Dal.Cria_Parametro("@p_Aux" + Pos);
+                    PmAux.Value = Dr["Link_Pix"];
+                    Dbc.Parameters.Add(PmAux);
+
+                    Pos++;
+                }
+
+                Dal.ExecuteNonQuery(ref Dbc);
+            }
         }
         catch (GoException ex)
         {
