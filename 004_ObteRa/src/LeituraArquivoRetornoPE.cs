@@ -71,7 +71,7 @@ public class LeituraArquivoRetornoPE : Processo
         string banco_log, string usuario)
     {
         Construtor(Lote, nome_arquivo, banco_log, true, null, false,
-            true, false, false, null, null, null, usuario, false, true, true, true);
+            true, false, false, null, null, null, usuario, true, true, true, true);
     }
 
     public LeituraArquivoRetornoPE(int Lote, string nome_arquivo,
@@ -272,8 +272,8 @@ public class LeituraArquivoRetornoPE : Processo
                     // Percorre as variaveis do modelo Armazenadas e preenche com o valor padrão na coluna destinada
                     foreach (DataRow rowVar in dtVarModelo.Rows)
                         // Busca pelo valor padrão armazenado no parametro desta variavel especficia com o mesmo ID
-                        if (dtVarParametros.Select("chave like '%" + rowVar["id"].ToString() + "'").Length > 0)
-                            rowVar["Valor_Padrao"] = dtVarParametros.Select("chave like '%" + rowVar["id"].ToString() + "'")[0]["VALOR"];
+                        if (dtVarParametros.Select("chave like '%_" + rowVar["id"].ToString() + "'").Length > 0)
+                            rowVar["Valor_Padrao"] = dtVarParametros.Select("chave like '%_" + rowVar["id"].ToString() + "'")[0]["VALOR"];
             }
             return dtVarModelo;
         }
@@ -376,7 +376,7 @@ public class LeituraArquivoRetornoPE : Processo
         // Preenche os paramtetros que seram passados em tempo de execução
         dbParameters[0].Value = Inicio;
         dbParameters[1].Value = Final;
-        dbParameters[2].Value = Banco;
+        dbParameters[2].Value = Banco.HasValue ? (object)Banco.Value : DBNull.Value;
 
         // Adiciona os paramtetros no objeto
         dbCommand.Parameters.AddRange(dbParameters);
