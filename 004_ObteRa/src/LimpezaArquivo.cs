@@ -53,7 +53,7 @@ public class LimpezaArquivo
 
         objParameter[0].Value = Conta_Inicial;
         objParameter[1].Value = Conta_Final;
-        objParameter[2].Value = Data_Ate;
+        objParameter[2].Value = Data_Ate.HasValue ? (object)Data_Ate.Value : DBNull.Value;
         objParameter[3].Value = Abertos;
 
         oComm.Parameters.AddRange(objParameter);
