@@ -463,7 +463,7 @@ namespace LiqCnd
             parms[3].Value = _RelRecibosPagosPJBank._DataFin;
             parms[4].Value = _RelRecibosPagosPJBank._Mes;
             parms[5].Value = _RelRecibosPagosPJBank._Ano;
-            parms[6].Value = _RelRecibosPagosPJBank._TipoGestao;
+            parms[6].Value = _RelRecibosPagosPJBank._TipoGestao?.ToString();
             parms[7].Value = _RelRecibosPagosPJBank._CodGerente;
 
             if (_StringConexao == string.Empty)
