@@ -305,18 +305,18 @@ public class MovimentoContabilLayoutsTxt
         // ToString before the next call clears it.
         _buffer.Clear();
 
-        // Left-aligns the text in a field of at least 200 characters. Longer text is not cut, so
-        // an over-long history widens that record.
-        _buffer.AppendFormat("{0,-200}", complemento);
+        // The text is left-aligned in a field of at least 200 characters once it is cleaned. Longer
+        // text is not cut, so an over-long history widens that record.
+        _buffer.Append(complemento);
 
         //Quebras de linha no complemento são removidas e o caractere '|' é substituído por espaço.
         string caracteresEspeciais = "\n\r", caracterReservado = "|";
 
-        // The loop runs over the original text's length, not the padded buffer's, so only
-        // positions that came from the input are inspected and the trailing pad is left alone.
+        // The loop runs over the buffer's current length, which holds only the input text, since
+        // the pad is added afterwards.
         // After a removal, i is stepped back so the character that slid into position i is checked
         // too.
-        for (int i = 0; i < complemento.Length; i++) {
+        for (int i = 0; i < _buffer.Length; i++) {
             char caractere = _buffer[i];
 
             if (caracteresEspeciais.IndexOf(caractere) != -1) {
@@ -328,6 +328,6 @@ public class MovimentoContabilLayoutsTxt
                 _buffer.Replace(caractere, ' ', i, 1);
         }
 
-        return _buffer.ToString();
+        return _buffer.ToString().PadRight(200, ' ');
     }
 }
