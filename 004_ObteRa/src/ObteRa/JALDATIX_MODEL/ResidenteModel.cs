@@ -92,6 +92,7 @@ namespace ObteRa.JALDATIX_MODEL
 
         public string value { get; set; }
 
+        [JsonProperty("isPrincipal")]
         public bool principal { get; set; }
     }
 }
