@@ -182,10 +182,16 @@ namespace ObteRa
 				// Popula Dataset
 				ProcessaQuery();
 
-				// An empty second result set stops here with _Report unchanged, so a report from
-				// an earlier call on this instance would still be returned.
+				// An empty second result set stops here and clears any report from an earlier
+				// call on this instance, so no stale report is returned.
 				if (_MovimentacaoVales.Ds.Tables[1].Rows.Count == 0) //Se não houver lançamentos no detalhe, retorna para não preencher o relatório
+				{
+					if (_Report != null)
+						_Report.Dispose();
+					_Report = null;
+					oCR = null;
 					return;
+				}
 				// Configura o relatório
 				_MovimentacaoVales.Ds.Tables[0].TableName = "LOGO";
 				_MovimentacaoVales.Ds.Tables[1].TableName = "MOVIMENTACAO";
