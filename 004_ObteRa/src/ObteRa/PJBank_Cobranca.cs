@@ -731,8 +731,8 @@ using SyvaVia;
                     {
                         _oCta = rw_cc;
 
-                        // If the credential cannot be obtained, every receipt of the remessa gets
-                        // the error recorded and the partner is told "uninvoiced". In the
+                        // If the credential cannot be obtained, every receipt of the remessa for
+                        // this account gets the error recorded and the partner is told "uninvoiced". In the
                         // list-driven flow (non-zero id) this is skipped.
                         if (!Credencial())
                         {
@@ -742,7 +742,9 @@ using SyvaVia;
                             int iRecibo = 0;
                             int idRemessa = 0;
 
-                            foreach (DataRow rw_recib in _oDs.Tables["Recibos"].Select("idRemessa = " + rw_rem["idRemessa"].ToString()))
+                            foreach (DataRow rw_recib in _oDs.Tables["Recibos"].Select("idRemessa = " + rw_rem["idRemessa"].ToString()
+                                                                                        + " and conta_bancaria = " + _oCta["conta_bancaria"].ToString()
+                                                                                        + " and condominio = " + _oCta["codigo_titular"].ToString()))
                             {
                                 iRecibo = System.Convert.ToInt32(rw_recib["recibo"]);
                                 idRemessa = System.Convert.ToInt32(rw_recib["idRemessa"]);
