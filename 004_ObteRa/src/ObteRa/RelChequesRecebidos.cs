@@ -40,7 +40,7 @@ namespace ObteRa
             System.Text.StringBuilder strMsgBuilder = new System.Text.StringBuilder(String.Empty);
 
             // The period line appears only when a start date exists. Equal dates print as a single
-            // day; otherwise a null end date makes .Value throw.
+            // day; otherwise a null end date prints as empty.
             if (_dtIni != null)
                 if (_dtIni == _dtFin)
                 {
@@ -49,7 +49,7 @@ namespace ObteRa
                 }
                 else
                 {
-                    strMsgBuilder.AppendFormat("<strong>Período do movimento</strong>: {0} até {1}", _dtIni.Value.ToString("dd/MM/yyyy"), _dtFin.Value.ToString("dd/MM/yyyy"));
+                    strMsgBuilder.AppendFormat("<strong>Período do movimento</strong>: {0} até {1}", _dtIni.Value.ToString("dd/MM/yyyy"), _dtFin.HasValue ? _dtFin.Value.ToString("dd/MM/yyyy") : "");
                     strMsgBuilder.Append("<br />");
                 }
                     
