@@ -51,8 +51,8 @@ namespace ObteRa
                 texto.Append("<br />");
             }
 
-            // The period is shown only when a start date is set. If no end date was given, Value
-            // throws on that branch.
+            // The period is shown only when a start date is set. If no end date was given, the
+            // end of the period is left blank.
             if (this._DataIni.HasValue)
             {
                 if (this._DataIni == this._DataFin)
@@ -64,7 +64,7 @@ namespace ObteRa
                 else
                 {
                     // Período Vigencia
-                    texto.AppendFormat("<strong>Vigência</strong>: {0} até {1}", _DataIni.Value.ToString("dd/MM/yyyy"), _DataFin.Value.ToString("dd/MM/yyyy"));
+                    texto.AppendFormat("<strong>Vigência</strong>: {0} até {1}", _DataIni.Value.ToString("dd/MM/yyyy"), _DataFin.HasValue ? _DataFin.Value.ToString("dd/MM/yyyy") : String.Empty);
                     texto.Append("<br />");
                 }
             }
