@@ -203,7 +203,7 @@ namespace ObteRa
          
         /// <summary>
         /// Adds tables to the shared _odsResumo, so a second call on the same instance throws a
-        /// duplicate-table error. GerarPdf after Imprimir is one such second call.
+        /// duplicate-table error. GerarPdf builds the report only when no tables were added yet.
         /// </summary>
         private void ImprimirBase()
         {
@@ -331,7 +331,7 @@ namespace ObteRa
                 // ResumoArqRetorno-050320140709042.pdf. It is written under the request's
                 // DiretorioGerado.
                 string nomePDF = "ResumoArqRetorno-" + DateTime.Now.ToString("ddMMyyHHmmss") + DateTime.Now.Millisecond.ToString("00#") + ".pdf";
-                this.ImprimirBase();
+                if (_odsResumo.Tables.Count == 0) this.Imprimir();
                 // When the summary is empty no PDF is written and ArquivoGerado stays empty.
                 if (_Report != null)
                 {
