@@ -186,9 +186,8 @@ namespace ObteRa.Services
                     {
                         string sBuyer;
                         sBuyer = string.Empty;
-                        // The result of this call is not used, and sBuyer is still empty, so
-                        // exactly two characters are dropped.
-                        sTreatment.Substring(0, 2);
+                        // The id is kept in sBuyer, so exactly two characters are dropped.
+                        sBuyer = sTreatment.Substring(0, 2);
                         sTreatment = sTreatment.Substring(2, sTreatment.Length - sBuyer.Length);
                         sSize = sTreatment.Substring(0, 2);
                         sTreatment = sTreatment.Substring(2, sTreatment.Length - sSize.Length);
@@ -213,18 +212,22 @@ namespace ObteRa.Services
                         sBuyer = sBuyer + sSize + sData;
                     }
 
-                    // The next field is read whatever its id, and its value replaces NomeCidade.
-                    string sCode2;
-                    sCode2 = sTreatment.Substring(0, 2);
-                    sTreatment = sTreatment.Substring(2, sTreatment.Length - sCode2.Length);
-                    oItem.NomeCidade = sCode2;
+                    // The next field is read whatever its id, except the CRC (63), and its value
+                    // replaces NomeCidade.
+                    if (sTreatment.Substring(0, 2) != "63")
+                    {
+                        string sCode2;
+                        sCode2 = sTreatment.Substring(0, 2);
+                        sTreatment = sTreatment.Substring(2, sTreatment.Length - sCode2.Length);
+                        oItem.NomeCidade = sCode2;
 
-                    sSize = sTreatment.Substring(0, 2);
-                    sTreatment = sTreatment.Substring(2, sTreatment.Length - sSize.Length);
-                    sData = sTreatment.Substring(0, Convert.ToInt32(sSize));
-                    sTreatment = sTreatment.Substring(Convert.ToInt32(sSize), sTreatment.Length - sData.Length);
-                    oItem.NomeCidade = sData;
-                    sCode2 = sCode2 + sSize + sData;
+                        sSize = sTreatment.Substring(0, 2);
+                        sTreatment = sTreatment.Substring(2, sTreatment.Length - sSize.Length);
+                        sData = sTreatment.Substring(0, Convert.ToInt32(sSize));
+                        sTreatment = sTreatment.Substring(Convert.ToInt32(sSize), sTreatment.Length - sData.Length);
+                        oItem.NomeCidade = sData;
+                        sCode2 = sCode2 + sSize + sData;
+                    }
 
                     sSize = "";
                     sData = "";
