@@ -253,7 +253,7 @@ namespace ObteRaProcess
                     // always read from the database on this path.
                     ResumoRetornoCobrancaProcess oRR = new ResumoRetornoCobrancaProcess(
                         new ResumoRetornoCobranca(_dataArquivo, _dataCredito, _codigoBanco, 0, "", _nomeArquivo, _Usuario, _Parametro), _StringConexao, _Sistema);
-                    string nomeArq = "ResumoArqRetorno_" + DateTime.Now.ToString("ddMMyyyy") + DateTime.Now.Millisecond.ToString("00#") + ".pdf";
+                    string nomeArq = "ResumoArqRetorno_" + DateTime.Now.ToString("ddMMyyyy") + DateTime.Now.Millisecond.ToString("00#") + "_" + _oList.Count.ToString() + ".pdf";
 
                     // Processar skips Ler_Retorno and Atualizar_Titulos, so the XML path records
                     // no bank confirmations.
