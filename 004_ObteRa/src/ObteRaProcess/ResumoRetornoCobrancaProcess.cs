@@ -243,8 +243,8 @@ namespace ObteRaProcess
         }
 
         /// <summary>
-        /// For fixed-width files, parsing fills _odsBaixa. For XML, the file is only read into a
-        /// local DataSet, and _odsBaixa stays empty.
+        /// For fixed-width files, parsing fills _odsBaixa. For XML, the file's "detalhe" rows are
+        /// parsed by the bank into _odsBaixa.
         /// </summary>
         private void Ler_Retorno()
         {
@@ -264,6 +264,7 @@ namespace ObteRaProcess
                 {
                     DataSet _dsMovto = new DataSet();
                     _dsMovto.ReadXml(new MemoryStream(System.Text.Encoding.Default.GetBytes(_ResumoRetorno._arquivo)));
+                    _odsBaixa = oBB.LerRetornoCobranca(_dsMovto.Tables["detalhe"].Select());
                 }
             }
             catch (BancosTelmerix.GoException ex) { throw new GoException(ex.Message); }
