@@ -22,12 +22,12 @@ public class OpcoesRelOcorrenciaCnd
 
     public OpcoesRelOcorrenciaCnd()
     {
-        // The parameterless constructor discards the system code returned here, so _Sistema stays
-        // 0 for the lookup.
+        // The parameterless constructor keeps the system code returned here in _Sistema for the
+        // lookup.
         _StringConexao = BaseUtility.Retorna_StringConexao();
         // Throws if no user is signed in, because GetUser() then yields null.
         _NomeUsuario = Membership.GetUser().UserName.ToString();
-        BaseUtility.GetCodigoSistema();
+        _Sistema = BaseUtility.GetCodigoSistema();
     }
 
     public OpcoesRelOcorrenciaCnd(string StringConexao, string NomeUsuario, int Sistema)
