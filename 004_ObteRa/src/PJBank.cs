@@ -226,6 +226,7 @@ public class PJBank : IDisposable
         {
             ["[PJB]PJBank_dt_ult_consulta"] = null,
             ["[PJB]PJBank_dt_ult_consulta_extrato"] = null,
+            ["[PJB]PJBank_dt_ult_consulta_pagtos"] = null,
             ["[PJB]Pjbank_taxa"] = null,
             ["[PJB]PJBank_ddd"] = null,
             ["[PJB]PJBank_telefone"] = null,
