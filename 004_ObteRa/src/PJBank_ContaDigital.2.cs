@@ -119,12 +119,9 @@ public partial class PJBank_ContaDigital : IDisposable
                                     decimal? _valor = null;
                                     if (!string.IsNullOrWhiteSpace(mov.valor))
                                     {
-                                        // The dot is swapped for a comma and the value is parsed
-                                        // with the current culture. "12.50" becomes "12,50", which
-                                        // is read as 12.5 only where the comma is the decimal
-                                        // separator. The balance above uses the invariant culture
-                                        // instead.
-                                        _valor = decimal.Parse(mov.valor.Replace('.', ','));
+                                        // The value is parsed with the invariant culture, so
+                                        // "12.50" is read as 12.5, as the balance above is.
+                                        _valor = decimal.Parse(mov.valor, NumberStyles.Any, CultureInfo.InvariantCulture);
                                     }
 
                                     if (!string.IsNullOrWhiteSpace(mov.historico))
@@ -279,7 +276,7 @@ public partial class PJBank_ContaDigital : IDisposable
         comando.CommandType = CommandType.Text;
         DbParameter[] parametros = { DALTelmerix.Cria_Parametro("@p_Conta"), DALTelmerix.Cria_Parametro("@p_Data") };
         parametros[0].Value = contaBancaria;
-        parametros[1].Value = data.Date;
+        parametros[1].Value = data.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
         comando.Parameters.AddRange(parametros);
 
         DALTelmerix.ExecuteQuery(ref comando, ref dt);
