@@ -44,7 +44,7 @@ using System.Security.Cryptography;
                             decimal intValue;
                             // InvariantCulture with NumberStyles.Any reads "10.50" as 10.50
                             // whatever the server culture is.
-                            if (decimal.TryParse((objMovimento["valor"]).ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out intValue))
+                            if (decimal.TryParse((objMovimento["valor"]).ToString(System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out intValue))
                             {
                                 wValor_Transacao = intValue;
                             };
