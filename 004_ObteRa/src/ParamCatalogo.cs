@@ -169,22 +169,22 @@ public class ParamCatalogo
         ParamSistema parametro;
         try
         {
-            // Saves through a ParamSistema built without the connection string and system given to
-            // this object, unlike LeValores.
-            parametro = new ParamSistema();
+            // Saves through a ParamSistema built with the connection string and system given to
+            // this object, like LeValores.
+            parametro = new ParamSistema(_StringConexao);
 
             // validar se o tipo de arquivo é para todos os sistemas
 
-            if (GetCodigoSistema() == 89 && _funcionalidade.Codigo == 1)
+            if (_Sistema == 89 && _funcionalidade.Codigo == 1)
             {
                 ValidaNotasFiscais();
             }
 
             // The three keys are written one after another in separate calls, so a failure after
             // the first leaves the earlier ones already updated.
-            parametro.GravaParametros("U", 0, _chave_codigo_tp_arquivo, _codigo_tp_arquivo.ToString(), null);
-            parametro.GravaParametros("U", 0, _chave_titulo, _titulo, null);
-            parametro.GravaParametros("U", 0, _chave_descricao, _descricao, null);
+            parametro.GravaParametros("U", 0, _chave_codigo_tp_arquivo, _codigo_tp_arquivo.ToString(), null, _Sistema);
+            parametro.GravaParametros("U", 0, _chave_titulo, _titulo, null, _Sistema);
+            parametro.GravaParametros("U", 0, _chave_descricao, _descricao, null, _Sistema);
 
         }
         catch (GoException e)
@@ -256,11 +256,11 @@ public class ParamCatalogo
         {
             // Deletes all three keys; the current values are passed along with the "D" operation
             // as they stand in this object.
-            parametro = new ParamSistema();
+            parametro = new ParamSistema(_StringConexao);
 
-            parametro.GravaParametros("D", 0, _chave_codigo_tp_arquivo, _codigo_tp_arquivo.ToString(), null);
-            parametro.GravaParametros("D", 0, _chave_titulo, _titulo, null);
-            parametro.GravaParametros("D", 0, _chave_descricao, _descricao, null);
+            parametro.GravaParametros("D", 0, _chave_codigo_tp_arquivo, _codigo_tp_arquivo.ToString(), null, _Sistema);
+            parametro.GravaParametros("D", 0, _chave_titulo, _titulo, null, _Sistema);
+            parametro.GravaParametros("D", 0, _chave_descricao, _descricao, null, _Sistema);
         }
         catch (GoException e)
         {
