@@ -190,7 +190,7 @@ public class ParamContasPagar
         // stored null leaves the default, and a row whose key is not in the dictionary is skipped.
         DataTable objTab = new DataTable();
 
-        ParamSistema objParam = new ParamSistema();
+        ParamSistema objParam = new ParamSistema(_StringConexao);
 
         string s_Chave = string.Empty;
 
@@ -373,7 +373,7 @@ public class ParamContasPagar
     public void GravarParametros()
     {
         // Primeiro verifica se o registro existe, caso exista faz um UPDATE, senão, faz um INSERT
-        ParamSistema objDal = new ParamSistema();
+        ParamSistema objDal = new ParamSistema(_StringConexao);
 
         try
         {
@@ -397,7 +397,7 @@ public class ParamContasPagar
     public void GravarParametrosCnd(int codigo)
     {
         // Primeiro verifica se o registro existe, caso exista faz um UPDATE, senão, faz um INSERT
-        ParamSistema objDal = new ParamSistema();
+        ParamSistema objDal = new ParamSistema(_StringConexao);
 
         try
         {
@@ -422,7 +422,7 @@ public class ParamContasPagar
     public void GravarParametrosGer(int codigo)
     {
         // Primeiro verifica se o registro existe, caso exista faz um UPDATE, senão, faz um INSERT
-        ParamSistema objDal = new ParamSistema();
+        ParamSistema objDal = new ParamSistema(_StringConexao);
 
         try
         {
@@ -445,7 +445,7 @@ public class ParamContasPagar
     public void GravarParametrosImv(int codigo)
     {
         // Primeiro verifica se o registro existe, caso exista faz um UPDATE, senão, faz um INSERT
-        ParamSistema objDal = new ParamSistema();
+        ParamSistema objDal = new ParamSistema(_StringConexao);
 
         try
         {
@@ -470,7 +470,7 @@ public class ParamContasPagar
     /// </summary>
     public void ExcluirParametros()
     {
-        ParamSistema objDal = new ParamSistema();
+        ParamSistema objDal = new ParamSistema(_StringConexao);
 
         try
         {
@@ -497,7 +497,7 @@ public class ParamContasPagar
     /// </summary>
     public void ExcluirParametrosCnd(int codigo)
     {
-        ParamSistema objDal = new ParamSistema();
+        ParamSistema objDal = new ParamSistema(_StringConexao);
 
         try
         {
@@ -519,7 +519,7 @@ public class ParamContasPagar
 
     public void ExcluirParametrosGer(int codigo)
     {
-        ParamSistema objDal = new ParamSistema();
+        ParamSistema objDal = new ParamSistema(_StringConexao);
 
         try
         {
@@ -541,7 +541,7 @@ public class ParamContasPagar
 
     public void ExcluirParametrosImv(int codigo)
     {
-        ParamSistema objDal = new ParamSistema();
+        ParamSistema objDal = new ParamSistema(_StringConexao);
 
         try
         {
