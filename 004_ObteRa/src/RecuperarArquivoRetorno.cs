@@ -57,8 +57,8 @@ public class RecuperarArquivoRetorno : Processo
         StrB.Append("<br />");
         StrB.AppendFormat("<strong>Nº do acompanhamento:</strong> {0}", this._idArquivo.ToString());
         StrB.Append("<br />");
-        // Used as a format string, so a brace in the log text throws FormatException.
-        StrB.AppendFormat(this._DadosLog);
+        // Appended as literal text, so braces in the log text are kept as they are.
+        StrB.Append(this._DadosLog);
         StrB.Append("<br />");
 
         return StrB.ToString();
