@@ -325,6 +325,10 @@ public class RelDirfProcess : IRelatorioObjProcess, IRelatoriosApp, IDisposable
         // built in ImprimirBase; before that _Report is null and it returns null.
         if (this._Report != null)
         {
+            if (this.oSR == null)
+            {
+                this.oSR = new StimulReportProcess(this._Report);
+            }
             return oSR.ExportaPdf();
         }
 
