@@ -623,8 +623,11 @@ public class RelLanctoEspelhoProcess : IRelatorioObjProcess, IRelatoriosApp, IDi
       // batch only the module in _Sistema runs, and any other code leaves _Report null.
       if (_RelLanctoEspelho._Chave > 0 || _RelLanctoEspelho._Lote_PE > 0)// Chamar as três propriedades de processamento quando for chave
       {
+        int int_CodigoSistema = _CodigoSistema;
         ImprimeBase_Condo();
+        _CodigoSistema = int_CodigoSistema;
         ImprimirBase_Imoveis();
+        _CodigoSistema = int_CodigoSistema;
         ImprimirBase_Ger();
       }
       else
@@ -689,7 +692,7 @@ public class RelLanctoEspelhoProcess : IRelatorioObjProcess, IRelatoriosApp, IDi
             // Only rows with documents get a link; the entry number and the fixed type "P" are
             // each encrypted and URI-escaped before being appended to the base address already in
             // the row.
-            dr["link"] = BaseUtility.AddIdentifClienteUrl(dr["link"].ToString() + "AbrirDoctos.aspx?LANCTO=" + Uri.EscapeUriString(CryptorEngine.Encrypt(dr["nrolancto"].ToString(), true)) + "&TIPO=" + Uri.EscapeUriString(CryptorEngine.Encrypt("P", true)));
+            dr["link"] = BaseUtility.AddIdentifClienteUrl(dr["link"].ToString() + "AbrirDoctos.aspx?LANCTO=" + Uri.EscapeDataString(CryptorEngine.Encrypt(dr["nrolancto"].ToString(), true)) + "&TIPO=" + Uri.EscapeDataString(CryptorEngine.Encrypt("P", true)));
           }
         }
         //
@@ -752,7 +755,7 @@ public class RelLanctoEspelhoProcess : IRelatorioObjProcess, IRelatoriosApp, IDi
         {
           if (Convert.ToInt32(dr["tem_docto"]) > 0)
           {
-            dr["link"] = BaseUtility.AddIdentifClienteUrl(dr["link"].ToString() + "AbrirDoctos.aspx?LANCTO=" + Uri.EscapeUriString(CryptorEngine.Encrypt(dr["nrolancto"].ToString(), true)) + "&TIPO=" + Uri.EscapeUriString(CryptorEngine.Encrypt("P", true)));
+            dr["link"] = BaseUtility.AddIdentifClienteUrl(dr["link"].ToString() + "AbrirDoctos.aspx?LANCTO=" + Uri.EscapeDataString(CryptorEngine.Encrypt(dr["nrolancto"].ToString(), true)) + "&TIPO=" + Uri.EscapeDataString(CryptorEngine.Encrypt("P", true)));
           }
         }
         //
@@ -813,7 +816,7 @@ public class RelLanctoEspelhoProcess : IRelatorioObjProcess, IRelatoriosApp, IDi
         {
           if (Convert.ToInt32(dr["tem_docto"]) > 0)
           {
-            dr["link"] = BaseUtility.AddIdentifClienteUrl(dr["link"].ToString() + "AbrirDoctos.aspx?LANCTO=" + Uri.EscapeUriString(CryptorEngine.Encrypt(dr["nrolancto"].ToString(), true)) + "&TIPO=" + Uri.EscapeUriString(CryptorEngine.Encrypt("P", true)));
+            dr["link"] = BaseUtility.AddIdentifClienteUrl(dr["link"].ToString() + "AbrirDoctos.aspx?LANCTO=" + Uri.EscapeDataString(CryptorEngine.Encrypt(dr["nrolancto"].ToString(), true)) + "&TIPO=" + Uri.EscapeDataString(CryptorEngine.Encrypt("P", true)));
           }
         }
         //
