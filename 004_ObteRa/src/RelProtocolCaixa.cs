@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Net;
 using SyvaVia;
 
 /// <summary>
@@ -39,19 +40,19 @@ public class RelProtocolCaixa : Processo
     public override string ToString()
     {
         StringBuilder sb = new StringBuilder(string.Empty);
-        sb.AppendFormat("<strong>Destinatário</strong>: {0}", Convert.ToString(this._Destinatario));
+        sb.AppendFormat("<strong>Destinatário</strong>: {0}", WebUtility.HtmlEncode(Convert.ToString(this._Destinatario)));
         sb.Append("<br />");
 
-        sb.AppendFormat("<strong>Endereço</strong>: {0}", Convert.ToString(this._Endereco));
+        sb.AppendFormat("<strong>Endereço</strong>: {0}", WebUtility.HtmlEncode(Convert.ToString(this._Endereco)));
         sb.Append("<br />");
 
-        sb.AppendFormat("<strong>Referência</strong>: {0}", Convert.ToString(this._Referencia));
+        sb.AppendFormat("<strong>Referência</strong>: {0}", WebUtility.HtmlEncode(Convert.ToString(this._Referencia)));
         sb.Append("<br />");
 
         sb.AppendFormat("<strong>Número de vias</strong>: {0}", this._Vias);
         sb.Append("<br />");
 
-        sb.AppendFormat("<strong>Modelo</strong>: {0}", this._Nome_Modelo);
+        sb.AppendFormat("<strong>Modelo</strong>: {0}", WebUtility.HtmlEncode(this._Nome_Modelo));
         sb.Append("<br />");
 
 
