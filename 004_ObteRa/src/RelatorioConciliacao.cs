@@ -69,9 +69,8 @@ public class RelatorioConciliacao : Processo
             }
             else
             {
-                // With a start date that differs from the end date, _DataFin.Value throws if the
-                // end date is null.
-                retorno.AppendFormat("<strong>Período do movimento</strong>: {0} até {1}", _DataIni.Value.ToString("dd/MM/yyyy"), _DataFin.Value.ToString("dd/MM/yyyy"));
+                // With a start date that differs from the end date, a null end date is shown empty.
+                retorno.AppendFormat("<strong>Período do movimento</strong>: {0} até {1}", _DataIni.Value.ToString("dd/MM/yyyy"), _DataFin.HasValue ? _DataFin.Value.ToString("dd/MM/yyyy") : string.Empty);
                 retorno.Append("<br />");
             }
         }
