@@ -272,7 +272,8 @@ using SyvaVia;
         {
             try
             {
-                if (_Report != null)
+                ImprimirBase();
+                if (_Report != null && oCR != null)
                 {
                     return oCR.ExportaPdf();
                 }
@@ -350,7 +351,7 @@ using SyvaVia;
                     {
                         // The record number and type "K" are encrypted and URI-escaped before
                         // going into the AbrirDoctos.aspx query string.
-                        dr["link"] = BaseUtility.AddIdentifClienteUrl(dr["link"].ToString() + "AbrirDoctos.aspx?LANCTO=" + System.Uri.EscapeUriString(SolvaDex.CryptorEngine.Encrypt(dr["dfrecnum"].ToString(), true)) + "&TIPO=" + System.Uri.EscapeUriString(SolvaDex.CryptorEngine.Encrypt("K", true)));
+                        dr["link"] = BaseUtility.AddIdentifClienteUrl(dr["link"].ToString() + "AbrirDoctos.aspx?LANCTO=" + System.Uri.EscapeDataString(SolvaDex.CryptorEngine.Encrypt(dr["dfrecnum"].ToString(), true)) + "&TIPO=" + System.Uri.EscapeDataString(SolvaDex.CryptorEngine.Encrypt("K", true)));
                     }
                 }
 
