@@ -83,13 +83,15 @@ using SyvaVia;
         }
 
         /// <summary>
-        /// oSR is not rebuilt here, so this relies on the StimulReportProcess made by ImprimirBase.
+        /// oSR is rebuilt here from _Report when it is missing, otherwise the one made by ImprimirBase is used.
         /// Imprimir clears it when no connection string is set.
         /// </summary>
         public byte[] Relatorio()
         {
             if (_Report != null)
             {
+                if (oSR == null)
+                    oSR = new StimulReportProcess(_Report);
                 return oSR.ExportaPdf();
             }
             else
@@ -276,7 +278,6 @@ using SyvaVia;
                 _Report.Dictionary.Variables.Add("data", _ResumoContabilDiario._DtMovimento);
                 // A null terminal is passed to the template as null.
                 _Report.Dictionary.Variables.Add("terminal", _ResumoContabilDiario._NumTerminal);
-                _ResumoContabilDiario.Ds.WriteXml(@"C:\Fulano.xml", XmlWriteMode.WriteSchema);
                 oSR = new StimulReportProcess(_Report);
                 _Report.RegData(_ResumoContabilDiario.Ds);
                 _Report.Dictionary.Synchronize();
