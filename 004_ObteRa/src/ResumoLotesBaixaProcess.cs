@@ -63,8 +63,7 @@ public class ResumoLotesBaixa : Processo
 
 	/// <summary>
 	/// Builds an HTML description of the request, with one line per filter that was given. The
-	/// batch and period lines check only the start value; a null end date with a start date set
-	/// would throw.
+	/// batch and period lines check only the start value; a null end value is shown empty.
 	/// </summary>
 	public override String ToString()
 	{
@@ -80,7 +79,7 @@ public class ResumoLotesBaixa : Processo
 
 		if (this._dtInicial != null)
 		{
-			oStr.AppendFormat("<strong>Período:</strong> {0} até {1}", this._dtInicial.Value.ToString("dd/MM/yyyy"), this._dtFinal.Value.ToString("dd/MM/yyyy"));
+			oStr.AppendFormat("<strong>Período:</strong> {0} até {1}", this._dtInicial.Value.ToString("dd/MM/yyyy"), this._dtFinal?.ToString("dd/MM/yyyy"));
 			oStr.Append("<br />");
 		}
 
