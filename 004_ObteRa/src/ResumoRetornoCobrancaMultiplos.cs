@@ -41,8 +41,8 @@ public class ResumoRetornoCobrancaMultiplos : Processo
 		oStr.AppendFormat("<strong>Nº do acompanhamento:</strong> {0} ", this._idArquivo.ToString());
 		oStr.Append("<br />");
 
-		// _DadosLog is used as a format string, so braces in the log text make AppendFormat throw.
-		oStr.AppendFormat(this._DadosLog);
+		// _DadosLog is appended as plain text, not as a format string.
+		oStr.Append(this._DadosLog);
 		oStr.Append("<br />");
 		return oStr.ToString();
 	}
