@@ -225,11 +225,11 @@ public class ResumoRetornoPixProcess : IRelatorioObjProcess
             }
             else
             {
-                // The XML branch reads into a local DataSet and never assigns _odsBaixa, so
-                // _odsBaixa keeps whatever it held before.
+                // The XML branch reads into a local DataSet, which then becomes _odsBaixa.
                 System.Data.DataSet dsPix = new System.Data.DataSet();
                 MemoryStream memoryStream = new MemoryStream(System.Text.Encoding.Default.GetBytes(_ResumoRetorno._arquivo));
                 dsPix.ReadXml(memoryStream);
+                _odsBaixa = dsPix;
             }
         }
         catch (BancosTelmerix.GoException Ex)
@@ -263,7 +263,12 @@ public class ResumoRetornoPixProcess : IRelatorioObjProcess
             // would get the same name.
             string pdfFileName = "ResumoArqRetorno-" + DateTime.Now.ToString("ddMMyyHHmmss") + DateTime.Now.Millisecond.ToString("00#") + ".pdf";
 
-            ImprimirBase();
+            if (_odsResumo.Tables.Count == 0)
+            {
+                if (_odsBaixa.Tables.Count == 0)
+                    Ler_Retorno();
+                ImprimirBase();
+            }
             if (_Report != null)
             {
                 oCR = new StimulReportProcess(_Report);
