@@ -315,9 +315,9 @@ namespace SyvaVia.Services
                     tentativas++;
                     Logar?.Invoke($"Esperando para baixar o arquivo PDF comprimido, tentativa {tentativas} ({minutosEspera} min)");
                     // The wait comes before each try, because the compressed file is not ready
-                    // right after the request. Thread.Sleep blocks the thread that is running this
-                    // call.
-                    Thread.Sleep(tempoEspera);
+                    // right after the request. Task.Delay waits without blocking the thread that
+                    // is running this call.
+                    await Task.Delay(tempoEspera);
                     Logar?.Invoke("Tentando baixar o arquivo PDF comprimido");
 
                     using (var request = new HttpRequestMessage())
