@@ -119,10 +119,10 @@ public class TributosRetidos
 
         objParam[0].Value = oper;
         objParam[1].Value = plano;
-        objParam[2].Value = issqn;
-        objParam[3].Value = inss;
-        objParam[4].Value = irrf;
-        objParam[5].Value = csll;
+        objParam[2].Value = (object)issqn ?? DBNull.Value;
+        objParam[3].Value = (object)inss ?? DBNull.Value;
+        objParam[4].Value = (object)irrf ?? DBNull.Value;
+        objParam[5].Value = (object)csll ?? DBNull.Value;
 
         objCmd.Parameters.AddRange(objParam);
 
