@@ -95,8 +95,8 @@ namespace ZENRERIX.Class.Processo
 			strResult.Append("<br />");
 
 			// Only the start values are checked before printing a range, so the end lot and end
-			// date are expected whenever the start is set. A null end date throws on .Value, while
-			// a null end lot prints empty.
+			// date are expected whenever the start is set. A null end date or a null end lot
+			// prints empty.
 			if (_iLoteInicial != null)
 			{
 				strResult.AppendFormat("<strong>Lotes</strong>: {0} até {1}", _iLoteInicial.ToString(), _iLoteFinal.ToString());
@@ -106,7 +106,7 @@ namespace ZENRERIX.Class.Processo
 			if (_dtInicial != null)
 			{
 				// Dates are printed as dd/MM/yyyy, for example 05/03/2024.
-				strResult.AppendFormat("<strong>Período:</strong> {0} até {1}", _dtInicial.Value.ToString("dd/MM/yyyy"), _dtFinal.Value.ToString("dd/MM/yyyy"));
+				strResult.AppendFormat("<strong>Período:</strong> {0} até {1}", _dtInicial.Value.ToString("dd/MM/yyyy"), _dtFinal.HasValue ? _dtFinal.Value.ToString("dd/MM/yyyy") : string.Empty);
 				strResult.Append("<br />");
 			}
 
