@@ -659,21 +659,17 @@ namespace PriveLin
                 }
                 else if (oInfo.Docto is Byte[])
                 {
-                    // Byte mode hashes the input with SHA-1 and writes the signature over the
-                    // start of the same array. Bytes past the signature length keep their input
-                    // values, and input shorter than the signature makes SetValue throw.
+                    // Byte mode hashes the input with SHA-1, signs the hash with the certificate
+                    // key and replaces the array with the signature.
                     oSHA1 = new SHA1CryptoServiceProvider();
                     bHashedData = oSHA1.ComputeHash((oInfo.Docto) as Byte[]);
 
-                    oRSA = new RSACryptoServiceProvider();
-                    new RSAPKCS1SignatureFormatter(oRSA);
+                    RSAPKCS1SignatureFormatter oFormatter = new RSAPKCS1SignatureFormatter(oInfo.InfoCert.Chave);
+                    oFormatter.SetHashAlgorithm("SHA1");
 
-                    Byte[] bSignedHashValue = oRSA.SignHash(bHashedData, "SHA1");
+                    Byte[] bSignedHashValue = oFormatter.CreateSignature(bHashedData);
 
-                    for (int i = 0; i < bSignedHashValue.Length; i++)
-                    {
-                        (oInfo.Docto as Byte[]).SetValue(bSignedHashValue[i], i);
-                    }
+                    oInfo.Docto = (T)(object)bSignedHashValue;
                 }
             }
             catch (Exception ex)
