@@ -322,6 +322,7 @@ namespace PriveLin
         {
             try
             {
+                _oDtCertificadoSelecionado = null;
                 if (_oDtCertificados == null || _oDtCertificados.Rows.Count == 0)
                 {
                     ListaCertificados(StringConexao, (string.IsNullOrWhiteSpace(NomeCertificado)));
@@ -384,6 +385,10 @@ namespace PriveLin
                 if (listCertificados.SelectedItems.Count == 0 && _ExibirLista)
                 {
                     MessageBox.Show("Selecione um certificado na lista", "Atenção", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
+                else if (!lblNome.Text.StartsWith("Nome: "))
+                {
+                    MessageBox.Show("Certificado" + (_ExibirLista ? " selecionado" : "") + " não encontrado", "Atenção", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
                 else if (!txtPIN.ReadOnly && string.IsNullOrWhiteSpace(this.txtPIN.Text))
                 {
@@ -485,6 +490,7 @@ namespace PriveLin
             {
                 DeselecionaCertificado();
             }
+            _Selecionar = false;
         }
 
         /// <summary>
