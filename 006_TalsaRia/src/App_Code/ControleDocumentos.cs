@@ -288,7 +288,7 @@ namespace TalsaRia.App_Code
 
                 // Each child of the root element is one document, and its fields are read from
                 // attributes. A file without a root element fails here.
-                foreach (XmlNode _Docto in _XMLDocto.ChildNodes[0].ChildNodes)
+                foreach (XmlNode _Docto in _XMLDocto.DocumentElement.ChildNodes)
                 {                    
                     _DocumentoLeiura.Adiciona(
                         new Documento_XML(
