@@ -823,14 +823,16 @@ namespace TalsaRia.Condominio.ControleDocumentos
                     }
 
                     Byte[][] vImagens = ConverterPdfParaImagem(byteSchemaXmlCarregado);
-                    // Each page goes through ApuraResultado, which replaces _codbarra and advances
-                    // the chain state. The returned ID and codes are therefore those of the last
-                    // page.
+                    // The results of all pages are gathered and evaluated together, as for a
+                    // single image.
+                    List<TextResult> vTodos = new List<TextResult>();
                     for (int i = 0; i < vImagens.Length; i++)
                     {
                         TextResult[] results = this.reader.DecodeFileInMemory(vImagens[i], "");
-                        vCodBarras = ApuraResultado(results);
+                        if (results != null)
+                            vTodos.AddRange(results);
                     }
+                    vCodBarras = ApuraResultado(vTodos.Count > 0 ? vTodos.ToArray() : null);
 
                     return vCodBarras;
                 }
@@ -936,9 +938,10 @@ namespace TalsaRia.Condominio.ControleDocumentos
                 }
 
                 // Código de barras interno
+                decimal vValor;
                 if (Configuracao_ControleDocto.TipoVerificacao == 0 && arq.Trim() != string.Empty && arq.Length == 12)
                 {
-                    return Convert.ToDecimal(arq);
+                    return decimal.TryParse(arq, out vValor) ? vValor : 0;
                 }
                 // Código de barras externo
                 else if (Configuracao_ControleDocto.TipoVerificacao == 1 && arq.Trim() != string.Empty && arq.Length == 14 && arq.Substring(0, 2) == "65")
@@ -949,7 +952,7 @@ namespace TalsaRia.Condominio.ControleDocumentos
 
                 else if (Configuracao_ControleDocto.TipoVerificacao == 2)
                 {
-                    return Convert.ToDecimal(arq);
+                    return decimal.TryParse(arq, out vValor) ? vValor : 0;
                 }
                 else
                 {
@@ -1336,10 +1339,9 @@ namespace TalsaRia.Condominio.ControleDocumentos
         /// </summary>
         private void frmCatalogar_Activated(object sender, EventArgs e)
         {
-            // Runs on every activation, including return from the dialogs this form opens.
-            // Settings and the file type list are reloaded each time, and Catalogar is disabled
-            // again.
-            Montar();
+            // Runs only on the first activation, so returning from the dialogs this form opens
+            // keeps the user's selections and the enabled state of Catalogar.
+            if (this.Control == null) Montar();
         }
 
         /// <summary>
