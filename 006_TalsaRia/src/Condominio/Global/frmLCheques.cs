@@ -120,6 +120,16 @@ public partial class frmLCheques : Telerik.WinControls.UI.RadForm
 			return;
 		}
 
+		//Valida se os números de cheque informados são numéricos
+		int iChequeNumero;
+		if (this.txtChequeFinal.Text != "" && this.txtChequeInicial.Text != "" && (!int.TryParse(this.txtChequeInicial.Text, out iChequeNumero) || !int.TryParse(this.txtChequeFinal.Text, out iChequeNumero)))
+		{
+			RadMessageBox.Show("Informe um número de cheque válido.", "Aviso",
+								System.Windows.Forms.MessageBoxButtons.OK,
+								Telerik.WinControls.RadMessageIcon.Exclamation);
+			return;
+		}
+
 		//Valida se o código do cheque inicial é maior que do final
 		if (this.txtChequeFinal.Text != "" && this.txtChequeInicial.Text != "" && Convert.ToInt32(this.txtChequeInicial.Text) > Convert.ToInt32(this.txtChequeFinal.Text))
 		{
@@ -303,7 +313,7 @@ public partial class frmLCheques : Telerik.WinControls.UI.RadForm
 		}
 
 		//Se a célula clicada for de seleção, atribui o código e fecha a tela
-		if (e.ColumnIndex == -1)
+		if (e.ColumnIndex == -1 && e.Row is GridViewDataRowInfo)
 		{
 			//Recupera os valores a serem retornados
 			this.iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
