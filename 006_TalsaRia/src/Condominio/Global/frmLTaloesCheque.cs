@@ -141,7 +141,8 @@ namespace TalsaRia.Condominio.Global
             if (txtTalaoInicial.Text != "" && txtTalaoFinal.Text != "")
             {
                 // Equal bounds pass, so 5 to 5 lists one cheque book.
-                if (Convert.ToInt32(txtTalaoInicial.Text) > Convert.ToInt32(txtTalaoFinal.Text))
+                int iInicial, iFinal;
+                if (int.TryParse(txtTalaoInicial.Text, out iInicial) && int.TryParse(txtTalaoFinal.Text, out iFinal) && iInicial > iFinal)
                 {
                     Telerik.WinControls.RadMessageBox.Show("O código final do talão de cheques deve ser maior que o inicial.", "Aviso", System.Windows.Forms.MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Exclamation);
                     return;
@@ -167,7 +168,7 @@ namespace TalsaRia.Condominio.Global
 
             // Only a click on the row selector, whose column index is -1, returns a value; clicks
             // on data cells are ignored.
-            if (e.ColumnIndex != -1)
+            if (e.ColumnIndex != -1 || !(e.Row is Telerik.WinControls.UI.GridViewDataRowInfo))
             {
                 return;
             }
