@@ -411,7 +411,7 @@ namespace TalsaRia.Condominio.Pagar.Pagamentos
 
                 // Dates after 2099 are rejected outright, while a past date (1011) only asks for
                 // confirmation.
-                if (this.dtpDataEmissao.Value.Date > Convert.ToDateTime("31/12/2099"))
+                if (this.dtpDataEmissao.Value.Date > new DateTime(2099, 12, 31))
                 {
                     RadMessageBox.Show("A data de emissão informada é inválida.", "Atenção", MessageBoxButtons.OK, RadMessageIcon.Info);
                     this.dtpDataEmissao.Focus();
@@ -430,9 +430,9 @@ namespace TalsaRia.Condominio.Pagar.Pagamentos
                         // finds that name only for that printer.
                         bool bFormularioContinuo = this.txtImpressora.Text.Trim().Contains(Impressoras.DocPrintLaser.ToString());
 
-                        // The cheque model is looked up by the source account, while the cheque is
-                        // drawn against the contra account.
-                        bool Retorno = cheque.VerificaModeloCheque(Convert.ToInt32(this.txtContaBancaria.Text), bFormularioContinuo, 85);
+                        // The cheque model is looked up by the contra account, which is the account
+                        // the cheque is drawn against.
+                        bool Retorno = cheque.VerificaModeloCheque(Convert.ToInt32(this.txtContraContaBancaria.Text), bFormularioContinuo, 85);
 
                         if (Retorno == false)
                         {
