@@ -31,6 +31,7 @@ namespace TalsaRia.Condominio.Pagar.Pagamentos
         List<int> lista_copias;
         bool bLiberou;
         bool TerminouProc;
+        bool bFalhouConfirmacao;
         StiReport report;
         wsTalsaRia oComplementos;
 
@@ -207,8 +208,18 @@ namespace TalsaRia.Condominio.Pagar.Pagamentos
             // Locks number, serie, date and the buttons while a sheet is in progress, so the
             // cheque on screen cannot change between printing and confirming.
             MudaStatusControles(false);
-            Imprimir();
-            MudaStatusControles(true);
+            try
+            {
+                Imprimir();
+            }
+            catch (Exception ex)
+            {
+                Telerik.WinControls.RadMessageBox.Show(ex.Message, "Erro", MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Error);
+            }
+            finally
+            {
+                MudaStatusControles(true);
+            }
         }
 
         void Imprimir()
@@ -232,6 +243,10 @@ namespace TalsaRia.Condominio.Pagar.Pagamentos
 
                     // Confirma a emissão do cheque
                     ConfirmaCheque();
+                    if (bFalhouConfirmacao)
+                    {
+                        status = 2;
+                    }
                 }
                 if (status == 1)
                 {
@@ -259,6 +274,7 @@ namespace TalsaRia.Condominio.Pagar.Pagamentos
         void ConfirmaCheque()
         {
             int id_cheque = 0;
+            bFalhouConfirmacao = true;
             if (ochq == null)
                 ochq = new Cheque(MDIPrincipal._Usuario, MDIPrincipal._Application, MDIPrincipal._WebService);
 
@@ -266,6 +282,7 @@ namespace TalsaRia.Condominio.Pagar.Pagamentos
             {
                 // Confirma Cheque
                 id_cheque = ochq.Confirma_Emissao_Cheque(this.idCheque, this.ContaBancaria, txtSerie.Text, Convert.ToInt32(txtNumeroCheque.Text), dtpDataCheque.Value.Date);
+                bFalhouConfirmacao = false;
 
                 // Cria lista de controle de cópias
                 if (lista_copias == null)
