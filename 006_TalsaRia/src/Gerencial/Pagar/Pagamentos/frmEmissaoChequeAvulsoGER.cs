@@ -379,9 +379,8 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
                 return false;
             }
 
-            // The literal is parsed with the current culture, so it reads as 31 December 2099 only
-            // where the culture orders day before month.
-            if (dtpDataCheque.Value.Date > Convert.ToDateTime("31/12/2099"))
+            // The upper limit is 31 December 2099, whatever the current culture.
+            if (dtpDataCheque.Value.Date > new DateTime(2099, 12, 31))
             {
                 RadMessageBox.Show("A data de emissão informada é inválida.", "Atenção", MessageBoxButtons.OK, RadMessageIcon.Info);
                 dtpDataCheque.Focus();
