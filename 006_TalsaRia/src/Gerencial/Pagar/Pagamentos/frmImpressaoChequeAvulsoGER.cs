@@ -371,7 +371,10 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
 						// No skips only this row. Cancel stops the loop, and rows ticked earlier
 						// in this pass stay ticked and counted.
 						if (_ret == DialogResult.No)
+						{
 							bAchou = false;
+							dr["incluir"] = false;
+						}
 						else if (_ret == DialogResult.Cancel)
 						{
 							bAchou = false;
