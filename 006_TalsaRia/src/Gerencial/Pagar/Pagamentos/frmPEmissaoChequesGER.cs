@@ -357,7 +357,7 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
                     return false;
                 }
             }
-            else if (dtpDataEmissao.Value.Date > Convert.ToDateTime("31/12/2099"))
+            else if (dtpDataEmissao.Value.Date > new DateTime(2099, 12, 31))
             {
                 RadMessageBox.Show("A data de emissão informada é inválida.", "Atenção", MessageBoxButtons.OK, RadMessageIcon.Exclamation);
                 dtpDataEmissao.Focus(); 
@@ -373,9 +373,9 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
                 if (Imp.Nome == Impressoras.CHQ_SMARTDINAMICA || Imp.Nome == Impressoras.OutraImpressoraTextoPuro)
                 {
                     Boolean _Continuo = txtImpressora.Text.Trim().Contains(Impressoras.OutraImpressoraTextoPuro.ToString());
-                    // The layout is looked up for the paying account typed in txtContaBancaria,
-                    // not for the drawee account.
-                    bool check = c.VerificaModeloCheque(Convert.ToInt32(txtContaBancaria.Text), _Continuo, (int)SyraNor.AreaFormulario.MenuPagamentosGerencial);
+                    // The layout is looked up for the drawee account, which the checks are
+                    // printed for.
+                    bool check = c.VerificaModeloCheque(Convert.ToInt32(txtContraContaBancaria.Text), _Continuo, (int)SyraNor.AreaFormulario.MenuPagamentosGerencial);
 
                     if (!check)
                     {
