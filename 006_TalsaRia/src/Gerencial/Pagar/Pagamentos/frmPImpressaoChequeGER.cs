@@ -32,6 +32,7 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
         private List<int> lista_copias = null;
         private bool bLiberou = false;
         private bool TerminouProc = false;
+        private bool bFalhouConfirmacao;
 
         private StiReport report;
 
@@ -213,8 +214,18 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
         private void btnImprimir_Click(object sender, EventArgs e)
         {
             MudaStatusControles(false);
-            Imprimir();
-            MudaStatusControles(true);
+            try
+            {
+                Imprimir();
+            }
+            catch (Exception Ex)
+            {
+                Telerik.WinControls.RadMessageBox.Show(Ex.Message, "Erro", MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Error);
+            }
+            finally
+            {
+                MudaStatusControles(true);
+            }
         }
 
         private void Imprimir()
@@ -234,6 +245,7 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
                         ImprimirVerso();
                     }
                     ConfirmaCheque();
+                    if (bFalhouConfirmacao) iCondicao = 2;
                 }
                 if (iCondicao == 1) CancelarCheque();
                 // Code 2 (not printed correctly, sheet not cancelled) leaves the same payment,
@@ -267,12 +279,14 @@ namespace TalsaRia.Gerencial.Pagar.Pagamentos
             // Confirma cheque impresso
             // *************************************************************************************
             int iflag = 0;
+            bFalhouConfirmacao = true;
             // The Cheque helper is created on first use and shared by validation, confirmation,
             // cancellation, advancing and finishing.
             if (ochq == null)ochq = new SyraNor.Cheque(MDIPrincipal._Usuario, MDIPrincipal._Application, MDIPrincipal._WebService);
             try
             {
                 iflag = ochq.Confirma_Emissao_Cheque_GER(idCheque, ContaBancaria, txtSerie.Text, Convert.ToInt32(txtNumeroCheque.Text), dtpDataCheque.Value.Date);
+                bFalhouConfirmacao = false;
 
                 if (lista_copias == null) lista_copias = new List<int>();
                 // The returned value is the copy number. Zero means no copy was produced, so
