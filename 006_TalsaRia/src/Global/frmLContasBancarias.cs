@@ -280,7 +280,7 @@ namespace TalsaRia.Global
                 return;
             // -1 is the row header. Cells[0] is the "codigo" column because the designer adds it
             // first. Closing hands that code to the caller through pCodigo_Retorno.
-            if (e.ColumnIndex == -1)
+            if (e.ColumnIndex == -1 && e.Row is GridViewDataRowInfo)
             {
                 iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
                 this.Close();
@@ -305,7 +305,7 @@ namespace TalsaRia.Global
             {
                 // Blue marks a non-cash account (conta_caixa "0") that has an owner in this
                 // module's column; red marks a cash account (conta_caixa "1"). A DBNull owner
-                // converts to empty text and counts as no owner. Other rows get no image set here.
+                // converts to empty text and counts as no owner. Other rows have the image cleared.
                 if (e.CellElement.RowInfo.Cells["conta_caixa"].Value.ToString().Trim().Equals("0") && !string.IsNullOrWhiteSpace(e.CellElement.RowInfo.Cells[txtNome].Value.ToString()))
                 {
                     e.CellElement.Image = Properties.Resources.blue;
@@ -313,6 +313,10 @@ namespace TalsaRia.Global
                 else if (e.CellElement.RowInfo.Cells["conta_caixa"].Value.ToString().Trim().Equals("1"))
                 {
                     e.CellElement.Image = Properties.Resources.red;
+                }
+                else
+                {
+                    e.CellElement.Image = null;
                 }
             }
         }
