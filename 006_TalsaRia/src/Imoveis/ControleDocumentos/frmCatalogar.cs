@@ -810,13 +810,19 @@ namespace TalsaRia.Imoveis.ControleDocumentos
 
                     byte[][] imagens = ConverterPdfParaImagem(pdfBytes);
 
-                    // Each page overwrites readedID and _codbarra, so what is returned is the
-                    // result of the last page.
+                    // The results of all pages are gathered and evaluated together, as for a
+                    // single image.
+                    List<TextResult> todos = new List<TextResult>();
+
                     for (int i = 0; i < imagens.Length; i++)
                     {
                         TextResult[] results = reader.DecodeFileInMemory(imagens[i], "");
-                        readedID = ApuraResultado(results);
+
+                        if (results != null)
+                            todos.AddRange(results);
                     }
+
+                    readedID = ApuraResultado(todos.Count > 0 ? todos.ToArray() : null);
 
                     return readedID;
                 }
@@ -884,7 +890,7 @@ namespace TalsaRia.Imoveis.ControleDocumentos
 
             }
 
-            // Every decode, including each PDF page, advances the parent/child chain.
+            // Every decode, including a whole PDF, advances the parent/child chain once.
             readedID = VerificaBarra_PaiFilho(readedID);
 
             return readedID;
@@ -905,8 +911,9 @@ namespace TalsaRia.Imoveis.ControleDocumentos
 
         /// <summary>
         /// Turns barcode or file-name text into a catalogue ID according to TipoVerificacao; any
-        /// text that doesn't fit the rule gives 0. Convert.ToDecimal throws on non-numeric text
-        /// that passes the length check, and that exception is rethrown with the method prefix.
+        /// text that doesn't fit the rule gives 0. In mode 1, Convert.ToDecimal throws on
+        /// non-numeric text that passes the length check, and that exception is rethrown with the
+        /// method prefix.
         /// </summary>
         public decimal VerificaBarra(string arq)
         {
@@ -917,7 +924,8 @@ namespace TalsaRia.Imoveis.ControleDocumentos
                 if (Configuracao_ControleDocto.TipoVerificacao == 0)
                 {
                     // Mode 0 needs exactly 12 characters: "000000012345" gives 12345.
-                    if (arq.Trim() != String.Empty && arq.Length == 12) { return Convert.ToDecimal(arq); }
+                    decimal valor;
+                    if (arq.Trim() != String.Empty && arq.Length == 12 && decimal.TryParse(arq, out valor)) { return valor; }
                 }
                 else if (Configuracao_ControleDocto.TipoVerificacao == 1)
                 {
@@ -932,7 +940,8 @@ namespace TalsaRia.Imoveis.ControleDocumentos
                 else if (Configuracao_ControleDocto.TipoVerificacao == 2)
                 {
                     // Mode 2 parses the whole text, whatever its length.
-                    return Convert.ToDecimal(arq);
+                    decimal valor;
+                    if (decimal.TryParse(arq, out valor)) return valor;
                 }
 
                 return 0;
@@ -1309,11 +1318,12 @@ namespace TalsaRia.Imoveis.ControleDocumentos
 
         private void frmCatalogar_Activated(object sender, EventArgs e)
         {
+            Activated -= frmCatalogar_Activated;
             Montar();
         }
 
         /// <summary>
-        /// Runs on every Activated event, so also after any dialog from this form closes. Each time
+        /// Runs on the first Activated event and after the parameters dialog closes. Each time
         /// it reloads the configuration, creates a new Control, rebinds the file-type list and
         /// disables btnProcessar.
         /// </summary>
@@ -1442,7 +1452,8 @@ namespace TalsaRia.Imoveis.ControleDocumentos
         }
 
         /// <summary>
-        /// Sets the cell value of every row in the header's column.
+        /// Sets the cell value of every row in the header's column and the matching document's
+        /// _Confirmar flag.
         /// </summary>
         private void dgDocumentos_HeaderCellToggleStateChanged(object sender, Telerik.WinControls.UI.GridViewHeaderCellEventArgs e)
         {
@@ -1453,6 +1464,7 @@ namespace TalsaRia.Imoveis.ControleDocumentos
                 foreach (GridViewRowInfo item in dgDocumentos.Rows)
                 {
                     ((GridViewDataRowInfo)item).Cells[((GridCellElement)sender).ColumnIndex].Value = isChecked;
+                    _docto_colecao.Colecao.Find(x => x._Nome == item.Cells["_Nome"].Value.ToString())._Confirmar = isChecked;
                 }
             }
         }
