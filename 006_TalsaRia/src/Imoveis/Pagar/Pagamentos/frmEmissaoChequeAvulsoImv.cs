@@ -483,7 +483,7 @@ namespace TalsaRia.Imoveis.Pagar.Pagamentos
             }
             dDataEmissao = this.dtpDataCheque.Value;
             // Dates after 31/12/2099 are refused.
-            if (dDataEmissao.Date > Convert.ToDateTime("31/12/2099"))
+            if (dDataEmissao.Date > new DateTime(2099, 12, 31))
             {
                 Telerik.WinControls.RadMessageBox.Show("A data de emissão informada é inválida.", "Atenção", MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Info);
                 this.dtpDataCheque.Focus();
