@@ -451,7 +451,7 @@ namespace TalsaRia.Imoveis.Pagar.Pagamentos
                     return;
                 }
 
-                if (this.dtpDataEmissao.Value.Date > Convert.ToDateTime("31/12/2099"))
+                if (this.dtpDataEmissao.Value.Date > new DateTime(2099, 12, 31))
                 {
                     RadMessageBox.Show("A data de emissão informada é inválida.", "Atenção", MessageBoxButtons.OK, RadMessageIcon.Exclamation);
                     this.dtpDataEmissao.Focus();
@@ -467,7 +467,7 @@ namespace TalsaRia.Imoveis.Pagar.Pagamentos
                     if (Imp.Nome == Impressoras.GRAFICA || Imp.Nome == Impressoras.OUTRAS)
                     {
                         bool bForm = txtImpressora.Text.Trim().Contains(Impressoras.OUTRAS.ToString());
-                        if (!oCheque.VerificaModeloCheque(Convert.ToInt32(txtContaBancaria.Text), bForm, 90))
+                        if (!oCheque.VerificaModeloCheque(Convert.ToInt32(txtContraContaBancaria.Text), bForm, 90))
                         {
                             RadMessageBox.Show("Não foi encontrado modelo de cheque para o banco no tipo de impressora selecionada.", "Aviso", MessageBoxButtons.OK, RadMessageIcon.Info);
                             return;
@@ -577,10 +577,13 @@ namespace TalsaRia.Imoveis.Pagar.Pagamentos
             finally
             {
                 string resultado = oConfigurarImpressora.pDescricao_Retorno;
-                // Only the label is updated here. Config, Imp and the continuous-form and no-print
-                // flags keep the values read when the form loaded, and those are what reach the
-                // printing step.
-                if (resultado != string.Empty) this.txtImpressora.Text = resultado;
+                // The label is updated here and the configuration is read again, so Config, Imp
+                // and the continuous-form and no-print flags follow the chosen printer.
+                if (resultado != string.Empty)
+                {
+                    this.txtImpressora.Text = resultado;
+                    LeConfig();
+                }
             }
 
         }
