@@ -72,7 +72,7 @@ namespace TalsaRia.NotasFiscais.Global
 
             // Only a click on the row header (column index -1) picks a company. Clicks on data
             // cells are ignored so the grid can be browsed.
-            if (e.ColumnIndex == -1)
+            if (e.ColumnIndex == -1 && e.Row is GridViewDataRowInfo)
             {
                 // Cells 0 and 1 are codigo and razao_social, in the order the columns were added.
                 // Reordering the columns in the designer changes what is returned.
