@@ -110,11 +110,10 @@ namespace TalsaRia.NotasFiscais.Relatorio
                 ilote = new int?(Convert.ToInt32(this.txtLote.Text));
             }
             string prot = !(this.txtProtocolo.Text.Trim() != "") ? (string)null : this.txtProtocolo.Text.Trim();
-            // Round-trips through text to drop the time of day: 11/02/2014 15:51 becomes
-            // 11/02/2014 00:00. The text is parsed back with the current culture, so that culture
-            // must read the day first.
-            DateTime dataInicial = Convert.ToDateTime(this.dtInicial.Value.ToString("dd/MM/yyyy"));
-            DateTime dataFinal = Convert.ToDateTime(this.dtFinal.Value.ToString("dd/MM/yyyy"));
+            // The time of day is dropped, whatever the current culture: 11/02/2014 15:51 becomes
+            // 11/02/2014 00:00.
+            DateTime dataInicial = this.dtInicial.Value.Date;
+            DateTime dataFinal = this.dtFinal.Value.Date;
             bool? pendentes = new bool?(this.cbPendentes.Checked);
             int? situacao = new int?();
             if (this.rbNaoProcessado.IsChecked)
@@ -316,7 +315,7 @@ namespace TalsaRia.NotasFiscais.Relatorio
             }
             catch (Exception ex)
             {
-                throw new Exception(ex.Message);
+                RadMessageBox.Show(ex.Message, "Erro", MessageBoxButtons.OK, RadMessageIcon.Error);
             }
         }
 
