@@ -240,7 +240,7 @@ namespace TalsaRia
                     relatorio = sti;
                 }
 
-                if (relatorio == null)
+                if (relatorio == null && dgvRelatorios.RowCount > 0)
                 {
                     _Id = Convert.ToInt32(dgvRelatorios.Rows[0].Cells["Id"].Value);
                     dtSp = oReport.Reports_Sel(_Id, null, "", "", false);
@@ -389,7 +389,7 @@ namespace TalsaRia
                 btnImportar.Enabled = true;
             }
 
-            HabilitarCadastroVariaveis(!VerificaPadrao());
+            HabilitarCadastroVariaveis(dgvRelatorios.SelectedRows.Count > 0 && !VerificaPadrao());
         }
         
         /// <summary>
@@ -454,9 +454,12 @@ namespace TalsaRia
                     // In blank mode, sti stays empty and the first grid row's template is loaded
                     // into stiPadrao to supply the schema. _Id then points at that row, so
                     // CopiarVariaveis copies that row's variables.
-                    _Id = Convert.ToInt32(dgvRelatorios.Rows[0].Cells["Id"].Value);
-                    dtModelo = oReport.Reports_Sel(_Id, null, "", "", false);
-                    if (dtModelo.Rows.Count != 0)
+                    if (dgvRelatorios.RowCount > 0)
+                    {
+                        _Id = Convert.ToInt32(dgvRelatorios.Rows[0].Cells["Id"].Value);
+                        dtModelo = oReport.Reports_Sel(_Id, null, "", "", false);
+                    }
+                    if (dtModelo != null && dtModelo.Rows.Count != 0)
                         relatorioBin = (Byte[])dtModelo.Rows[0]["valor"];
 
                     if (relatorioBin != null)
