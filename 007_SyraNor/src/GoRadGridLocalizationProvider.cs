@@ -11,8 +11,7 @@ namespace SyraNor
             // Methods
         public override string GetLocalizedString(string id)
         {
-            // Ids not listed return an empty string instead of the base provider's text, so any
-            // grid text missing from this switch appears blank.
+            // Ids not listed return the base provider's text.
             switch (id)
             {
                 case "FilterFunctionsBetween":
@@ -238,7 +237,7 @@ namespace SyraNor
                 case "is between [Value1] and [Value2]":
                     return "is between [Value1] and [Value2]";
                 // The key repeats [Value1] twice; it must stay exactly as the grid requests it, or
-                // the default empty string is shown.
+                // the base provider's text is shown.
                 case "is not between [Value1] and [Value1]":
                     return "is not between [Value1] and [Value1]";
                 case "ColumnChooserFormCaption":
@@ -254,7 +253,7 @@ namespace SyraNor
                 case "CompositeFilterFormErrorCaption":
                     return "Erro de filtro";
                 default :
-                    return string.Empty;
+                    return base.GetLocalizedString(id);
 
             }
         }
