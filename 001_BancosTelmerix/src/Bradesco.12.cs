@@ -730,9 +730,8 @@ namespace BancosTelmerix
 					{
 						oc = ocorrencias.Substring(0, 2);
 
-						// A code without an entry here leaves retorno holding the previous code's
-						// text, so that text is appended again. For the first pair in the string,
-						// an empty text is appended.
+						// A code without an entry here is reported as the bare code, without a
+						// description.
 						if (oc == "00") retorno = "00 - Registro válido (Agendado)";
 						else if (oc == "01") retorno = "01 - Arquivo sem registro do tipo Header";
 						else if (oc == "02") retorno = "02 - Arquivo sem registro do tipo Detalhe";
@@ -822,6 +821,7 @@ namespace BancosTelmerix
 						else if (oc == "97") retorno = "97 - Erro genérico";
 						else if (oc == "98") retorno = "98 - Sistema indisponível";
 						else if (oc == "99") retorno = "99 - Mais de 5 (cinco) motivos";
+						else retorno = oc;
 					}
 
 					if (ocorr == "")
