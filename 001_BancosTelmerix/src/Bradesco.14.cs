@@ -26,7 +26,7 @@ namespace BancosTelmerix
         #region SEGMENTOS 240
         /// <summary>
         /// Reads the occurrence string two characters at a time and joins the description of each
-        /// code with "|". A code with no branch below is not given its own description. Null input
+        /// code with "|". A code with no branch below is reported as the bare code. Null input
         /// or a failure is rethrown as a new exception that carries only the original message.
         /// </summary>
         protected string Descricao_Ocorrencias_Arq_Retorno_240(string ocorrencias)
@@ -606,6 +606,10 @@ namespace BancosTelmerix
                     else if (ocorr == "5T")
                     {
                         DescricaoOcorrencia = "5T - Pagamento realizado em contrato na condição de TESTE";
+                    }
+                    else
+                    {
+                        DescricaoOcorrencia = ocorr;
                     }
                     // The first description goes in alone, so the result never starts with the "|"
                     // separator.
