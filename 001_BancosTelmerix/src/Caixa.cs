@@ -3862,6 +3862,7 @@ namespace BancosTelmerix
 					{
 						_oLps.Add(_lps);
 						_lps = string.Empty;
+						_cont = 0;
 					}
 				}
 
