@@ -4142,9 +4142,8 @@ namespace BancosTelmerix
 		}
 
 		/// <summary>
-		/// Splits the occurrence text into 2-character codes joined with "|". Unknown codes repeat
-		/// the previous description because v_erro is not reset, and an odd length throws on the
-		/// last Substring.
+		/// Splits the occurrence text into 2-character codes joined with "|". An unknown code is
+		/// reported as the bare code, and an odd length throws on the last Substring.
 		/// </summary>
 		public string Descricao_Ocorrencias_Arq_Retorno(string ocorrencias)
 		{
@@ -4232,6 +4231,7 @@ namespace BancosTelmerix
 					case "YE": v_erro = "Complemento de ocorrência inválido"; break;
 					case "YF": v_erro = "Alegação já informada"; break;
 					case "ZA": v_erro = "Agência/conta do favorecido substituída"; break;
+					default: v_erro = oc; break;
 				}
 
 
