@@ -464,6 +464,10 @@ namespace BancosTelmerix
                 {
                     CodigoAchado_Descri = "TI - Titularidade inválida";
                 }
+                else
+                {
+                    CodigoAchado_Descri = CodigoAchado;
+                }
                 // Descriptions are joined with "|" and no leading separator. For example, "00AE"
                 // gives "00 - Pagamento efetuado|AE - Data de pagamento alterada".
                 if (StrRetorno == "")
