@@ -4308,7 +4308,7 @@ namespace BancosTelmerix
 				this._oRemessaCobranca.Append(this._drCobranca["agencia_cedente"].ToString().Trim());
 				this._oRemessaCobranca.Append("0".PadRight(7, '0'));
 				this._oRemessaCobranca.Append("0");
-				this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(this._drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' ').ToUpper());
+				this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(this._drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' ').Substring(0, 30).ToUpper());
 				this._oRemessaCobranca.Append("CAIXA ECONOMICA FEDERAL".PadRight(30, ' '));
 				this._oRemessaCobranca.Append(" ".PadRight(10, ' '));
 				this._oRemessaCobranca.Append("1");
@@ -4345,7 +4345,7 @@ namespace BancosTelmerix
 				this._oRemessaCobranca.Append(this._drCobranca["cod_agencia"].ToString().Trim().PadRight(6, ' '));						//	codigo_agencia
 				this._oRemessaCobranca.Append(this._drCobranca["agencia_cedente"].ToString().Trim().PadLeft(7, '0'));							//	agencia_cedente
 				this._oRemessaCobranca.Append("0".PadRight(7, '0'));
-				this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(this._drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' ').ToUpper());    //	nome_empresa
+				this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(this._drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' ').Substring(0, 30).ToUpper());    //	nome_empresa
 				this._oRemessaCobranca.Append("CAIXA ECONOMICA FEDERAL".PadRight(30, ' '));							//	NOME_BANCO
 				this._oRemessaCobranca.Append(" ".PadRight(10, ' '));
 				this._oRemessaCobranca.Append("1");													//	1  Arquivo
