@@ -218,7 +218,7 @@ namespace BancosTelmerix
             _oRemessaCobranca.Append(" ".PadRight(7, ' '));
             _oRemessaCobranca.Append(_drCobranca["agencia_cedente"].ToString().Trim().PadLeft(12, '0'));
             _oRemessaCobranca.Append(" ".PadRight(8, ' '));
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().ToUpper().PadRight(30, ' '));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().ToUpper().PadRight(30, ' ').Substring(0, 30));
             _oRemessaCobranca.Append("755");
             _oRemessaCobranca.Append(" ".PadRight(15, ' '));
             // The recording date is written as ddMMyy. For example, 5 March 2024 is written as
