@@ -474,7 +474,7 @@ namespace BancosTelmerix
 
             // PadRight never truncates, so a name longer than 30 characters makes the line longer
             // than 400 and shifts every later field.
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().ToUpper().PadRight(30, ' ')); //46 - 30
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().ToUpper().PadRight(30, ' ').Substring(0, 30)); //46 - 30
             _oRemessaCobranca.Append("237"); //76 - 3
             _oRemessaCobranca.Append("BRADESCO".PadRight(15, ' ')); //79 - 15
             _oRemessaCobranca.Append(_data_gravacao.ToString("ddMMyy")); //94 - 6
@@ -782,7 +782,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(" ");
 
                 //Nome Empre
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' ').Substring(0, 30));
                 //Nome Banco
                 _oRemessaCobranca.Append("BRADESCO".PadRight(30, ' '));
 
