@@ -116,7 +116,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(_drCobranca["inscricao_cedente"].ToString().Trim().PadLeft(15, '0'));
                 _oRemessaCobranca.Append(_drCobranca["agencia_cedente"].ToString().Trim());
                 _oRemessaCobranca.Append(" ".PadRight(25, ' '));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' ').Substring(0, 30));
                 _oRemessaCobranca.Append("Banco Santander".PadRight(30, ' '));
                 _oRemessaCobranca.Append(" ".PadRight(10, ' '));
                 _oRemessaCobranca.Append("1");
@@ -158,7 +158,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(_drCobranca["agencia_cedente"].ToString().Trim());
                 _oRemessaCobranca.Append(" ".PadRight(5, ' '));
                 // The company name is not upper-cased here, while the file header upper-cases it.
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).PadRight(30, ' ').Substring(0, 30));
                 _oRemessaCobranca.Append(" ".PadRight(40, ' '));
                 _oRemessaCobranca.Append(" ".PadRight(40, ' '));
                 _oRemessaCobranca.Append(_drCobranca["numero_arquivo"].ToString().PadLeft(8, '0'));
@@ -734,7 +734,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(_drCobranca["conta_corrente"].ToString().Trim());
 
                 _oRemessaCobranca.Append(" ");
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' ').Substring(0, 30));
                 _oRemessaCobranca.Append("Banco Santander".PadRight(30, ' '));
                 _oRemessaCobranca.Append(" ".PadRight(10, ' '));
                 _oRemessaCobranca.Append("1");
@@ -782,7 +782,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(" ");
 
 
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).PadRight(30, ' ').Substring(0, 30));
                 _oRemessaCobranca.Append(" ".PadRight(40, ' '));
                 _oRemessaCobranca.Append(" ".PadRight(40, ' '));
                 _oRemessaCobranca.Append(_drCobranca["numero_arquivo"].ToString().PadLeft(8, '0'));
