@@ -4759,7 +4759,7 @@ namespace BancosTelmerix
 				this._oRemessaCobranca.Append(vMultaVr);															// 065-079 Valor ou Percentual da multa
 				this._oRemessaCobranca.Append(" ".PadRight(10, ' '));												// 080-089 Informação ao contribuinte 
 				this._oRemessaCobranca.Append(vMensagem1.PadRight(40, ' ').ToUpper());								// 090-129 Mensagem da unidade 
-				this._oRemessaCobranca.Append(vMensagem2.PadRight(40, ' ').ToUpper());								// 130-169 Histórico
+				this._oRemessaCobranca.Append(vMensagem2.PadRight(40, ' ').Substring(0, 40).ToUpper());								// 130-169 Histórico
 				this._oRemessaCobranca.Append(" ".PadRight(50, ' '));												// 170-219 Uso da Empresa
 				this._oRemessaCobranca.AppendLine(" ".PadRight(11, ' '));											// 220-230 uso da CEF                
 			}
@@ -4797,10 +4797,10 @@ namespace BancosTelmerix
 			this._oRemessaCobranca.Append(" ");													// 15  USO
 			this._oRemessaCobranca.Append("01");												// 16 - 17 				01 - registro de titulos
 			this._oRemessaCobranca.Append("3");													// 18 Tipo de Impressão
-			this._oRemessaCobranca.Append(msg[0].PadRight(40, ' ').ToUpper());					// Msg_1 - 40 Posições
-			this._oRemessaCobranca.Append(msg[1].PadRight(40, ' ').ToUpper());					// Msg_2 - 40 Posições
-			this._oRemessaCobranca.Append(msg[2].PadRight(40, ' ').ToUpper());					// Msg_3 - 40 Posições
-			this._oRemessaCobranca.Append(msg[3].PadRight(40, ' ').ToUpper());					// Msg_4 - 40 Posições
+			this._oRemessaCobranca.Append(msg[0].PadRight(40, ' ').Substring(0, 40).ToUpper());					// Msg_1 - 40 Posições
+			this._oRemessaCobranca.Append(msg[1].PadRight(40, ' ').Substring(0, 40).ToUpper());					// Msg_2 - 40 Posições
+			this._oRemessaCobranca.Append(msg[2].PadRight(40, ' ').Substring(0, 40).ToUpper());					// Msg_3 - 40 Posições
+			this._oRemessaCobranca.Append(msg[3].PadRight(40, ' ').Substring(0, 40).ToUpper());					// Msg_4 - 40 Posições
 			this._oRemessaCobranca.Append(" ".PadLeft(40, ' '));								// Uso empresa
 			this._oRemessaCobranca.AppendLine(" ".PadRight(22, ' '));							// Uso da Caixa para brancos
 		}
