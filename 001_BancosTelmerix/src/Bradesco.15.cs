@@ -710,10 +710,10 @@ namespace BancosTelmerix
 
             _SequencialCobranca = (_SequencialCobranca + 1);
             _oRemessaCobranca.Append("2");
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[0].ToUpper().PadRight(80, ' ')));
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[1].ToUpper().PadRight(80, ' ')));
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[2].ToUpper().PadRight(80, ' ')));
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[3].ToUpper().PadRight(80, ' ')));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[0].ToUpper()).PadRight(80, ' ').Substring(0, 80));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[1].ToUpper()).PadRight(80, ' ').Substring(0, 80));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[2].ToUpper()).PadRight(80, ' ').Substring(0, 80));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[3].ToUpper()).PadRight(80, ' ').Substring(0, 80));
             // The offer block fills the same 45 columns as the blank alternative: 6 + 13 + 6 + 13
             // + 7 = 45.
             if (vpsModal == "09" && dSeguro != 0 && dDesc != 0 && sDtaLimOferta != string.Empty)
