@@ -84,6 +84,7 @@ namespace BancosTelmerix
                     {
                         odtRemessa.Add(IDs);
                         IDs = string.Empty;
+                        z = 0;
                     }
                 }
                 // Adds the last partial list. Nothing is added when no detail line was found.
