@@ -961,6 +961,7 @@ namespace BancosTelmerix
                     {
                         lista.Add(_Recs);
                         _Recs = string.Empty;
+                        _Qtde = 0;
                     }
                 }
 
