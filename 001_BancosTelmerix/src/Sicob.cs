@@ -1716,8 +1716,8 @@ namespace BancosTelmerix
                 if (linha.Substring(7, 1) == "3" && linha.Substring(13, 1) == "P")
                 {
                     // "0000" at 209 to 212 marks a line whose nosso número goes to the second
-                    // list, and incluir stays false for the rest of the file. Every later Q
-                    // segment then adds the last nosso número to that list too.
+                    // list, and incluir stays false until the next P with another code, so only
+                    // that line's Q adds the last nosso número to that list too.
                     if (linha.Substring(208, 4) == "0000")
                     {
                         RetNossoNumeroDesc.Add(linha.Substring(212, 8)); //nossonumero
@@ -1725,6 +1725,7 @@ namespace BancosTelmerix
                     }
                     else
                     {
+                        incluir = true;
                         parcela = linha.Substring(208, 4);
                         nossonumero = linha.Substring(212, 8);
                         dtprotesto = linha.Substring(37, 10);
