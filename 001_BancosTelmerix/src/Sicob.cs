@@ -1247,8 +1247,8 @@ namespace BancosTelmerix
 
             // Occurrence codes arrive as up to five concatenated two-character codes in a
             // 10-character field, and each pair is consumed in turn. An odd trailing character
-            // makes Substring(0, 2) throw. A code missing from the switch repeats the previous
-            // description, or gives empty text on the first pair.
+            // makes Substring(0, 2) throw. A code missing from the switch is reported as the
+            // bare code.
             while (ocorrencias.Trim() != "")
             {
                 switch (ocorrencias.Substring(0, 2))
@@ -1272,6 +1272,10 @@ namespace BancosTelmerix
                     case "BF":
                         {
                             descricao = "BF - Transação rejeitada"; break;
+                        }
+                    default:
+                        {
+                            descricao = ocorrencias.Substring(0, 2); break;
                         }
                 }
 
