@@ -1880,10 +1880,12 @@ namespace BancosTelmerix
 			{
 				// One file is written per matching account row, but _Arquivo is replaced at the
 				// top of each iteration, so with several matches only the last file is returned.
-				// tot_linha and tot_valor are not reset between rows and keep adding up.
+				// tot_linha and tot_valor are reset with it, so each trailer counts its own file.
 				foreach (DataRow drow in oDs.Tables[0].Select("cod_banco = 104  and conv_deb_aut = '" + convenio + "'"))
 				{
 					this._Arquivo = new StringBuilder(string.Empty);
+					tot_linha = 0;
+					tot_valor = 0;
 					// Keeps 5 digits: the value is padded to 14 and positions 9-13 are taken, e.g.
 					// "12345678" becomes "00000012345678" and then "12345".
 					convenio = drow["conv_deb_aut"].ToString().PadLeft(14, '0').Substring(9, 5);
