@@ -108,5 +108,35 @@ namespace BancosTelmerix.Tests
             Assert.Equal("O arquivo informado não é do tipo retorno de cobrança", bancos.ErroValidacaoRetorno);
             Assert.False(bancos.ValidaRetornoCobranca(""));
         }
+
+        [Fact]
+        public void B3_Retorno_de_banco_sem_implementacao_e_recusado()
+        {
+            Bancos bancos = new Bancos();
+            string retorno = Dados.Arquivo(Dados.Registro(400, 1, "02RETORNO01COBRANCA", 77, "999OUTRO BANCO", 95, "181226"));
+
+            Assert.False(bancos.ValidaRetornoCobranca(retorno));
+            Assert.Contains("não está implementado", bancos.ErroValidacaoRetorno);
+        }
+
+        [Fact]
+        public void B3_Retorno_240_Bradesco_entrada_confirmada_soma_o_valor_do_titulo()
+        {
+            // Segment T with occurrence 02: title value at 82-96, fee at 199-213.
+            string retorno = Dados.Arquivo(
+                Dados.Registro(240, 1, "23700000", 144, "18122026"),
+                Dados.Registro(240, 1, "23700011T01"),
+                Dados.Registro(240, 1, "2370001300001T 02", 49, "00004521", 82, "000000000015075", 199, "000000000000250"),
+                Dados.Registro(240, 1, "2370001300002U 02"),
+                Dados.Registro(240, 1, "23700015"),
+                Dados.Registro(240, 1, "23799999"));
+            Bancos bancos = new Bancos();
+
+            Assert.True(bancos.ValidaRetornoCobranca(retorno), bancos.ErroValidacaoRetorno);
+            DataRow resumo = bancos.LerRetornoCobranca(retorno).Tables["Resumo"].Rows[0];
+
+            Assert.Equal(1, resumo["Qtde_Entradas"]);
+            Assert.Equal(150.75m, resumo["Valor_Entradas"]);
+        }
     }
 }
