@@ -103,5 +103,23 @@ namespace BancosTelmerix.Tests
 
             Assert.Equal("00004521", Assert.IsType<List<string>>(recibos)[0]);
         }
+
+        [Fact]
+        public void B2_Parcela_zerada_nao_manda_os_recibos_seguintes_para_a_lista_de_recusados()
+        {
+            // Caixa: the first receipt has parcel code 0000, the second a normal one (0201).
+            string arquivo = Dados.Arquivo(
+                Dados.Registro(240, 1, "10400000"),
+                Dados.Registro(240, 1, "1040001300001P 01", 209, "000000004520"),
+                Dados.Registro(240, 1, "1040001300002Q 01", 34, "Joao da Silva"),
+                Dados.Registro(240, 1, "1040001300003P 01", 209, "020100004521"),
+                Dados.Registro(240, 1, "1040001300004Q 01", 34, "Maria Souza"),
+                Dados.Registro(240, 1, "10499999"));
+
+            List<string[]> recibos = Assert.IsType<List<string[]>>(new Bancos().Recibos_Remetidos(arquivo));
+
+            Assert.Equal(new[] { "0201", "00004521" }, recibos.Single().Take(2).ToArray());
+            Assert.Equal("Maria Souza", recibos[0][5].Trim());
+        }
     }
 }
