@@ -88,5 +88,27 @@ namespace BancosTelmerix.Tests
             Assert.False(leitura.ValidaRetornoPagtoEletronico(Dados.Fluxo(remessa)));
             Assert.Equal("Arquivo informado não é de retorno.", leitura.ErroValidacaoRetorno);
         }
+
+        [Fact]
+        public void B8_Remessa_de_tributos_Bradesco_1000_posicoes()
+        {
+            // Layout "AT": batch header, one barcode payment (type E) and the trailer.
+            DataSet ds = new DataSet();
+            ds.Tabela("Arquivo").Linha("layout", "AT", "nro_remessa", "42", "convenio", "1234567");
+            ds.Tabela("Lotes").Linha("id", 1, "numero_inscricao", 11222333000181L, "tipo_inscricao", "2", "convenio", "1234567",
+                "nome_empresa", "Condominio Exemplo", "agencia", "3069", "cod_oper_pe", "0001", "conta_corrente", "12345", "dac_conta", "6");
+            ds.Tabela("Detalhes").Linha("id_header_lote", 1, "tipo_pagto_sigadm", "E", "codigo_barras", "836200000005667800481000180975657313001589636081",
+                "data_pagto", "18122026", "vencto_lancto", "20122026", "valor_pagto", "15075", "pagto_autorizado", "0",
+                "identificacao", "4521", "seu_numero", "00007788");
+            Bancos bancos = new Bancos();
+            bancos.Codigo_Banco = 237;
+
+            string[] linhas = Dados.Linhas(bancos.Montar_Arquivo_Pagto_Eletronico(ds).ToString());
+
+            Assert.Equal("019", string.Concat(linhas.Select(l => l.Campo(1, 1))));
+            Assert.All(linhas, l => Assert.Equal(1000, l.Length));
+            Assert.Equal("000000000015075", linhas[1].Campo(120, 134));
+            Assert.Equal("00007788", linhas[1].Campo(960, 967));
+        }
     }
 }
