@@ -142,6 +142,7 @@ namespace BancosTelmerix
             string cod = string.Empty;
             string descricao = string.Empty;
             int qtde_outros_codigos_rejeicao = 0;
+            decimal vr_outros_codigos_rejeicao = 0;
 
             foreach (var oRT in _ResProc)
             {
@@ -152,17 +153,22 @@ namespace BancosTelmerix
                     descricao = string.Empty;
                 }
 
-                // Codes 00, BD, AT and 31 get their own rows; the first other code stands for
-                // the rejections as "03".
+                // Codes 00, BD, AT and 31 get their own rows; every other code adds its quantity
+                // and value to the rejections written below as "03".
                 if (cod == "00" || cod == "BD" || cod == "AT" || cod == "31")
                 {
                     oDs.Tables["OcorrenciasDebAutomatico"].Rows.Add(cod, descricao, oRT.Value.Qtde, oRT.Value.Valor);
                 }
-                else if (qtde_outros_codigos_rejeicao == 0)
+                else
                 {
-                    qtde_outros_codigos_rejeicao++;
-                    oDs.Tables["OcorrenciasDebAutomatico"].Rows.Add("03", descricao, null, oRT.Value.Valor);
+                    qtde_outros_codigos_rejeicao += oRT.Value.Qtde;
+                    vr_outros_codigos_rejeicao += oRT.Value.Valor;
                 }
+            }
+
+            if (qtde_outros_codigos_rejeicao > 0)
+            {
+                oDs.Tables["OcorrenciasDebAutomatico"].Rows.Add("03", "ENTRADA REJEITADA", qtde_outros_codigos_rejeicao, vr_outros_codigos_rejeicao);
             }
         }
 
