@@ -59,6 +59,28 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
+        public void B6_Remessa_de_debito_em_conta_Itau_traz_um_arquivo_por_conta_do_convenio()
+        {
+            // A second bank-341 account under the same agreement, with its own debit.
+            DataSet ds = Debitos(341);
+            ds.Tables["Contas"].Linha("codigo", 2, "cod_banco", 341, "conv_deb_aut", "00000012345678", "cod_agencia", "3069",
+                "nome_empresa", "Condominio Vizinho", "remessa", 43, "layout_cnab", "150");
+            ds.Tables["Debitos"].Linha("id", 2, "valor_recibo", 99.00m, "condominio", 13, "bloco", "B", "unidade", "202", "recibo", 4522,
+                "db_conta", "987654321", "db_dig_conta", "0", "db_agencia", "003069", "vencto", new DateTime(2026, 12, 20),
+                "conta_bancaria", 11, "tipo_pessoa", "F", "cnpj_cpf", "12345678909");
+
+            StringBuilder remessa = new Bancos().Montar_Arquivo_DebitoCC(ds, new DateTime(2026, 12, 18), "00000012345678", 1, 341);
+
+            string[] linhas = Dados.Linhas(remessa.ToString());
+            Assert.Equal(6, linhas.Length);
+            Assert.Equal("20261218000042", linhas[0].Campo(66, 79));
+            Assert.Equal("000000000015075", linhas[1].Campo(53, 67));
+            Assert.Equal("20261218000043", linhas[3].Campo(66, 79));
+            Assert.Equal("000000000009900", linhas[4].Campo(53, 67));
+            Assert.Equal("Z000003", linhas[5].Campo(1, 7));
+        }
+
+        [Fact]
         public void B6_Retorno_no_lugar_da_remessa_e_recusado()
         {
             string retorno = Dados.Arquivo(Dados.Registro(150, 1, "A2", 43, "033", 66, "20261218", 82, "DEBITO AUTOMATICO"));
