@@ -91,6 +91,24 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
+        public void B2_Recibos_remetidos_Santander_depois_de_uma_parcela_zerada()
+        {
+            // A P with code "0000" and its Q, then an ordinary P/Q pair: the ordinary one is listed.
+            string arquivo = Dados.Arquivo(
+                Dados.Registro(240, 1, "03300000"),
+                Dados.Registro(240, 1, "0330001300001P", 209, "0000", 213, "00004521"),
+                Dados.Registro(240, 1, "0330001300002Q", 34, "Joao da Silva"),
+                Dados.Registro(240, 1, "0330001300003P", 209, "0201", 213, "00004522"),
+                Dados.Registro(240, 1, "0330001300004Q", 34, "Maria Souza"));
+
+            List<string[]> recibos = Assert.IsType<List<string[]>>(new Bancos().Recibos_Remetidos(arquivo));
+
+            Assert.Single(recibos);
+            Assert.Equal("00004522", recibos[0][1]);
+            Assert.Equal("Maria Souza", recibos[0][5].Trim());
+        }
+
+        [Fact]
         public void B2_Remessa_so_com_parcelas_zeradas_devolve_a_lista_de_recibos()
         {
             // Code "0000" marks a receipt the list keeps apart: with no other, the result is the
