@@ -53,6 +53,25 @@ namespace BancosTelmerix.Tests
                 ds.Tables["OcorrenciasDebAutomatico"].Rows.Cast<DataRow>().Select(r => (string)r["codigo"]).OrderBy(s => s).ToArray());
         }
 
+        [Theory]
+        [InlineData("341")]
+        [InlineData("008")]
+        public void B5_Retorno_de_debito_automatico_soma_todos_os_codigos_de_rejeicao(string banco)
+        {
+            // A second rejection, under another code (02), for 4524.
+            string arquivo = Retorno(banco, "0000000123456").Replace("\r\nZ",
+                "\r\n" + Dados.Registro(150, 1, "F", 45, "20261218", 56, "000000001000", 68, "02", 70, "00004524") + "\r\nZ");
+            Bancos bancos = new Bancos();
+            DataTable cabecalho = bancos.ValidaLeituraDebitoAutomatico(new StreamReader(Dados.Fluxo(arquivo)));
+            bancos.Data_Arquivo = (DateTime)cabecalho.Rows[0]["data"];
+
+            DataSet ds = bancos.LerDebitoAutomatico(arquivo);
+
+            DataRow rejeicoes = ds.Tables["OcorrenciasDebAutomatico"].Rows.Cast<DataRow>().Single(r => (string)r["codigo"] == "03");
+            Assert.Equal(2, rejeicoes["qtde"]);
+            Assert.Equal(109.00m, rejeicoes["Valor"]);
+        }
+
         [Fact]
         public void B5_Retorno_de_cobranca_nao_passa_por_debito_automatico()
         {
