@@ -388,12 +388,12 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(oRecs["tipo_inscricao_sacado"].ToString());
                 _oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().Trim().PadLeft(15, '0'));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_Sacado"].ToString()).Trim().ToUpper().PadRight(40, ' '));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().ToUpper().PadRight(40, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().ToUpper().PadRight(40, ' ').Substring(0, 40));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["bairro_Sacado"].ToString()).Trim().ToUpper().PadRight(15, ' '));
                 // The postal code is left-padded to 8 digits as stored; any separator in it counts
                 // as a character.
                 _oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0'));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().ToUpper().PadRight(15, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().ToUpper().PadRight(15, ' ').Substring(0, 15));
                 // The state is upper-cased but not padded, so it must already be two letters.
                 _oRemessaCobranca.Append(oRecs["estado_sacado"].ToString().ToUpper());
                 _oRemessaCobranca.Append("0");
@@ -966,10 +966,10 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(oRecs["tipo_inscricao_sacado"].ToString());
                 _oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().Trim().PadLeft(15, '0'));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_Sacado"].ToString()).Trim().PadRight(40, ' '));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' ').Substring(0, 40));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["bairro_Sacado"].ToString()).Trim().PadRight(15, ' '));
                 _oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0'));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' ').Substring(0, 15));
                 _oRemessaCobranca.Append(oRecs["estado_sacado"].ToString());
                 _oRemessaCobranca.Append("0");
                 _oRemessaCobranca.Append("0".PadRight(15, '0'));
