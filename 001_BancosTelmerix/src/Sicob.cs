@@ -1571,10 +1571,10 @@ namespace BancosTelmerix
             this._oRemessaCobranca.Append(oRecs["tipo_inscricao_sacado"].ToString()); // 18 a 18
             this._oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().PadLeft(15, '0')); // 19 a 33
             this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_Sacado"].ToString()).Trim().PadRight(40, ' ')); // 34 a 73
-            this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' ')); // 74 a 113
+            this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' ').Substring(0, 40)); // 74 a 113
             this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["bairro_Sacado"].ToString()).Trim().PadRight(15, ' ')); // 114 a 128
             this._oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0')); // 129 a 136
-            this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' ')); // 137 a 151
+            this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' ').Substring(0, 15)); // 137 a 151
             this._oRemessaCobranca.Append(oRecs["estado_sacado"].ToString()); // 152 a 153
             this._oRemessaCobranca.Append("0"); // 154 a 154
             this._oRemessaCobranca.Append("0".PadRight(15, '0')); // 155 a 169
