@@ -472,8 +472,7 @@ namespace BancosTelmerix
 
             _oRemessaCobranca.Append(vpsAgencia.PadLeft(20, '0')); // 26 - 20
 
-            // PadRight never truncates, so a name longer than 30 characters makes the line longer
-            // than 400 and shifts every later field.
+            // The name is padded and cut to 30, so the line keeps its 400 positions.
             _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().ToUpper().PadRight(30, ' ').Substring(0, 30)); //46 - 30
             _oRemessaCobranca.Append("237"); //76 - 3
             _oRemessaCobranca.Append("BRADESCO".PadRight(15, ' ')); //79 - 15
@@ -646,7 +645,7 @@ namespace BancosTelmerix
             _oRemessaCobranca.Append(oRecs["tipo_inscricao_sacado"].ToString().Trim().PadLeft(2, '0')); //219 - 2
             _oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().PadLeft(14, '0')); //221 - 14
             _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_sacado"].ToString()).ToUpper().PadRight(40, ' ')); //235 - 40
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ')); //275 - 40
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ').Substring(0, 40)); //275 - 40
             _oRemessaCobranca.Append(" ".PadLeft(12,' ')); //315 - 12
             _oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0')); //327 - 8
             _oRemessaCobranca.Append(" ".PadLeft(30, ' ')); //335 - 30
