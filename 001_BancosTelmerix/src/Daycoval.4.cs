@@ -95,7 +95,7 @@ public partial class Daycoval : IBancos
             _Arquivo.AppendFormat("{0}", RowTrailer_Lote["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
             _Arquivo.AppendFormat("{0}", RowTrailer_Lote["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));
             _Arquivo.AppendFormat("{0}", pSpace.ToString().PadRight(9, ' ').Substring(0, 9));
-            _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadRight(6, '0').Substring(0, 6));
+            _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
             // Amounts are padded on the left with zeros, unlike the code fields. A valor_principal
             // of "1234" becomes "00000000001234". A value over 14 characters is cut from the
             // right, which drops its low-order digits.
@@ -143,7 +143,7 @@ public partial class Daycoval : IBancos
             _Arquivo.AppendFormat("{0}", RowTrailer_Lote["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
             _Arquivo.AppendFormat("{0}", RowTrailer_Lote["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));
             _Arquivo.AppendFormat("{0}", pSpace.ToString().PadRight(9, ' ').Substring(0, 9));
-            _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadRight(6, '0').Substring(0, 6));
+            _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
             // This field has no Substring, unlike its neighbours. A valor_total longer than 18
             // characters widens the line and shifts every later column to the right.
             _Arquivo.AppendFormat("{0}", RowTrailer_Lote["valor_total"].ToString().PadLeft(18, '0'));
@@ -169,7 +169,7 @@ public partial class Daycoval : IBancos
             _Arquivo.AppendFormat("{0}", RowTrailer_Lote["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
             _Arquivo.AppendFormat("{0}", RowTrailer_Lote["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));
             _Arquivo.AppendFormat("{0}", pSpace.ToString().PadRight(9, ' ').Substring(0, 9));
-            _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadRight(6, '0').Substring(0, 6));
+            _Arquivo.AppendFormat("{0}", RowTrailer_Lote["qtde_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
             // This field has no Substring either. A value over 18 characters pushes the trailing
             // filler out of position.
             _Arquivo.AppendFormat("{0}", RowTrailer_Lote["valor_total"].ToString().PadLeft(18, '0'));
