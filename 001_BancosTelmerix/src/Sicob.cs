@@ -1047,6 +1047,7 @@ namespace BancosTelmerix
                 string _ocorrencia = string.Empty;
                 string _descricao = string.Empty;
                 bool _criar_registro = false;
+                bool _autentica = false;
 
                 dtret = new DataTable();
                 dtret.Columns.Add("IdArquivos_Retorno", typeof(int));
@@ -1073,6 +1074,9 @@ namespace BancosTelmerix
                     else if (_Linha.Substring(7, 1) == "3")
                     {
                         char _c = Convert.ToChar(_Linha.Substring(13, 1));
+                        // A new payment segment clears the flag; it is set again only if this segment is stored.
+                        if (_c == 'A' || _c == 'N' || _c == 'O' || (_c == 'J' && _Linha.Substring(17, 2) != "52"))
+                            _autentica = false;
                         // The batch's service type code is kept in tipo_registro from the last
                         // type-1 batch header. "01,41,43,03".Contains does a substring test, so
                         // any two-character code found inside that text also matches, for example
@@ -1191,10 +1195,10 @@ namespace BancosTelmerix
                         else if (_c == 'Z')
                         {
                             // A Z segment overwrites the authentication of the last row added, so
-                            // it must follow the A, J, N or O segment it belongs to. If a Z line
-                            // comes before any row was created, Rows.Count - 1 is -1 and the
-                            // indexer throws.
-                            dtret.Rows[dtret.Rows.Count - 1]["Autenticacao"] = _Linha.Substring(14, 64).Trim();
+                            // it must follow the A, J, N or O segment it belongs to. A Z before any
+                            // row, or after a payment that added none, is ignored.
+                            if (_autentica)
+                                dtret.Rows[dtret.Rows.Count - 1]["Autenticacao"] = _Linha.Substring(14, 64).Trim();
                             _criar_registro = false;
                         }
                         else
@@ -1204,6 +1208,7 @@ namespace BancosTelmerix
 
                         if (_criar_registro)
                         {
+                            _autentica = true;
                             // The column order is Id, Lancto, Remessa, Vencto, Valor,
                             // Autenticacao, Ocorrencia, Descricao, Nro_Documento. _empresa goes to
                             // Lancto and _nro_doc to Remessa. Autenticacao is written as "" and
