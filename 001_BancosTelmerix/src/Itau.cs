@@ -100,13 +100,14 @@ namespace BancosTelmerix {
 
       /// <summary>
       /// Builds the whole file: a file header from table 0, then for each row of table 1 a lot with
-      /// its header, details and trailer taken from table 2, then a file trailer. The counters and
-      /// totals are instance fields that are never reset between calls, so an instance should build
-      /// only one file.
+      /// its header, details and trailer taken from table 2, then a file trailer. The file counters
+      /// are reset at the start of each call; the lot totals are reset by each lot trailer.
       /// </summary>
       public StringBuilder Montar_Arquivo_GPS(DataSet oDs) {
          try {
             this._Arquivo = new StringBuilder("");
+            this._ContadorLotes = 0;
+            this._TotalRegistros = 0;
             // With no company row the result is empty, with no header or trailer records at all.
             if (oDs.Tables[0].Rows.Count == 0) {
                return this._Arquivo;
