@@ -79,6 +79,40 @@ namespace ControlesTelmerix.Tests
         }
     
         [Fact]
+        public void FindControlByCssClass_acha_o_controle_aninhado_entre_textos_da_marcacao()
+        {
+            var painel = new System.Web.UI.WebControls.Panel();
+            var interno = new System.Web.UI.WebControls.Panel();
+            var campo = new System.Web.UI.WebControls.TextBox { CssClass = "campo ctgReq" };
+            painel.Controls.Add(new System.Web.UI.LiteralControl("Nome: "));
+            painel.Controls.Add(interno);
+            interno.Controls.Add(new System.Web.UI.LiteralControl(" "));
+            interno.Controls.Add(campo);
+
+            Assert.Same(campo, ControlUtility.FindControlByCssClass<System.Web.UI.WebControls.TextBox>(painel, "ctgReq"));
+        }
+
+        [Fact]
+        public void RadDateRangePickerGo_le_as_datas_postadas_com_o_dia_primeiro_em_qualquer_cultura()
+        {
+            var cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            try
+            {
+                var periodo = new RadDateRangePickerGo { ID = "periodo" };
+                var postados = new NameValueCollection { { "periodo", "03/04/2025" }, { "periodo_DataFinal", "25/04/2025" } };
+
+                Assert.True(periodo.LoadPostData("periodo", postados));
+                Assert.Equal(new DateTime(2025, 4, 3), periodo.DataInicial);
+                Assert.Equal(new DateTime(2025, 4, 25), periodo.DataFinal);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = cultura;
+            }
+        }
+
+        [Fact]
         public void Comando_de_tamanho_de_pagina_do_RadGridGo_muda_a_pagina_e_grava_no_perfil()
         {
             string app = CriarAplicacao();
