@@ -36,6 +36,33 @@ namespace SyvaVia.Tests
             }
         }
 
+        [Fact]
+        public void PegaAvisos_grava_cada_aviso_com_a_sua_propria_chave()
+        {
+            using (var banco = new BancoStandIn())
+            using (var servidor = new AtualizacaoServidor())
+            {
+                Configuracao.Banco(banco, 85);
+                Configuracao.Definir("wsgosoft.wsatualizacao", servidor.Url + "WsAtualizacao.asmx");
+                LicencaDoBanco(banco);
+                banco.Resposta("AlertaProcessoDetalhe", new[] { "data" }, new object[] { "2026-12-10T08:00:00" });
+                servidor.Avisos.Add(new AtualizacaoServidor.Aviso { Codigo = 4, Sistema = 85, Descricao = "Seguro a vencer", DataInclusao = new DateTime(2026, 12, 11), DataBaixa = new DateTime(2027, 1, 1), Chave = "SEGUROS" });
+                servidor.Avisos.Add(new AtualizacaoServidor.Aviso { Codigo = 5, Sistema = 85, Descricao = "Versão 5.2 liberada", DataInclusao = new DateTime(2026, 12, 12), DataBaixa = new DateTime(2027, 1, 1) });
+                servidor.Avisos.Add(new AtualizacaoServidor.Aviso { Codigo = 6, Sistema = 85, Descricao = "Contrato a vencer", DataInclusao = new DateTime(2026, 12, 13), DataBaixa = new DateTime(2027, 1, 1), Chave = "CONTRATOS" });
+
+                new Alertas().PegaAvisos(null, "CND@AVISOS");
+
+                var gravados = banco.Comandos().Where(c => c.StartsWith("EXEC AVISOSATUALIZA_OPERACAO")).ToList();
+                Assert.Equal(3, gravados.Count);
+                Assert.Contains("@p_codigo=4 |", gravados[0]);
+                Assert.Contains("@p_chave=SEGUROS", gravados[0]);
+                Assert.Contains("@p_codigo=5 |", gravados[1]);
+                Assert.Contains("@p_chave=CND@AVISOS", gravados[1]);
+                Assert.Contains("@p_codigo=6 |", gravados[2]);
+                Assert.Contains("@p_chave=CONTRATOS", gravados[2]);
+            }
+        }
+
         /// <summary>Chave e cliente da licença (xxxSP_PARAMSISTEMA_LISTA), lidos por LicencaFuncionalidades.</summary>
         internal static void LicencaDoBanco(BancoStandIn banco)
         {

@@ -69,5 +69,25 @@ namespace SyvaVia.Tests
                 try { Directory.Delete(cache.CaminhoCache(), true); } catch (IOException) { }
             }
         }
+
+        [Fact]
+        public void Cache_exclui_o_arquivo_gravado_direto_na_pasta_do_cliente()
+        {
+            string cliente = "cliente_" + Guid.NewGuid().ToString("N");
+            var cache = new ControleCache(ControleCache.Funcionalidade.eSocial, cliente);
+            try
+            {
+                byte[] xml = Encoding.UTF8.GetBytes("<evtInfoEmpregador/>");
+                cache.SalvarArquivo("s1000", xml, "xml");
+                Assert.Equal(xml, cache.RecuperarArquivo("s1000", "xml"));
+
+                cache.ExcluirArquivo("s1000", "xml");
+                Assert.Null(cache.RecuperarArquivo("s1000", "xml"));
+            }
+            finally
+            {
+                try { Directory.Delete(cache.CaminhoCache(), true); } catch (IOException) { }
+            }
+        }
     }
 }
