@@ -79,5 +79,65 @@ namespace SyvaVia.Tests
                 Assert.Contains(comandos, c => c.StartsWith("EXEC FOLSP_solicitacao_Operacao | @p_Tp=D | @p_ID=48"));
             }
         }
+
+        [Fact]
+        public void Uma_solicitacao_de_multiplos_relatorios_compacta_so_os_seus_pdfs()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                Configuracao.Banco(banco, 85);
+                Configuracao.Definir("Url", "http://127.0.0.1/");
+                new Solicitacao().Solicitacao_Operacao("I", null, "maria", "RelatoriosProcess", Serializa.SerializaObjeto(new Relatorios()), false, "");
+                string insercao = banco.Comandos().Last(c => c.StartsWith("EXEC FOLSP_solicitacao_Operacao | @p_Tp=I"));
+                string hex = insercao.Split('|').Select(p => p.Trim()).Single(p => p.StartsWith("@p_OBJETO=0x")).Substring("@p_OBJETO=0x".Length);
+                var fila = new DataTable("table");
+                fila.Columns.Add("objeto", typeof(byte[]));
+                fila.Columns.Add("id", typeof(int));
+                fila.Columns.Add("GOMINIO", typeof(bool));
+                fila.Rows.Add(Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray(), 51, false);
+                banco.Resposta("FOLSP_SolicitacaoObj_lista", fila);
+
+                // Arquivo de outro usuário na pasta temporária comum.
+                string temp = Path.Combine(banco.Pasta, "temp");
+                Directory.CreateDirectory(temp);
+                File.WriteAllText(Path.Combine(temp, "joao_relatorio.pdf"), "%PDF de outro usuário");
+
+                var processo = new SolicitacaoProcess("maria", "RelatoriosProcess", banco.Pasta + "/");
+                processo.NaoGerarLOG = true;
+                processo.LeSolicitacoes();
+                processo.ProcessaLista();
+
+                using (ZipArchive arquivo = ZipFile.OpenRead(Path.Combine(temp, processo.ArquivoZipGerado)))
+                    Assert.Equal(new[] { "RelA.pdf", "RelB.pdf" }, arquivo.Entries.Select(e => e.Name).OrderBy(n => n).ToArray());
+                Assert.True(File.Exists(Path.Combine(temp, "joao_relatorio.pdf")));
+            }
+        }
+
+        /// <summary>Solicitação de múltiplos relatórios: a classe do processo grava um PDF por relatório.</summary>
+        [Serializable]
+        public class Relatorios : Processo
+        {
+            public Relatorios()
+            {
+                NomeClasse = typeof(RelatoriosProcess).AssemblyQualifiedName;
+                ProcessoTipo = ProcessoTipo.MultiplosRelatorios;
+            }
+        }
+
+        public class RelatoriosProcess : IMultiplosRelatoriosProcess
+        {
+            private readonly Processo _processo;
+            public RelatoriosProcess(object processo) { _processo = (Processo)processo; }
+            public System.Collections.ArrayList Imprimir() { return new System.Collections.ArrayList { new SyvaVia.TipoArquivo(1, "RelA", null), new SyvaVia.TipoArquivo(1, "RelB", null) }; }
+            public void GerarPdf()
+            {
+                File.WriteAllText(_processo.DiretorioGerado + @"\RelA.pdf", "%PDF A");
+                File.WriteAllText(_processo.DiretorioGerado + @"\RelB.pdf", "%PDF B");
+                ArquivoGerado = "RelA.pdf";
+            }
+            public string ArquivoGerado { get; private set; }
+            public int IdSolicitacao { get; set; }
+            public int TipoArquivo { get { return 1; } }
+        }
     }
 }
