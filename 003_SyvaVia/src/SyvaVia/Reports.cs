@@ -403,9 +403,9 @@ namespace SyvaVia
             try
             {
                 oDal.ExecuteNonQuery(ref oComando);
-                // Unlike Reports_Variaveis_Operacao, the output is converted directly with no
-                // check for an empty value.
-                return Convert.ToInt32(p[9].Value);
+                // The procedure fills the id on inserts; for other operations a database null
+                // returns 0, as in Reports_Variaveis_Operacao.
+                return !Convert.IsDBNull(p[9].Value) ? Convert.ToInt32(p[9].Value) : 0;
             }
             catch (System.Exception E)
             {
