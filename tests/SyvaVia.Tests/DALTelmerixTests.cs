@@ -82,5 +82,24 @@ namespace SyvaVia.Tests
                 Assert.Contains("Procuracao", comandos.Single(c => c.StartsWith("EXEC GLB_LOG_OPERACAO")));
             }
         }
+
+        [Fact]
+        public void Lista_Param_com_conexao_propria_le_o_banco_dela_sem_codigo_final()
+        {
+            using (var banco = new BancoStandIn())
+            using (var padrao = new BancoStandIn())
+            {
+                // padrao foi criado por último: é a conexão padrão (DataDirectory) do processo.
+                Configuracao.Banco(banco, 85);
+                banco.Resposta("paramsistema_condo", new[] { "codigo", "chave", "valor" }, new object[] { "7", "MODELO_BOLETO", "2" });
+
+                DataTable dt = new ParamSistema(banco.StringConexao).Lista_Param(5, null, "MODELO", null);
+
+                Assert.Equal("MODELO_BOLETO", dt.Rows.Cast<DataRow>().Single()["chave"]);
+                Assert.Empty(padrao.Comandos());
+                string consulta = banco.Comandos().Single(c => c.StartsWith("SQL Select codigo, chave, valor From paramsistema_condo"));
+                Assert.DoesNotMatch(@"\band\s*\|", consulta);
+            }
+        }
 }
 }
