@@ -38,5 +38,15 @@ namespace SyvaVia.Tests
             Assert.Equal("SEM INFORMAÇÕES", (string)opcoes["noData"]["text"]);
             Assert.EndsWith("chartcardReceitas.render()})();", script.TrimEnd());
         }
+
+        [Fact]
+        public void Percentual_escrito_pelo_conversor_e_lido_de_volta()
+        {
+            var conversor = new PercentualConverter();
+            string json = Newtonsoft.Json.JsonConvert.SerializeObject(new Percentual(25), conversor);
+
+            Assert.Equal("\"25%\"", json);
+            Assert.Equal((sbyte)25, Newtonsoft.Json.JsonConvert.DeserializeObject<Percentual?>(json, conversor).Value.Value);
+        }
     }
 }
