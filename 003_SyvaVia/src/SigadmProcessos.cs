@@ -645,9 +645,8 @@ public class SigadmProcessos
        ,{(ativar ? "ligado_em" : "desligado_em")}    = @p_Data
                     WHERE id      = @p_IdServidor";
 
-        // This uses the DAL's default constructor, not _stringConexao, and the connection is never
-        // closed explicitly here.
-        csDALTelmerix _DAL = new csDALTelmerix();
+        // This uses _stringConexao, and the connection is never closed explicitly here.
+        csDALTelmerix _DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
         DbCommand cmd = _DAL.Cria_Comando(sql);
         cmd.CommandType = CommandType.Text;
     DbParameter[] parametros = 
@@ -1671,7 +1670,7 @@ public class SigadmProcessos
             SQL += $"GROUP BY ISNULL(descricao,''), ISNULL(local,'') ORDER BY id DESC";
         }
 
-        csDALTelmerix _DAL = new csDALTelmerix();
+        csDALTelmerix _DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
         DbCommand cmd = _DAL.Cria_Comando(SQL);
         cmd.CommandType = CommandType.Text;
 
@@ -1702,7 +1701,7 @@ public class SigadmProcessos
         // matches nothing and updates no rows.
         SQL += $"INNER JOIN ( SELECT descricao, tipo, local FROM dbo.glbSigadmProcessoLog_Ocorrencias (NOLOCK) WHERE tipo = {TipoProcesso} AND id = {Id} ) AS x ON x.tipo = o.tipo AND ISNULL(x.descricao,'') = ISNULL(o.descricao,'') AND ISNULL(x.local,'') = ISNULL(o.local,'')";
 
-        csDALTelmerix _DAL = new csDALTelmerix();
+        csDALTelmerix _DAL = new csDALTelmerix(_stringConexao, "System.Data.SqlClient", false);
         DbCommand cmd = _DAL.Cria_Comando(SQL);
         cmd.CommandType = CommandType.Text;
 
