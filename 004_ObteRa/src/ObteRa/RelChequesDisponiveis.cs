@@ -222,10 +222,13 @@ namespace ObteRa
 
         public byte[] Relatorio()
         {
-            // This checks _Report, not oSR. After Imprimir runs with an empty connection string,
-            // oSR is null while _Report is set, and this call throws.
+            // After Imprimir runs with an empty connection string, oSR is null while _Report is
+            // set, so the helper is built again here.
             if (!(_Report is null))
+            {
+                if (oSR is null) oSR = new StimulReportProcess(_Report);
                 return oSR.ExportaPdf();
+            }
 
             return null;
         }
