@@ -131,6 +131,7 @@ namespace ObteRa
         {
             if (_Report != null)
             {
+                if (oSR == null) oSR = new StimulReportProcess(_Report);
                 return oSR.ExportaPdf();
             }
 
@@ -263,8 +264,8 @@ namespace ObteRa
             }
             finally
             {
-                // With no connection string set, the export helper is released after each call, so
-                // Relatorio cannot be used after Imprimir.
+                // With no connection string set, the export helper is released after each call;
+                // Relatorio builds a new one.
                 if (string.IsNullOrWhiteSpace(this._StringConexao))
                     oSR = null;
             }
