@@ -90,8 +90,9 @@ namespace ObteRa {
         }
         public byte[] Relatorio() {
             if (_Report != null) {
-                // Depends on oSR still being set; after Imprimir without a connection string it is
-                // null even though _Report is not.
+                // After Imprimir without a connection string oSR is null even though _Report is
+                // not, so it is built again here.
+                if (oSR == null) oSR = new StimulReportProcess(_Report);
                 return oSR.ExportaPdf();
             }
 
