@@ -117,6 +117,7 @@ public class PlanoContasRelProcess : IRelatorioObjProcess, IRelatoriosApp, IDisp
             {
                 if (_Report != null)
                 {
+                    if (oSR == null) oSR = new StimulReportProcess(_Report);
                     return oSR.ExportaPdf();
                 }
 
@@ -224,8 +225,8 @@ public class PlanoContasRelProcess : IRelatorioObjProcess, IRelatoriosApp, IDisp
             }
             finally
             {
-                // Without a connection string the export helper is cleared here, so Relatorio
-                // cannot be used after Imprimir in that case.
+                // Without a connection string the export helper is cleared here; Relatorio builds
+                // a new one.
                 if (string.IsNullOrWhiteSpace(_StringConexao))
                 {
                     oSR = null;
