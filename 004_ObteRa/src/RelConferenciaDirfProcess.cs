@@ -295,7 +295,10 @@ public class RelConferenciaDirfProcess : IRelatorioObjProcess, IRelatoriosApp, I
     public byte[] Relatorio()
     {
         if (_report != null)
+        {
+            if (_stimulReportProcess == null) _stimulReportProcess = new StimulReportProcess(_report);
             return _stimulReportProcess.ExportaPdf();
+        }
 
         return null;
     }
