@@ -179,9 +179,15 @@ namespace ObteRa
 				ProcessaQuery();
 
 				// Checks the bank-account set, not the deposits. If it is empty, the method
-				// returns and any earlier _Report is kept.
+				// returns and clears any earlier _Report, so no stale report is returned.
 				if (_MovimentoDeposito.Ds.Tables[1].Rows.Count == 0) //Se não houver lançamentos no detalhe, retorna para não preencher o relatório
+				{
+					if (_Report != null)
+						_Report.Dispose();
+					_Report = null;
+					oCR = null;
 					return;
+				}
 				// Configura o relatório
 				_MovimentoDeposito.Ds.Tables[0].TableName = "LOGO";
 				_MovimentoDeposito.Ds.Tables[1].TableName = "CONTA_BANCARIA";
