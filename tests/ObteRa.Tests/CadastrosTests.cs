@@ -53,6 +53,19 @@ namespace ObteRa.Tests
         }
 
         [Fact]
+        public void Inclusao_curta_de_conta_bancaria_manda_o_pagamento_eletronico_e_nao_o_tipo_de_conta()
+        {
+            PapeisTeste.Ativar();
+            using (var amb = new Ambiente())
+            {
+                new ContasBancarias("maria").Inserir(31, 341, "1234", "Centro", "12345", 7, "Cond. Aurora", null);
+
+                string cmd = Assert.Single(amb.Comandos(), c => c.StartsWith("EXEC CNDSP_CONTASBANCARIAS_OPERACAO"));
+                Assert.Contains("| @p_tipo_cta= | @p_pg_elet_desaut=1 |", cmd);
+            }
+        }
+
+        [Fact]
         public void Clientes_lista_e_exclusao()
         {
             using (var amb = new Ambiente())
