@@ -89,6 +89,19 @@ namespace ObteRa.Tests
         }
 
         [Fact]
+        public void Historico_com_quebra_de_linha_nao_desloca_as_colunas_do_contmatic()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            DataSet movimento = Movimento();
+            movimento.Tables["lan"].Rows[0]["historico"] = "Água\r\nfria";
+
+            string[] contmatic = new MovimentoContabilLayoutsTxt().MontarArquivoTxt(1, movimento).ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+
+            Assert.Contains("Águafria ", contmatic[1]);
+            Assert.Equal(contmatic[2].Length, contmatic[1].Length);
+        }
+
+        [Fact]
         public void Codigo_de_barras_da_conta_recebida_vira_linha_digitavel_e_o_de_digito_errado_nao_e_gravado()
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
