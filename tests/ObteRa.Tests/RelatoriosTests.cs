@@ -61,6 +61,25 @@ namespace ObteRa.Tests
             }
         }
         [Fact]
+        public void Fichas_de_vales_impressas_e_depois_exportadas_em_pdf()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("GLBSP_IMPRESSAO_FICHAS_VALES",
+                    Ambiente.Tabela("Table", new[] { "logo" }, new object[] { "" }),
+                    Ambiente.Tabela("Table1", new[] { "numero", "favorecido", "data", "valor" }, new object[] { "101", "Joao da Silva", "05/11/2026", "150,00" }),
+                    Ambiente.Tabela("Table2", new[] { "nome" }, new object[] { "Aurora Adm" }));
+
+                var processo = new ImpressaoFichasValesProcess(new ImpressaoFichasVales(100, 110, false, 1, "maria"));
+                Assert.NotNull(processo.Imprimir());
+                string pdf = System.Text.Encoding.GetEncoding("ISO-8859-1").GetString(processo.Relatorio());
+
+                Assert.StartsWith("%PDF", pdf);
+                Assert.Contains("101 Joao da Silva 05/11/2026 150,00", pdf);
+            }
+        }
+
+        [Fact]
         public void Extrato_lido_e_gravado_e_conciliado()
         {
             using (var amb = new Ambiente())
