@@ -60,5 +60,28 @@ namespace ObteRa.Tests
                 Assert.Contains("Lote 12 recibo 4521 Baixado 150,75", System.IO.File.ReadAllText(ocorrencias, System.Text.Encoding.GetEncoding("ISO-8859-1")));
             }
         }
+
+        // Duas solicitações do resumo na fila: cada uma vai para um PDF (GerarPdf numa instância nova).
+        [Fact]
+        public void Dois_resumos_do_debito_na_fila_geram_dois_pdfs()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            string retorno = string.Join("\r\n",
+                Registro(150, 1, "A2", 3, "0000000123456", 43, "008", 66, "20261218", 74, "000042", 82, "DEBITO AUTOMATICO"),
+                Registro(150, 1, "F", 45, "20261218", 56, "000000015075", 68, "00", 70, "00004521", 96, "000000000200"),
+                Registro(150, 1, "Z")) + "\r\n";
+
+            using (var amb = new Ambiente())
+            {
+                var primeiro = new ResumoRetornoDebAutomatico(new DateTime(2026, 12, 18), new DateTime(2026, 12, 19), 33, 150, retorno, "DEB1812A.RET", "maria");
+                var segundo = new ResumoRetornoDebAutomatico(new DateTime(2026, 12, 18), new DateTime(2026, 12, 19), 33, 150, retorno, "DEB1812B.RET", "maria");
+                SolicitacaoProcess processo = Fila.Executar(amb, primeiro, "CND@ResumoRetornoDebAutomatico", segundo);
+
+                Assert.NotNull(processo.ArquivoZipGerado);
+                string zip = System.IO.Path.Combine(amb.Pasta, "app", "temp", processo.ArquivoZipGerado);
+                using (var arquivo = new System.IO.Compression.ZipArchive(System.IO.File.OpenRead(zip)))
+                    Assert.Equal(2, arquivo.Entries.Count(e => e.Name.EndsWith(".pdf")));
+            }
+        }
     }
 }
