@@ -65,6 +65,24 @@ namespace ObteRa.Tests
             }
         }
 
+        // Valor como número JSON, num servidor em pt-BR: o texto do número não pode virar "250,75".
+        [Fact]
+        public void Webhook_ContaDigital_grava_o_valor_numerico_sem_mudar_a_escala()
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+            using (var amb = new Ambiente())
+            {
+                string json = "{\"tipo\":\"transacao\",\"status_pagamento\":\"realizada\",\"valor\":250.75,\"id_operacao\":\"3302\"," +
+                              "\"data_pagamento\":\"12/10/2026\",\"tipo_transacao\":\"deposito\",\"credencial\":\"cred-1\",\"historico\":\"Deposito\"}";
+
+                XmlDocument ret = new PJBank_ContaDigital().Webhook_ContaDigital(json, 5);
+
+                Assert.Equal("200", ret.SelectSingleNode("/CD/status").InnerText);
+                string mov = amb.Comandos().Single(c => c.StartsWith("EXEC GLBSP_CONTAS_DIGITAIS_WEBHOOK_OPERACAO"));
+                Assert.Contains("@p_Valor=250.75 ", mov + " ");
+            }
+        }
+
         [Fact]
         public void WS_InadimpenciaZero_ativa_e_desativa_a_garantidora()
         {
