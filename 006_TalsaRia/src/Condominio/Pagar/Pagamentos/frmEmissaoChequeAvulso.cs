@@ -398,7 +398,7 @@ namespace TalsaRia.Condominio.Pagar.Pagamentos
             }
             x = dtpDataCheque.Value;
             // Dates after the last day of 2099 are refused outright, with no option to continue.
-            if (x.Date > Convert.ToDateTime("31/12/2099"))
+            if (x.Date > new DateTime(2099, 12, 31))
             {
                 RadMessageBox.Show("A data de emissão informada é inválida.", "Atenção", MessageBoxButtons.OK, RadMessageIcon.Info);
                 dtpDataCheque.Focus();
