@@ -174,8 +174,18 @@ namespace TalsaRia.Imoveis.Pagar.Pagamentos
             // Locks the controls so a second click cannot start another print while this one runs.
             // They are unlocked again even when validation fails.
             this.MudaStatusControles(false);
-            this.Imprimir();
-            this.MudaStatusControles(true);
+            try
+            {
+                this.Imprimir();
+            }
+            catch (Exception ex)
+            {
+                RadMessageBox.Show(ex.Message, "Erro", MessageBoxButtons.OK, RadMessageIcon.Error);
+            }
+            finally
+            {
+                this.MudaStatusControles(true);
+            }
         }
 
         private void Imprimir()
@@ -195,6 +205,10 @@ namespace TalsaRia.Imoveis.Pagar.Pagamentos
                         this.ImprimirVerso();
                     }
                     this.ConfirmaCheque();                   
+                    if (this.bFalhouConfirmacao)
+                    {
+                        iRetorno = 2;
+                    }
                 }
                 if (iRetorno.Equals(1))
                 {
@@ -220,10 +234,13 @@ namespace TalsaRia.Imoveis.Pagar.Pagamentos
             }
         }
 
+        private bool bFalhouConfirmacao;
+
         private void ConfirmaCheque()
         {
             //Confirma a impressao do cheque
             int iRetorno = 0;
+            this.bFalhouConfirmacao = true;
             if (this.ochq == null)
             {
                 this.ochq = new SyraNor.Cheque(MDIPrincipal._Usuario, MDIPrincipal._Application, MDIPrincipal._WebService);
@@ -231,6 +248,7 @@ namespace TalsaRia.Imoveis.Pagar.Pagamentos
             try
             {
                 iRetorno = this.ochq.Confirma_Emissao_ChequeIMV(this.idCheque, this.ContaBancaria, this.txtSerie.Text, Convert.ToInt32(this.txtNumeroCheque.Text), this.dtpDataCheque.Value.Date);
+                this.bFalhouConfirmacao = false;
                 if (this.lista_copias == null)
                 {
                     this.lista_copias = new List<Int32>();
