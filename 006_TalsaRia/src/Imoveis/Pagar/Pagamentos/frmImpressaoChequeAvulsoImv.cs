@@ -360,6 +360,7 @@ namespace TalsaRia.Imoveis.Pagar.Pagamentos
                         if (Dr == DialogResult.No)
                         {
                             bIncluir = false;
+                            oRow["incluir"] = false;
                         }
                         else if (Dr == DialogResult.Cancel)
                         {
