@@ -279,7 +279,10 @@ namespace TalsaRia.Condominio.Pagar.Pagamentos
                                                                                         "\nDeseja incluí-lo assim mesmo ?", "Pergunta",
                                                                                         MessageBoxButtons.YesNoCancel, Telerik.WinControls.RadMessageIcon.Info);
                         if (dlRes == DialogResult.No)
+                        {
                             bMarcar = false;
+                            dr["incluir"] = false;
+                        }
                         else if (dlRes == DialogResult.Cancel)
                         {
                             bMarcar = false;
