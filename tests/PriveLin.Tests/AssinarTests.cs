@@ -99,6 +99,17 @@ namespace PriveLin.Tests
         }
 
         [Fact]
+        public void RPS_AssinaturaConfereComOCertificado()
+        {
+            const string rps = "RPS 10 A 20140211";
+
+            byte[] assinatura = new Assinar(true).RPS(rps, CertificadoTeste.Nome);
+
+            var rsa = (System.Security.Cryptography.RSACryptoServiceProvider)_c.Certificado.PublicKey.Key;
+            Assert.True(rsa.VerifyData(System.Text.Encoding.ASCII.GetBytes(rps), "SHA1", assinatura));
+        }
+
+        [Fact]
         public void Diagnostics_AssinaComCertificadoInformado()
         {
             var cert = new X509Certificate2(_c.ArquivoPfx, CertificadoTeste.SenhaPfx, X509KeyStorageFlags.Exportable);
