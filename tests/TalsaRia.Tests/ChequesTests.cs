@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using GoCheque;
 using TalsaRia.Condominio.Pagar.Pagamentos;
@@ -197,6 +198,51 @@ namespace TalsaRia.Tests
             ChequeAvulso<TalsaRia.Gerencial.Pagar.Pagamentos.frmEmissaoChequeAvulsoGER, TalsaRia.Gerencial.Pagar.Pagamentos.frmImpressaoChequeAvulsoGER>("88", "mnuChequeAvulsoGER", "_GER");
             Assert.Contains("EXEC GERSP_LIBERA_CONTABANCARIA_CHEQUE | @p_ContaBancaria=4", servico.Comandos());
             Assert.Empty(servico.ChamadasDe("LiberaContaBancaria_Cheque"));
+        }
+
+        /// <summary>A confirmation that the server refuses keeps the printed cheque on screen; printing it again confirms and logs it.</summary>
+        [Fact]
+        public void Confirmacao_recusada_mantem_o_cheque_na_tela()
+        {
+            servico.Responde("ProcessaEmissaoCheque", ServicoFalso.Tabela("Cheques", "id:i,favorecido,valor:d,banco:i,cidade",
+                new object[] { 501, "ANA PAGADORA", 1234.56m, 1, "SAO PAULO" }));
+            servico.Responde("ListaParametrosValor", new object[0]);
+            servico.Responde("ValidaImpressaoCheque", true);
+            int tentativas = 0;
+            servico.Responde("Confirma_Emissao_Cheque", r => { if (Interlocked.Increment(ref tentativas) == 1) throw new InvalidOperationException("Servidor indisponível"); return 901; });
+            servico.Aceita("GravarLogChq");
+            servico.Aceita("LiberaContaBancaria_Cheque");
+
+            MDIPrincipal principal = TelaUi.Abre(() => new MDIPrincipal(new[] { "85" }));
+            TelaUi.Menu(principal, "mnuEmissaoCheques");
+            frmPEmissaoCheques emissao = TelaUi.Form<frmPEmissaoCheques>();
+            TelaUi.Espera(() => TelaUi.Le(emissao, () => emissao.Controls.Find("txtImpressora", true).Single().Text) != "" ? emissao : null);
+            TelaUi.Em(emissao, () =>
+            {
+                emissao.Controls.Find("txtContaBancaria", true).Single().Text = "3";
+                emissao.Controls.Find("txtContraContaBancaria", true).Single().Text = "4";
+            });
+            using (TelaUi.Respostas respostas = new TelaUi.Respostas(principal, t => t.StartsWith("Processado cheque") ? DialogResult.No : t.EndsWith("?") ? DialogResult.Yes : DialogResult.OK))
+            {
+                TelaUi.Clica(emissao, "btnProcessar");
+                frmPImpressaoCheque impressao = TelaUi.Form<frmPImpressaoCheque>();
+                TelaUi.Em(impressao, () =>
+                {
+                    impressao.Controls.Find("txtSerie", true).Single().Text = "A";
+                    impressao.Controls.Find("txtNumeroCheque", true).Single().Text = "100";
+                });
+                Button imprimir = (Button)TelaUi.Controle(impressao, "btnImprimir");
+                TelaUi.Clica(impressao, "btnImprimir");
+                TelaUi.Espera(() => Volatile.Read(ref tentativas) == 1 && TelaUi.Le(impressao, () => imprimir.Enabled && impressao.Visible) ? impressao : null);
+                Assert.Empty(servico.ChamadasDe("LiberaContaBancaria_Cheque"));
+                Assert.Equal("100", TelaUi.Le(impressao, () => impressao.Controls.Find("txtNumeroCheque", true).Single().Text));
+
+                TelaUi.Clica(impressao, "btnImprimir");
+                TelaUi.Espera(() => servico.ChamadasDe("LiberaContaBancaria_Cheque").Length == 1 ? impressao : null);
+                Assert.Contains(respostas.Textos, t => t.StartsWith("Processado cheque com a seguinte numeração de cópia: 901"));
+            }
+            Assert.Equal(new[] { "100" }, servico.ChamadasDe("Confirma_Emissao_Cheque").Select(c => ServicoFalso.Parametro(c, "numero")).ToArray());
+            Assert.Contains("EXEC CNDSP_LOG_IMPRESSAO_CHEQUE | @p_ContaBancaria=4 | @p_Serie=A | @p_Cheque=100", servico.Comandos());
         }
 
         [Fact]
