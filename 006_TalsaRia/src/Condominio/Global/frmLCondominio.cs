@@ -87,7 +87,7 @@ namespace TalsaRia.Condominio.Global
 
             // ColumnIndex -1 is the row header. Cells 0 and 1 are read by position, so the
             // designer columns must keep code then name first.
-            if (e.ColumnIndex == -1)
+            if (e.ColumnIndex == -1 && e.Row is Telerik.WinControls.UI.GridViewDataRowInfo)
             {
                 iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
                 sDescricao_Retorno = e.Row.Cells[1].Value.ToString();
