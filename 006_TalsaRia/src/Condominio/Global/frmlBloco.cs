@@ -72,7 +72,7 @@ namespace TalsaRia.Condominio.Global
             }
 
             // ColumnIndex -1 is the row header: the code and the name are the first two columns.
-            if (e.ColumnIndex == -1 && e.Row != null)
+            if (e.ColumnIndex == -1 && e.Row is Telerik.WinControls.UI.GridViewDataRowInfo)
             {
                 iCodigo_Retorno = e.Row.Cells[0].Value.ToString().Trim();
                 sDescricao_Retorno = e.Row.Cells[1].Value.ToString();
