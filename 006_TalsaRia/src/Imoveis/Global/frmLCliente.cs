@@ -221,7 +221,7 @@ namespace TalsaRia.Imoveis.Global
 
             // Column index -1 is the row header. Cells[0] is the "codigo" column because the
             // designer adds it first, and column reordering is turned off.
-            if (e.ColumnIndex == -1)
+            if (e.ColumnIndex == -1 && e.Row is GridViewDataRowInfo)
             {
                 iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
                 this.Close();
