@@ -323,7 +323,7 @@ namespace TalsaRia.Imoveis.Global
         {
             // dtTable holds the result of the last search in any mode. The null check only blocks
             // clicks before the first search.
-            if (this.dtTable != null && e.ColumnIndex == -1)
+            if (this.dtTable != null && e.ColumnIndex == -1 && e.Row is GridViewDataRowInfo)
             {
                 // ColumnIndex -1 is the row header, so clicks on data cells never select. Cells[0]
                 // must be the contract number ("numero" here, "contrato" in the other grids). This
@@ -336,7 +336,7 @@ namespace TalsaRia.Imoveis.Global
 
         private void rgImovel_CellClick(object sender, GridViewCellEventArgs e)
         {
-            if (this.dtTable != null && e.ColumnIndex == -1)
+            if (this.dtTable != null && e.ColumnIndex == -1 && e.Row is GridViewDataRowInfo)
             {
                 this.iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
                 base.Close();
@@ -345,7 +345,7 @@ namespace TalsaRia.Imoveis.Global
 
         private void rgLocatario_CellClick(object sender, GridViewCellEventArgs e)
         {
-            if (this.dtTable != null && e.ColumnIndex == -1)
+            if (this.dtTable != null && e.ColumnIndex == -1 && e.Row is GridViewDataRowInfo)
             {
                 this.iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
                 base.Close();
@@ -354,7 +354,7 @@ namespace TalsaRia.Imoveis.Global
 
         private void rgLocador_CellClick(object sender, GridViewCellEventArgs e)
         {
-            if (this.dtTable != null && e.ColumnIndex == -1)
+            if (this.dtTable != null && e.ColumnIndex == -1 && e.Row is GridViewDataRowInfo)
             {
                 this.iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
                 base.Close();
@@ -363,7 +363,7 @@ namespace TalsaRia.Imoveis.Global
 
         private void rgFiador_CellClick(object sender, GridViewCellEventArgs e)
         {
-            if (this.dtTable != null && e.ColumnIndex == -1)
+            if (this.dtTable != null && e.ColumnIndex == -1 && e.Row is GridViewDataRowInfo)
             {
                 this.iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
                 base.Close();
@@ -372,7 +372,7 @@ namespace TalsaRia.Imoveis.Global
 
         private void rgEdificio_CellClick(object sender, GridViewCellEventArgs e)
         {
-            if (this.dtTable != null && e.ColumnIndex == -1)
+            if (this.dtTable != null && e.ColumnIndex == -1 && e.Row is GridViewDataRowInfo)
             {
                 this.iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
                 base.Close();
