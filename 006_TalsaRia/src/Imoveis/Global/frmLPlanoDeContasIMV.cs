@@ -66,7 +66,7 @@ namespace TalsaRia.Imoveis.Global
             }
 
             // ColumnIndex -1 is the row header: the code and the name are the first two columns.
-            if (e.ColumnIndex == -1 && e.Row != null)
+            if (e.ColumnIndex == -1 && e.Row is Telerik.WinControls.UI.GridViewDataRowInfo)
             {
                 iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
                 sDescricao_Retorno = e.Row.Cells[1].Value.ToString();
