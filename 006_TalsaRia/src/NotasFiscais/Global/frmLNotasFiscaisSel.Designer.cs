@@ -167,7 +167,7 @@ namespace TalsaRia.NotasFiscais.Global
             if (dtTable == null)
                 return;
 
-            if (e.ColumnIndex == -1)
+            if (e.ColumnIndex == -1 && e.Row is GridViewDataRowInfo)
             {
                 iCodigo_Retorno = Convert.ToInt32(e.Row.Cells[0].Value);
                 this.Close();
