@@ -634,7 +634,9 @@ namespace TalsaRia.Condominio.ControleDocumentos
 
         private void frmCatalogar_Activated(object sender, EventArgs e)
         {
-            Montar();
+            // Only the first activation builds the form, so returning from a dialog or message
+            // keeps the user's selections and the enabled state of Processar.
+            if (this.Control == null) Montar();
         }
         #endregion
 
