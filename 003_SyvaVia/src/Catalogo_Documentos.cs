@@ -2911,7 +2911,7 @@ public class Catalogo_Documentos
 
     public bool PermiteAlterar(int numeroLancamento)
     {
-        DALTelmerix.csDALTelmerix oDal = new DALTelmerix.csDALTelmerix();
+        DALTelmerix.csDALTelmerix oDal = new DALTelmerix.csDALTelmerix(_StringConexao, "System.Data.SqlClient", false);
 
         DbCommand oCmd = oDal.Cria_Comando("Select Top 1 Case When ( c.data_saldo is not null and d.data <= c.data_saldo ) Then 'False' Else 'True' End From cndespes as d  (nolock) Inner Join cndcondo as c  (nolock) on c.codigo = d.condominio Where d.numero = " + numeroLancamento.ToString());
 
