@@ -42,8 +42,6 @@ public class ModelosCheque
 
     /// <summary>
     /// Tira o modelo da conta: a imagem volta a nula, e a conta passa a usar o modelo do banco.
-    /// (ParamSistema.Excluir_Param compara a chave por LIKE, e MODELOCHEQUE_CONTA levaria junto o
-    /// modelo matricial da conta.)
     /// </summary>
     public void ExcluiModeloCheque(int Conta, bool Matricial)
     {
