@@ -13,25 +13,26 @@ namespace BancosTelmerix
                 // DataTable.Select takes an expression string, so single quotes in the agreement
                 // code are doubled to keep the literal intact. Only bank 707 rows with this
                 // agreement code are taken.
+                StringBuilder sbRemessa = new StringBuilder(String.Empty);
+
                 foreach (DataRow Row in oDs.Tables[0].Select("cod_banco = 707  and conv_deb_aut = '" + (convenio ?? string.Empty).Replace("'", "''") + "'"))
                 {
-                    // The builder is replaced for each matching row, so the text returned is the
-                    // one built for the last matching row. With no match, the field is returned as
-                    // it stood.
-                    _Arquivo = new StringBuilder(String.Empty);
+                    // Each matching row's file is appended in turn, so the text returned holds
+                    // the files of all matching rows. With no match, it is empty.
 
                     // A layout_cnab of "1" selects the 240-column layout. Any other value builds
                     // the 150-column layout.
                     if (Row["layout_cnab"].ToString() == "1")
                     {
-                        _Arquivo.AppendFormat("{0}", Montar_Arquivo_Debito_CC240(oDs, dataremessa, convenio, tipo_debito, Row));
+                        sbRemessa.AppendFormat("{0}", Montar_Arquivo_Debito_CC240(oDs, dataremessa, convenio, tipo_debito, Row));
 
                         continue;
                     }
                     
-                    _Arquivo.AppendFormat("{0}", Montar_Arquivo_DebitoCC150(oDs, dataremessa, convenio, tipo_debito, Row));
+                    sbRemessa.AppendFormat("{0}", Montar_Arquivo_DebitoCC150(oDs, dataremessa, convenio, tipo_debito, Row));
                 }
 
+                _Arquivo = sbRemessa;
                 return _Arquivo;
             }
             catch (Exception er)
