@@ -1878,12 +1878,12 @@ namespace BancosTelmerix
 
 			try
 			{
-				// One file is written per matching account row, but _Arquivo is replaced at the
-				// top of each iteration, so with several matches only the last file is returned.
-				// tot_linha and tot_valor are reset with it, so each trailer counts its own file.
+				// One file is written per matching account row and appended to _Arquivo, so with
+				// several matches all files are returned. tot_linha and tot_valor are reset for
+				// each row, so each trailer counts its own file.
+				this._Arquivo = new StringBuilder(string.Empty);
 				foreach (DataRow drow in oDs.Tables[0].Select("cod_banco = 104  and conv_deb_aut = '" + convenio + "'"))
 				{
-					this._Arquivo = new StringBuilder(string.Empty);
 					tot_linha = 0;
 					tot_valor = 0;
 					// Keeps 5 digits: the value is padded to 14 and positions 9-13 are taken, e.g.
