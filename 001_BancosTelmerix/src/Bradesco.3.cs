@@ -597,11 +597,11 @@ namespace BancosTelmerix
                 // Only companies with bank 237 and the given agreement are used. The agreement
                 // text is inserted directly into the Select filter expression.
                 DataRow[] odrEmpresas = oDs.Tables[0].Select("cod_banco = 237  and conv_deb_aut = '" + convenio + "'");
+                _Arquivo = new StringBuilder(String.Empty);
                 foreach (DataRow odrEmpresa in odrEmpresas)
                 {
-                    // Each company starts a new builder, so the value returned is the one built
-                    // for the last matching company.
-                    _Arquivo = new StringBuilder(String.Empty);
+                    // Each company's file is appended to the builder, so the value returned holds
+                    // the files of all matching companies.
                     wRegistros = 0;
                     wdValor_total = 0;
 
