@@ -504,10 +504,9 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
                 _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));
                 _Arquivo.AppendFormat("{0}", zeros.ToString().PadRight(9, ' ').Substring(0, 9));
-                // PadRight adds zeros to the right of a short count, so the stored value must
-                // already be 6 digits.
-                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_registros"].ToString().PadRight(6, '0').Substring(0, 6));
-                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_total_registros"].ToString().PadRight(6, '0').Substring(0, 6));
+                // The record counts are zero-padded on the left.
+                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
+                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_total_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
                 _Arquivo.AppendFormat("{0}", zeros.ToString().PadRight(211, ' ').Substring(0, 211));
                 _Arquivo.AppendLine();
             }
