@@ -312,7 +312,7 @@ namespace BancosTelmerix
                         _oRemessaCobranca.Append(drRecibo["inscricao_sacado"].ToString().PadLeft(14, '0'));
                         _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["nome_sacado"].ToString()).Trim().ToUpper().PadRight(30, ' '));
                         _oRemessaCobranca.Append(" ".PadLeft(10, ' '));
-                        _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' '));
+                        _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ').Substring(0, 40));
                         _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["bairro_sacado"].ToString()).ToUpper().PadRight(12, ' '));
                         _oRemessaCobranca.Append(drRecibo["cep_sacado"].ToString().PadLeft(8, '0'));
                         // The city is padded to 15 before special characters are removed, so
