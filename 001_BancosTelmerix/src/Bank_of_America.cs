@@ -315,9 +315,9 @@ namespace BancosTelmerix
                         _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ').Substring(0, 40));
                         _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["bairro_sacado"].ToString()).ToUpper().PadRight(12, ' '));
                         _oRemessaCobranca.Append(drRecibo["cep_sacado"].ToString().PadLeft(8, '0'));
-                        // The city is padded to 15 before special characters are removed, so
-                        // removing a character can leave the field shorter than 15.
-                        _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["cidade_sacado"].ToString().PadRight(15, ' ')));
+                        // The city is padded and cut to its 15 columns after special characters
+                        // are removed.
+                        _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["cidade_sacado"].ToString()).PadRight(15, ' ').Substring(0, 15));
                         _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(drRecibo["estado_sacado"].ToString().Trim()));
                         _oRemessaCobranca.Append(" ".PadLeft(30, ' '));
                         _oRemessaCobranca.Append(" ".PadLeft(4, ' '));
