@@ -66,6 +66,7 @@ namespace BancosTelmerix
                 // record may fill in that row's address or payee only while this is true, and
                 // those records set it back to false.
                 bool taPesquisandoE = false;
+                bool Autentica = false;
                 dtRetorno = DefineTabelaLeitura();
                 while (!sr.EndOfStream)
                 {
@@ -103,6 +104,9 @@ namespace BancosTelmerix
                             // decides which layout this line follows within the current segment
                             // code.
                             char CCodigoMovimentoRetornoBradesco = System.Convert.ToChar(Linha.Substring(13, 1));
+                            // A new payment segment clears the flag; it is set again only if this segment is stored.
+                            if (CCodigoMovimentoRetornoBradesco == 'A' || CCodigoMovimentoRetornoBradesco == 'N' || CCodigoMovimentoRetornoBradesco == 'O' || (CCodigoMovimentoRetornoBradesco == 'J' && Linha.Substring(17, 2) != "52"))
+                                Autentica = false;
                             // Every per-entry field is reset first, so values from the previous
                             // detail record never leak into a row built from this one.
                             Lancto = 0;
@@ -484,7 +488,7 @@ namespace BancosTelmerix
                             }
                             else if (CCodigoMovimentoRetornoBradesco == 'Z')
                             {
-                                if (dtRetorno.Rows.Count > 0)
+                                if (dtRetorno.Rows.Count > 0 && Autentica)
                                 {
                                     dtRetorno.Rows[dtRetorno.Rows.Count - 1]["Autenticacao"] = Linha.Substring(78, 25).Trim();
                                 }
@@ -494,6 +498,8 @@ namespace BancosTelmerix
                             {
                                 taPesquisandoE = false;
                             }
+                            if (taPesquisandoE)
+                                Autentica = true;
                             if (taPesquisandoE)
                                 if (Lancto == 0 || dtRetorno.Select("Lancto = " + Lancto.ToString()).Length == 0)
                                     dtRetorno.Rows.Add(id_Arquivo_Retorno, Lancto, Remessa, Vencto, Valor,
