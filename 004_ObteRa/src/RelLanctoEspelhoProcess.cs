@@ -104,12 +104,17 @@ public class RelLanctoEspelhoProcess : IRelatorioObjProcess, IRelatoriosApp, IDi
   }
   public Byte[] Relatorio()
   {
-    // For the built-in template oSR is already built by the load step; for a user template a new
-    // wrapper is made from _Report. Either way, null means nothing was produced.
+    // For the built-in template oSR is built by the load step, and again here when Imprimir has
+    // cleared it; for a user template a new wrapper is made from _Report. Either way, null means
+    // nothing was produced.
     if (_RelLanctoEspelho._TipoRelatorio == 0)
     {
       if (_Report != null)
       {
+        if (oSR == null)
+        {
+          oSR = new StimulReportProcess(_Report);
+        }
         return oSR.ExportaPdf();
       }
     }
