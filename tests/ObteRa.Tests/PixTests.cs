@@ -21,6 +21,8 @@ namespace ObteRa.Tests
             Assert.Equal("10.00", pix.Valor);
             Assert.Equal("Fulano de Tal", pix.NomeBeneficiario);
             Assert.Equal("Fulano de Tal", pix.Identificador);
+            Assert.Equal("SAO PAULO", pix.NomeCidade);
+            Assert.Equal("***", pix.Nome);
         }
 
         [Fact]
