@@ -264,9 +264,8 @@ using SyvaVia;
         {
             try
             {
-                // Relies on ImprimirBase having already been run through Imprimir; this method
-                // does not query.
-                if (_Report != null)
+                ImprimirBase();
+                if (_Report != null && oCR != null)
                 {
                     return oCR.ExportaPdf();
                 }
