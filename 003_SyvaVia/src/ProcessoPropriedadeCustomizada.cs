@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Campo de um Processo que o agendamento recorrente recalcula a cada execução
 /// (Processo.GerarNovosValores): _nome_prop1 (e _nome_prop2 para MesAno) são os nomes dos campos
-/// públicos do Processo; _opcao é o valor escolhido de Valores_PropriedadeCustomizada_&lt;Tipo&gt;.
+/// do Processo (públicos ou privados); _opcao é o valor escolhido de Valores_PropriedadeCustomizada_&lt;Tipo&gt;.
 /// </summary>
 [Serializable]
 public class ProcessoPropriedadeCustomizada
