@@ -355,6 +355,10 @@ namespace BancosTelmerix
                         {
                             tp_pagto = "OP";
                         }
+                        else if (tipo_pagto == "45")
+                        {
+                            tp_pagto = "PIX";
+                        }
 
 
                         // A batch row is added only when its agency or account differs from the
