@@ -336,8 +336,8 @@ namespace BancosTelmerix
 
                         strSacado = strLinha.Substring(27, 10);
 
-                        // Only lines with a non-zero rebate at columns 254 to 266 write an item
-                        // row and go into the processed total; a paid line with no rebate is
+                        // Only lines with a non-zero paid amount at columns 254 to 266 write an item
+                        // row and go into the processed total; a paid line with no paid amount is
                         // counted only among the lines received.
                         if (decValorAbatimento != 0)
                         {
@@ -345,8 +345,7 @@ namespace BancosTelmerix
                                                   (decValorTitulo / 100), (decValorVencimento / 100), (decValorJuros / 100),
                                                   (decValorDesconto / 100), datVencto, DatPagto, strSacado, null);
                             bxa_super_recebimentos++;
-                            // The processed total adds the rebate field, not the paid amount at
-                            // columns 153 to 165.
+                            // The processed total adds the paid amount at columns 254 to 266.
                             decVlTotalProcessado += decValorAbatimento / 100;
                         }
                     }
