@@ -1416,7 +1416,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Empresa_LK(Control txt, string MetodoClose)
     {
-        return "OpenJanela('Lista de Empresa','" + this.Page.Request.ApplicationPath + "/Global/EmpresaSel.aspx'" +
+        return "OpenJanela('Lista de Empresa','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/EmpresaSel.aspx'" +
         ",480,650,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
     }
     #endregion Empresa_LK - Lista de Empresas
@@ -1456,7 +1456,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Funcionario_LK(string Empresa, string Ativo, Control txt, string MetodoClose)
     {
-        return "OpenJanela('Lista de Funcionários','" + this.Page.Request.ApplicationPath + "/Global/FuncionarioSel.aspx?Empresa=" + Empresa + "&SelecionarFuncs=" + Ativo + "'," +
+        return "OpenJanela('Lista de Funcionários','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/FuncionarioSel.aspx?Empresa=" + Empresa + "&SelecionarFuncs=" + Ativo + "'," +
         "480,600,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
     }
 
@@ -1467,7 +1467,7 @@ public class GoPageBase : Page, IGoPage
 
 	protected virtual string Colaborador_LK(string Empresa, string Vinculo, Control txt, string MetodoClose)
 	{
-		return $"OpenJanela('Lista de Colaboradores','{this.Page.Request.ApplicationPath + "/Global/ColaboradorSel.aspx?Empresa=" + Empresa + "&Ativos=true&Vinculo=" + Vinculo}',480,550,false,{MetodoClose},false,'{txt.ClientID}',null);";
+		return $"OpenJanela('Lista de Colaboradores','{this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/ColaboradorSel.aspx?Empresa=" + Empresa + "&Ativos=true&Vinculo=" + Vinculo}',480,550,false,{MetodoClose},false,'{txt.ClientID}',null);";
 	}
 
 	#endregion Funcionario_LK - Lista de Funcionários
@@ -1492,7 +1492,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Evento_Lk(Control txt, string MetodoClose)
     {
-        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath + "/Global/EventoSel.aspx',450,550,false," +
+        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/EventoSel.aspx',450,550,false," +
         MetodoClose + ",false,'" + txt.ClientID + "',null);";
     }
 
@@ -1504,7 +1504,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Evento_Lk(int EventIni, Control txt)
     {
-        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath + "/Global/EventoSel.aspx?EventIni=" + Convert.ToString(EventIni) + "',450,550,false,OnClientClose,false,'" + txt.ClientID + "',null);";
+        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/EventoSel.aspx?EventIni=" + Convert.ToString(EventIni) + "',450,550,false,OnClientClose,false,'" + txt.ClientID + "',null);";
     }
 
     /// <summary>
@@ -1516,7 +1516,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Evento_Lk(int EventIni, int EventFin, Control txt)
     {
-        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath + "/Global/EventoSel.aspx?EventIni="
+        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/EventoSel.aspx?EventIni="
         + Convert.ToString(EventIni) + "&EventFin=" + Convert.ToString(EventFin) + "',450,550,false,OnClientClose,false,'" + txt.ClientID + "',null);";
     }
 
@@ -1530,7 +1530,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Evento_Lk(int EventIni, int EventFin, string desc, Control txt)
     {
-        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath + "/Global/EventoSel.aspx?EventIni="
+        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/EventoSel.aspx?EventIni="
         + Convert.ToString(EventIni) + "&EventFin=" + Convert.ToString(EventFin) + "&desc=" + desc +
         "',450,550,false,OnClientClose,false,'" + txt.ClientID + "',null);";
     }
@@ -1545,7 +1545,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Evento_Lk(int EventIni, int EventFin, char Naturez, Control txt)
     {
-        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath + "/Global/EventoSel.aspx?EventIni="
+        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/EventoSel.aspx?EventIni="
         + Convert.ToString(EventIni) + "&EventFin=" + Convert.ToString(EventFin) + "&Natureza=" + Naturez.ToString() +
         "',450,550,false,OnClientClose,false,'" + txt.ClientID + "',null);";
     }
@@ -1559,7 +1559,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Evento_Lk(string desc, Control txt, Control txt2)
     {
-        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath + "/Global/EventoSel.aspx?desc=" + desc
+        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/EventoSel.aspx?desc=" + desc
         + "',450,550,false,OnClientCloseDesc,false,'" + txt.ClientID + "','" + txt2.ClientID + "');";
     }
 
@@ -1576,7 +1576,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Evento_Lk(int EventIni, int EventFin, string desc, char Naturez, string Empresa, string CodigoTabela, Control txt)
     {
-        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath + "/Global/EventoSel.aspx?EventIni=" + Convert.ToString(EventIni) + "&EventFin=" + Convert.ToString(EventFin) + "&desc=" + desc + "&Natureza=" + Naturez.ToString() + "&Empresa=" + Empresa.ToString() + "&TabEventos=" + CodigoTabela.ToString() + "',450,550,false,OnClientClose,false,'" + txt.ClientID + "',null);";
+        return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/EventoSel.aspx?EventIni=" + Convert.ToString(EventIni) + "&EventFin=" + Convert.ToString(EventFin) + "&desc=" + desc + "&Natureza=" + Naturez.ToString() + "&Empresa=" + Empresa.ToString() + "&TabEventos=" + CodigoTabela.ToString() + "',450,550,false,OnClientClose,false,'" + txt.ClientID + "',null);";
     }
 
     /// <summary>
@@ -1590,11 +1590,11 @@ public class GoPageBase : Page, IGoPage
     {
 		if (txt2 != null)
 		{
-			return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath + "/Global/EventoSel.aspx?desc=" + desc + "&Empresa=" + Empresa.ToString()
+			return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/EventoSel.aspx?desc=" + desc + "&Empresa=" + Empresa.ToString()
 			+ "&TabEventos=" + CodigoTabela.ToString() + "',450,550,false,OnClientCloseDesc,false,'" + txt.ClientID + "','" + txt2.ClientID + "');";
 		}
 
-		return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath + "/Global/EventoSel.aspx?desc=" + desc + "&Empresa=" + Empresa.ToString()
+		return "OpenJanela('Lista de eventos.','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/EventoSel.aspx?desc=" + desc + "&Empresa=" + Empresa.ToString()
 			+ "&TabEventos=" + CodigoTabela.ToString() + "',450,550,false,OnClientCloseDesc,false,'" + txt.ClientID + "',null);";
 
 	}
@@ -1630,7 +1630,7 @@ public class GoPageBase : Page, IGoPage
 
     protected virtual string Condominio_LK(string tipo_inscricao, Control txt, string MetodoClose)
     {
-        return "OpenJanela_new('TelmeRix Informática - Lista de Condomínios','" + this.Page.Request.ApplicationPath + "/Global/CondominioSel.aspx?tipo_inscricao=" + tipo_inscricao + "'" +
+        return "OpenJanela_new('TelmeRix Informática - Lista de Condomínios','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/CondominioSel.aspx?tipo_inscricao=" + tipo_inscricao + "'" +
         ",430,1100,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
     }
     #endregion Condomínio_LK - Lista de Condomínios
@@ -1657,7 +1657,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Bloco_LK(string Condominio, Control txt, string MetodoClose)
     {
-        return "OpenJanela('TelmeRix Informática - Lista de Blocos','" + this.Page.Request.ApplicationPath + "/Global/BlocosSel.aspx?condominio=" + Condominio + "'" +
+        return "OpenJanela('TelmeRix Informática - Lista de Blocos','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/BlocosSel.aspx?condominio=" + Condominio + "'" +
         ",480,580,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
     }
     #endregion Bloco_LK - Lista de Blocos
@@ -1686,7 +1686,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Unidade_LK(string Condominio, string Bloco, Control txt, string MetodoClose)
     {
-        return "OpenJanela('TelmeRix Informática - Lista de Unidades','" + this.Page.Request.ApplicationPath + "/Global/UnidadesSel.aspx?condominio=" + Condominio
+        return "OpenJanela('TelmeRix Informática - Lista de Unidades','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/UnidadesSel.aspx?condominio=" + Condominio
         + "&bloco=" + Bloco + "',580,580,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
     }
     #endregion Unidade_LK - Lista de Unidades
@@ -1725,7 +1725,7 @@ public class GoPageBase : Page, IGoPage
 
 	protected virtual string PlanodeContas_LK(string CodPlano, string Tipo, string Condominio, bool RetornaCodigoConta, Control txt, string MetodoClose, bool Enabled_Plano, bool Enabled_Conta, bool Enabled_tipoConta, string Conta, string PaginaAcesso)
 	{
-		return "OpenJanela_new('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath + "/Global/PlanoDeContasSel.aspx?Cod_Plano=" + CodPlano + "&Tipo=" + Tipo + "&Condo=" + Condominio + "&RetornaCodigoConta=" + RetornaCodigoConta.ToString() + "&Enabled_Plano=" + Enabled_Plano.ToString() + "&Enabled_Conta=" + Enabled_Conta.ToString() + "&Enabled_tipoConta=" + Enabled_tipoConta.ToString() + "&Conta=" + Conta + "&PaginaAcesso=" + PaginaAcesso + "',530,600,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
+		return "OpenJanela_new('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/PlanoDeContasSel.aspx?Cod_Plano=" + CodPlano + "&Tipo=" + Tipo + "&Condo=" + Condominio + "&RetornaCodigoConta=" + RetornaCodigoConta.ToString() + "&Enabled_Plano=" + Enabled_Plano.ToString() + "&Enabled_Conta=" + Enabled_Conta.ToString() + "&Enabled_tipoConta=" + Enabled_tipoConta.ToString() + "&Conta=" + Conta + "&PaginaAcesso=" + PaginaAcesso + "',530,600,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
 	}
 
 	/// <summary>
@@ -1789,7 +1789,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string PlanodeContas_LK(string CodPlano, string Tipo, string Condominio, bool RetornaCodigoConta, bool RetornaSubConta, Control txt, Control txt2, string MetodoClose)
     {
-        return "OpenJanela_new('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath + "/Global/PlanoDeContasSel.aspx?Cod_Plano=" + CodPlano + "&Tipo=" + Tipo + "&Condo=" +
+        return "OpenJanela_new('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/PlanoDeContasSel.aspx?Cod_Plano=" + CodPlano + "&Tipo=" + Tipo + "&Condo=" +
         Condominio + "&RetornaCodigoConta=" + RetornaCodigoConta.ToString() + "&RetornaSubConta=" + RetornaSubConta.ToString() + "',530,600,false," + MetodoClose + ",false,'" +
         txt.ClientID + "','" + txt2.ClientID + "',0,1);";
     }
@@ -1809,7 +1809,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string PlanodeContasImoveis_LK(Control txt, string MetodoClose)
     {
-        return "OpenJanela_new('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath + "/Global/PlanoContasImoveisSel.aspx',530,600,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
+        return "OpenJanela_new('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/PlanoContasImoveisSel.aspx',530,600,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
     }
     #endregion PlanodeContasImoveis_LK - Lista de Plano de Contas Imóveis
 
@@ -1827,7 +1827,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string ContasBancarias_LK(Control txt, string MetodoClose)
     {
-        return "OpenJanela_new('TelmeRix Informática - Lista de Contas Bancárias','" + this.Page.Request.ApplicationPath + "/Global/ContasBancariasSel.aspx?controle=1',650,1150,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
+        return "OpenJanela_new('TelmeRix Informática - Lista de Contas Bancárias','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/ContasBancariasSel.aspx?controle=1',650,1150,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
     }
     #endregion ContasBancarias_LK - Lista de contas bancárias
 
@@ -1845,7 +1845,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Gerentes_LK(Control txt, string MetodoClose)
     {
-        return "OpenJanela('TelmeRix Informática - Lista de Gerentes','" + this.Page.Request.ApplicationPath + "/Global/GerentesSel.aspx',500,600,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
+        return "OpenJanela('TelmeRix Informática - Lista de Gerentes','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/GerentesSel.aspx',500,600,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
     }
     #endregion Gerentes_LK - Lista de Gestores
 
@@ -1862,7 +1862,7 @@ public class GoPageBase : Page, IGoPage
 		string height = codSistema == (int)TipoLicenca.Condo ? "520" : "520";
 		string width = codSistema == (int)TipoLicenca.Condo ? "800" : "880";
 
-		return "OpenJanela('TelmeRix Informática - Lista de Clientes','" + this.Page.Request.ApplicationPath + "/Global/ClientesSel.aspx?tipo=" + tipo + "'," + height + "," + width + ",false,OnClientClose,false,'" + txt.ClientID + "',null);";
+		return "OpenJanela('TelmeRix Informática - Lista de Clientes','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/ClientesSel.aspx?tipo=" + tipo + "'," + height + "," + width + ",false,OnClientClose,false,'" + txt.ClientID + "',null);";
 	}
 
     #endregion Clientes_LK - Lista de Clientes (Empresas)
@@ -1881,7 +1881,7 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Plano_LK(Control txt, string MetodoClose)
     {
-        return "OpenJanela('TelmeRix Informática - Lista de Planos','" + this.Page.Request.ApplicationPath + "/Global/PlanoSel.aspx',550,650,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
+        return "OpenJanela('TelmeRix Informática - Lista de Planos','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/PlanoSel.aspx',550,650,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
     }
     #endregion Plano_LK - Lista de Planos
 
@@ -1921,17 +1921,17 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string PlanoContas_LK(string Plano, string Tipo, string movimento, Control txt, string MetodoClose)
     {
-        return "OpenJanela('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath + "/Global/PlanoContasSel.aspx?Plano=" + Plano + "&Tipo=" + Tipo + "&movimento=" + movimento + "',500,670,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
+        return "OpenJanela('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/PlanoContasSel.aspx?Plano=" + Plano + "&Tipo=" + Tipo + "&movimento=" + movimento + "',500,670,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
     }
 
     protected virtual string PlanoContas_LK(string Plano, string Tipo, string movimento, string conta_aglu, Control txt, string MetodoClose)
     {
-        return "OpenJanela('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath + "/Global/PlanoContasSel.aspx?Plano=" + Plano + "&Tipo=" + Tipo + "&movimento=" + movimento + "&conta_aglu=" + conta_aglu + "',500,670,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
+        return "OpenJanela('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/PlanoContasSel.aspx?Plano=" + Plano + "&Tipo=" + Tipo + "&movimento=" + movimento + "&conta_aglu=" + conta_aglu + "',500,670,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
     }
 
     protected virtual string PlanoContas_LK(string Plano, string Tipo, string movimento, string conta_aglu, string grupo, Control txt, string MetodoClose)
     {
-        return "OpenJanela('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath + "/Global/PlanoContasSel.aspx?Plano=" + Plano + "&Tipo=" + Tipo + "&movimento=" + movimento + "&conta_aglu=" + conta_aglu + "&grupo=" + grupo + "',500,670,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
+        return "OpenJanela('TelmeRix Informática - Plano de Contas','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/PlanoContasSel.aspx?Plano=" + Plano + "&Tipo=" + Tipo + "&movimento=" + movimento + "&conta_aglu=" + conta_aglu + "&grupo=" + grupo + "',500,670,false," + MetodoClose + ",false,'" + txt.ClientID + "',null);";
     }
     #endregion PlanoContas_LK - Lista de Plano de Contas
 
@@ -1945,7 +1945,7 @@ public class GoPageBase : Page, IGoPage
     protected virtual string EmpresasGerencial_LK(Control txt, string MetodoClose)
     {
 
-        return "OpenJanela_new('TelmeRix Informática - Empresas','" + this.Page.Request.ApplicationPath + "/Global/EmpresaSel.aspx',480,1000,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
+        return "OpenJanela_new('TelmeRix Informática - Empresas','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/EmpresaSel.aspx',480,1000,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
     }
     #endregion EmpresasGerencial_LK - Lista de Empresas do gerencial
 
@@ -1964,14 +1964,14 @@ public class GoPageBase : Page, IGoPage
 
     protected virtual string Movimentos_Gerencial_LK(Control txt, string empresa, string MetodoClose)
     {
-        return "OpenJanela_new('TelmeRix Informática - Movimentos','" + this.Page.Request.ApplicationPath + "/Global/MovimentoSel.aspx?empresa=" + empresa + "',480,600,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
+        return "OpenJanela_new('TelmeRix Informática - Movimentos','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/MovimentoSel.aspx?empresa=" + empresa + "',480,600,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
     }
     #endregion Movimentos_Gerencial_LK - Lista de Movimentos (Gerencial)
 
     #region Lancamentos_Gerencial_LK - Lista de Lançamentos (Gerencial)
     protected virtual string Lancamentos_Gerencial_LK(Control txt, string empresa, string movimento, string data, string MetodoClose)
     {
-        return "OpenJanela_new('TelmeRix Informática - Laçamentos','" + this.Page.Request.ApplicationPath + "/Global/LancamentoSel.aspx?empresa=" + empresa + "&movto=" + movimento + "&data=" + data + "',580,750,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
+        return "OpenJanela_new('TelmeRix Informática - Laçamentos','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/LancamentoSel.aspx?empresa=" + empresa + "&movto=" + movimento + "&data=" + data + "',580,750,false," + MetodoClose + ",false,'" + txt.ClientID + "',null,0,1);";
     }
 
     protected virtual string Lancamentos_Gerencial_LK(Control txt, string empresa, string movimento, string data)
@@ -1990,19 +1990,19 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     protected virtual string Recibos_LK(string tipoPeriodo, bool IncluirLocadores, Control txt)
     {
-        return "OpenJanela('TelmeRix Informática - Lista de Recibos','" + this.Page.Request.ApplicationPath + "/Global/RecibosSel.aspx?Tipo=" + tipoPeriodo + "&IncluirLocadores=" + IncluirLocadores.ToString() + "',550,1050,false,OnClientClose," +
+        return "OpenJanela('TelmeRix Informática - Lista de Recibos','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/RecibosSel.aspx?Tipo=" + tipoPeriodo + "&IncluirLocadores=" + IncluirLocadores.ToString() + "',550,1050,false,OnClientClose," +
         "false,'" + txt.ClientID + "',null);";
     }
 
     protected virtual string Recibos_LK(string tipoPeriodo, int cobranca, Control txt)
 	{
-		return "OpenJanela('TelmeRix Informática - Lista de Recibos','" + this.Page.Request.ApplicationPath + "/Global/RecibosSel.aspx?Tipo=" + tipoPeriodo + "&Cobranca=" + cobranca.ToString() + "',550,1050,false,OnClientClose," +
+		return "OpenJanela('TelmeRix Informática - Lista de Recibos','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/RecibosSel.aspx?Tipo=" + tipoPeriodo + "&Cobranca=" + cobranca.ToString() + "',550,1050,false,OnClientClose," +
 		"false,'" + txt.ClientID + "',null);";
 	}
 
 	protected virtual string Recibos_LK(string tipoPeriodo, Control txt)
     {
-        return "OpenJanela('TelmeRix Informática - Lista de Recibos','" + this.Page.Request.ApplicationPath + "/Global/RecibosSel.aspx?Tipo=" + tipoPeriodo + "',550,1050,false,OnClientClose," +
+        return "OpenJanela('TelmeRix Informática - Lista de Recibos','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/RecibosSel.aspx?Tipo=" + tipoPeriodo + "',550,1050,false,OnClientClose," +
         "false,'" + txt.ClientID + "',null);";
     }
     #endregion Recibos_LK - Lista de Recibos
@@ -2013,12 +2013,12 @@ public class GoPageBase : Page, IGoPage
         string LinhaPrincipal = string.Empty;
         if (string.IsNullOrWhiteSpace(tipo))
         {
-            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Locadores','" + this.Page.Request.ApplicationPath + "/Global/LocadoresSel.aspx',600,850,false,OnClientClose," +
+            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Locadores','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/LocadoresSel.aspx',600,850,false,OnClientClose," +
             "false,'" + txt.ClientID + "',null);";
         }
         else
         {
-            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Locadores','" + this.Page.Request.ApplicationPath + "/Global/LocadoresSel.aspx?tipo=" + tipo + "',600,850,false,OnClientClose," +
+            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Locadores','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/LocadoresSel.aspx?tipo=" + tipo + "',600,850,false,OnClientClose," +
             "false,'" + txt.ClientID + "',null);";
         }
         return LinhaPrincipal;
@@ -2036,12 +2036,12 @@ public class GoPageBase : Page, IGoPage
         string LinhaPrincipal = string.Empty;
         if (!string.IsNullOrWhiteSpace(baixado))
         {
-            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Imóveis','" + this.Page.Request.ApplicationPath + "/Global/ImoveisSel.aspx?BAIXADO=" + baixado + "',720,1150,false,OnClientClose," +
+            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Imóveis','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/ImoveisSel.aspx?BAIXADO=" + baixado + "',720,1150,false,OnClientClose," +
             "false,'" + txt.ClientID + "',null);";
         }
         else
         {
-            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Imóveis','" + this.Page.Request.ApplicationPath + "/Global/ImoveisSel.aspx?',720,1150,false,OnClientClose," +
+            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Imóveis','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/ImoveisSel.aspx?',720,1150,false,OnClientClose," +
             "false,'" + txt.ClientID + "',null);";
         }
         return LinhaPrincipal;
@@ -2055,7 +2055,7 @@ public class GoPageBase : Page, IGoPage
     #region Contrato_LK - Lista de Contratos
     protected virtual string Contrato_LK(Control txt)
     {
-        return "OpenJanela('TelmeRix Informática - Lista de Contratos','" + this.Page.Request.ApplicationPath + "/Global/ContratosSel.aspx',700,1200,false,OnClientClose," +
+        return "OpenJanela('TelmeRix Informática - Lista de Contratos','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/ContratosSel.aspx',700,1200,false,OnClientClose," +
         "false,'" + txt.ClientID + "',null, null);";
     }
 
@@ -2064,12 +2064,12 @@ public class GoPageBase : Page, IGoPage
         string LinhaPrincipal = string.Empty;
         if (contrato_dimob == false)
         {
-            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Contratos','" + this.Page.Request.ApplicationPath + "/Global/ContratosSel.aspx',700,1200,false,OnClientClose," +
+            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Contratos','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/ContratosSel.aspx',700,1200,false,OnClientClose," +
             "false,'" + txt.ClientID + "',null, null);";
         }
         else
         {
-            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Contratos','" + this.Page.Request.ApplicationPath + "/Global/ContratosSel.aspx?contrat_dimob=1',700,1200,false,OnClientClose," +
+            LinhaPrincipal = "OpenJanela('TelmeRix Informática - Lista de Contratos','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/ContratosSel.aspx?contrat_dimob=1',700,1200,false,OnClientClose," +
             "false,'" + txt.ClientID + "',null, null);";
         }
         return LinhaPrincipal;
@@ -2085,13 +2085,13 @@ public class GoPageBase : Page, IGoPage
     /// <returns>Retorna um script.</returns>
     public string NotasFiscais_LK(string empresa,Control txt)
     {
-        return "OpenJanela('TelmeRix Informática - Lista de Notas Fiscais','" + this.Page.Request.ApplicationPath + "/Global/NotasFiscaisSel.aspx?empresa=" + empresa + "',520,700,false,OnClientClose," +
+        return "OpenJanela('TelmeRix Informática - Lista de Notas Fiscais','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/NotasFiscaisSel.aspx?empresa=" + empresa + "',520,700,false,OnClientClose," +
         "false,'" + txt.ClientID + "',null);";
     }
 
     public string NotasFiscais_LK(string empresa, string situacao, Control txt)
     {
-        return "OpenJanela('TelmeRix Informática - Lista de Notas Fiscais','" + this.Page.Request.ApplicationPath + "/Global/NotasFiscaisSel.aspx?empresa=" + empresa + "&situacao=" + situacao + "',520,700,false,OnClientClose," +
+        return "OpenJanela('TelmeRix Informática - Lista de Notas Fiscais','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/NotasFiscaisSel.aspx?empresa=" + empresa + "&situacao=" + situacao + "',520,700,false,OnClientClose," +
         "false,'" + txt.ClientID + "',null);";
     }
 
