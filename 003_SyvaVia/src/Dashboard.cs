@@ -337,9 +337,9 @@ public class Dashboard
                                     dashFrame.Attributes.Add("class", "dash-frame" + (((DashboardID == null && dashboard.Padrao) || (DashboardID != null && DashboardID == dashboard.Id)) ? " selected" : string.Empty));
 
                                     var img = new HtmlImage();
-                                    img.Src = oPage.Request.ApplicationPath + "/assets/img/thumb-loader.gif";
-                                    img.Attributes.Add("data-src", oPage.Page.Request.ApplicationPath + "/Dashboard.aspx?" + oPage.Server.UrlEncode(SolvaDex.CryptorEngine.Encrypt("controle=Controles/ucLogado.ascx&esconderHeader=true&esconderFooter=true&parametros=ToggleDash:true;Dashboard:" + dashboard.Id, true)));
-                                    img.Attributes.Add("data-nothumb", oPage.Page.Request.ApplicationPath + "/assets/img/no-thumb.png");
+                                    img.Src = oPage.Request.ApplicationPath.TrimEnd('/') + "/assets/img/thumb-loader.gif";
+                                    img.Attributes.Add("data-src", oPage.Page.Request.ApplicationPath.TrimEnd('/') + "/Dashboard.aspx?" + oPage.Server.UrlEncode(SolvaDex.CryptorEngine.Encrypt("controle=Controles/ucLogado.ascx&esconderHeader=true&esconderFooter=true&parametros=ToggleDash:true;Dashboard:" + dashboard.Id, true)));
+                                    img.Attributes.Add("data-nothumb", oPage.Page.Request.ApplicationPath.TrimEnd('/') + "/assets/img/no-thumb.png");
 
                                     dashFrame.Controls.Add(img);
 
@@ -358,7 +358,7 @@ public class Dashboard
                                     btOpen.Attributes.Add("type", "button");
                                     btOpen.Attributes.Add("class", "gobtn gobtn-6em gobtn-blue gobtn-noimage");
                                     btOpen.Attributes.Add("style", "border-radius: 2em 0 0 2em");
-                                    btOpen.Attributes.Add("onclick", "var w = screen.width; var h = screen.height; w = (w / 100) * 80; h = (h / 100) * 80; OpenJanelaExterna('Dashboard', '" + oPage.Request.ApplicationPath + "/Dashboard.aspx?" + oPage.Server.UrlEncode(SolvaDex.CryptorEngine.Encrypt("controle=Controles/ucLogado.ascx&parametros=ToggleDash:false;dashboard:" + dashboard.Id, true)) + "', h, w)");
+                                    btOpen.Attributes.Add("onclick", "var w = screen.width; var h = screen.height; w = (w / 100) * 80; h = (h / 100) * 80; OpenJanelaExterna('Dashboard', '" + oPage.Request.ApplicationPath.TrimEnd('/') + "/Dashboard.aspx?" + oPage.Server.UrlEncode(SolvaDex.CryptorEngine.Encrypt("controle=Controles/ucLogado.ascx&parametros=ToggleDash:false;dashboard:" + dashboard.Id, true)) + "', h, w)");
                                     btOpen.InnerHtml = "Abrir";
 
                                     overlay.Controls.Add(btSelect);
