@@ -1077,6 +1077,6 @@ public class GoPageRelatorioBase : GoPageBase
     {
         // The URL is built from ApplicationPath, so it works without the "~" resolution used on
         // the server side.
-        return "OpenJanela('Solicitações Pendentes.','" + this.Page.Request.ApplicationPath + "/Global/SolicitacaoPorFuncao.aspx?idName=" + _NomeClasse + "',480,550,false,OnClientCloseSolicita,false,null,null);";    
+        return "OpenJanela('Solicitações Pendentes.','" + this.Page.Request.ApplicationPath.TrimEnd('/') + "/Global/SolicitacaoPorFuncao.aspx?idName=" + _NomeClasse + "',480,550,false,OnClientCloseSolicita,false,null,null);";    
     }
 }
