@@ -346,7 +346,7 @@ public class Alertas
 
             string corpo_email = string.Empty;
             string descricao = string.Empty;
-            string applicationpath = HttpContext.Current.Request.ApplicationPath;
+            string applicationpath = HttpContext.Current.Request.ApplicationPath.TrimEnd('/');
             int codigo_sistema = BaseUtility.GetCodigoSistema();
 
             #region -- Funcionalidades que possuem imagensm --
