@@ -472,9 +472,8 @@ namespace BancosTelmerix
 
             _oRemessaCobranca.Append(vpsAgencia.PadLeft(20, '0')); // 26 - 20
 
-            // PadRight never truncates, so a name longer than 30 characters makes the line longer
-            // than 400 and shifts every later field.
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().ToUpper().PadRight(30, ' ')); //46 - 30
+            // The name is padded and cut to 30, so the line keeps its 400 positions.
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).Trim().ToUpper().PadRight(30, ' ').Substring(0, 30)); //46 - 30
             _oRemessaCobranca.Append("237"); //76 - 3
             _oRemessaCobranca.Append("BRADESCO".PadRight(15, ' ')); //79 - 15
             _oRemessaCobranca.Append(_data_gravacao.ToString("ddMMyy")); //94 - 6
@@ -646,7 +645,7 @@ namespace BancosTelmerix
             _oRemessaCobranca.Append(oRecs["tipo_inscricao_sacado"].ToString().Trim().PadLeft(2, '0')); //219 - 2
             _oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().PadLeft(14, '0')); //221 - 14
             _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_sacado"].ToString()).ToUpper().PadRight(40, ' ')); //235 - 40
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ')); //275 - 40
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_sacado"].ToString()).ToUpper().PadRight(40, ' ').Substring(0, 40)); //275 - 40
             _oRemessaCobranca.Append(" ".PadLeft(12,' ')); //315 - 12
             _oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0')); //327 - 8
             _oRemessaCobranca.Append(" ".PadLeft(30, ' ')); //335 - 30
@@ -710,10 +709,10 @@ namespace BancosTelmerix
 
             _SequencialCobranca = (_SequencialCobranca + 1);
             _oRemessaCobranca.Append("2");
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[0].ToUpper().PadRight(80, ' ')));
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[1].ToUpper().PadRight(80, ' ')));
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[2].ToUpper().PadRight(80, ' ')));
-            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[3].ToUpper().PadRight(80, ' ')));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[0].ToUpper()).PadRight(80, ' ').Substring(0, 80));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[1].ToUpper()).PadRight(80, ' ').Substring(0, 80));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[2].ToUpper()).PadRight(80, ' ').Substring(0, 80));
+            _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(sMsgs[3].ToUpper()).PadRight(80, ' ').Substring(0, 80));
             // The offer block fills the same 45 columns as the blank alternative: 6 + 13 + 6 + 13
             // + 7 = 45.
             if (vpsModal == "09" && dSeguro != 0 && dDesc != 0 && sDtaLimOferta != string.Empty)
@@ -782,7 +781,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(" ");
 
                 //Nome Empre
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' ').Substring(0, 30));
                 //Nome Banco
                 _oRemessaCobranca.Append("BRADESCO".PadRight(30, ' '));
 

@@ -47,8 +47,8 @@ namespace BancosTelmerix
 		/// </summary>
 		private int _SeqCampo = 0;
 		/// <summary>
-		/// Counts company groups for the registration trailer. It is never reset inside
-		/// Montar_Arquivo_CadNIS, so a second call on the same instance keeps adding to it.
+		/// Counts company groups for the registration trailer. It is reset at the start of
+		/// Montar_Arquivo_CadNIS, so each build counts only its own companies.
 		/// </summary>
 		private int _ContaEmpresas = 0;
 
@@ -161,6 +161,7 @@ namespace BancosTelmerix
 				this._Arquivo = new StringBuilder(string.Empty);
 				this._SeqCampo = 0;
 				this._SeqGeral = 0;
+				this._ContaEmpresas = 0;
 
 				// Header fields are written before any counter changes, so the header lines get
 				// global sequence numbers 1 to 6.
@@ -1400,7 +1401,7 @@ namespace BancosTelmerix
 						{
 							dtHeaderLote.Rows.Add(new object[] { v1, v2, v3, v4, v5 });
 						}
-						else if (v_loteunico != v4 && v_segloteunico != v5)
+						else if (v_loteunico != v4 || v_segloteunico != v5)
 						{
 							dtHeaderLote.Rows.Add(new object[] { v1, v2, v3, v4, v5 });
 						}
@@ -1877,12 +1878,14 @@ namespace BancosTelmerix
 
 			try
 			{
-				// One file is written per matching account row, but _Arquivo is replaced at the
-				// top of each iteration, so with several matches only the last file is returned.
-				// tot_linha and tot_valor are not reset between rows and keep adding up.
+				// One file is written per matching account row and appended to _Arquivo, so with
+				// several matches all files are returned. tot_linha and tot_valor are reset for
+				// each row, so each trailer counts its own file.
+				this._Arquivo = new StringBuilder(string.Empty);
 				foreach (DataRow drow in oDs.Tables[0].Select("cod_banco = 104  and conv_deb_aut = '" + convenio + "'"))
 				{
-					this._Arquivo = new StringBuilder(string.Empty);
+					tot_linha = 0;
+					tot_valor = 0;
 					// Keeps 5 digits: the value is padded to 14 and positions 9-13 are taken, e.g.
 					// "12345678" becomes "00000012345678" and then "12345".
 					convenio = drow["conv_deb_aut"].ToString().PadLeft(14, '0').Substring(9, 5);
@@ -2797,9 +2800,8 @@ namespace BancosTelmerix
 			{
 				_strLinha = strArq.ReadLine();
 				_strLinha = strArq.ReadLine();
-				// The date text at 297 uses 4 characters here while the 400 reader uses 2 with a
-				// "20" prefix.
-				dtCredito = Convert.ToDateTime(_strLinha.Substring(293, 2) + "/" + _strLinha.Substring(295, 2) + "/" + _strLinha.Substring(297, 4));
+				// The year at 297 has 2 characters and gets a "20" prefix, as in the 400 reader.
+				dtCredito = Convert.ToDateTime(_strLinha.Substring(293, 2) + "/" + _strLinha.Substring(295, 2) + "/20" + _strLinha.Substring(297, 2));
 			}
 
 			return dtCredito;
@@ -3862,6 +3864,7 @@ namespace BancosTelmerix
 					{
 						_oLps.Add(_lps);
 						_lps = string.Empty;
+						_cont = 0;
 					}
 				}
 
@@ -4141,9 +4144,8 @@ namespace BancosTelmerix
 		}
 
 		/// <summary>
-		/// Splits the occurrence text into 2-character codes joined with "|". Unknown codes repeat
-		/// the previous description because v_erro is not reset, and an odd length throws on the
-		/// last Substring.
+		/// Splits the occurrence text into 2-character codes joined with "|". An unknown code is
+		/// reported as the bare code, and an odd length throws on the last Substring.
 		/// </summary>
 		public string Descricao_Ocorrencias_Arq_Retorno(string ocorrencias)
 		{
@@ -4231,6 +4233,7 @@ namespace BancosTelmerix
 					case "YE": v_erro = "Complemento de ocorrência inválido"; break;
 					case "YF": v_erro = "Alegação já informada"; break;
 					case "ZA": v_erro = "Agência/conta do favorecido substituída"; break;
+					default: v_erro = oc; break;
 				}
 
 
@@ -4264,6 +4267,7 @@ namespace BancosTelmerix
 			{
 				this._odsRemessaCobranca = Movimento;
 				this._oRemessaCobranca = new StringBuilder();
+				this._SequencialCobranca = 0;
 				this._idRemessa = id_Remessa;
 				// Throws IndexOutOfRangeException when no Headers row has this id.
 				this._drCobranca = this._odsRemessaCobranca.Tables["Headers"].Select("id = " + this._idRemessa.ToString())[0];
@@ -4306,7 +4310,7 @@ namespace BancosTelmerix
 				this._oRemessaCobranca.Append(this._drCobranca["agencia_cedente"].ToString().Trim());
 				this._oRemessaCobranca.Append("0".PadRight(7, '0'));
 				this._oRemessaCobranca.Append("0");
-				this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(this._drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' ').ToUpper());
+				this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(this._drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' ').Substring(0, 30).ToUpper());
 				this._oRemessaCobranca.Append("CAIXA ECONOMICA FEDERAL".PadRight(30, ' '));
 				this._oRemessaCobranca.Append(" ".PadRight(10, ' '));
 				this._oRemessaCobranca.Append("1");
@@ -4343,7 +4347,7 @@ namespace BancosTelmerix
 				this._oRemessaCobranca.Append(this._drCobranca["cod_agencia"].ToString().Trim().PadRight(6, ' '));						//	codigo_agencia
 				this._oRemessaCobranca.Append(this._drCobranca["agencia_cedente"].ToString().Trim().PadLeft(7, '0'));							//	agencia_cedente
 				this._oRemessaCobranca.Append("0".PadRight(7, '0'));
-				this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(this._drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' ').ToUpper());    //	nome_empresa
+				this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(this._drCobranca["nome_empresa"].ToString()).Trim().PadRight(30, ' ').Substring(0, 30).ToUpper());    //	nome_empresa
 				this._oRemessaCobranca.Append("CAIXA ECONOMICA FEDERAL".PadRight(30, ' '));							//	NOME_BANCO
 				this._oRemessaCobranca.Append(" ".PadRight(10, ' '));
 				this._oRemessaCobranca.Append("1");													//	1  Arquivo
@@ -4757,7 +4761,7 @@ namespace BancosTelmerix
 				this._oRemessaCobranca.Append(vMultaVr);															// 065-079 Valor ou Percentual da multa
 				this._oRemessaCobranca.Append(" ".PadRight(10, ' '));												// 080-089 Informação ao contribuinte 
 				this._oRemessaCobranca.Append(vMensagem1.PadRight(40, ' ').ToUpper());								// 090-129 Mensagem da unidade 
-				this._oRemessaCobranca.Append(vMensagem2.PadRight(40, ' ').ToUpper());								// 130-169 Histórico
+				this._oRemessaCobranca.Append(vMensagem2.PadRight(40, ' ').Substring(0, 40).ToUpper());								// 130-169 Histórico
 				this._oRemessaCobranca.Append(" ".PadRight(50, ' '));												// 170-219 Uso da Empresa
 				this._oRemessaCobranca.AppendLine(" ".PadRight(11, ' '));											// 220-230 uso da CEF                
 			}
@@ -4795,10 +4799,10 @@ namespace BancosTelmerix
 			this._oRemessaCobranca.Append(" ");													// 15  USO
 			this._oRemessaCobranca.Append("01");												// 16 - 17 				01 - registro de titulos
 			this._oRemessaCobranca.Append("3");													// 18 Tipo de Impressão
-			this._oRemessaCobranca.Append(msg[0].PadRight(40, ' ').ToUpper());					// Msg_1 - 40 Posições
-			this._oRemessaCobranca.Append(msg[1].PadRight(40, ' ').ToUpper());					// Msg_2 - 40 Posições
-			this._oRemessaCobranca.Append(msg[2].PadRight(40, ' ').ToUpper());					// Msg_3 - 40 Posições
-			this._oRemessaCobranca.Append(msg[3].PadRight(40, ' ').ToUpper());					// Msg_4 - 40 Posições
+			this._oRemessaCobranca.Append(msg[0].PadRight(40, ' ').Substring(0, 40).ToUpper());					// Msg_1 - 40 Posições
+			this._oRemessaCobranca.Append(msg[1].PadRight(40, ' ').Substring(0, 40).ToUpper());					// Msg_2 - 40 Posições
+			this._oRemessaCobranca.Append(msg[2].PadRight(40, ' ').Substring(0, 40).ToUpper());					// Msg_3 - 40 Posições
+			this._oRemessaCobranca.Append(msg[3].PadRight(40, ' ').Substring(0, 40).ToUpper());					// Msg_4 - 40 Posições
 			this._oRemessaCobranca.Append(" ".PadLeft(40, ' '));								// Uso empresa
 			this._oRemessaCobranca.AppendLine(" ".PadRight(22, ' '));							// Uso da Caixa para brancos
 		}
@@ -4902,12 +4906,13 @@ namespace BancosTelmerix
 					if (strLinha.Substring(208, 4) == "0000")
 					{
 						ArrayEretornar.Add(strLinha.Substring(212, 8));
-						// Once set false, the flag never goes back to true, so after the first
-						// rejected P every later Q goes to the rejected list.
+						// The flag stays false until the next accepted P, so the Q of a
+						// rejected P goes to the rejected list.
 						bStatusLayout = false;
 					}
 					else
 					{
+						bStatusLayout = true;
 						strNumConvenio = strLinha.Substring(40, 17);
 						strNrDocumento = strNumConvenio;
 						strRecibo = strLinha.Substring(208, 4);

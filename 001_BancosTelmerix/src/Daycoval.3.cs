@@ -13,25 +13,26 @@ namespace BancosTelmerix
                 // DataTable.Select takes an expression string, so single quotes in the agreement
                 // code are doubled to keep the literal intact. Only bank 707 rows with this
                 // agreement code are taken.
+                StringBuilder sbRemessa = new StringBuilder(String.Empty);
+
                 foreach (DataRow Row in oDs.Tables[0].Select("cod_banco = 707  and conv_deb_aut = '" + (convenio ?? string.Empty).Replace("'", "''") + "'"))
                 {
-                    // The builder is replaced for each matching row, so the text returned is the
-                    // one built for the last matching row. With no match, the field is returned as
-                    // it stood.
-                    _Arquivo = new StringBuilder(String.Empty);
+                    // Each matching row's file is appended in turn, so the text returned holds
+                    // the files of all matching rows. With no match, it is empty.
 
                     // A layout_cnab of "1" selects the 240-column layout. Any other value builds
                     // the 150-column layout.
                     if (Row["layout_cnab"].ToString() == "1")
                     {
-                        _Arquivo.AppendFormat("{0}", Montar_Arquivo_Debito_CC240(oDs, dataremessa, convenio, tipo_debito, Row));
+                        sbRemessa.AppendFormat("{0}", Montar_Arquivo_Debito_CC240(oDs, dataremessa, convenio, tipo_debito, Row));
 
                         continue;
                     }
                     
-                    _Arquivo.AppendFormat("{0}", Montar_Arquivo_DebitoCC150(oDs, dataremessa, convenio, tipo_debito, Row));
+                    sbRemessa.AppendFormat("{0}", Montar_Arquivo_DebitoCC150(oDs, dataremessa, convenio, tipo_debito, Row));
                 }
 
+                _Arquivo = sbRemessa;
                 return _Arquivo;
             }
             catch (Exception er)
@@ -152,8 +153,8 @@ namespace BancosTelmerix
             }
         }
         /// <summary>
-        /// Builds the 240-column debit file. For each layout-1 row of Tables[0], it writes a file
-        /// header, then a batch header, details and batch trailer for each layout-1 row of
+        /// Builds the 240-column debit file. For the given account row, when it is a layout-1 row of
+        /// Tables[0], it writes a file header, then a batch header, details and batch trailer for each layout-1 row of
         /// Tables[1], then a file trailer.
         /// </summary>
         public StringBuilder Montar_Arquivo_Debito_CC240(DataSet oDs, DateTime dataremessa, string convenio, int tipo_debito, DataRow conta)
@@ -168,7 +169,7 @@ namespace BancosTelmerix
                 _oDs.Merge(oDs);
 
                 // The batch number restarts at 1 in each file. _TotalRegistros and
-                // _ContadorLinhasLotes are not reset here.
+                // _ContadorLinhasLotes are also reset for each file.
                 _ContadorLotes = 0;
 
                 int layout = 1;
@@ -176,6 +177,13 @@ namespace BancosTelmerix
                 
                 foreach (DataRow Row in oDs.Tables[0].Select("layout_cnab = '" + layout + "'"))
                 {
+                    if (!ReferenceEquals(Row, conta))
+                        continue;
+
+                    _ContadorLotes = 0;
+                    _TotalRegistros = 0;
+                    _ContadorLinhasLotes = 0;
+
                     Header_Arquivo_Debito_CC(Row);
 
 
@@ -496,10 +504,9 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["codigo_lote"].ToString().PadRight(4, '0').Substring(0, 4));
                 _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["tipo_registro"].ToString().PadRight(1, '0').Substring(0, 1));
                 _Arquivo.AppendFormat("{0}", zeros.ToString().PadRight(9, ' ').Substring(0, 9));
-                // PadRight adds zeros to the right of a short count, so the stored value must
-                // already be 6 digits.
-                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_registros"].ToString().PadRight(6, '0').Substring(0, 6));
-                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_total_registros"].ToString().PadRight(6, '0').Substring(0, 6));
+                // The record counts are zero-padded on the left.
+                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
+                _Arquivo.AppendFormat("{0}", RowTriler_Arquivo["qtde_total_registros"].ToString().PadLeft(6, '0').Substring(0, 6));
                 _Arquivo.AppendFormat("{0}", zeros.ToString().PadRight(211, ' ').Substring(0, 211));
                 _Arquivo.AppendLine();
             }

@@ -116,7 +116,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(_drCobranca["inscricao_cedente"].ToString().Trim().PadLeft(15, '0'));
                 _oRemessaCobranca.Append(_drCobranca["agencia_cedente"].ToString().Trim());
                 _oRemessaCobranca.Append(" ".PadRight(25, ' '));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' ').Substring(0, 30));
                 _oRemessaCobranca.Append("Banco Santander".PadRight(30, ' '));
                 _oRemessaCobranca.Append(" ".PadRight(10, ' '));
                 _oRemessaCobranca.Append("1");
@@ -158,7 +158,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(_drCobranca["agencia_cedente"].ToString().Trim());
                 _oRemessaCobranca.Append(" ".PadRight(5, ' '));
                 // The company name is not upper-cased here, while the file header upper-cases it.
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).PadRight(30, ' ').Substring(0, 30));
                 _oRemessaCobranca.Append(" ".PadRight(40, ' '));
                 _oRemessaCobranca.Append(" ".PadRight(40, ' '));
                 _oRemessaCobranca.Append(_drCobranca["numero_arquivo"].ToString().PadLeft(8, '0'));
@@ -388,12 +388,12 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(oRecs["tipo_inscricao_sacado"].ToString());
                 _oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().Trim().PadLeft(15, '0'));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_Sacado"].ToString()).Trim().ToUpper().PadRight(40, ' '));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().ToUpper().PadRight(40, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().ToUpper().PadRight(40, ' ').Substring(0, 40));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["bairro_Sacado"].ToString()).Trim().ToUpper().PadRight(15, ' '));
                 // The postal code is left-padded to 8 digits as stored; any separator in it counts
                 // as a character.
                 _oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0'));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().ToUpper().PadRight(15, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().ToUpper().PadRight(15, ' ').Substring(0, 15));
                 // The state is upper-cased but not padded, so it must already be two letters.
                 _oRemessaCobranca.Append(oRecs["estado_sacado"].ToString().ToUpper());
                 _oRemessaCobranca.Append("0");
@@ -734,7 +734,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(_drCobranca["conta_corrente"].ToString().Trim());
 
                 _oRemessaCobranca.Append(" ");
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).ToUpper().PadRight(30, ' ').Substring(0, 30));
                 _oRemessaCobranca.Append("Banco Santander".PadRight(30, ' '));
                 _oRemessaCobranca.Append(" ".PadRight(10, ' '));
                 _oRemessaCobranca.Append("1");
@@ -782,7 +782,7 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(" ");
 
 
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).PadRight(30, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(_drCobranca["nome_empresa"].ToString()).PadRight(30, ' ').Substring(0, 30));
                 _oRemessaCobranca.Append(" ".PadRight(40, ' '));
                 _oRemessaCobranca.Append(" ".PadRight(40, ' '));
                 _oRemessaCobranca.Append(_drCobranca["numero_arquivo"].ToString().PadLeft(8, '0'));
@@ -966,10 +966,10 @@ namespace BancosTelmerix
                 _oRemessaCobranca.Append(oRecs["tipo_inscricao_sacado"].ToString());
                 _oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().Trim().PadLeft(15, '0'));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_Sacado"].ToString()).Trim().PadRight(40, ' '));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' ').Substring(0, 40));
                 _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["bairro_Sacado"].ToString()).Trim().PadRight(15, ' '));
                 _oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0'));
-                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' '));
+                _oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' ').Substring(0, 15));
                 _oRemessaCobranca.Append(oRecs["estado_sacado"].ToString());
                 _oRemessaCobranca.Append("0");
                 _oRemessaCobranca.Append("0".PadRight(15, '0'));

@@ -961,6 +961,7 @@ namespace BancosTelmerix
                     {
                         lista.Add(_Recs);
                         _Recs = string.Empty;
+                        _Qtde = 0;
                     }
                 }
 
@@ -1046,6 +1047,7 @@ namespace BancosTelmerix
                 string _ocorrencia = string.Empty;
                 string _descricao = string.Empty;
                 bool _criar_registro = false;
+                bool _autentica = false;
 
                 dtret = new DataTable();
                 dtret.Columns.Add("IdArquivos_Retorno", typeof(int));
@@ -1072,6 +1074,9 @@ namespace BancosTelmerix
                     else if (_Linha.Substring(7, 1) == "3")
                     {
                         char _c = Convert.ToChar(_Linha.Substring(13, 1));
+                        // A new payment segment clears the flag; it is set again only if this segment is stored.
+                        if (_c == 'A' || _c == 'N' || _c == 'O' || (_c == 'J' && _Linha.Substring(17, 2) != "52"))
+                            _autentica = false;
                         // The batch's service type code is kept in tipo_registro from the last
                         // type-1 batch header. "01,41,43,03".Contains does a substring test, so
                         // any two-character code found inside that text also matches, for example
@@ -1190,10 +1195,10 @@ namespace BancosTelmerix
                         else if (_c == 'Z')
                         {
                             // A Z segment overwrites the authentication of the last row added, so
-                            // it must follow the A, J, N or O segment it belongs to. If a Z line
-                            // comes before any row was created, Rows.Count - 1 is -1 and the
-                            // indexer throws.
-                            dtret.Rows[dtret.Rows.Count - 1]["Autenticacao"] = _Linha.Substring(14, 64).Trim();
+                            // it must follow the A, J, N or O segment it belongs to. A Z before any
+                            // row, or after a payment that added none, is ignored.
+                            if (_autentica)
+                                dtret.Rows[dtret.Rows.Count - 1]["Autenticacao"] = _Linha.Substring(14, 64).Trim();
                             _criar_registro = false;
                         }
                         else
@@ -1203,6 +1208,7 @@ namespace BancosTelmerix
 
                         if (_criar_registro)
                         {
+                            _autentica = true;
                             // The column order is Id, Lancto, Remessa, Vencto, Valor,
                             // Autenticacao, Ocorrencia, Descricao, Nro_Documento. _empresa goes to
                             // Lancto and _nro_doc to Remessa. Autenticacao is written as "" and
@@ -1246,8 +1252,8 @@ namespace BancosTelmerix
 
             // Occurrence codes arrive as up to five concatenated two-character codes in a
             // 10-character field, and each pair is consumed in turn. An odd trailing character
-            // makes Substring(0, 2) throw. A code missing from the switch repeats the previous
-            // description, or gives empty text on the first pair.
+            // makes Substring(0, 2) throw. A code missing from the switch is reported as the
+            // bare code.
             while (ocorrencias.Trim() != "")
             {
                 switch (ocorrencias.Substring(0, 2))
@@ -1271,6 +1277,10 @@ namespace BancosTelmerix
                     case "BF":
                         {
                             descricao = "BF - Transação rejeitada"; break;
+                        }
+                    default:
+                        {
+                            descricao = ocorrencias.Substring(0, 2); break;
                         }
                 }
 
@@ -1566,10 +1576,10 @@ namespace BancosTelmerix
             this._oRemessaCobranca.Append(oRecs["tipo_inscricao_sacado"].ToString()); // 18 a 18
             this._oRemessaCobranca.Append(oRecs["inscricao_sacado"].ToString().PadLeft(15, '0')); // 19 a 33
             this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["nome_Sacado"].ToString()).Trim().PadRight(40, ' ')); // 34 a 73
-            this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' ')); // 74 a 113
+            this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["endereco_Sacado"].ToString()).Trim().PadRight(40, ' ').Substring(0, 40)); // 74 a 113
             this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["bairro_Sacado"].ToString()).Trim().PadRight(15, ' ')); // 114 a 128
             this._oRemessaCobranca.Append(oRecs["cep_sacado"].ToString().PadLeft(8, '0')); // 129 a 136
-            this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' ')); // 137 a 151
+            this._oRemessaCobranca.Append(Utility.RetiraCaracteresEspeciais(oRecs["cidade_Sacado"].ToString()).Trim().PadRight(15, ' ').Substring(0, 15)); // 137 a 151
             this._oRemessaCobranca.Append(oRecs["estado_sacado"].ToString()); // 152 a 153
             this._oRemessaCobranca.Append("0"); // 154 a 154
             this._oRemessaCobranca.Append("0".PadRight(15, '0')); // 155 a 169
@@ -1715,8 +1725,8 @@ namespace BancosTelmerix
                 if (linha.Substring(7, 1) == "3" && linha.Substring(13, 1) == "P")
                 {
                     // "0000" at 209 to 212 marks a line whose nosso número goes to the second
-                    // list, and incluir stays false for the rest of the file. Every later Q
-                    // segment then adds the last nosso número to that list too.
+                    // list, and incluir stays false until the next P with another code, so only
+                    // that line's Q adds the last nosso número to that list too.
                     if (linha.Substring(208, 4) == "0000")
                     {
                         RetNossoNumeroDesc.Add(linha.Substring(212, 8)); //nossonumero
@@ -1724,6 +1734,7 @@ namespace BancosTelmerix
                     }
                     else
                     {
+                        incluir = true;
                         parcela = linha.Substring(208, 4);
                         nossonumero = linha.Substring(212, 8);
                         dtprotesto = linha.Substring(37, 10);

@@ -53,14 +53,14 @@ public class Dashboard
             SELECT d.ID, d.NOME, d.CONTROLE, ISNULL(d.PARAMETROS,'') AS PARAMETROS, ISNULL(d.SISTEMA,0) AS SISTEMA, ISNULL(d.PUBLICO,0) AS PUBLICO
                  , ISNULL(d.DIMENSOES,'') AS DIMENSOES, ISNULL(d.CONFIGURACOES,'') AS CONFIGURACOES, ISNULL(d.MULTIPLOS,1) AS MULTIPLOS, ISNULL(d.EXPANDIR,0) AS EXPANDIR, ISNULL(d.PADRAO,0) AS PADRAO, ISNULL(p.ID, 0) AS CHECADO 
             FROM GLB_DASHBOARD_CARD as d
-            LEFT JOIN ( SELECT CARD_ID, ID FROM GLB_CARDINPERFIL WHERE PERFIL_ID = @p_perfilId AND ISNULL(SISTEMA,'') like '%' + @p_sistema + '%' ) as p on d.ID = p.CARD_ID
-            WHERE ( ISNULL(d.SISTEMA,'') = '' OR ISNULL(d.SISTEMA,'') like '%' + @p_sistema + '%' )");
+            LEFT JOIN ( SELECT CARD_ID, ID FROM GLB_CARDINPERFIL WHERE PERFIL_ID = @p_perfilId AND @p_sistema IN ( SELECT item FROM dbo.GLBSF_SPLIT(ISNULL(SISTEMA,''), ',') ) ) as p on d.ID = p.CARD_ID
+            WHERE ( ISNULL(d.SISTEMA,'') = '' OR @p_sistema IN ( SELECT item FROM dbo.GLBSF_SPLIT(d.SISTEMA, ',') ) )");
         cmmDataGrid.CommandType = CommandType.Text;
 
         DbParameter[] pars = new DbParameter[2];
         pars[0] = CSD_AdOrd.Cria_Parametro("@p_perfilId", perfilId);
-        // Uses the current system when none is given. The value is matched as a substring, so
-        // system 1 would also match a SISTEMA list that contains 12.
+        // Uses the current system when none is given. The value is matched against each entry
+        // of the comma-separated SISTEMA list.
         pars[1] = CSD_AdOrd.Cria_Parametro("@p_sistema", (sistema ?? BaseUtility.GetCodigoSistema()).ToString());
         cmmDataGrid.Parameters.AddRange(pars);
         try
@@ -337,9 +337,9 @@ public class Dashboard
                                     dashFrame.Attributes.Add("class", "dash-frame" + (((DashboardID == null && dashboard.Padrao) || (DashboardID != null && DashboardID == dashboard.Id)) ? " selected" : string.Empty));
 
                                     var img = new HtmlImage();
-                                    img.Src = oPage.Request.ApplicationPath + "/assets/img/thumb-loader.gif";
-                                    img.Attributes.Add("data-src", oPage.Page.Request.ApplicationPath + "/Dashboard.aspx?" + oPage.Server.UrlEncode(SolvaDex.CryptorEngine.Encrypt("controle=Controles/ucLogado.ascx&esconderHeader=true&esconderFooter=true&parametros=ToggleDash:true;Dashboard:" + dashboard.Id, true)));
-                                    img.Attributes.Add("data-nothumb", oPage.Page.Request.ApplicationPath + "/assets/img/no-thumb.png");
+                                    img.Src = oPage.Request.ApplicationPath.TrimEnd('/') + "/assets/img/thumb-loader.gif";
+                                    img.Attributes.Add("data-src", oPage.Page.Request.ApplicationPath.TrimEnd('/') + "/Dashboard.aspx?" + oPage.Server.UrlEncode(SolvaDex.CryptorEngine.Encrypt("controle=Controles/ucLogado.ascx&esconderHeader=true&esconderFooter=true&parametros=ToggleDash:true;Dashboard:" + dashboard.Id, true)));
+                                    img.Attributes.Add("data-nothumb", oPage.Page.Request.ApplicationPath.TrimEnd('/') + "/assets/img/no-thumb.png");
 
                                     dashFrame.Controls.Add(img);
 
@@ -358,7 +358,7 @@ public class Dashboard
                                     btOpen.Attributes.Add("type", "button");
                                     btOpen.Attributes.Add("class", "gobtn gobtn-6em gobtn-blue gobtn-noimage");
                                     btOpen.Attributes.Add("style", "border-radius: 2em 0 0 2em");
-                                    btOpen.Attributes.Add("onclick", "var w = screen.width; var h = screen.height; w = (w / 100) * 80; h = (h / 100) * 80; OpenJanelaExterna('Dashboard', '" + oPage.Request.ApplicationPath + "/Dashboard.aspx?" + oPage.Server.UrlEncode(SolvaDex.CryptorEngine.Encrypt("controle=Controles/ucLogado.ascx&parametros=ToggleDash:false;dashboard:" + dashboard.Id, true)) + "', h, w)");
+                                    btOpen.Attributes.Add("onclick", "var w = screen.width; var h = screen.height; w = (w / 100) * 80; h = (h / 100) * 80; OpenJanelaExterna('Dashboard', '" + oPage.Request.ApplicationPath.TrimEnd('/') + "/Dashboard.aspx?" + oPage.Server.UrlEncode(SolvaDex.CryptorEngine.Encrypt("controle=Controles/ucLogado.ascx&parametros=ToggleDash:false;dashboard:" + dashboard.Id, true)) + "', h, w)");
                                     btOpen.InnerHtml = "Abrir";
 
                                     overlay.Controls.Add(btSelect);
@@ -426,8 +426,8 @@ public class Dashboard
                                                 card.Nome = r["NOME"].ToString();
                                                 card.Controle = r["CONTROLE"].ToString();
                                                 card.Parametros = dashboard.MontaDicionario(r["PARAMETROS"].ToString());
-                                                card.Altura = card.Altura ?? int.Parse(dimensoes.Where(w => w.Key == "defaultHeight").First().Value);
-                                                card.Largura = card.Largura ?? int.Parse(dimensoes.Where(w => w.Key == "defaultWidth").First().Value);
+                                                card.Altura = card.Altura ?? (dimensoes.ContainsKey("defaultHeight") ? int.Parse(dimensoes["defaultHeight"]) : (int?)null);
+                                                card.Largura = card.Largura ?? (dimensoes.ContainsKey("defaultWidth") ? int.Parse(dimensoes["defaultWidth"]) : (int?)null);
                                                 card.TemExpandir = r["EXPANDIR"] != null && !string.IsNullOrWhiteSpace(r["EXPANDIR"].ToString()) ? bool.Parse(r["EXPANDIR"].ToString()) : false;
 
                                                 if (divToggle != null && divToggle.Visible)

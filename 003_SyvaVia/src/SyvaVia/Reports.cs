@@ -231,9 +231,9 @@ namespace SyvaVia
                 {
                     // A null Valor skips the image and leaves the template's own value. A non-null
                     // Valor that is not a byte array throws InvalidCastException here.
-                    if ((Byte[])Var.Valor != null)
+                    if ((Byte[])Var.Valor != null && sti.Dictionary.Variables.Contains(Var.Nome))
                     {
-                        using (System.IO.MemoryStream ms = new System.IO.MemoryStream((Byte[])Var.Valor))
+                        System.IO.MemoryStream ms = new System.IO.MemoryStream((Byte[])Var.Valor);
                         {
                             // The type is set before the value so that the variable holds an Image
                             // object rather than the type the template declared.
@@ -403,9 +403,9 @@ namespace SyvaVia
             try
             {
                 oDal.ExecuteNonQuery(ref oComando);
-                // Unlike Reports_Variaveis_Operacao, the output is converted directly with no
-                // check for an empty value.
-                return Convert.ToInt32(p[9].Value);
+                // The procedure fills the id on inserts; for other operations a database null
+                // returns 0, as in Reports_Variaveis_Operacao.
+                return !Convert.IsDBNull(p[9].Value) ? Convert.ToInt32(p[9].Value) : 0;
             }
             catch (System.Exception E)
             {
