@@ -95,27 +95,20 @@ public class DoubleZeroUmConverter : JsonConverter
     {
         if (reader.TokenType == JsonToken.StartArray)
         {
-            DoubleZeroUm?[] itens = serializer.Deserialize<double?[]>(reader).Select(LerDoubleZeroUm).ToArray();
+            DoubleZeroUm?[] itens = serializer.Deserialize<double?[]>(reader).Select(d => LerDoubleZeroUm(d)).ToArray();
             if (objectType == typeof(DoubleZeroUm[]))
             {
                 return itens.Select(d => d.GetValueOrDefault()).ToArray();
             }
             return itens;
         }
-        object value = reader.Value;
-        DoubleZeroUm? resultado = null;
-        try
-        {
-            // Any failure, including out of range, is swallowed and yields null.
-            resultado = new DoubleZeroUm(System.Convert.ToDouble(value ?? string.Empty, System.Globalization.CultureInfo.InvariantCulture));
-        }
-        catch { }
-        return resultado;
+        return LerDoubleZeroUm(reader.Value);
     }
 
-    private static DoubleZeroUm? LerDoubleZeroUm(double? value)
+    private static DoubleZeroUm? LerDoubleZeroUm(object value)
     {
-        try { return new DoubleZeroUm(value.Value); }
+        // Any failure, including out of range, is swallowed and yields null.
+        try { return new DoubleZeroUm(System.Convert.ToDouble(value ?? string.Empty, System.Globalization.CultureInfo.InvariantCulture)); }
         catch { return null; }
     }
 

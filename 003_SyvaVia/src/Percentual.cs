@@ -93,19 +93,12 @@ public class PercentualConverter : JsonConverter
             }
             return itens;
         }
-        string value = (string)reader.Value;
-        Percentual? resultado = null;
-        try
-        {
-            // Parse errors, overflow beyond sbyte and out of range all yield null.
-            resultado = new Percentual(sbyte.Parse(value.TrimEnd('%')));
-        }
-        catch { }
-        return resultado;
+        return LerPercentual((string)reader.Value);
     }
 
     private static Percentual? LerPercentual(string value)
     {
+        // Parse errors, overflow beyond sbyte and out of range all yield null.
         try { return new Percentual(sbyte.Parse(value.TrimEnd('%'))); }
         catch { return null; }
     }
