@@ -17,8 +17,7 @@ namespace BancosTelmerix.Tests
         private const string Senha = "senha-pfx";
 
         private readonly string _pasta = Path.Combine(Path.GetTempPath(), "bancos_" + Guid.NewGuid().ToString("N"));
-        private readonly string _chaves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "keypairs");
-        private readonly string[] _chavesAntes;
+        private readonly Telmerix.Tests.ChaveNoRepositorioMono _chave;
         private readonly string _confiavel;
         private readonly X509Certificate2 _certificado;
         private readonly string _modulo;
@@ -35,8 +34,8 @@ namespace BancosTelmerix.Tests
                     " -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
             _certificado = new X509Certificate2(pfx, Senha);
             _modulo = Convert.ToBase64String(((System.Security.Cryptography.RSA)_certificado.PublicKey.Key).ExportParameters(false).Modulus);
-            _chavesAntes = Directory.Exists(_chaves) ? Directory.GetFiles(_chaves) : new string[0];
             Executa("certmgr", "-add -c -p " + Senha + " My " + pfx);
+            _chave = new Telmerix.Tests.ChaveNoRepositorioMono(_modulo, () => Executa("certmgr", "-add -c -p " + Senha + " My " + pfx));
             Executa("cert-sync", "--user " + pem);
             _confiavel = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "new-certs", "Trust",
                                       Executa("openssl", "x509 -hash -noout -in " + pem).Trim() + ".0");
@@ -58,9 +57,7 @@ namespace BancosTelmerix.Tests
             }
             try { File.Delete(_confiavel); } catch (Exception) { }
             // Only the key certmgr stored for this certificate (other tests may hold theirs there).
-            if (Directory.Exists(_chaves))
-                foreach (string arquivo in Directory.GetFiles(_chaves).Except(_chavesAntes))
-                    try { if (File.ReadAllText(arquivo).Contains(_modulo)) File.Delete(arquivo); } catch (Exception) { }
+            _chave.Dispose();
             try { Directory.Delete(_pasta, true); } catch (Exception) { }
         }
 

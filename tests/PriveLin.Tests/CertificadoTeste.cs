@@ -21,8 +21,7 @@ namespace PriveLin.Tests
         public X509Certificate2 Certificado { get; }
 
         readonly string _confiavel;
-        readonly string _chaves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "keypairs");
-        readonly string[] _chavesAntes;
+        readonly Telmerix.Tests.ChaveNoRepositorioMono _chave;
 
         public CertificadoTeste()
         {
@@ -39,8 +38,9 @@ namespace PriveLin.Tests
                     " -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
             Certificado = new X509Certificate2(ArquivoPfx, SenhaPfx, X509KeyStorageFlags.Exportable);
 
-            _chavesAntes = Directory.Exists(_chaves) ? Directory.GetFiles(_chaves) : new string[0];
             Executa("certmgr", "-add -c -p " + SenhaPfx + " My " + ArquivoPfx);
+            string modulo = Convert.ToBase64String(((System.Security.Cryptography.RSA)Certificado.PublicKey.Key).ExportParameters(false).Modulus);
+            _chave = new Telmerix.Tests.ChaveNoRepositorioMono(modulo, () => Executa("certmgr", "-add -c -p " + SenhaPfx + " My " + ArquivoPfx));
             Executa("cert-sync", "--user " + pem);
             _confiavel = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "new-certs", "Trust",
                                       Executa("openssl", "x509 -hash -noout -in " + pem).Trim() + ".0");
@@ -62,11 +62,7 @@ namespace PriveLin.Tests
             }
             try { File.Delete(_confiavel); } catch (Exception) { }
             // the key certmgr stored for the certificate
-            if (Directory.Exists(_chaves))
-            {
-                foreach (string arquivo in Directory.GetFiles(_chaves).Except(_chavesAntes))
-                    try { File.Delete(arquivo); } catch (Exception) { }
-            }
+            _chave.Dispose();
             try { Directory.Delete(Pasta, true); } catch (Exception) { }
         }
 

@@ -96,9 +96,8 @@ namespace RenriRo.Tests
             public readonly string Nome = "CONDOMINIO TESTE REINF " + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper() + ":" + NrInscArquivo;
             public readonly X509Certificate2 Certificado;
             private readonly string _pasta = Path.Combine(Path.GetTempPath(), "reinf_cert_" + Guid.NewGuid().ToString("N"));
-            private readonly string _chaves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "keypairs");
             private readonly string _confiavel;
-            private readonly string[] _minhasChaves;
+            private readonly Telmerix.Tests.ChaveNoRepositorioMono _chave;
             private volatile bool _fim;
 
             public CertificadoTeste()
@@ -111,24 +110,13 @@ namespace RenriRo.Tests
                 // Só a parte pública neste processo: a chave fica no repositório
                 Executar("openssl", "x509 -in " + pem + " -outform der -out " + pem + ".der");
                 Certificado = new X509Certificate2(File.ReadAllBytes(pem + ".der"));
-                string[] chavesAntes = Directory.Exists(_chaves) ? Directory.GetFiles(_chaves) : new string[0];
                 Executar("certmgr", "-add -c -p 1234 My " + pfx);
-                _minhasChaves = Directory.Exists(_chaves) ? Directory.GetFiles(_chaves).Except(chavesAntes).ToArray() : new string[0];
-                Executar("cert-sync", "--user " + pem);
-                _confiavel = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "new-certs", "Trust", Executar("openssl", "x509 -hash -noout -in " + pem).Trim() + ".0");
-
                 // O Mono apaga o arquivo da chave quando finaliza um objeto RSA lido do repositório; enquanto os
                 // testes correm, o arquivo volta a ser gravado se sumir.
-                var conteudo = _minhasChaves.ToDictionary(f => f, File.ReadAllBytes);
-                new System.Threading.Thread(() =>
-                {
-                    while (!_fim)
-                    {
-                        foreach (var k in conteudo)
-                            if (!File.Exists(k.Key)) try { File.WriteAllBytes(k.Key, k.Value); } catch { }
-                        System.Threading.Thread.Sleep(1);
-                    }
-                }) { IsBackground = true }.Start();
+                _chave = new Telmerix.Tests.ChaveNoRepositorioMono(Convert.ToBase64String(((System.Security.Cryptography.RSA)Certificado.PublicKey.Key).ExportParameters(false).Modulus),
+                                                                   () => Executar("certmgr", "-add -c -p 1234 My " + pfx));
+                Executar("cert-sync", "--user " + pem);
+                _confiavel = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "new-certs", "Trust", Executar("openssl", "x509 -hash -noout -in " + pem).Trim() + ".0");
                 // A primeira assinatura logo após a importação às vezes não acha a chave (numa execução da CI, nem após 10 tentativas): espera o certificado servir, até uns 10 s
                 for (int tentativa = 0; ; tentativa++)
                 {
@@ -167,8 +155,7 @@ namespace RenriRo.Tests
                     catch { }
                 }
                 try { File.Delete(_confiavel); } catch { }
-                foreach (string arquivo in _minhasChaves)
-                    try { File.Delete(arquivo); } catch { }
+                _chave.Dispose();
                 try { Directory.Delete(_pasta, true); } catch { }
             }
         }
