@@ -126,9 +126,9 @@ namespace SyraNor
             {
                 foreach (string p in Directory.GetDirectories(sPath, sDir))
                 {
-                    if (Directory.Exists(sDir))
+                    if (Directory.Exists(p))
                     {
-                        Directory.Delete(sDir, true);
+                        Directory.Delete(p, true);
                     }
                 }
             }
@@ -773,7 +773,7 @@ namespace SyraNor
                     else if (_Centavos > .1M && _Centavos < 0.2M)
                     {
                         strValorTemp = Right((decimal.Round(_Centavos, 2) - 0.1M).ToString().Trim(), 1);
-                        strExtenso += (_Centavos > 0 ? "e " : "e ") + fcn_Numero_Dezena0(strValorTemp) + " Centavos ";
+                        strExtenso += (_Centavos > 0 ? " e " : " ") + fcn_Numero_Dezena0(strValorTemp) + " Centavos ";
                     }
                     else
                     {
