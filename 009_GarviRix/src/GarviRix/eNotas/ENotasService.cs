@@ -270,7 +270,7 @@ namespace GarviRix.eNotas
             {
                 request.Headers.Authorization = new AuthenticationHeaderValue("Basic", _apiKey);
                 request.Method = HttpMethod.Get;
-                request.RequestUri = new Uri(_baseUri + "/empresas?" + "pageNumber=" + pageNumber + "&pageSize=" + pageSize + "&searchBy=" + searchBy + "&searchTerm=" + searchTerm + "&sortBy=" + sortBy + "&sortDirection=" + sortDirection);
+                request.RequestUri = new Uri(_baseUri + "/empresas?" + "pageNumber=" + Uri.EscapeDataString(pageNumber ?? string.Empty) + "&pageSize=" + Uri.EscapeDataString(pageSize ?? string.Empty) + "&searchBy=" + Uri.EscapeDataString(searchBy ?? string.Empty) + "&searchTerm=" + Uri.EscapeDataString(searchTerm ?? string.Empty) + "&sortBy=" + Uri.EscapeDataString(sortBy ?? string.Empty) + "&sortDirection=" + Uri.EscapeDataString(sortDirection ?? string.Empty));
 
                 using (var response = await _httpClient.SendAsync(request))
                 {
