@@ -116,12 +116,12 @@ public partial class GerarNfse {
             }
         }
 
-        // Provider 59 gets a schemaLocation attribute. It is set on _Xml, while the request sent
-        // below is _XmlConsulta.
+        // Provider 59 gets a schemaLocation attribute. It is set on _XmlConsulta, the request sent
+        // below.
         if (oMunicipio.Provedor == 59) {
-            var xmlns = _Xml.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
+            var xmlns = _XmlConsulta.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             xmlns.Value = "http://localhost:8080/WsNFe2/lote http://localhost:8080/WsNFe2/xsd/ReqEnvioLoteRPS.xsd";
-            _Xml.DocumentElement.SetAttributeNode(xmlns);
+            _XmlConsulta.DocumentElement.SetAttributeNode(xmlns);
         }
 
         return EnviarXmlConsultaInfoRps_SorocabaSP(_XmlConsulta.InnerXml);
@@ -480,7 +480,7 @@ public partial class GerarNfse {
 
     /// <summary>
     /// Builds a download request for the national service. Here protocolo is used as the invoice
-    /// access key (chNFe), and the requester CNPJ is a fixed value. The saved copy and the document
+    /// access key (chNFe), and the requester CNPJ comes from _Cnpj. The saved copy and the document
     /// that is sent are handled in the same way as in the SefazRS query.
     /// </summary>
     public string DownloadNfe_SefazAN(string protocolo) {
@@ -493,7 +493,7 @@ public partial class GerarNfse {
                     versao = SefazAN_Download.TVerDistDFe.Item101,
                     tpAmb = SefazAN_Download.TAmb.Item1,
                     ItemElementName = SefazAN_Download.ItemChoiceType.CNPJ,
-                    Item = "11222333000181",
+                    Item = _Cnpj.ToString().PadLeft(14, '0'),
                     Item1 = new SefazAN_Download.distDFeIntConsChNFe { chNFe = protocolo }
                 });
 
