@@ -951,11 +951,11 @@ using System.Windows.Forms;
                     ass += "S";
                 }
                 // The net value is formatted with the current culture and both separators are then
-                // removed, so the digits include the cents. For example, valor 1500.00 minus
-                // deducoes 200.00 gives 1300.00, which becomes "130000" and is padded to
+                // removed, so the digits include the cents. For example, a stored net valor of
+                // 1300.00 (1500.00 minus deducoes 200.00) becomes "130000" and is padded to
                 // "000000000130000". The deduction value below is stripped the same way from its
                 // stored text.
-                ass += (Convert.ToDecimal(vlr) - Convert.ToDecimal(vlrded)).ToString().Replace(",", "").Replace(".", "").Trim().PadLeft(15, '0');
+                ass += Convert.ToDecimal(vlr).ToString().Replace(",", "").Replace(".", "").Trim().PadLeft(15, '0');
                 ass += vlrded.Replace(",", "").Replace(".", "").Trim().PadLeft(15, '0');
                 ass += CodigoAtividade.Trim().PadLeft(10, '0');
                 ass += CPFCNPJTomador.PadLeft(14, '0');
