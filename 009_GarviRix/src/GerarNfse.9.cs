@@ -370,7 +370,7 @@ public partial class GerarNfse
 				}
 				LeituraArquivoRetornoBH(xmlRetorno.DocumentElement, "MensagemRetorno");
 				_DescricaoErro = _RetornoBH.ToString();
-				if (possuiProtocolo)
+				if (possuiProtocolo && !string.IsNullOrWhiteSpace(numeroLote))
 				{
 					// When no remote URL is configured, the last batch number is written straight
 					// to the local database. Otherwise the remote complement service records it.
@@ -383,8 +383,8 @@ public partial class GerarNfse
 					{
 						oComplementos.AtualizarUltLote(_Empresa, _Lote, _IdentifCliente, _Usuario);
 					}
-					// Convert.ToInt32 throws if numeroLote is empty or not numeric. That can
-					// happen when the reply has a Protocolo but no NumeroLote before it.
+					// Convert.ToInt32 needs a numeric numeroLote; the block only runs when a batch
+					// number was read.
 					_LoteId = lotesRps.LotesRps_Inserir(_Empresa, protocolo, Convert.ToInt32(numeroLote), _RpsProcessadas);
 					// Status 3 is stored together with the formatted reply text, so the batch is
 					// recorded as rejected with its messages.
@@ -496,6 +496,11 @@ public partial class GerarNfse
 						return sbRetornoLote.ToString();
 					}
 				}
+			}
+			if (elementoCabecalho == null || elementoCabecalho["NumeroLote"] == null)
+			{
+				_DescricaoErro = _SituacaoRps == "2" ? "Falha na leitura do retorno do envio do lote rps." : "Falha na leitura do retorno da consulta do lote rps.";
+				return _DescricaoErro;
 			}
 			sbRetornoLote.AppendFormat("----- Arquivo de Retorno -----");
 			sbRetornoLote.AppendLine();
@@ -858,9 +863,9 @@ public partial class GerarNfse
 			sbRetorno.AppendFormat("Solução: {0}", correcao);
 			sbRetorno.AppendLine();
 		}
-		// Convert.ToInt32 here needs a numeric numeroLote. For the first of these providers, that
-		// is not checked on this path.
-		if (oMunicipio.Provedor == 3 || (oMunicipio.Provedor == 53 && _Efetuado))
+		// Convert.ToInt32 here needs a numeric numeroLote. For the first of these providers, the
+		// block only runs when a batch number was read.
+		if ((oMunicipio.Provedor == 3 && !string.IsNullOrWhiteSpace(numeroLote)) || (oMunicipio.Provedor == 53 && _Efetuado))
 		{
 			if (string.IsNullOrWhiteSpace(_UrlWebService))
 			{
