@@ -368,7 +368,6 @@ public partial class GerarNfse
         {
             if (string.IsNullOrWhiteSpace(_UrlWebService))
             {
-                NotasFiscaisNfse _Notas = new NotasFiscaisNfse(_StringConexao);
                 _Notas.GravarProtocoloRps(_RpsProcessadas, _LoteId.ToString());
             }
             else oComplementos.GravarProtocoloRps(_RpsProcessadas, _LoteId.ToString(), _IdentifCliente, _Usuario);

@@ -250,9 +250,10 @@ public class NotasFiscaisNfse
 		// Created empty because the IN list is only known after the list parameters are named.
 		_cmd = oDados.Cria_Comando(string.Empty);
 		string listaRps = this.AdicionarParametrosLista(oDados, _cmd, "@p_RPS", Rps_ids);
-		_cmd.CommandText = "Update nfiscal Set LoteRpsId = @p_LOTERPSID Where numero in (" + listaRps + ")";
+		_cmd.CommandText = "Update nfiscal Set LoteRpsId = @p_LOTERPSID Where empresa = @p_EMPRESA and numero in (" + listaRps + ")";
 		_cmd.CommandType = System.Data.CommandType.Text;
 		this.AdicionarParametro(oDados, _cmd, "@p_LOTERPSID", LoteRpsId);
+		this.AdicionarParametro(oDados, _cmd, "@p_EMPRESA", _Empresa.ToString());
 
 		try
 		{
