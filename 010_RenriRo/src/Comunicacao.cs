@@ -159,10 +159,11 @@ namespace RenriRo
                 HttpWebRequest pingTest = (HttpWebRequest)WebRequest.Create(urlWs);
                 // GetResponse throws on most non-success statuses, so a failing status usually
                 // reaches the catch block rather than the check below.
-                HttpWebResponse pingTestResponse = (HttpWebResponse)pingTest.GetResponse();
-
-                if (pingTestResponse.StatusCode != HttpStatusCode.OK)
-                    throw new Exception("Não foi possível estabelecer comunicação com web service do " + (Global.CodSistema == 85 ? "Condomínio." : Global.CodSistema == 90 ? "Imóveis." : "Gerencial."));
+                using (HttpWebResponse pingTestResponse = (HttpWebResponse)pingTest.GetResponse())
+                {
+                    if (pingTestResponse.StatusCode != HttpStatusCode.OK)
+                        throw new Exception("Não foi possível estabelecer comunicação com web service do " + (Global.CodSistema == 85 ? "Condomínio." : Global.CodSistema == 90 ? "Imóveis." : "Gerencial."));
+                }
             }
             catch (Exception e)
             {
