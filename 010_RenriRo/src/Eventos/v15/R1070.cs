@@ -120,11 +120,11 @@ namespace RenriRo.Eventos.v15
             processoAlteracaoNovaValidade.iniValid = row1["iniValid_Nova"].ToString();
             if (!string.IsNullOrWhiteSpace(row1["fimValid_Nova"].ToString()))
               processoAlteracaoNovaValidade.fimValid = row1["fimValid_Nova"].ToString();
-            // Both new-validity dates are parsed unconditionally, so fimValid_Nova must also hold
-            // "yyyy-MM" text whenever iniValid_Nova is filled, even though the element treats it
-            // as optional.
+            // The new end date is parsed only when fimValid_Nova is filled, and must then hold
+            // "yyyy-MM" text, since the element treats it as optional.
             processo.Data_Inicial = new DateTime?(new DateTime(int.Parse(row1["iniValid_Nova"].ToString().Substring(0, 4)), int.Parse(row1["iniValid_Nova"].ToString().Substring(5, 2)), 1));
-            processo.Data_Final = new DateTime?(new DateTime(int.Parse(row1["fimValid_Nova"].ToString().Substring(0, 4)), int.Parse(row1["fimValid_Nova"].ToString().Substring(5, 2)), 1));
+            if (!string.IsNullOrWhiteSpace(row1["fimValid_Nova"].ToString()))
+              processo.Data_Final = new DateTime?(new DateTime(int.Parse(row1["fimValid_Nova"].ToString().Substring(0, 4)), int.Parse(row1["fimValid_Nova"].ToString().Substring(5, 2)), 1));
             processoAlteracao.novaValidade = processoAlteracaoNovaValidade;
           }
           processoAlteracao.ideProcesso = processoAlteracaoIdeProcesso;
