@@ -188,7 +188,7 @@ namespace RenriRo.Eventos.v21
                         }
                             
                         // Seta a data final
-                        if (processo.Tipo_Envio == 2)
+                        if (processo.Tipo_Envio == 2 && !String.IsNullOrWhiteSpace(dtrDados["fimValid_Nova"].ToString()))
                         {
                             processo.Data_Final = new DateTime(int.Parse(dtrDados["fimValid_Nova"].ToString().Substring(0, 4)), int.Parse(dtrDados["fimValid_Nova"].ToString().Substring(5, 2)), 1);
                         }
