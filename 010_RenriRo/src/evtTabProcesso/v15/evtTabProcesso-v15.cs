@@ -471,6 +471,10 @@ namespace evtTabProcesso.v15 {
         
         private string iniValidField;
         
+        private byte tpProcField;
+        
+        private string nrProcField;
+        
         /// <remarks/>
         public string iniValid {
             get {
@@ -478,6 +482,26 @@ namespace evtTabProcesso.v15 {
             }
             set {
                 this.iniValidField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public byte tpProc {
+            get {
+                return this.tpProcField;
+            }
+            set {
+                this.tpProcField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string nrProc {
+            get {
+                return this.nrProcField;
+            }
+            set {
+                this.nrProcField = value;
             }
         }
     }

@@ -484,6 +484,10 @@ namespace evtTabProcesso.v21 {
         
         private string iniValidField;
         
+        private byte tpProcField;
+        
+        private string nrProcField;
+        
         /// <remarks/>
         public string iniValid {
             get {
@@ -491,6 +495,26 @@ namespace evtTabProcesso.v21 {
             }
             set {
                 this.iniValidField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public byte tpProc {
+            get {
+                return this.tpProcField;
+            }
+            set {
+                this.tpProcField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string nrProc {
+            get {
+                return this.nrProcField;
+            }
+            set {
+                this.nrProcField = value;
             }
         }
     }
