@@ -137,9 +137,10 @@ namespace RenriRo.Eventos.v21
                 }
                 else
                 {
-                    // Deletion needs only the start of validity; the process type and number are
-                    // not sent.
+                    // Deletion identifies the process by type, number and start of validity.
                     evtTabProcesso.v21.ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso ideProcesso = new evtTabProcesso.v21.ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso();
+                    ideProcesso.tpProc = Convert.ToByte(dtrDados["tpProc"]);
+                    ideProcesso.nrProc = dtrDados["nrProc"].ToString();
                     ideProcesso.iniValid = dtrDados["iniValid"].ToString();
                     exclusao.ideProcesso = ideProcesso;
                     infoProcesso.Item = exclusao;
