@@ -149,9 +149,9 @@ namespace RenriRo.Eventos.v21
                 }
 
                 // Lawsuit entries for the principal withholding are only sent when the total
-                // principal retention is above zero; with a zero or blank total, rows in this
+                // principal amount not retained is above zero; with a zero or blank total, rows in this
                 // table are dropped.
-                if (dtProcessos.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dadosMestre["vlrTotalRetPrinc"].ToString()) && Convert.ToDecimal(dadosMestre["vlrTotalRetPrinc"]) > decimal.Zero)
+                if (dtProcessos.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dadosMestre["vlrTotalNRetPrinc"].ToString()) && Convert.ToDecimal(dadosMestre["vlrTotalNRetPrinc"]) > decimal.Zero)
                 {
                     var infoTpServlst = new List<ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr>();
                     foreach (DataRow infoProcRetPr in dtProcessos.Rows)
@@ -170,8 +170,8 @@ namespace RenriRo.Eventos.v21
                 }
 
                 // Lawsuit entries for the additional withholding follow the same rule, keyed on a
-                // positive vlrTotalRetAdic.
-                if (dtSuspensoes.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dadosMestre["vlrTotalRetAdic"].ToString()) && Convert.ToDecimal(dadosMestre["vlrTotalRetAdic"]) > decimal.Zero)
+                // positive vlrTotalNRetAdic.
+                if (dtSuspensoes.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dadosMestre["vlrTotalNRetAdic"].ToString()) && Convert.ToDecimal(dadosMestre["vlrTotalNRetAdic"]) > decimal.Zero)
                 {
                     var infoTpServlst = new List<ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd>();
                     foreach (DataRow infoProcRetAd in dtSuspensoes.Rows)
