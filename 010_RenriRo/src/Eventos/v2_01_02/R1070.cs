@@ -175,11 +175,13 @@ namespace RenriRo.Eventos.v2_01_02
                 }
                 else
                 {
-                    // Any other Operacao produces a deletion that sends only iniValid and leaves
+                    // Any other Operacao produces a deletion that sends tpProc, nrProc and iniValid and leaves
                     // the dates on processo untouched.
                     ReinfEvtTabProcessoInfoProcessoExclusao EvtInfoProcessoExclusao = new ReinfEvtTabProcessoInfoProcessoExclusao();
 
                     ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso EvtIdeProcesso = new ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso();
+                    EvtIdeProcesso.tpProc = Convert.ToByte(dr["tpProc"]);
+                    EvtIdeProcesso.nrProc = dr["nrProc"].ToString();
                     EvtIdeProcesso.iniValid = dr["iniValid"].ToString();
 
                     EvtInfoProcessoExclusao.ideProcesso = EvtIdeProcesso;
