@@ -166,7 +166,7 @@ namespace RenriRo.Eventos.v2_01_02
                 // Proceedings for unwithheld principal retention are attached only when the header
                 // total is positive, so proceeding rows are ignored when that total is zero or
                 // blank.
-                if (implRetPrinc.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dataRow["vlrTotalRetPrinc"].ToString()) && Convert.ToDecimal(dataRow["vlrTotalRetPrinc"]) > 0)
+                if (implRetPrinc.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dataRow["vlrTotalNRetPrinc"].ToString()) && Convert.ToDecimal(dataRow["vlrTotalNRetPrinc"]) > 0)
                 {
                     var infoProcRetPr = new ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr[implRetPrinc.Rows.Count];
 
@@ -189,8 +189,8 @@ namespace RenriRo.Eventos.v2_01_02
                 }
 
                 // Same rule for additional retention: rows in table 3 are dropped unless
-                // vlrTotalRetAdic is greater than zero.
-                if (implRetAdic.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dataRow["vlrTotalRetAdic"].ToString()) && Convert.ToDecimal(dataRow["vlrTotalRetAdic"]) > 0)
+                // vlrTotalNRetAdic is greater than zero.
+                if (implRetAdic.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dataRow["vlrTotalNRetAdic"].ToString()) && Convert.ToDecimal(dataRow["vlrTotalNRetAdic"]) > 0)
                 {
                     var infoProcRetAd = new ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd[implRetAdic.Rows.Count];
 
