@@ -586,9 +586,8 @@ namespace RenriRo
 			try
 			{
 				// The delete and the insert go in one command text, so the totals of this process
-				// are replaced rather than appended; with an empty table the text ends after
-				// "Values" and the batch fails.
-				GravaTotalizadores_Processa("Delete cndreinf_totalizadores Where id_processo = " + id_processo + " Insert Into cndreinf_totalizadores ( id_processo, cnpjPrestador, valor_total_base, cr_tomador, valor_retido, valor_suspenso ) Values " + sQuery, oValores);
+				// are replaced rather than appended; with an empty table only the delete runs.
+				GravaTotalizadores_Processa("Delete cndreinf_totalizadores Where id_processo = " + id_processo + (sQuery.Length > 0 ? " Insert Into cndreinf_totalizadores ( id_processo, cnpjPrestador, valor_total_base, cr_tomador, valor_retido, valor_suspenso ) Values " + sQuery : ""), oValores);
 			}
 			catch (System.Exception ex)
 			{
@@ -968,9 +967,8 @@ namespace RenriRo
 				throw new Exception(ex.Message);
 			}
 
-			// Each distinct pair of condominio and evento is handled in turn. All rows of that
-			// condominio, of every event, are sent to Operacao together, so a condominio with two
-			// events is processed twice.
+			// Each distinct pair of condominio and evento is handled in turn. The rows of that
+			// condominio and event are sent to Operacao together.
 			if (oDt.Rows.Count > 0)
 			{
 				foreach (DataRow dr in oDt.DefaultView.ToTable("DistinctTable", true, new string[] {"condominio", "evento"}).Rows)
@@ -986,7 +984,7 @@ namespace RenriRo
                     List<ProcessosEntidade> processosEntidades = new List<ProcessosEntidade>();
 					// The filter expects condominio to be numeric; the blank check below comes
 					// after the filter has already been applied.
-					foreach (DataRow item in oDt.Select("condominio = " + dr["condominio"].ToString()))
+					foreach (DataRow item in oDt.Select("condominio = " + dr["condominio"].ToString() + " and evento = " + dr["evento"].ToString()))
 					{
 						if (!string.IsNullOrWhiteSpace(item["condominio"].ToString()))
 						{
