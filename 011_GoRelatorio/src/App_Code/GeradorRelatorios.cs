@@ -221,7 +221,9 @@ namespace GoRelatorio.App_Code
                         }
                     }
 
-                    sti.Dictionary.Variables[row["nome"].ToString()].ValueObject = _value;
+                    StiVariable _variavel = sti.Dictionary.Variables[row["nome"].ToString()];
+                    if (_variavel != null)
+                        _variavel.ValueObject = _value;
                 }
 
                 return sti;
