@@ -32,7 +32,7 @@ namespace GoRelatorio
             catch (Exception ex)
             {
                 MessageBox.Show("Não foi possível carregar o relatório.\n\nErro: " + ex.Message, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                Application.Exit();
+                Environment.Exit(1);
             }
         }
 
@@ -139,6 +139,8 @@ namespace GoRelatorio
                                 }
                                 catch (Exception ex)
                                 {
+                                    _sti.IsModified = true;
+                                    e.Cancel = true;
                                     throw new Exception(ex.Message);
                                 }
                             }
@@ -196,7 +198,8 @@ namespace GoRelatorio
                     if (_sti.IsModified == false)
                         e.Cancel = false;
 
-                    _sti.Dispose();
+                    if (!e.Cancel)
+                        _sti.Dispose();
                 }
             }
         }
