@@ -81,7 +81,8 @@ namespace GarviRix.Tests
 
             Tabelas("NFSSP_PARAMSISTEMA_LISTA", Tabela("param", new[] { "codigo", "chave", "valor" },
                 new object[] { "0", "WEBSERVICE_GINFES", FenvaNor.CryptorEngine.Encrypt(Servidor.Url + "ginfes", true) },
-                new object[] { "0", "WEBSERVICE_DSFBELEM", FenvaNor.CryptorEngine.Encrypt(Servidor.Url + "dsf", true) }));
+                new object[] { "0", "WEBSERVICE_DSFBELEM", FenvaNor.CryptorEngine.Encrypt(Servidor.Url + "dsf", true) },
+                new object[] { "0", "WEBSERVICE_DSF_SOROCABA", FenvaNor.CryptorEngine.Encrypt(Servidor.Url + "dsf", true) }));
 
             // Lot operation: the new lot id comes back in @p_OUT.
             Tabelas("NFSSP_LOTESRPS_OPERACAO", Tabela("lote", new[] { "p_OUT:int" }, new object[] { 55 }));

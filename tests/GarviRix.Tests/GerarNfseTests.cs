@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
@@ -16,6 +17,7 @@ namespace GarviRix.Tests
         private const int SaoCaetanoGinfes = 3548807;
         private const int BelemDsf = 1501402;
         private const int FortalezaGinfes = 2304400;
+        private const int SorocabaDsf = 3552205;
 
         private static XmlDocument LoteRecebido(AmbienteNfse a, string operacao)
         {
@@ -50,10 +52,10 @@ namespace GarviRix.Tests
                 Assert.Contains("CLIENTE UM LTDA", xml);
                 Assert.Contains("Consultoria em sistemas", xml);
 
-                // Lot recorded with the protocol, and the RPS linked to the new lot id (55).
+                // Lot recorded with the protocol, and the company's RPS linked to the new lot id (55).
                 string[] log = a.Comandos();
                 Assert.Contains(log, l => l.StartsWith("EXEC NFSSP_LOTESRPS_OPERACAO") && l.Contains("@p_TP=I") && l.Contains("@p_PROTOCOLO=" + protocolo) && l.Contains("@p_LISTA_RPS=101,102"));
-                Assert.Contains(log, l => l.Contains("Update nfiscal Set LoteRpsId") && l.Contains("=55"));
+                Assert.Contains(log, l => l.Contains("Update nfiscal Set LoteRpsId") && l.Contains("=55") && l.Contains("@p_EMPRESA=" + AmbienteNfse.Empresa));
                 Assert.Contains(log, l => l.Contains("Update nfempres set ult_lote = 15 where codigo = 7"));
             }
         }
@@ -86,6 +88,34 @@ namespace GarviRix.Tests
                 // The reply's protocol (the DSF lot number) is stored as a new lot.
                 string protocolo = a.Servidor.Lotes.Values.Single().Protocolo;
                 Assert.Contains(a.Comandos(), l => l.StartsWith("EXEC NFSSP_LOTESRPS_OPERACAO") && l.Contains("@p_TP=I") && l.Contains("@p_PROTOCOLO=" + protocolo));
+            }
+        }
+
+        [Fact]
+        public void N1_GerarNfse_DsfBelem_HashDoRpsComDeducoes()
+        {
+            using (AmbienteNfse a = new AmbienteNfse())
+            {
+                // 1500,00 with 200,00 of deductions: the database lists the net value 1300,00.
+                a.Empresa_(BelemDsf);
+                DataTable[] tabelas = PrestadorNfse.Notas(3, new[] { "201", "CLIENTE DOIS SA", "33444555000166", "1500,00", "Manutencao predial" });
+                tabelas[0].Rows[0]["valor_deducoes"] = "200,00";
+                tabelas[0].Rows[0]["valor_menos_deducoes"] = "1300,00";
+                tabelas[3].Rows[0]["valor_deducoes"] = "200,00";
+                a.Tabelas("NFSSP_EXPORTACAO_DADOS_LISTA", tabelas);
+
+                new GerarNfseTeste(a).ComCertificado(g => g.Gerar_Nfse());
+
+                // DSF layout of the RPS hash: ..., value less deductions (15), deductions (15), activity, tomador.
+                XmlNode rps = LoteRecebido(a, "enviar").SelectSingleNode("//RPS");
+                string texto = AmbienteNfse.CcmPrestador.PadLeft(11, '0') + rps["SerieRPS"].InnerText.PadRight(5) + "000000000201"
+                    + DateTime.Today.ToString("yyyyMMdd") + rps["Tributacao"].InnerText.PadRight(2) + rps["SituacaoRPS"].InnerText
+                    + (rps["TipoRecolhimento"].InnerText == "A" ? "N" : "S") + "000000000130000" + "000000000020000"
+                    + rps["CodigoAtividade"].InnerText.PadLeft(10, '0') + "33444555000166";
+                string hash;
+                using (System.Security.Cryptography.SHA1 sha1 = System.Security.Cryptography.SHA1.Create())
+                    hash = BitConverter.ToString(sha1.ComputeHash(System.Text.Encoding.ASCII.GetBytes(texto))).Replace("-", "");
+                Assert.Equal(hash, rps["Assinatura"].InnerText, true);
             }
         }
 
@@ -144,6 +174,23 @@ namespace GarviRix.Tests
                 string retorno = belem.ComCertificado(g => g.Consultar_InfoRps(lote.Protocolo));
                 Assert.Contains("Lote: " + lote.Protocolo, retorno);
                 Assert.Contains(a.Comandos(), l => l.Contains("update nfiscal set nro_rps") && l.Contains("@p_NFSE=" + lote.Notas[0].NumeroNfse + " ") && l.Contains("@p_RPS=201"));
+            }
+        }
+
+        [Fact]
+        public void N2_ConsultarInfoRps_DsfSorocaba_ConsultaLoteEnviado()
+        {
+            using (AmbienteNfse a = new AmbienteNfse())
+            {
+                a.Empresa_(SorocabaDsf);
+                a.Notas(4, new[] { "401", "CLIENTE CINCO LTDA", "66777888000199", "250,00", "Treinamento" });
+                new GerarNfseTeste(a).ComCertificado(g => g.Gerar_Nfse());
+                servers.NfseServidor.Lote lote = a.Servidor.Lotes.Values.Single();
+
+                // The lot is queried later with a GerarNfse of its own, which sent nothing before.
+                string retorno = new GerarNfseTeste(a).ComCertificado(g => g.Consultar_InfoRps(lote.Protocolo));
+                Assert.Contains("Lote: " + lote.Protocolo, retorno);
+                Assert.Contains(lote.Protocolo, LoteRecebido(a, "consultarLote").OuterXml);
             }
         }
 
@@ -223,6 +270,7 @@ namespace GarviRix.Tests
                 Assert.Equal("OK Download", nfse.ComCertificado(g => g.DownloadNfe_SefazAN(chave)));
                 servers.NfseServidor.Requisicao pedido = a.Servidor.Requisicoes.Single();
                 Assert.Contains("<chNFe>" + chave + "</chNFe>", pedido.Parametros[0]);
+                Assert.Contains("<CNPJ>" + AmbienteNfse.CnpjPrestador + "</CNPJ>", pedido.Parametros[0]);
                 Assert.Contains("<cStat>138</cStat>", pedido.Resposta);
 
                 // A key with a wrong check digit is refused by the service.
