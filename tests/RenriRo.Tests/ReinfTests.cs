@@ -190,6 +190,23 @@ namespace RenriRo.Tests
         }
 
         [Fact]
+        public void R5_Verificacoes_seguidas_da_comunicacao_nao_prendem_as_conexoes()
+        {
+            using (var amb = new AmbienteReinf())
+            {
+                amb.Armazenamento("1", "", amb.Servidor.Url + "condominioweb/default.aspx");
+                Global.ControleArquivos = new ControleArquivos();
+
+                using (var com = new Comunicacao(Etapas.Consulta, Ambiente.Testes, new PriveLin.InfoCertificado()))
+                {
+                    // Mais verificações que as conexões permitidas por servidor
+                    var verificacoes = System.Threading.Tasks.Task.Run(() => { for (int i = 0; i < 5; i++) com.wsVerificaComunicacao(); });
+                    Assert.True(verificacoes.Wait(TimeSpan.FromSeconds(30)), "verificações presas à espera de conexão");
+                }
+            }
+        }
+
+        [Fact]
         public void R6_Integra_Gerar_enfileira_a_geracao_dos_eventos()
         {
             using (var amb = new AmbienteReinf())
