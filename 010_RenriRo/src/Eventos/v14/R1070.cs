@@ -185,10 +185,13 @@ namespace RenriRo.Eventos.v14
                         break;
 
                     default:
-                        // Exclusion sends only iniValid and leaves Data_Inicial unchanged.
+                        // Exclusion identifies the process by type, number and start of validity and
+                        // leaves Data_Inicial unchanged.
                         evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusao exclusao = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusao();
 
                         evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso exclusaoWIdeProcesso = new evtTabProcesso.v14.ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso();
+                        exclusaoWIdeProcesso.tpProc = Convert.ToByte(dataRow["tpProc"]);
+                        exclusaoWIdeProcesso.nrProc = dataRow["nrProc"].ToString();
                         exclusaoWIdeProcesso.iniValid = dataRow["iniValid"].ToString();
                         exclusao.ideProcesso = exclusaoWIdeProcesso;
 
