@@ -132,10 +132,12 @@ namespace RenriRo.Eventos.v15
         }
         else
         {
-          // Any Operacao other than 'I' or 'U' builds an exclusion carrying only iniValid;
-          // suspension rows, court data and the reporting period are not read.
+          // Any Operacao other than 'I' or 'U' builds an exclusion carrying tpProc, nrProc and
+          // iniValid; suspension rows, court data and the reporting period are not read.
           ReinfEvtTabProcessoInfoProcessoExclusao processoExclusao = new ReinfEvtTabProcessoInfoProcessoExclusao();
           ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso processoExclusaoIdeProcesso = new ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso();
+          processoExclusaoIdeProcesso.tpProc = Convert.ToByte(row1["tpProc"]);
+          processoExclusaoIdeProcesso.nrProc = row1["nrProc"].ToString();
           processoExclusaoIdeProcesso.iniValid = row1["iniValid"].ToString();
           processoExclusao.ideProcesso = processoExclusaoIdeProcesso;
           tabProcessoInfoProcesso.Item = (object) processoExclusao;
