@@ -137,10 +137,9 @@ namespace RenriRo.Eventos.v14
                             fimValid = string.IsNullOrWhiteSpace(_eve["fimValid_Nova"].ToString()) ? null : _eve["fimValid_Nova"].ToString()
                         }
                     };
-                    // When there is a new validity and the send type is 2, the period end is taken
-                    // from fimValid_Nova in the same year-month layout; a blank fimValid_Nova here
-                    // throws.
-                    if (!string.IsNullOrWhiteSpace(_eve["iniValid_Nova"].ToString()) && processo.Tipo_Envio == 2)
+                    // When there is a new validity with an end and the send type is 2, the period end
+                    // is taken from fimValid_Nova in the same year-month layout.
+                    if (!string.IsNullOrWhiteSpace(_eve["iniValid_Nova"].ToString()) && processo.Tipo_Envio == 2 && !string.IsNullOrWhiteSpace(_eve["fimValid_Nova"].ToString()))
                         processo.Data_Final = new DateTime(int.Parse(_eve["fimValid_Nova"].ToString().Substring(0, 4)), int.Parse(_eve["fimValid_Nova"].ToString().Substring(5, 2)), 1);
                 }
                 else
