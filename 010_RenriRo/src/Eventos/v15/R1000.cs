@@ -167,9 +167,8 @@ namespace RenriRo.Eventos.v15
             if (!string.IsNullOrWhiteSpace(row["fimValid_Nova"].ToString()))
               alteracaoNovaValidade.fimValid = row["fimValid_Nova"].ToString();
             infoContriAlteracao.novaValidade = alteracaoNovaValidade;
-            // With Tipo_Envio 2, fimValid_Nova must be filled in "yyyy-MM" form, since it is
-            // parsed without a blank check and an empty value throws.
-            if (processo.Tipo_Envio == 2)
+            // With Tipo_Envio 2, a filled fimValid_Nova in "yyyy-MM" form gives Data_Final.
+            if (processo.Tipo_Envio == 2 && !string.IsNullOrWhiteSpace(row["fimValid_Nova"].ToString()))
               processo.Data_Final = new DateTime?(new DateTime(int.Parse(row["fimValid_Nova"].ToString().Substring(0, 4)), int.Parse(row["fimValid_Nova"].ToString().Substring(5, 2)), 1));
           }
           reinfEvtInfoContriInfoContri.Item = (object) infoContriAlteracao;
