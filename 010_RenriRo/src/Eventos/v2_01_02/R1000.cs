@@ -229,9 +229,9 @@ namespace RenriRo.Eventos.v2_01_02
 
                         InfoAlteracao.novaValidade = NovaValidade;
 
-                        // For Tipo_Envio 2, Data_Final is read from fimValid_Nova, which must then
-                        // follow the yyyy-MM layout. A blank value makes Substring throw.
-                        if (processo.Tipo_Envio == 2)
+                        // For Tipo_Envio 2, Data_Final is read from fimValid_Nova when it is filled,
+                        // in the yyyy-MM layout.
+                        if (processo.Tipo_Envio == 2 && !string.IsNullOrWhiteSpace(dr["fimValid_Nova"].ToString()))
                         {
                             processo.Data_Final = new DateTime(int.Parse(dr["fimValid_Nova"].ToString().Substring(0, 4)), int.Parse(dr["fimValid_Nova"].ToString().Substring(5, 2)), 1);
                         }
