@@ -147,9 +147,9 @@ namespace RenriRo.Eventos.v14
                     idePrestServ.nfs = nfs;
                 }
 
-                // Judicial process rows are sent only when the main withheld total is positive;
+                // Judicial process rows are sent only when the main not-withheld total is positive;
                 // with a zero or blank total they are dropped even if present.
-                if (dtProcsJudComAdiDet.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dataRow["vlrTotalRetPrinc"].ToString()) && Convert.ToDecimal(dataRow["vlrTotalRetPrinc"]) > 0)
+                if (dtProcsJudComAdiDet.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dataRow["vlrTotalNRetPrinc"].ToString()) && Convert.ToDecimal(dataRow["vlrTotalNRetPrinc"]) > 0)
                 {
                     evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr[] InfoProcRetPr = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr[dtProcsJudComAdiDet.Rows.Count];
                     foreach (DataRow rowInfoProcRetPr in dtProcsJudComAdiDet.Rows)
@@ -167,9 +167,9 @@ namespace RenriRo.Eventos.v14
                     idePrestServ.infoProcRetPr = InfoProcRetPr;
                 }
 
-                // Administrative process rows depend on a positive additional withheld total in
-                // the same way.
-                if (dtProcsAdm.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dataRow["vlrTotalRetAdic"].ToString()) && Convert.ToDecimal(dataRow["vlrTotalRetAdic"]) > 0)
+                // Administrative process rows depend on a positive additional not-withheld total
+                // in the same way.
+                if (dtProcsAdm.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dataRow["vlrTotalNRetAdic"].ToString()) && Convert.ToDecimal(dataRow["vlrTotalNRetAdic"]) > 0)
                 {
                     evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd[] infoProcRetAds = new evtTomadorServicos.v14.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd[dtProcsAdm.Rows.Count];
                     foreach (DataRow rowInfoProcRetAds in dtProcsAdm.Rows)
