@@ -86,20 +86,20 @@ namespace RenriRo.Eventos.v15
                                     }
                                 }
                             }).ToArray(),
-                            infoProcRetPr = !(_infoProcRetPr.Rows.Count > 0 && !string.IsNullOrWhiteSpace(_eve["vlrTotalRetPrinc"].ToString()) && Convert.ToDecimal(_eve["vlrTotalRetPrinc"]) > 0) ? null : _infoProcRetPr.Rows.Cast<System.Data.DataRow>().Select(x => new evtTomadorServicos.v15.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr()
+                            infoProcRetPr = !(_infoProcRetPr.Rows.Count > 0 && !string.IsNullOrWhiteSpace(_eve["vlrTotalNRetPrinc"].ToString()) && Convert.ToDecimal(_eve["vlrTotalNRetPrinc"]) > 0) ? null : _infoProcRetPr.Rows.Cast<System.Data.DataRow>().Select(x => new evtTomadorServicos.v15.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr()
                             {
                                 tpProcRetPrinc = Convert.ToByte(x["tpProcRetPrinc"]),
                                 nrProcRetPrinc = x["nrProcRetPrinc"].ToString(),
                                 codSuspPrinc = string.IsNullOrWhiteSpace(x["codSuspPrinc"].ToString()) ? null : x["codSuspPrinc"].ToString(),
                                 valorPrinc = x["valorPrinc"].ToString()
                             }).ToArray(),
-                            infoProcRetAd = !(_infoProcRetAd.Rows.Count > 0 && !string.IsNullOrWhiteSpace(_eve["vlrTotalRetAdic"].ToString()) && Convert.ToDecimal(_eve["vlrTotalRetAdic"]) > 0) ? null : _infoProcRetAd.Rows.Cast<System.Data.DataRow>().Select(x => new evtTomadorServicos.v15.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd()
+                            infoProcRetAd = !(_infoProcRetAd.Rows.Count > 0 && !string.IsNullOrWhiteSpace(_eve["vlrTotalNRetAdic"].ToString()) && Convert.ToDecimal(_eve["vlrTotalNRetAdic"]) > 0) ? null : _infoProcRetAd.Rows.Cast<System.Data.DataRow>().Select(x => new evtTomadorServicos.v15.ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetAd()
                             {
                                 tpProcRetAdic = Convert.ToByte(x["tpProcRetAdic"]),
                                 nrProcRetAdic = x["nrProcRetAdic"].ToString(),
                                 codSuspAdic = string.IsNullOrWhiteSpace(x["codSuspAdic"].ToString()) ? null : x["codSuspAdic"].ToString(),
                                 valorAdic = x["valorAdic"].ToString()
-                            }).ToArray()//Deve ser apenas informados quando o valor da retenção adicional sobre a nota fiscal for maior que 0
+                            }).ToArray()//Deve ser apenas informados quando o valor da retenção adicional não efetuada for maior que 0
                         }
                     }
                 };
