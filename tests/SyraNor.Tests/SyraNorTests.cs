@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -21,6 +22,31 @@ namespace SyraNor.Tests
             Assert.Equal("Um Mil, Duzentos e Trinta e Quatro Reais e Cinquenta e Seis Centavos", u.Extenso_Valor(1234.56M));
             Assert.Equal("Um Real e Um Centavo", u.Extenso_Valor(1.01M));
             Assert.ThrowsAny<Exception>(() => u.Extenso_Valor(0M));
+        }
+
+        [Fact]
+        public void Extenso_Valor_separa_os_reais_dos_centavos_de_onze_a_dezenove()
+        {
+            Assert.Equal("Um Real e Quinze Centavos", new Utility().Extenso_Valor(1.15M));
+        }
+
+        [Fact]
+        public void RemoveDiretorio_apaga_as_pastas_do_caminho_que_casam_com_o_nome()
+        {
+            string pasta = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(pasta, "joao_1", "sub"));
+            Directory.CreateDirectory(Path.Combine(pasta, "joao_2"));
+            Directory.CreateDirectory(Path.Combine(pasta, "maria_1"));
+            try
+            {
+                new Utility().RemoveDiretorio(pasta, "joao*");
+
+                Assert.Equal(new[] { "maria_1" }, Directory.GetDirectories(pasta).Select(Path.GetFileName).ToArray());
+            }
+            finally
+            {
+                Directory.Delete(pasta, true);
+            }
         }
 
         [Fact]
