@@ -37,6 +37,8 @@ namespace GoRelatorio.Tests
 
             MethodInfo main = typeof(GoRelatorio.App_Code.iModeloReports).Assembly
                 .GetType("GoRelatorio.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+            // ... and a short argument list leaves Program.Iniciar false.
+            main.DeclaringType.GetField("Iniciar", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
             Exception erro = null;
             var t = new Thread(() =>
             {
@@ -120,6 +122,29 @@ namespace GoRelatorio.Tests
 
                 Assert.Equal(1, Vezes(log, "EXEC GLB_LOG_OPERACAO"));
                 Assert.Contains("@P_SISTEMA=85 | @P_USUARIO=joao | @P_FUNCAO=ADM@FichasPagamentos", log);
+            }
+        }
+
+        [Fact]
+        public void Modo0_abre_o_modelo_sem_a_variavel_cadastrada_e_a_grava_ao_fechar()
+        {
+            // usr_Condominio is registered for the template but not yet in the stored template.
+            using (var ws = new Servicos(s =>
+            {
+                s.Resposta("GLBSP_REPORTS_LISTA", Servicos.Tabela("Reports", new[] { "id", "valor", "titulo", "padrao", "classe", "sistema", "chave" },
+                    new[] { typeof(int), typeof(byte[]), typeof(string), typeof(bool), typeof(string), typeof(int), typeof(string) },
+                    new object[] { 42, Encoding.UTF8.GetBytes(Modelo), "Fichas de Pagamento", false, "ADM@FichasPagamentos", 85, "MODELO" },
+                    new object[] { 43, null, "CNDSP_FICHAS_PAGAMENTO_REL", false, "ADM@FichasPagamentos", 85, "SP" }));
+                s.Resposta("CNDSP_FICHAS_PAGAMENTO_REL", Servicos.Tabela("Pagamentos", new[] { "valor" }, new[] { typeof(decimal) }, new object[] { 10.5m }));
+                s.Resposta("GLBSP_REPORTS_VARIAVEIS_LISTA", Servicos.Tabela("Variaveis", new[] { "nome", "tipo", "Valor_Padrao" },
+                    new[] { typeof(string), typeof(string), typeof(string) }, new object[] { "usr_Condominio", "System.String", "" }));
+                s.Resposta("GLBSP_REPORTS_OPERACAO", Servicos.Tabela("Retorno", new[] { "p_ID" }, new[] { typeof(int) }, new object[] { 42 }));
+            }))
+            {
+                Assert.Equal("Fichas de Pagamento", Executar(new[] { "SIGADMComplementos", "0", "Fichas de Pagamento", ws.Url, "joao", "True", "42", "segredo", "SIGADM", "cliente01" }, false));
+
+                string gravado = ws.Comandos().Split('\n').Single(l => l.Contains("EXEC GLBSP_REPORTS_OPERACAO"));
+                Assert.Contains(Hex("usr_Condominio,System.String"), gravado);
             }
         }
 
