@@ -85,7 +85,7 @@ namespace GoRelatorio.App_Code
                 if (dt.Rows.Count == 0)
                 {
                     MessageBox.Show("Modelo não encontrado.", "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    Application.Exit();
+                    Environment.Exit(1);
                 }
                 sti = new StiReport();
                 if (dt.Rows[0]["valor"].ToString() != "")
@@ -121,7 +121,7 @@ namespace GoRelatorio.App_Code
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                Application.Exit();
+                Environment.Exit(1);
                 return null;
             }
         }
