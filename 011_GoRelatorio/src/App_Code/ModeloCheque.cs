@@ -136,7 +136,7 @@ namespace GoRelatorio.App_Code
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                Application.Exit();
+                Environment.Exit(1);
                 return null;
             }
 
