@@ -149,8 +149,8 @@ namespace RenriRo.Eventos.v21
                 }
 
                 // Lawsuit entries for the principal withholding are only sent when the total
-                // principal amount not retained is above zero; with a zero or blank total, rows in this
-                // table are dropped.
+                // principal amount not retained is above zero; with a zero or blank total, rows in
+                // this table are dropped.
                 if (dtProcessos.Rows.Count > 0 && !string.IsNullOrWhiteSpace(dadosMestre["vlrTotalNRetPrinc"].ToString()) && Convert.ToDecimal(dadosMestre["vlrTotalNRetPrinc"]) > decimal.Zero)
                 {
                     var infoTpServlst = new List<ReinfEvtServTomInfoServTomIdeEstabObraIdePrestServInfoProcRetPr>();

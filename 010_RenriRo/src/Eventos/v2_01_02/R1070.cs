@@ -175,8 +175,8 @@ namespace RenriRo.Eventos.v2_01_02
                 }
                 else
                 {
-                    // Any other Operacao produces a deletion that sends tpProc, nrProc and iniValid and leaves
-                    // the dates on processo untouched.
+                    // Any other Operacao produces a deletion that sends tpProc, nrProc and iniValid
+                    // and leaves the dates on processo untouched.
                     ReinfEvtTabProcessoInfoProcessoExclusao EvtInfoProcessoExclusao = new ReinfEvtTabProcessoInfoProcessoExclusao();
 
                     ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso EvtIdeProcesso = new ReinfEvtTabProcessoInfoProcessoExclusaoIdeProcesso();
