@@ -81,22 +81,13 @@ namespace ControleHTML_Demo._Formulario
                 return textos.Select(t => LeCor(t)).ToArray();
             }
 
-            string texto = (string)reader.Value;
-            // The implicit string conversion lets the null assignment compile. If the text read
-            // fails validation, the exception is swallowed and this value is returned unchanged.
-            HexColor retorno = null;
-
-            try
-            {
-                retorno = texto;
-            }
-            catch { }
-
-            return retorno;
+            return LeCor((string)reader.Value);
         }
 
         private static HexColor LeCor(string texto)
         {
+            // If the text read fails validation, the exception is swallowed and a colour with a
+            // null Value is returned.
             HexColor retorno = default(HexColor);
             try
             {
@@ -231,18 +222,7 @@ namespace ControleHTML_Demo._Formulario
                 return textos.Select(t => LeValor(t)).ToArray();
             }
 
-            string texto = reader.Value == null ? null : Convert.ToString(reader.Value, CultureInfo.InvariantCulture);
-            DoubleOrString retorno = default(DoubleOrString);
-
-            try
-            {
-                // If the read value is null, the constructor throws and the exception is
-                // swallowed, so the default struct with a null Value is returned.
-                retorno = texto;
-            }
-            catch { }
-
-            return retorno;
+            return LeValor(reader.Value == null ? null : Convert.ToString(reader.Value, CultureInfo.InvariantCulture));
         }
 
         private static DoubleOrString LeValor(string texto)
@@ -250,6 +230,8 @@ namespace ControleHTML_Demo._Formulario
             DoubleOrString retorno = default(DoubleOrString);
             try
             {
+                // If the read value is null, the constructor throws and the exception is
+                // swallowed, so the default struct with a null Value is returned.
                 retorno = texto;
             }
             catch { }
