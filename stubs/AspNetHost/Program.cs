@@ -1,4 +1,4 @@
-// Stand-in for IIS (plain stand-in, see shared/design.md §2): serves an ASP.NET application folder
+// Stand-in for IIS (plain stand-in): serves an ASP.NET application folder
 // (pages, .asmx services, handlers of its web.config) on 127.0.0.1. The application domain is made by
 // System.Web.Hosting.ApplicationHost.CreateApplicationHost; the HttpListener runs inside it and hands
 // each request to HttpRuntime through ListenerWorkerRequest.

@@ -1,4 +1,4 @@
-// Stand-in for SQL Server (plain stand-in, see shared/design.md §2): an ADO.NET provider that takes
+// Stand-in for SQL Server (plain stand-in): an ADO.NET provider that takes
 // the place of the invariant name "System.Data.SqlClient". Connection string "Data Source=<folder>".
 // Every command is appended to <folder>/commands.log; a query answers with the tables of
 // <folder>/<procedure>.xml (DataSet XML with schema), a text command with the file named after the

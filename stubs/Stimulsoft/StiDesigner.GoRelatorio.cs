@@ -1,4 +1,4 @@
-// Stand-in for the Stimulsoft report designer (see shared/design.md §2), with the members that
+// Stand-in for the Stimulsoft report designer, with the members that
 // GoRelatorio calls: StiDesignerControl shows the template it holds (name, data sources,
 // variables, page texts) and raises StiOptions.Engine.GlobalEvents' LoadingReportInDesigner
 // (toolbar "Abrir"), SavingReportInDesigner (toolbar "Salvar") and ClosingDesigner (when its form

@@ -1,4 +1,4 @@
-// Stand-in for the Stimulsoft Reports engine (not served by any registry; see shared/design.md §2):
+// Stand-in for the Stimulsoft Reports engine (not served by any registry):
 // the StiReport members that SyraNor (Cheque.ImprimirCheque) and GoRelatorio call. A template
 // (.mrt) is read and written in its plainest XML form: the report name, the dictionary's data
 // sources with their columns, the variables, and the text components of the pages. Render lays out

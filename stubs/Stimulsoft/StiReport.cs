@@ -1,4 +1,4 @@
-// Stand-in for Stimulsoft Reports.Net (report engine; plain stand-in, see shared/design.md §2).
+// Stand-in for Stimulsoft Reports.Net (report engine; plain stand-in).
 // A report holds its template (.mrt: report name, data sources, variables, components), the
 // registered data and the variables. Render lays them out as text lines; ExportDocument writes
 // them as a simple PDF, an xlsx sheet or a JPEG image. Called members only; other parts add

@@ -1,4 +1,4 @@
-// Stand-in for the Stimulsoft report viewer (see shared/design.md §2): Show and ShowDotMatrix
+// Stand-in for the Stimulsoft report viewer: Show and ShowDotMatrix
 // open a plain window with the lines of the rendered report, titled StiOptions.Viewer.ViewerTitle.
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,6 +1,6 @@
-// Stand-in for the localization providers of Telerik UI for WinForms (a small working replacement,
-// see shared/design.md §2): a program installs its own provider in CurrentProvider, and the
-// controls ask the current provider for their texts by string id.
+// Stand-in for the localization providers of Telerik UI for WinForms (a small working replacement):
+// a program installs its own provider in CurrentProvider, and the controls ask the current
+// provider for their texts by string id.
 namespace Telerik.WinControls.Localization
 {
     /// <summary>Holds the provider in use for one kind of control texts.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the municipal NFS-e web services and SEFAZ (see shared/design.md §2 and the README):
+// Stand-in for the municipal NFS-e web services and SEFAZ (see the README):
 // an HttpListener on 127.0.0.1 (free port) that answers the SOAP calls of GarviRix's proxies in each
 // provider's protocol, from what is sent: a lot is checked (XML signature), gets a protocol, and its
 // RPS come back as numbered NFS-e. The provider is chosen by the first segment of the path
