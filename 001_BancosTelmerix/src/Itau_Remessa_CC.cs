@@ -240,9 +240,9 @@ namespace BancosTelmerix
                         // The same 15-digit value that goes into _ValorDebito is written here, so
                         // the trailer total always matches the sum of these fields.
                         _Arquivo.AppendFormat("{0}", Utility.SoNumeros((RowDetalheCC["valor_recibo"].ToString()), 15).Substring(0, 15));
-                        _Arquivo.AppendFormat("{0}", brancos.ToString().ToString().PadRight(20, ' ').Substring(0, 20));
-                        _Arquivo.AppendFormat("{0}", brancos.ToString().ToString().PadRight(8, ' ').Substring(0, 8));
-                        _Arquivo.AppendFormat("{0}", brancos.ToString().ToString().PadRight(15, ' ').Substring(0, 15));
+                        _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(20, ' ').Substring(0, 20));
+                        _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(8, ' ').Substring(0, 8));
+                        _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(15, ' ').Substring(0, 15));
                         _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(2, '0').Substring(0, 2));
                         _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(17, '0').Substring(0, 17));
                         _Arquivo.AppendFormat("{0}", brancos.ToString().PadRight(16, ' ').Substring(0, 16));
