@@ -371,9 +371,9 @@ namespace BancosTelmerix
                     _Arquivo.AppendFormat("{0}", row["moeda"].ToString().PadRight(3, ' ').Substring(0, 3));
                     _Arquivo.AppendFormat("{0}", zeros.ToString().PadRight(15, '0'));
                     _Arquivo.AppendFormat("{0}", Utility.SoNumeros(row["valor_recibo"].ToString(), 15).Substring(0, 15));
-                    _Arquivo.AppendFormat("{0}", zeros.ToString().ToString().PadRight(20, ' ').Substring(0, 20));
-                    _Arquivo.AppendFormat("{0}", zeros.ToString().ToString().PadRight(8, ' ').Substring(0, 8));
-                    _Arquivo.AppendFormat("{0}", zeros.ToString().ToString().PadRight(15, ' ').Substring(0, 15));
+                    _Arquivo.AppendFormat("{0}", zeros.ToString().PadRight(20, ' ').Substring(0, 20));
+                    _Arquivo.AppendFormat("{0}", zeros.ToString().PadRight(8, ' ').Substring(0, 8));
+                    _Arquivo.AppendFormat("{0}", zeros.ToString().PadRight(15, ' ').Substring(0, 15));
                     _Arquivo.AppendFormat("{0}", zeros.ToString().PadRight(2, '0').Substring(0, 2));
                     _Arquivo.AppendFormat("{0}", zeros.ToString().PadRight(17, '0').Substring(0, 17));
                     _Arquivo.AppendFormat("{0}", zeros.ToString().PadRight(16, ' ').Substring(0, 16));
