@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B12: Caixa NIS registration file (280 positions) and its return.</summary>
+    /// <summary>Caixa NIS registration file (280 positions) and its return.</summary>
     public class CadastroNisTests
     {
         public CadastroNisTests() { Dados.Cultura(); }
@@ -30,7 +30,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B12_Cadastro_NIS_Caixa_e_seu_retorno()
+        public void Cadastro_NIS_Caixa_e_seu_retorno()
         {
             Caixa caixa = new Caixa();
 
@@ -65,7 +65,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B12_Retorno_que_nao_e_NIS_e_recusado()
+        public void Retorno_que_nao_e_NIS_e_recusado()
         {
             string outro = Dados.Arquivo(Dados.Registro(240, 1, "10400000"));
 

@@ -7,7 +7,7 @@ using Xunit;
 namespace BancosTelmerix.Tests
 {
     /// <summary>
-    /// B13: online boleto registration through Bancos.CobrancaOnline, against the stand-ins of
+    /// Online boleto registration through Bancos.CobrancaOnline, against the stand-ins of
     /// stubs/servers on 127.0.0.1 (Santander: SOAP ticket then registration; Bradesco: JSON).
     /// </summary>
     public class CobrancaOnlineTests : IClassFixture<CertificadoCliente>
@@ -34,7 +34,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B13_Registro_online_Santander()
+        public void Registro_online_Santander()
         {
             using (SantanderCobrancaServer servidor = new SantanderCobrancaServer(PortaLivre()).Start())
             {
@@ -61,7 +61,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B13_Registro_online_Bradesco()
+        public void Registro_online_Bradesco()
         {
             using (BradescoCobrancaServer servidor = new BradescoCobrancaServer(PortaLivre()).Start())
             {

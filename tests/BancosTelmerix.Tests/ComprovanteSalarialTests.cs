@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B11: Bradesco payslip file (250 positions) and reading it back.</summary>
+    /// <summary>Bradesco payslip file (250 positions) and reading it back.</summary>
     public class ComprovanteSalarialTests
     {
         public ComprovanteSalarialTests() { Dados.Cultura(); }
@@ -28,7 +28,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B11_Comprovante_salarial_Bradesco_e_sua_leitura()
+        public void Comprovante_salarial_Bradesco_e_sua_leitura()
         {
             Bradesco bradesco = new Bradesco();
 

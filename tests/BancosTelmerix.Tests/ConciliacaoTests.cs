@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B7: bank-statement file (CNAB 240) for reconciliation, through Bancos.</summary>
+    /// <summary>Bank-statement file (CNAB 240) for reconciliation, through Bancos.</summary>
     public class ConciliacaoTests
     {
         public ConciliacaoTests() { Dados.Cultura(); }
@@ -25,7 +25,7 @@ namespace BancosTelmerix.Tests
         [InlineData(422)]
         [InlineData(756)]
         [InlineData(237)]
-        public void B7_Extrato_240_saldos_e_lancamentos(int banco)
+        public void Extrato_240_saldos_e_lancamentos(int banco)
         {
             Bancos bancos = new Bancos();
 
@@ -45,7 +45,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B7_Extrato_de_banco_desconhecido_e_recusado()
+        public void Extrato_de_banco_desconhecido_e_recusado()
         {
             Bancos bancos = new Bancos();
 

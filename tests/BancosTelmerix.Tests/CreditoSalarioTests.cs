@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B9: payroll credit file and reading it back (no facade entry: the bank class).</summary>
+    /// <summary>Payroll credit file and reading it back (no facade entry: the bank class).</summary>
     public class CreditoSalarioTests
     {
         public CreditoSalarioTests() { Dados.Cultura(); }
@@ -14,7 +14,7 @@ namespace BancosTelmerix.Tests
         [Theory]
         [InlineData(33)]
         [InlineData(520)]
-        public void B9_Folha_de_pagamento_e_sua_leitura(int codigo)
+        public void Folha_de_pagamento_e_sua_leitura(int codigo)
         {
             DataSet ds = new DataSet();
             ds.Tabela("Empresas").Linha("nro_arquivo", "15", "tipo_pagamento", "N", "tp_inscr", "2", "cgc", "11222333000181", "convenio", "00330001234567",

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B5: direct-debit return (FEBRABAN 150) through Bancos.</summary>
+    /// <summary>Direct-debit return (FEBRABAN 150) through Bancos.</summary>
     public class DebitoAutomaticoTests
     {
         public DebitoAutomaticoTests() { Dados.Cultura(); }
@@ -25,7 +25,7 @@ namespace BancosTelmerix.Tests
         [Theory]
         [InlineData("008", 33, "Santander")]
         [InlineData("707", 707, "Daycoval")]
-        public void B5_Retorno_de_debito_automatico(string banco, int codigo, string nome)
+        public void Retorno_de_debito_automatico(string banco, int codigo, string nome)
         {
             string arquivo = Retorno(banco, "0000000123456");
             Bancos bancos = new Bancos();
@@ -56,7 +56,7 @@ namespace BancosTelmerix.Tests
         [Theory]
         [InlineData("341")]
         [InlineData("008")]
-        public void B5_Retorno_de_debito_automatico_soma_todos_os_codigos_de_rejeicao(string banco)
+        public void Retorno_de_debito_automatico_soma_todos_os_codigos_de_rejeicao(string banco)
         {
             // A second rejection, under another code (02), for 4524.
             string arquivo = Retorno(banco, "0000000123456").Replace("\r\nZ",
@@ -73,7 +73,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B5_Retorno_de_cobranca_nao_passa_por_debito_automatico()
+        public void Retorno_de_cobranca_nao_passa_por_debito_automatico()
         {
             string cobranca = Dados.Arquivo(Dados.Registro(400, 1, "02RETORNO01COBRANCA", 77, "422"));
 

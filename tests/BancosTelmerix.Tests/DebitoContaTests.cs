@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B6: account-debit remittance (FEBRABAN 150) and reading it back, through Bancos.</summary>
+    /// <summary>Account-debit remittance (FEBRABAN 150) and reading it back, through Bancos.</summary>
     public class DebitoContaTests
     {
         public DebitoContaTests() { Dados.Cultura(); }
@@ -27,7 +27,7 @@ namespace BancosTelmerix.Tests
         [InlineData(33)]
         [InlineData(237)]
         [InlineData(341)]
-        public void B6_Remessa_de_debito_em_conta_e_sua_leitura(int banco)
+        public void Remessa_de_debito_em_conta_e_sua_leitura(int banco)
         {
             StringBuilder remessa = new Bancos().Montar_Arquivo_DebitoCC(Debitos(banco), new DateTime(2026, 12, 18), "00000012345678", 1, banco);
 
@@ -59,7 +59,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B6_Remessa_de_debito_em_conta_Itau_traz_um_arquivo_por_conta_do_convenio()
+        public void Remessa_de_debito_em_conta_Itau_traz_um_arquivo_por_conta_do_convenio()
         {
             // A second bank-341 account under the same agreement, with its own debit.
             DataSet ds = Debitos(341);
@@ -81,7 +81,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B6_Retorno_no_lugar_da_remessa_e_recusado()
+        public void Retorno_no_lugar_da_remessa_e_recusado()
         {
             string retorno = Dados.Arquivo(Dados.Registro(150, 1, "A2", 43, "033", 66, "20261218", 82, "DEBITO AUTOMATICO"));
 

@@ -6,13 +6,13 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B1-B3 for the banks whose collection runs in the FEBRABAN CNAB 240 layout (Febraban240), through Bancos.</summary>
+    /// <summary>Collection remittance, its receipts and the return for the banks whose collection runs in the FEBRABAN CNAB 240 layout (Febraban240), through Bancos.</summary>
     public class Febraban240Tests
     {
         public Febraban240Tests() { Dados.Cultura(); }
 
         [Fact]
-        public void B1_B2_B3_Cobranca_FEBRABAN_240_de_cada_banco_oferecido()
+        public void Cobranca_FEBRABAN_240_de_cada_banco_oferecido()
         {
             foreach (string codigo in new[] { "001", "021", "041", "047", "069", "070", "399" })
             {

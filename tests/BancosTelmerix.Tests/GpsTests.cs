@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B10: GPS social-security slips and reading them back (no facade entry: the bank class).</summary>
+    /// <summary>GPS social-security slips and reading them back (no facade entry: the bank class).</summary>
     public class GpsTests
     {
         public GpsTests() { Dados.Cultura(); }
@@ -14,7 +14,7 @@ namespace BancosTelmerix.Tests
         [Theory]
         [InlineData("341")]
         [InlineData("707")]
-        public void B10_Guias_GPS_e_sua_leitura(string codigo)
+        public void Guias_GPS_e_sua_leitura(string codigo)
         {
             DataSet ds = new DataSet();
             ds.Tabela("Empresa").Linha("tipo_pessoa", "2", "cgc", "11222333000181", "cod_agencia_adm", "3069", "conta_adm", "12345", "dac_conta_adm", "6",
@@ -50,7 +50,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B10_Arquivo_de_outro_banco_e_recusado()
+        public void Arquivo_de_outro_banco_e_recusado()
         {
             string outro = Dados.Arquivo(Dados.Registro(240, 1, "03300000"));
 

@@ -5,11 +5,11 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B14: the look-up lists the screens offer, through Bancos (and a bank's occurrence table).</summary>
+    /// <summary>The look-up lists the screens offer, through Bancos (and a bank's occurrence table).</summary>
     public class ListasTests
     {
         [Fact]
-        public void B14_Listas_de_tipos_bancos_carteiras_e_ocorrencias()
+        public void Listas_de_tipos_bancos_carteiras_e_ocorrencias()
         {
             Bancos bancos = new Bancos();
 

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B8: electronic-payment remittance (CNAB 240) and its return, through Bancos.</summary>
+    /// <summary>Electronic-payment remittance (CNAB 240) and its return, through Bancos.</summary>
     public class PagamentoEletronicoTests
     {
         public PagamentoEletronicoTests() { Dados.Cultura(); }
@@ -35,7 +35,7 @@ namespace BancosTelmerix.Tests
         [Theory]
         [InlineData(748, "SICREDI")]
         [InlineData(136, "UNICRED")]
-        public void B8_Remessa_de_pagamento_e_seu_retorno(int banco, string nome)
+        public void Remessa_de_pagamento_e_seu_retorno(int banco, string nome)
         {
             Bancos bancos = new Bancos();
             bancos.Codigo_Banco = banco;
@@ -78,7 +78,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B8_Remessa_no_lugar_do_retorno_e_recusada()
+        public void Remessa_no_lugar_do_retorno_e_recusada()
         {
             Bancos bancos = new Bancos();
             bancos.Codigo_Banco = 748;
@@ -90,7 +90,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B8_Remessa_de_tributos_Bradesco_1000_posicoes()
+        public void Remessa_de_tributos_Bradesco_1000_posicoes()
         {
             // Layout "AT": batch header, one barcode payment (type E) and the trailer.
             DataSet ds = new DataSet();

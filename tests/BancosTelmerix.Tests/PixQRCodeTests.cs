@@ -7,13 +7,13 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B4: PIX QR-code remittance (750 positions), its receipts, and its return, through Bancos.</summary>
+    /// <summary>PIX QR-code remittance (750 positions), its receipts, and its return, through Bancos.</summary>
     public class PixQRCodeTests
     {
         public PixQRCodeTests() { Dados.Cultura(); }
 
         [Fact]
-        public void B4_Remessa_pix_e_recibos_remetidos()
+        public void Remessa_pix_e_recibos_remetidos()
         {
             DataSet ds = new DataSet();
             ds.Tabela("Headers").Linha("id", 1, "codigo_banco", 341, "chave_pix", "11222333000181", "tipo_chave_pix", "03", "ISPB_recebedor", "60701190",
@@ -41,7 +41,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B4_Retorno_pix_liquidacao_e_rejeicao()
+        public void Retorno_pix_liquidacao_e_rejeicao()
         {
             string retorno = Dados.Arquivo(
                 Dados.Registro(750, 1, "02RETORNO02PIX", 156, "20261218", 164, "CONVENIO 123"),
@@ -69,7 +69,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B4_Retorno_de_cobranca_400_nao_passa_como_retorno_pix()
+        public void Retorno_de_cobranca_400_nao_passa_como_retorno_pix()
         {
             Bancos bancos = new Bancos();
             string retorno400 = Dados.Arquivo(Dados.Registro(400, 1, "02RETORNO01COBRANCA", 77, "341"));

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B1 collection remittance and B2 the receipts inside one, through Bancos.</summary>
+    /// <summary>Collection remittance and the receipts inside one, through Bancos.</summary>
     public class RemessaCobrancaTests
     {
         public RemessaCobrancaTests() { Dados.Cultura(); }
@@ -24,7 +24,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B1_Remessa_de_cobranca_um_arquivo_por_header_no_layout_do_banco()
+        public void Remessa_de_cobranca_um_arquivo_por_header_no_layout_do_banco()
         {
             DataSet ds = Movimento();
 
@@ -64,7 +64,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B2_Recibos_remetidos_le_de_volta_o_que_a_remessa_gravou()
+        public void Recibos_remetidos_le_de_volta_o_que_a_remessa_gravou()
         {
             // The company's field carries wallet, occurrence, a parcel code and the receipt, which
             // the reader takes back from the file (240: positions 196-220; 400: 38-62).
@@ -91,7 +91,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B2_Recibos_remetidos_Santander_depois_de_uma_parcela_zerada()
+        public void Recibos_remetidos_Santander_depois_de_uma_parcela_zerada()
         {
             // A P with code "0000" and its Q, then an ordinary P/Q pair: the ordinary one is listed.
             string arquivo = Dados.Arquivo(
@@ -109,7 +109,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B2_Remessa_so_com_parcelas_zeradas_devolve_a_lista_de_recibos()
+        public void Remessa_so_com_parcelas_zeradas_devolve_a_lista_de_recibos()
         {
             // Code "0000" marks a receipt the list keeps apart: with no other, the result is the
             // plain list of those receipts.
@@ -123,7 +123,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B2_Parcela_zerada_nao_manda_os_recibos_seguintes_para_a_lista_de_recusados()
+        public void Parcela_zerada_nao_manda_os_recibos_seguintes_para_a_lista_de_recusados()
         {
             // Caixa: the first receipt has parcel code 0000, the second a normal one (0201).
             string arquivo = Dados.Arquivo(

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BancosTelmerix.Tests
 {
-    /// <summary>B3: reading a collection return through Bancos, as text, stream and pre-parsed rows.</summary>
+    /// <summary>Reading a collection return through Bancos, as text, stream and pre-parsed rows.</summary>
     public class RetornoCobrancaTests
     {
         public RetornoCobrancaTests() { Dados.Cultura(); }
@@ -23,7 +23,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B3_Retorno_400_texto_liquidacao_e_rejeicao()
+        public void Retorno_400_texto_liquidacao_e_rejeicao()
         {
             Bancos bancos = new Bancos();
 
@@ -53,7 +53,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B3_Retorno_240_stream_segmentos_T_e_U()
+        public void Retorno_240_stream_segmentos_T_e_U()
         {
             // Sicoob's CNAB 240 return: segment T (title, fee) and U (amount paid, dates).
             string retorno = Dados.Arquivo(
@@ -79,7 +79,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B3_Retorno_em_linhas_ja_lidas()
+        public void Retorno_em_linhas_ja_lidas()
         {
             Bancos bancos = new Bancos();
             Assert.True(bancos.ValidaRetornoCobranca(RetornoSafra()));
@@ -99,7 +99,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B3_Remessa_no_lugar_do_retorno_e_recusada()
+        public void Remessa_no_lugar_do_retorno_e_recusada()
         {
             Bancos bancos = new Bancos();
             string remessa = Dados.Arquivo(Dados.Registro(400, 1, "01REMESSA01COBRANCA", 77, "422SAFRA", 95, "181226"));
@@ -110,7 +110,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B3_Retorno_de_banco_sem_implementacao_e_recusado()
+        public void Retorno_de_banco_sem_implementacao_e_recusado()
         {
             Bancos bancos = new Bancos();
             string retorno = Dados.Arquivo(Dados.Registro(400, 1, "02RETORNO01COBRANCA", 77, "999OUTRO BANCO", 95, "181226"));
@@ -120,7 +120,7 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
-        public void B3_Retorno_240_Bradesco_entrada_confirmada_soma_o_valor_do_titulo()
+        public void Retorno_240_Bradesco_entrada_confirmada_soma_o_valor_do_titulo()
         {
             // Segment T with occurrence 02: title value at 82-96, fee at 199-213.
             string retorno = Dados.Arquivo(
