@@ -8,7 +8,7 @@ namespace GarviRix.Tests
     public class ENotasTests
     {
         [Fact]
-        public void N6_ENotas_CadastraEmpresaEmiteEConsultaNota()
+        public void ENotas_CadastraEmpresaEmiteEConsultaNota()
         {
             using (servers.NfseServidor servidor = new servers.NfseServidor())
             {

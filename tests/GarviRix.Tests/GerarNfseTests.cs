@@ -9,7 +9,7 @@ using Xunit;
 namespace GarviRix.Tests
 {
     /// <summary>
-    /// N1-N5 and N8: GerarNfse against the SQL Server stand-in and the prefecture stand-ins. One class,
+    /// GerarNfse against the SQL Server stand-in and the prefecture stand-ins. One class,
     /// so the calls (which write %TEMP%\teste_nfe copies) run one after the other.
     /// </summary>
     public class GerarNfseTests
@@ -27,7 +27,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N1_GerarNfse_Ginfes_EnviaLoteAssinadoEGravaProtocolo()
+        public void GerarNfse_Ginfes_EnviaLoteAssinadoEGravaProtocolo()
         {
             using (AmbienteNfse a = new AmbienteNfse())
             {
@@ -68,7 +68,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N1_GerarNfse_DsfBelem_RpsComHashELoteAssinado()
+        public void GerarNfse_DsfBelem_RpsComHashELoteAssinado()
         {
             using (AmbienteNfse a = new AmbienteNfse())
             {
@@ -92,7 +92,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N1_GerarNfse_DsfBelem_HashDoRpsComDeducoes()
+        public void GerarNfse_DsfBelem_HashDoRpsComDeducoes()
         {
             using (AmbienteNfse a = new AmbienteNfse())
             {
@@ -120,7 +120,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N1_GerarNfse_LoteSemInscricaoOuSemNotas_NaoEnvia()
+        public void GerarNfse_LoteSemInscricaoOuSemNotas_NaoEnvia()
         {
             using (AmbienteNfse a = new AmbienteNfse())
             {
@@ -143,7 +143,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N2_ConsultarInfoRps_DoisProvedores()
+        public void ConsultarInfoRps_DoisProvedores()
         {
             using (AmbienteNfse a = new AmbienteNfse())
             {
@@ -178,7 +178,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N2_ConsultarInfoRps_DsfSorocaba_ConsultaLoteEnviado()
+        public void ConsultarInfoRps_DsfSorocaba_ConsultaLoteEnviado()
         {
             using (AmbienteNfse a = new AmbienteNfse())
             {
@@ -195,7 +195,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N3_ConsultarRpsNfse_DevolveAsNfseDoLote()
+        public void ConsultarRpsNfse_DevolveAsNfseDoLote()
         {
             foreach (int cidade in new[] { SaoCaetanoGinfes, FortalezaGinfes })
             {
@@ -221,7 +221,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N4_VerificarLotesPendentes_GravaNumerosDasNfse()
+        public void VerificarLotesPendentes_GravaNumerosDasNfse()
         {
             using (AmbienteNfse a = new AmbienteNfse())
             {
@@ -257,7 +257,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N5_DownloadNfe_SefazAN()
+        public void DownloadNfe_SefazAN_PedeANotaPelaChaveDeAcesso()
         {
             using (AmbienteNfse a = new AmbienteNfse())
             {
@@ -280,7 +280,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N8_Municipios_EProvedores()
+        public void Municipios_EProvedores()
         {
             MunicipioNfe municipios = new MunicipioNfe();
             Assert.Equal("GINFES", municipios.Le_Municipio(SaoCaetanoGinfes).DescricaoProvedor);

@@ -49,7 +49,7 @@ namespace GarviRix.Tests
         }
 
         [Fact]
-        public void N7_ValidarXML_ContraOEsquema()
+        public void ValidarXML_ContraOEsquema()
         {
             Assert.True(Validar("ValidarXML_Ginfes", Ginfes, "15"));
             Assert.True(Validar("ValidarXML_Abrasf", Abrasf, "15"));
