@@ -10,7 +10,7 @@ using Xunit;
 
 namespace RenriRo.Tests
 {
-    /// <summary>Jobs R1-R8 of the EFD-Reinf module, through the SQL Server stand-in and the Reinf stand-in.</summary>
+    /// <summary>The EFD-Reinf module, through the SQL Server stand-in and the Reinf stand-in.</summary>
     [Collection("Reinf")]
     public class ReinfTests
     {
@@ -52,7 +52,7 @@ namespace RenriRo.Tests
         [InlineData("2.1")]
         [InlineData("1.5")]
         [InlineData("1.4")]
-        public void R2_Envio_monta_assina_e_envia_os_eventos_de_cada_versao(string versao)
+        public void Envio_monta_assina_e_envia_os_eventos_de_cada_versao(string versao)
         {
             using (var amb = new AmbienteReinf())
             {
@@ -87,7 +87,7 @@ namespace RenriRo.Tests
         [Theory]
         [InlineData("2.01.02")]
         [InlineData("1.5")]
-        public void R3_Consulta_le_o_recibo_e_grava_os_totalizadores_do_fechamento(string versao)
+        public void Consulta_le_o_recibo_e_grava_os_totalizadores_do_fechamento(string versao)
         {
             // Como o produto roda: em pt-BR, com os valores do leiaute em vírgula decimal
             using (new CulturaPtBr())
@@ -119,7 +119,7 @@ namespace RenriRo.Tests
         }
 
         [Fact]
-        public void R1_Processamento_sem_licenca_nao_envia_os_processos_pendentes()
+        public void Processamento_sem_licenca_nao_envia_os_processos_pendentes()
         {
             using (var amb = new AmbienteReinf())
             {
@@ -153,7 +153,7 @@ namespace RenriRo.Tests
         }
 
         [Fact]
-        public void R4_ControleArquivos_grava_e_recupera_o_xml()
+        public void ControleArquivos_grava_e_recupera_o_xml()
         {
             using (var amb = new AmbienteReinf())
             {
@@ -170,7 +170,7 @@ namespace RenriRo.Tests
         }
 
         [Fact]
-        public void R5_Verifica_comunicacao_e_acesso_ao_web_service_do_sistema()
+        public void Verifica_comunicacao_e_acesso_ao_web_service_do_sistema()
         {
             using (var amb = new AmbienteReinf())
             {
@@ -190,7 +190,7 @@ namespace RenriRo.Tests
         }
 
         [Fact]
-        public void R5_Verificacoes_seguidas_da_comunicacao_nao_prendem_as_conexoes()
+        public void Verificacoes_seguidas_da_comunicacao_nao_prendem_as_conexoes()
         {
             using (var amb = new AmbienteReinf())
             {
@@ -207,7 +207,7 @@ namespace RenriRo.Tests
         }
 
         [Fact]
-        public void R6_Integra_Gerar_enfileira_a_geracao_dos_eventos()
+        public void Integra_Gerar_enfileira_a_geracao_dos_eventos()
         {
             using (var amb = new AmbienteReinf())
             {
@@ -223,7 +223,7 @@ namespace RenriRo.Tests
         }
 
         [Fact]
-        public void R7_Etapas_e_competencia_fechada()
+        public void Etapas_e_competencia_fechada()
         {
             using (var amb = new AmbienteReinf())
             {
@@ -242,7 +242,7 @@ namespace RenriRo.Tests
         }
 
         [Fact]
-        public void R8_Visualizador_de_eventos()
+        public void Visualizador_de_eventos()
         {
             using (var amb = new AmbienteReinf())
             {
