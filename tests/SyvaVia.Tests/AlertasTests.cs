@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F9: avisos do WsAtualizacao (stand-in) trazidos para o banco por Alertas.PegaAvisos.
+    // Avisos do WsAtualizacao (stand-in) trazidos para o banco por Alertas.PegaAvisos.
     public class AlertasTests
     {
         [Fact]

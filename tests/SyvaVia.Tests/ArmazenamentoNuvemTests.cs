@@ -11,7 +11,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F10: ControleArmazenamento montado como o programa o monta (parâmetros *_DOCTOS do banco escolhem o
+    // ControleArmazenamento montado como o programa o monta (parâmetros *_DOCTOS do banco escolhem o
     // provedor) guardando, listando, lendo e excluindo documentos em cada nuvem, contra servidores locais:
     // s3rver (@20minutes/s3rver: Amazon S3 e Oracle pela API S3) e Azurite (Azure Blob), do npm em stubs/npm, e o stand-in
     // GoogleStorageServidor (stubs/servers). As configurações Armazenamento_Url_* apontam os clientes para eles.

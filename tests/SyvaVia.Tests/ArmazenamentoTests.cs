@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F10: ControleArmazenamento guardando e lendo um documento em disco e num servidor FTP local (vsftpd).
+    // ControleArmazenamento guardando e lendo um documento em disco e num servidor FTP local (vsftpd).
     public class ArmazenamentoTests
     {
         [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F12: clientes REST do Backend e do Middleware contra os stand-ins locais.
+    // Clientes REST do Backend e do Middleware contra os stand-ins locais.
     public class BackendTests
     {
         [Fact]

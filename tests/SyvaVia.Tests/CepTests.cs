@@ -4,7 +4,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F13: busca de CEP nos serviços na ordem salva; cada serviço respondido pelo stand-in local.
+    // Busca de CEP nos serviços na ordem salva; cada serviço respondido pelo stand-in local.
     public class CepTests
     {
         /// <summary>Cada serviço de CEP apontado para o seu endereço no stand-in.</summary>

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F5: código de acesso de dois fatores enviado por e-mail (conta padrão, servidor SMTP local) e validado.
+    // Código de acesso de dois fatores enviado por e-mail (conta padrão, servidor SMTP local) e validado.
     public class CodigoEmailA2FTests
     {
         [Fact]

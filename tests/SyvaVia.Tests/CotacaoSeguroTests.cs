@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F14: link de cotação de seguro do PJBank montado com os dados do condomínio.
+    // Link de cotação de seguro do PJBank montado com os dados do condomínio.
     public class CotacaoSeguroTests
     {
         [Fact]

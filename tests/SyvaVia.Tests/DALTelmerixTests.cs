@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F1: acesso a dados com log de auditoria (csDALTelmerix, ParamLog, GoLOG) pelo stand-in do SQL Server.
+    // Acesso a dados com log de auditoria (csDALTelmerix, ParamLog, GoLOG) pelo stand-in do SQL Server.
     public class DALTelmerixTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F16: gráfico Apex de um card do dashboard: série tirada dos dados e script com as opções em JSON.
+    // Gráfico Apex de um card do dashboard: série tirada dos dados e script com as opções em JSON.
     public class DashboardTests
     {
         [Fact]

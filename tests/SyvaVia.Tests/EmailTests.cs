@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F8: e-mail enviado por SmtpClientEx com a conta do usuário lida do banco, recebido pelo servidor
+    // E-mail enviado por SmtpClientEx com a conta do usuário lida do banco, recebido pelo servidor
     // SMTP local (stand-in), que guarda a mensagem.
     public class EmailTests
     {

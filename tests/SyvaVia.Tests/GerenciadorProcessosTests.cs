@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F18: administração do gerenciador de processos: teste da conta de e-mail gravada (senha salva)
+    // Administração do gerenciador de processos: teste da conta de e-mail gravada (senha salva)
     // contra o servidor SMTP local.
     public class GerenciadorProcessosTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F5: grupos de acesso e perfis de usuário gravados e lidos pela DAL no stand-in do SQL Server.
+    // Grupos de acesso e perfis de usuário gravados e lidos pela DAL no stand-in do SQL Server.
     public class GruposPerfisTests
     {
         [Fact]
@@ -85,7 +85,7 @@ namespace SyvaVia.Tests
     }
 
     /// <summary>
-    /// Página do teste F5 (o cadastro de perfis do produto): inclui o perfil pedido, dá a ele uma função e
+    /// Página do teste de grupos e perfis (o cadastro de perfis do produto): inclui o perfil pedido, dá a ele uma função e
     /// a usuária maria, e escreve as listas de perfis e de perfis da usuária (ou a mensagem de erro).
     /// </summary>
     public class PaginaPerfis : System.Web.IHttpHandler

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F10: tratamento de imagens dos documentos (marca d'água dos parâmetros, redução) e cache local.
+    // Tratamento de imagens dos documentos (marca d'água dos parâmetros, redução) e cache local.
     public class ImagemCacheTests
     {
         private static byte[] FotoBranca(int largura, int altura)

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F3: ativação e validação da licença. A instalação parte do que uma instalação sem licença tem
+    // Ativação e validação da licença. A instalação parte do que uma instalação sem licença tem
     // (o nome "licenciado para" e a chave digitada pelo cliente, nada ativado); o stand-in do WsLicenca
     // sempre recusa e só os caminhos de recusa do próprio código rodam (nada é ativado).
     public class LicencaTests

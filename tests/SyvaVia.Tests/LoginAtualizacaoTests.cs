@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F2 / F9: ao entrar no sistema, GoPageBase traz do WsAtualizacao (stand-in) os avisos, os materiais de
+    // Ao entrar no sistema, GoPageBase traz do WsAtualizacao (stand-in) os avisos, os materiais de
     // ajuda e as regras de throttling do cliente e grava avisos e materiais no banco.
     public class LoginAtualizacaoTests
     {

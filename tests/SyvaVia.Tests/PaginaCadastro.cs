@@ -8,8 +8,8 @@ using Telerik.Web.UI;
 namespace SyvaVia.Tests
 {
     /// <summary>
-    /// Página do teste F2: um cadastro do produto sobre GoPageBase, com o formulário, o RadAjaxManager
-    /// e o painel "mais opções" com um campo.
+    /// Página do teste das páginas do framework: um cadastro do produto sobre GoPageBase, com o formulário,
+    /// o RadAjaxManager e o painel "mais opções" com um campo.
     /// </summary>
     public class PaginaCadastro : GoPageBase, System.Web.SessionState.IRequiresSessionState
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F2: página do framework (GoPageBase) servida pelo stand-in do servidor ASP.NET.
+    // Página do framework (GoPageBase) servida pelo stand-in do servidor ASP.NET.
     public class PaginasTests
     {
         /// <summary>Aplicação numa pasta temporária: web.config e os assemblies do teste em bin.</summary>

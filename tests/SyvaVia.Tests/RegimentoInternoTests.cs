@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F15: API do regimento interno: cria o objeto do condomínio, envia o arquivo e gera o embedding.
+    // API do regimento interno: cria o objeto do condomínio, envia o arquivo e gera o embedding.
     public class RegimentoInternoTests
     {
         [Fact]

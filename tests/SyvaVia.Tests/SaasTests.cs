@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F4: resolução do cliente SaaS (SaasUtility → GoLicencaColecao) pela API SaaS (stand-in).
+    // Resolução do cliente SaaS (SaasUtility → GoLicencaColecao) pela API SaaS (stand-in).
     public class SaasTests
     {
         [Fact]

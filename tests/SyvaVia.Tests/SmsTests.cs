@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F17: dados de SMS: lista filtrada e exclusão com ocorrência por mensagem.
+    // Dados de SMS: lista filtrada e exclusão com ocorrência por mensagem.
     public class SmsTests
     {
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F6: fila de solicitações e o seu executor: um Processo (Perfil) gravado na fila e executado
+    // Fila de solicitações e o seu executor: um Processo (Perfil) gravado na fila e executado
     // pelo SolicitacaoProcess (PerfilProcess), que gera o PDF compactado.
     public class SolicitacaoProcessTests
     {

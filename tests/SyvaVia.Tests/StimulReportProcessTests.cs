@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F7: relatórios: o StimulReportProcess exporta para PDF o DataSet registrado no relatório.
+    // Relatórios: o StimulReportProcess exporta para PDF o DataSet registrado no relatório.
     public class StimulReportProcessTests
     {
         private const string Modelo =

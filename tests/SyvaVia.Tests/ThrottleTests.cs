@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F11: regras de throttling buscadas no WsAtualizacao (stand-in) e aplicadas por Throttle.Validate.
+    // Regras de throttling buscadas no WsAtualizacao (stand-in) e aplicadas por Throttle.Validate.
     public class ThrottleTests
     {
         [Fact]

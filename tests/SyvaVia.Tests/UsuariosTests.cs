@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SyvaVia.Tests
 {
-    // F5: usuário com autenticação em dois fatores: dados lidos do banco, PIN TOTP validado.
+    // Usuário com autenticação em dois fatores: dados lidos do banco, PIN TOTP validado.
     public class UsuariosTests
     {
         /// <summary>The user "maria" (id 7, e-mail maria@condominio.example) as GoUsuarios gives it: key <paramref name="chave"/> (DBNull: none), no device.</summary>

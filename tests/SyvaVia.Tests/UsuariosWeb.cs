@@ -4,7 +4,7 @@ using System.Web.Security;
 
 namespace SyvaVia.Tests
 {
-    /// <summary>Provedor de usuários do site do teste F2: qualquer nome é um usuário ativo.</summary>
+    /// <summary>Provedor de usuários do site do teste das páginas do framework: qualquer nome é um usuário ativo.</summary>
     public class MembrosMemoria : MembershipProvider
     {
         public override string ApplicationName { get; set; } = "/";
@@ -39,7 +39,7 @@ namespace SyvaVia.Tests
         public override void UpdateUser(MembershipUser user) { throw new NotSupportedException(); }
     }
 
-    /// <summary>Provedor de papéis do site do teste F2: nenhum usuário é administrador.</summary>
+    /// <summary>Provedor de papéis do site do teste das páginas do framework: nenhum usuário é administrador.</summary>
     public class PapeisMemoria : RoleProvider
     {
         public override string ApplicationName { get; set; } = "/";
@@ -55,7 +55,7 @@ namespace SyvaVia.Tests
         public override void RemoveUsersFromRoles(string[] usernames, string[] roleNames) { throw new NotSupportedException(); }
     }
 
-    /// <summary>Página de entrada do site do teste F2: autentica o usuário pedido (cookie do Forms).</summary>
+    /// <summary>Página de entrada do site do teste das páginas do framework: autentica o usuário pedido (cookie do Forms).</summary>
     public class Entrar : IHttpHandler
     {
         public bool IsReusable => true;
