@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O1: cadastros e listas (grupos A a G do inventário) pelo stand-in do SQL Server.
+    // Cadastros e listas pelo stand-in do SQL Server.
     public class CadastrosTests
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O9: caixa — resumo do movimento diário pela fila de solicitações, em PDF.
+    // Caixa — resumo do movimento diário pela fila de solicitações, em PDF.
     public class CaixaTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O4: retorno de débito automático — leitura pelo BancosTelmerix, lote de baixa, recibos do lote e baixa.
+    // Retorno de débito automático — leitura pelo BancosTelmerix, lote de baixa, recibos do lote e baixa.
     public class DebitoAutomaticoTests
     {
         private static string Registro(int tamanho, params object[] posValores)

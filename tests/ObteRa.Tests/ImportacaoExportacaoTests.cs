@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O11: plano referencial (CSV), contas recebidas (código de barras) e exportação contábil em TXT nos quatro layouts.
+    // Plano referencial (CSV), contas recebidas (código de barras) e exportação contábil em TXT nos quatro layouts.
     public class ImportacaoExportacaoTests
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O11: importação da planilha de fornecedores (xlsx) com a validação das linhas.
+    // Importação da planilha de fornecedores (xlsx) com a validação das linhas.
     public class ImportacaoFornecedoresTests
     {
         private static string[] Linha(int colunas, params (int col, string valor)[] valores)

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O12: integração Jaldatix (reservas no portal, fila de atualização do cadastro).
+    // Integração Jaldatix (reservas no portal, fila de atualização do cadastro).
     public class JaldatixTests
     {
         [Fact]

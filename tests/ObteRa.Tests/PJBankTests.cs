@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O7: integração PJBank (jobs do PJBank.Processamento) contra o stand-in (stubs/servers PJBankServer).
+    // Integração PJBank (jobs do PJBank.Processamento) contra o stand-in (stubs/servers PJBankServer).
     public class PJBankTests
     {
         private static readonly object[] ColunasConta =

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O7: avisos (webhooks) do PJBank gravados no banco de dados.
+    // Avisos (webhooks) do PJBank gravados no banco de dados.
     public class PJBankWebhookTests
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O12: integração Pacto — envio de um lote e consulta da sua situação no serviço.
+    // Integração Pacto — envio de um lote e consulta da sua situação no serviço.
     public class PactoTests
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O5: código Pix "copia e cola" (BR Code).
+    // Código Pix "copia e cola" (BR Code).
     public class PixTests
     {
         private const string Codigo =

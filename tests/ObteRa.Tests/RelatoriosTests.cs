@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O10 (favorecidos pela fila), O8 (DIRF por beneficiário) e O2 (conciliação bancária): PDF com os dados lidos.
+    // Relatórios de favorecidos (pela fila), DIRF por beneficiário e conciliação bancária: PDF com os dados lidos.
     public class RelatoriosTests
     {
         [Fact]

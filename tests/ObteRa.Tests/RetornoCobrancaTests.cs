@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O3: retorno de cobrança — leitura pelo BancosTelmerix, resumo em PDF, baixa dos lotes e
+    // Retorno de cobrança — leitura pelo BancosTelmerix, resumo em PDF, baixa dos lotes e
     // recuperação do arquivo guardado.
     public class RetornoCobrancaTests
     {

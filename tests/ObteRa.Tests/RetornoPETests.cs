@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O6: identificação do retorno de pagamento eletrônico do Bradesco (layout de 500 posições).
+    // Identificação do retorno de pagamento eletrônico do Bradesco (layout de 500 posições).
     public class RetornoPETests
     {
         private static string Linha(params (int pos, string texto)[] campos)

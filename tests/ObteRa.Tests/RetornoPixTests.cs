@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ObteRa.Tests
 {
-    // O5: retorno de cobrança Pix — leitura pelo BancosTelmerix, acompanhamento e baixa das liquidações.
+    // Retorno de cobrança Pix — leitura pelo BancosTelmerix, acompanhamento e baixa das liquidações.
     public class RetornoPixTests
     {
         private static string Registro(int tamanho, params object[] posValores)
