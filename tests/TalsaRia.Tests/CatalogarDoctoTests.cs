@@ -9,7 +9,7 @@ using Xunit;
 namespace TalsaRia.Tests
 {
     /// <summary>
-    /// T9: frmCatalogarDocto links a file named after a payable (P&lt;lançamento&gt;.pdf) to that payable through a new
+    /// frmCatalogarDocto links a file named after a payable (P&lt;lançamento&gt;.pdf) to that payable through a new
     /// catalogue entry and stores it; a file whose name names no payable or entry (type letter other than P/C) stays.
     /// </summary>
     public class CatalogarDoctoTests : IDisposable

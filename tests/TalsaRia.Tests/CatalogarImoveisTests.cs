@@ -9,7 +9,7 @@ using Xunit;
 namespace TalsaRia.Tests
 {
     /// <summary>
-    /// T9, Imóveis: frmCatalogar of the Imóveis module (a screen of its own, sistema 90) reads the catalogue ID and
+    /// frmCatalogar of the Imóveis module (a screen of its own, sistema 90) reads the catalogue ID and
     /// the boleto of a scanned PDF, uploads it to that entry of the Imóveis catalogue with what it read and the typed
     /// landlord, and moves it to "processados".
     /// </summary>

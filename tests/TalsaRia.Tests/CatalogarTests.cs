@@ -14,7 +14,7 @@ using Xunit;
 namespace TalsaRia.Tests
 {
     /// <summary>
-    /// T9: a scanned PDF whose page carries the catalogue ID (QR code) and a boleto barcode is read by frmCatalogar
+    /// A scanned PDF whose page carries the catalogue ID (QR code) and a boleto barcode is read by frmCatalogar
     /// (Condomínio), uploaded to its catalogue entry through wsTalsaRia with the boleto's details, and moved to
     /// "processados".
     /// </summary>

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace TalsaRia.Tests
 {
-    /// <summary>T2-T4: the payables chosen on a module's emission screen (opened from the main menu) are printed one cheque after another on the cheque printer.</summary>
+    /// <summary>The payables chosen on a module's emission screen (opened from the main menu) are printed one cheque after another on the cheque printer.</summary>
     public class ChequesTests : IDisposable
     {
         private readonly ServicoFalso servico = new ServicoFalso();
@@ -117,14 +117,14 @@ namespace TalsaRia.Tests
             CadaChequeImpresso(Emite<frmPEmissaoCheques, frmPImpressaoCheque>("85", "mnuEmissaoCheques", "ProcessaEmissaoCheque", "", true));
         }
 
-        /// <summary>T3: the same run in the Gerencial module.</summary>
+        /// <summary>The same run in the Gerencial module.</summary>
         [Fact]
         public void Gerencial_dois_pagamentos_em_dois_cheques()
         {
             CadaChequeImpresso(Emite<TalsaRia.Gerencial.Pagar.Pagamentos.frmPEmissaoChequesGER, TalsaRia.Gerencial.Pagar.Pagamentos.frmPImpressaoChequeGER>("88", "mnuEmissaoChequesGER", "ProcessaEmissaoCheque_GER", "_GER"));
         }
 
-        /// <summary>T4: the same run in the Imóveis module.</summary>
+        /// <summary>The same run in the Imóveis module.</summary>
         [Fact]
         public void Imoveis_dois_pagamentos_em_dois_cheques()
         {
@@ -183,7 +183,7 @@ namespace TalsaRia.Tests
             return impresso;
         }
 
-        /// <summary>T5: a single cheque of the condominium module, for the payables ticked on frmImpressaoChequeAvulso.</summary>
+        /// <summary>A single cheque of the condominium module, for the payables ticked on frmImpressaoChequeAvulso.</summary>
         [Fact]
         public void Cheque_avulso_de_dois_lancamentos_do_mesmo_favorecido()
         {

@@ -12,7 +12,7 @@ using Xunit;
 namespace TalsaRia.Tests
 {
     /// <summary>
-    /// T10: the NFS-e export screen (Notas Fiscais → Exportação de dados) sends the company's RPS of the period
+    /// The NFS-e export screen (Notas Fiscais → Exportação de dados) sends the company's RPS of the period
     /// through GarviRix's GerarNfse to the prefecture stand-in (Ginfes), and its lot list (frmConsultaLotesRps)
     /// shows the lots wsTalsaRia holds.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace TalsaRia.Tests
 {
     /// <summary>
-    /// T10: the list of municipalities of the NFS-e export (frmListaMunicipios, opened by frmExportacaoDados'
+    /// The list of municipalities of the NFS-e export (frmListaMunicipios, opened by frmExportacaoDados'
     /// button) leaves out the municipalities wsTalsaRia reports as already integrated (the send and the lot list:
     /// ExportacaoDadosTests).
     /// </summary>

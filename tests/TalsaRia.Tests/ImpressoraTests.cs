@@ -8,7 +8,7 @@ using Xunit;
 
 namespace TalsaRia.Tests
 {
-    /// <summary>T6: the cheque printer chosen on frmLConfigurarImpressora is saved in GoCheque's configuration file and read back.</summary>
+    /// <summary>The cheque printer chosen on frmLConfigurarImpressora is saved in GoCheque's configuration file and read back.</summary>
     public class ImpressoraTests : IDisposable
     {
         private readonly string arquivo = Path.Combine(new Config().Pasta, "ConfigImpressora.txt");

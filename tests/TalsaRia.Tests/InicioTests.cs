@@ -10,7 +10,7 @@ using Xunit;
 namespace TalsaRia.Tests
 {
     /// <summary>
-    /// T1: Program.Main shows frmLogin; logging in to an address that answers nothing, or to the services with a wrong
+    /// Program.Main shows frmLogin; logging in to an address that answers nothing, or to the services with a wrong
     /// password, shows the error and keeps the window.
     /// </summary>
     public class InicioTests

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace TalsaRia.Tests
 {
-    /// <summary>T11: a look-up lists what the service returns for its filter and hands back the row whose header is clicked.</summary>
+    /// <summary>A look-up lists what the service returns for its filter and hands back the row whose header is clicked.</summary>
     public class LookupTests : IDisposable
     {
         private readonly ServicoFalso servico = new ServicoFalso();

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace TalsaRia.Tests
 {
-    /// <summary>T7: frmModelosCheque (opened from the main menu) imports a .mrt cheque template for a bank account and stores it through wsTalsaRia.</summary>
+    /// <summary>frmModelosCheque (opened from the main menu) imports a .mrt cheque template for a bank account and stores it through wsTalsaRia.</summary>
     public class ModelosChequeTests : IDisposable
     {
         private readonly ServicoFalso servico = new ServicoFalso();

@@ -11,7 +11,7 @@ using Xunit;
 namespace TalsaRia.Tests
 {
     /// <summary>
-    /// T8: frmReports lists the report templates of a class through wsReports, imports one from a .mrt (its data
+    /// frmReports lists the report templates of a class through wsReports, imports one from a .mrt (its data
     /// sources merged with the class's data set, its usr_ variables registered), adds a variable to it in the variables
     /// grid's new row and deletes it again.
     /// </summary>

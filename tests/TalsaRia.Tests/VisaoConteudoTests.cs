@@ -9,7 +9,7 @@ using Xunit;
 namespace TalsaRia.Tests
 {
     /// <summary>
-    /// T9: after frmCatalogar has read a scanned boleto, the row's "view" cell opens frmVisaoConteudo with what
+    /// After frmCatalogar has read a scanned boleto, the row's "view" cell opens frmVisaoConteudo with what
     /// was read from the document (barcode, typeable line, amount, due date).
     /// </summary>
     public class VisaoConteudoTests : IDisposable
