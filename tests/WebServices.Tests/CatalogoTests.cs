@@ -2,7 +2,7 @@ using Xunit;
 
 namespace WebServices.Tests
 {
-    /// <summary>T9: a catalogue inserted as frmCatalogar asks for it (wsTalsaRia.Inserir_DocumentoCatalogo → Catalogo_Documentos).</summary>
+    /// <summary>A catalogue inserted as frmCatalogar asks for it (wsTalsaRia.Inserir_DocumentoCatalogo → Catalogo_Documentos).</summary>
     public class CatalogoTests
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace WebServices.Tests
 {
-    /// <summary>T2: the condominium cheque run through SyraNor.Cheque → wsTalsaRia → Cheques: payables listed, print validated, cheque confirmed.</summary>
+    /// <summary>The condominium cheque run through SyraNor.Cheque → wsTalsaRia → Cheques: payables listed, print validated, cheque confirmed.</summary>
     public class ChequesTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 namespace WebServices.Tests
 {
     /// <summary>
-    /// T10/T11: the look-ups of the 006 screens (TalsaRia.App_Code / NotasFiscais classes → 007 proxy →
+    /// The look-ups of the 006 screens (TalsaRia.App_Code / NotasFiscais classes → 007 proxy →
     /// wsTalsaRia → 004): clients, NF companies, the two charts of accounts, managers, landlords, property
     /// types and the municipalities already integrated in the NFS-e export.
     /// </summary>

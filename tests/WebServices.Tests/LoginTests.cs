@@ -8,7 +8,7 @@ using Xunit;
 
 namespace WebServices.Tests
 {
-    /// <summary>T1: Program.Main → frmLogin → wsTelmerixAutentica (the user's systems from the role provider) → MDIPrincipal.</summary>
+    /// <summary>Program.Main → frmLogin → wsTelmerixAutentica (the user's systems from the role provider) → MDIPrincipal.</summary>
     public class LoginTests
     {
         [Fact]

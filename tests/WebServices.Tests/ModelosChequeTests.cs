@@ -4,7 +4,7 @@ using Xunit;
 namespace WebServices.Tests
 {
     /// <summary>
-    /// T7/G2: cheque templates through SyraNor.Cheque → wsTalsaRia → ModelosCheque → ParamSistema
+    /// Cheque templates through SyraNor.Cheque → wsTalsaRia → ModelosCheque → ParamSistema
     /// (paramsistema_adm, keys MODELOCHEQUE_CONTA / _BANCO [+ _MATRICIAL], column imagem).
     /// </summary>
     public class ModelosChequeTests

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace WebServices.Tests
 {
-    /// <summary>N1 through wsTalsaRia: GerarNfse built with the service address reads the RPS and records the lot through the service.</summary>
+    /// <summary>Sending an RPS lot through wsTalsaRia: GerarNfse built with the service address reads the RPS and records the lot through the service.</summary>
     public class NfseTests
     {
         /// <summary>GerarNfse as frmExportacaoDados builds it (service address), with the certificate already chosen.</summary>

@@ -5,7 +5,7 @@ using Xunit;
 namespace WebServices.Tests
 {
     /// <summary>
-    /// T8/G1: a report template listed and saved through SyraNor.Reports → wsReports → SyvaVia.Reports,
+    /// A report template listed and saved through SyraNor.Reports → wsReports → SyvaVia.Reports,
     /// and the designer's closing log through SyraNor.GoLOG → wsTalsaRia → GoLOG.
     /// </summary>
     public class RelatoriosTests
