@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ControlesTelmerix.Tests
 {
-    // C1: os controles do ControlesTelmerix renderizam os seus padrões numa página servida pelo
+    // Os controles do ControlesTelmerix renderizam os seus padrões numa página servida pelo
     // stand-in do servidor ASP.NET.
     public class ControlesTests
     {

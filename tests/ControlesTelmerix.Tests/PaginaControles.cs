@@ -5,7 +5,7 @@ using Telerik.Web.UI;
 
 namespace ControlesTelmerix.Tests
 {
-    /// <summary>Página do teste C1: um formulário com os controles do ControlesTelmerix nos seus padrões.</summary>
+    /// <summary>Página do teste dos controles: um formulário com os controles do ControlesTelmerix nos seus padrões.</summary>
     public class PaginaControles : Page
     {
         protected override void OnInit(EventArgs e)

@@ -8,7 +8,7 @@ using Telerik.Web.UI;
 namespace ControlesTelmerix.Tests
 {
     /// <summary>
-    /// Página do teste C1 para os comandos de paginação do RadGridGo: 12 linhas e um paginador com a
+    /// Página do teste dos controles para os comandos de paginação do RadGridGo: 12 linhas e um paginador com a
     /// caixa de tamanho de página (tbPageSize) e o botão do comando CustomChangePageSize.
     /// </summary>
     public class PaginaGrade : Page

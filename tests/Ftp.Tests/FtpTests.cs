@@ -6,7 +6,7 @@ using Xunit;
 
 namespace FtpTestes
 {
-    // X1: file transfer through 008's Ftp against local vsftpd (FTP) and sshd (SFTP).
+    // File transfer through 008's Ftp against local vsftpd (FTP) and sshd (SFTP).
     public class FtpTests : IClassFixture<ServidoresLocais>
     {
         readonly ServidoresLocais _s;

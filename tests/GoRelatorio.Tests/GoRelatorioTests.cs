@@ -12,7 +12,7 @@ using Xunit;
 
 namespace GoRelatorio.Tests
 {
-    // G1 and G2: GoRelatorio.exe's Main opens frmStimul with the template read through the web
+    // GoRelatorio.exe's Main opens frmStimul with the template read through the web
     // services; the designer's Save button and closing the window send it back.
     public class GoRelatorioTests
     {

@@ -12,7 +12,7 @@ namespace PriveLin.Tests
     [CollectionDefinition("certificado")]
     public class ColecaoCertificado : ICollectionFixture<CertificadoTeste> { }
 
-    // P1 (signing) and P2 (client certificate on SOAP proxy / WebRequestHandler)
+    // Signing, and the client certificate on SOAP proxy / WebRequestHandler
     [Collection("certificado")]
     public class AssinarTests
     {

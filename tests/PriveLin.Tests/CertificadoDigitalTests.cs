@@ -8,7 +8,7 @@ using Xunit;
 
 namespace PriveLin.Tests
 {
-    // P3: selecting a certificate (store by name / serial, registry) and the registry through the SQL Server stand-in;
+    // Selecting a certificate (store by name / serial, registry) and the registry through the SQL Server stand-in;
     // the A3 picker CertStorageUI under Xvfb.
     [Collection("certificado")]
     public class CertificadoDigitalTests

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace SyraNor.Tests
 {
-    // S1: the SyraNor helpers the screens use.
+    // The SyraNor helpers the screens use.
     public class SyraNorTests
     {
         [Fact]
