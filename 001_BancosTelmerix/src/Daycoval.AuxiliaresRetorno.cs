@@ -7,12 +7,13 @@ using System.Text;
 namespace BancosTelmerix
 {
     /// <summary>
-    /// The pieces of Daycoval that its collection and direct-debit readers (Daycoval.RetornoCobrancaDebito) call:
-    /// the 400-position return checks and the totalling/rejection helpers, as in Itau (Daycoval's
-    /// readers are Itau's). Daycoval keeps no description table for collection occurrences, so
-    /// those codes are written the way Itau writes a code it does not know. Bancos offers Daycoval
-    /// for collection remittances, but no remittance layout of it is here: IRemessaCobranca follows
-    /// the library's convention for unsupported members.
+    /// The pieces of Daycoval that its collection and direct-debit readers
+    /// (Daycoval.RetornoCobrancaDebito) call: the 400-position return checks and the
+    /// totalling/rejection helpers, as in Itau (Daycoval's readers are Itau's). Daycoval keeps no
+    /// description table for collection occurrences, so those codes are written the way Itau
+    /// writes a code it does not know. Bancos offers Daycoval for collection remittances, but no
+    /// remittance layout of it is here: IRemessaCobranca follows the library's convention for
+    /// unsupported members.
     /// </summary>
     public partial class Daycoval : IBancos, IRemessaCobranca
     {
