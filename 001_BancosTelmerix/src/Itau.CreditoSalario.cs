@@ -173,16 +173,11 @@ namespace BancosTelmerix
                             DataRow[] dr_Pix = oDs.Tables[3].Select("tipo_pagto = '45' and agencia_emp = '" + drs["agencia_emp"].ToString() +
                                                   "' and conta_emp = '" + drs["conta_emp"].ToString() + "' and tipo_pagto = '" + drs["tipo_pagto"].ToString() +
                                                   "' and empresa = '" + drs["empresa"].ToString() + "' and funcionario = '" + drs["funcionario"].ToString() + "'");
-                            // The sequence number is raised once before any B segments. Every B
-                            // row for this employee therefore takes the number that follows its A
-                            // segment.
-                            if (dr_Pix.Count() > 0)
-                            {
-                                _ContadorDetalhesLotes++;
-                            }
-
+                            // Each B row for this employee takes the next sequence number, so the
+                            // batch trailer counts every one of them.
                             foreach (DataRow drp in dr_Pix)
                             {
+                                _ContadorDetalhesLotes++;
                                 //DETALHE TIPO 3 SEGMENTO B    
                                 _Arquivo.Append("341");
                                 _Arquivo.Append(Convert.ToString(_ContadorLotes).PadLeft(4, '0').Substring(0, 4));

@@ -223,15 +223,11 @@ namespace BancosTelmerix
 
                         DataRow[] odrChaves = oDs.Tables[3].Select("tipo_pagto = '45' and agencia_emp = '" + odrDetalhe["agencia_emp"].ToString() + "' and conta_emp = '" + odrDetalhe["conta_emp"].ToString() + "' and tipo_pagto = '" + odrDetalhe["tipo_pagto"].ToString() + "' and empresa = '" + odrDetalhe["empresa"].ToString() +  "' and funcionario = '" + odrDetalhe["funcionario"].ToString() + "'");
 
-                        // Segment B takes the next sequence number once, even when several key
-                        // rows match; every B line of the same payment then repeats that number.
-                        if (odrChaves.Count() > 0)
-                        {
-                            _ContadorDetalhesLotes++;
-                        }
-
+                        // Each matching key row writes its own B line with the next sequence
+                        // number, so the batch trailer counts every one of them.
                         foreach (DataRow odrChavesPix in odrChaves)
                         {
+                            _ContadorDetalhesLotes++;
                             _Arquivo.AppendFormat("{0}", "520"); //Código do banco na compensação (1 á 3)
                             _Arquivo.AppendFormat("{0}", Convert.ToString(_ContadorLotes).PadLeft(4, '0').Substring(0, 4)); // Lote de Pagamentos (4 á 7)
                             _Arquivo.AppendFormat("{0}", "3");  // Tipo de registro(Será colocado no Detalhe do Lote(Segmento A, B, C, D …, Q etc.)
