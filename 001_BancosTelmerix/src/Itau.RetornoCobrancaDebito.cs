@@ -760,9 +760,8 @@ namespace BancosTelmerix
 
                         case "06":
 
-                            // For code "06" the control number is set to 0 before the transaction
-                            // row is written, so that row carries 0 in its control column.
-                            nBaixas = 0;
+                            // The transaction row carries the control number found above, so
+                            // the paid title can be matched for settlement.
                             nValorTitulo = 0;
                             nValorDesconto = 0;
                             nValorAbatimento = 0;

@@ -99,6 +99,22 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
+        public void Retorno_Itau_em_linhas_ja_lidas_liquidacao_leva_o_recibo()
+        {
+            Bancos bancos = new Bancos();
+            bancos.Codigo_Banco = 341;
+            DataTable linhas = new DataTable();
+            linhas.Linha("identificacao", "06", "valor_titulo", "150,75", "valor_tarifa", "2,50", "nr_carteira", "109", "nr_boleto", "00004521",
+                "data_pagamento", "18/12/2026", "data_credito", "19/12/2026", "conta", "12345", "conta_digito", "6",
+                "valor_Desconto", "0", "valor_abatimento", "0", "Valor_Juros", "0");
+
+            DataRow baixa = bancos.LerRetornoCobranca(linhas.Select()).Tables["transacao"].Rows.Cast<DataRow>().Single();
+
+            Assert.Equal(4521, baixa["Recibo"]);
+            Assert.Equal("00004521", baixa["Titulo"]);
+        }
+
+        [Fact]
         public void Remessa_no_lugar_do_retorno_e_recusada()
         {
             Bancos bancos = new Bancos();
