@@ -408,7 +408,7 @@ namespace BancosTelmerix
 
                         ret.Add(new String[]{linha.Substring(50, 4),//agencia
                                                   linha.Substring(54, 8), //conta
-                                                  linha.Substring(72, 10), //nosso numero
+                                                  linha.Substring(192, 11), //nosso numero
                                                   linha.Substring(126, 13), // Vr do titulo
                                                   linhaAtual.ToString(),
                                                   linha.Substring(234, 40),//nome

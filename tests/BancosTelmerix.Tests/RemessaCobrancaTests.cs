@@ -91,6 +91,27 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
+        public void Recibos_remetidos_Unicred_Cooperativa_le_o_nosso_numero_gravado()
+        {
+            DataSet ds = Cobranca.Movimento(136);
+            // This layout takes agency, account and wallet from the receipt row.
+            DataRow recibo = ds.Tables["Recibos"].Rows[0];
+            recibo["Carteira"] = "001";
+            foreach (string[] c in new[] { new[] { "impr_banco", "False" }, new[] { "cad_Multa", "2" }, new[] { "cod_agencia", "03069" },
+                new[] { "conta_corrente", "00001234565" } })
+            {
+                recibo.Table.Columns.Add(c[0]);
+                recibo[c[0]] = c[1];
+            }
+            string arquivo = new Bancos().Montar_Arquivo_Cobranca(ds)[0].ToString();
+
+            List<string[]> recibos = Assert.IsType<List<string[]>>(new Bancos().Recibos_Remetidos(arquivo));
+
+            Assert.Equal("00000123456", recibos.Single()[2]);
+            Assert.Equal("0000000015075", recibos[0][3]);
+        }
+
+        [Fact]
         public void Recibos_remetidos_Santander_depois_de_uma_parcela_zerada()
         {
             // A P with code "0000" and its Q, then an ordinary P/Q pair: the ordinary one is listed.
