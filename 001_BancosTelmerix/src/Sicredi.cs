@@ -1406,15 +1406,14 @@ namespace BancosTelmerix
                 _Arquivo.AppendFormat("{0}", Inscricao_Benef_Txt);
                 //POSIÇÃO 033 A 062 - Nome do favorecido
                 _Arquivo.AppendFormat("{0}", "".PadRight(30, ' '));
-                // Type 05 writes 5 blanks, then Chave_conta_beneficiario, then 36 blanks.
-                // Chave_conta_beneficiario is only ever empty here, so this branch writes 41
-                // characters where the other branch writes 65.
+                // Type 05 writes 5 blanks, then Chave_conta_beneficiario padded to 24, then 36
+                // blanks: the same 65 characters as the other branch.
                 if (Chave_Tipo == "05")
                 {
                     //POSIÇÃO 063 A 067 - espaços em branco
                     _Arquivo.AppendFormat("{0}", "".PadRight(5, ' '));
                     //POSIÇÃO 063 A 099 - Nr de inscrição benef 05
-                    _Arquivo.AppendFormat("{0}", Chave_conta_beneficiario);
+                    _Arquivo.AppendFormat("{0}", Chave_conta_beneficiario.PadRight(24, ' '));
                     //POSIÇÃO 100 A 135 - espaços em branco
                     _Arquivo.AppendFormat("{0}", "".PadRight(36, ' '));
                 }

@@ -78,6 +78,22 @@ namespace BancosTelmerix.Tests
         }
 
         [Fact]
+        public void Pix_Sicredi_por_dados_bancarios_mantem_o_segmento_B_com_240_posicoes()
+        {
+            DataSet ds = Pagamentos();
+            ds.Tables["Detalhes"].Linha("id_header_lote", 1, "tipo_pagto_sigadm", "P", "segmento", "B", "codigo_lote", "1", "numero_registro", "2",
+                "tipo_chave_pix", "05", "chave_pix", "", "tipo_favorecido", "2", "nro_inscricao", "11222333000181", "ident_transferencia", "",
+                "codigo_ispb", "");
+            Bancos bancos = new Bancos();
+            bancos.Codigo_Banco = 748;
+
+            string[] linhas = Dados.Linhas(bancos.Montar_Arquivo_Pagto_Eletronico(ds).ToString());
+
+            Assert.Equal("B", linhas[3].Campo(14, 14));
+            Assert.All(linhas, l => Assert.Equal(240, l.Length));
+        }
+
+        [Fact]
         public void Remessa_no_lugar_do_retorno_e_recusada()
         {
             Bancos bancos = new Bancos();
