@@ -124,7 +124,7 @@ public class InformeAtualiza
                                                                             SELECT a.value('.', 'varchar(100)') AS funcao FROM (SELECT CAST('<M>' + REPLACE(@p_nome_classe, ',', '</M><M>') + '</M>' AS XML) AS col) AS A CROSS APPLY A.col.nodes ('/M') AS Split(a)
                                                                         )			        AS t ON ( ( CHARINDEX('~/', LTRIM(RTRIM(ISNULL(t.funcao,'')))) > 0 AND LTRIM(RTRIM(ISNULL(f.url,''))) = LTRIM(RTRIM(ISNULL(t.funcao,''))) ) OR ( f.classe = LTRIM(RTRIM(ISNULL(t.funcao,''))) ) )
 		                                                    WHERE f.sistema = ISNULL(@p_sys,0)
-		                                                      AND ( ISNULL(@p_ultimo_id,0) <= 0 OR id < ISNULL(@p_ultimo_id,0) )
+		                                                      AND ( ISNULL(@p_ultimo_id,0) <= 0 OR EXISTS ( SELECT 1 FROM dbo.informeatualiza AS u WHERE u.id = @p_ultimo_id AND ( i.data_atualizacao < u.data_atualizacao OR ( i.data_atualizacao = u.data_atualizacao AND i.id < u.id ) ) ) )
 	                                                     ) AS r
                                                     WHERE r.sequencia BETWEEN 1 AND ISNULL(@p_nro_linhas,10)
                                                     ORDER BY r.data_atualizacao DESC, r.id DESC");
