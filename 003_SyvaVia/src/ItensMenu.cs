@@ -197,10 +197,10 @@ public class ItensMenu    {
     
     public bool ExecutaFuncao(string nomeUsuario, string url, int iFuncao, int Sistema)
     {
-        // An administrator gets every function without a query. With no user name, the admin check
-        // is made only when no connection string was given; with a user name, it is checked
-        // against that user, system and connection.
-        if ((string.IsNullOrWhiteSpace(_StringConexao) && string.IsNullOrWhiteSpace(nomeUsuario) && BaseUtility.GetUsuarioAdministrador()) || (!string.IsNullOrWhiteSpace(nomeUsuario) && BaseUtility.GetUsuarioAdministrador(nomeUsuario,Sistema, _StringConexao)))
+        // An administrator gets every function without a query. With no user name, the logged-in
+        // user's admin check is made only on the default connection; with a user name, it is
+        // checked against that user, system and connection.
+        if ((_StringConexao == BaseUtility.Retorna_StringConexao() && string.IsNullOrWhiteSpace(nomeUsuario) && BaseUtility.GetUsuarioAdministrador()) || (!string.IsNullOrWhiteSpace(nomeUsuario) && BaseUtility.GetUsuarioAdministrador(nomeUsuario,Sistema, _StringConexao)))
         {
             return true;
         }

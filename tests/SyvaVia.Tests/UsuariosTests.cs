@@ -67,5 +67,42 @@ namespace SyvaVia.Tests
                 Assert.Contains("EXEC FOLSP_FuncaoPermitada_Bool | @P_SISTEMA=85 | @p_username= | @P_url=~/cadastro.aspx | @P_FuncaoID=3", banco.Comandos());
             }
         }
+
+        [Fact]
+        public void Administrador_logado_executa_a_funcao_na_conexao_padrao_sem_consultar_o_banco()
+        {
+            using (var banco = new BancoStandIn())
+            {
+                banco.Resposta("FOLSP_FuncaoPermitada_Bool", new[] { "permite" }, new object[] { "0" });
+                string app = PaginasTests.CriarAplicacao(banco, handlers: "<add verb=\"*\" path=\"permissao.aspx\" type=\"SyvaVia.Tests.PaginaPermissao, SyvaVia.Tests\" />");
+                try
+                {
+                    using (AspNetHost.AspNetServer servidor = AspNetHost.AspNetServer.Start(app, 0))
+                    {
+                        var cookies = new System.Net.CookieContainer();
+                        string corpo;
+                        PaginasTests.Pedir(servidor.Url + "entrar.aspx?usuario=admin", cookies, out corpo).Close();
+                        PaginasTests.Pedir(servidor.Url + "permissao.aspx", cookies, out corpo).Close();
+
+                        Assert.Equal("True", corpo);
+                        Assert.DoesNotContain(banco.Comandos(), c => c.StartsWith("EXEC FOLSP_FuncaoPermitada_Bool"));
+                    }
+                }
+                finally
+                {
+                    try { Directory.Delete(app, true); } catch (IOException) { }
+                }
+            }
+        }
+    }
+
+    /// <summary>Página do teste de permissão: se o usuário logado pode executar a função 3 de ~/cadastro.aspx (ItensMenu da conexão padrão, sem nome de usuário).</summary>
+    public class PaginaPermissao : System.Web.IHttpHandler
+    {
+        public bool IsReusable => true;
+        public void ProcessRequest(System.Web.HttpContext context)
+        {
+            context.Response.Write(new ItensMenu().ExecutaFuncao("~/cadastro.aspx", 3).ToString());
+        }
     }
 }

@@ -39,11 +39,11 @@ namespace SyvaVia.Tests
         public override void UpdateUser(MembershipUser user) { throw new NotSupportedException(); }
     }
 
-    /// <summary>Provedor de papéis do site do teste das páginas do framework: nenhum usuário é administrador.</summary>
+    /// <summary>Provedor de papéis do site do teste das páginas do framework: só o usuário admin é administrador.</summary>
     public class PapeisMemoria : RoleProvider
     {
         public override string ApplicationName { get; set; } = "/";
-        public override bool IsUserInRole(string username, string roleName) { return false; }
+        public override bool IsUserInRole(string username, string roleName) { return username == "admin" && roleName.StartsWith("Administrador"); }
         public override string[] GetRolesForUser(string username) { return new string[0]; }
         public override bool RoleExists(string roleName) { return false; }
         public override void AddUsersToRoles(string[] usernames, string[] roleNames) { throw new NotSupportedException(); }
