@@ -133,7 +133,7 @@ public class SMS
         csDALTelmerix mDALTelmerix = new csDALTelmerix();
 
         //DbCommand
-        DbCommand dbCommand = mDALTelmerix.Cria_Comando("CNDSF_ACOMPANHAMENTO_SMS");
+        DbCommand dbCommand = mDALTelmerix.Cria_Comando("CNDSP_ACOMPANHAMENTO_SMS");
         dbCommand.CommandType = CommandType.StoredProcedure;
 
         //DbParameter[]  você pode nomear os parametros conforme estão na procedure
