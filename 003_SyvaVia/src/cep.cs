@@ -193,7 +193,7 @@ public class CEP
                 _Cidade = string.Empty;
                 _Estado = string.Empty;
                 _BuscaOk = false;
-                _ServicoOk = true;
+                _ServicoOk = false;
 
                 foreach (String Servico in Servicos)
                 {
@@ -229,7 +229,6 @@ public class CEP
                     {
                         if (!BaseUtility.RetiraCaracteresEspeciais(exc.Message.ToString()).ToUpper().Contains("CEP NAO ENCONTRADO"))
                         {
-                            _ServicoOk = false;
                             SalvarOrdem = true;
 
                             if (String.IsNullOrWhiteSpace(ServicoFalho))
@@ -240,6 +239,10 @@ public class CEP
                             {
                                 ServicoFalho += "," + Servico;
                             }
+                        }
+                        else
+                        {
+                            _ServicoOk = true;
                         }
                     }
                 }
@@ -293,6 +296,10 @@ public class CEP
                 {
                     BuscarCep_ConsultarCep(cep.ToString());
                 }
+                catch (GoExceptionOperacional)
+                {
+                    _ServicoOk = true;
+                }
                 catch
                 {
                 }
@@ -305,7 +312,7 @@ public class CEP
                     BuscaMunicipio();
                 }
             }
-            else
+            else if (_ServicoOk)
             {
                 throw new GoExceptionOperacional("CEP não foi encontrado.");
             }

@@ -57,5 +57,22 @@ namespace SyvaVia.Tests
                 }
             }
         }
+
+        [Fact]
+        public void BuscaCep_com_todos_os_servicos_fora_avisa_que_a_consulta_nao_foi_possivel()
+        {
+            using (var banco = new BancoStandIn())
+            using (var cep = new CepServidor())
+            {
+                Servicos(banco, cep);
+                cep.Enderecos["01310100"] = new CepServidor.Endereco { TipoLogradouro = "Avenida", Logradouro = "Paulista", Bairro = "Bela Vista", Cidade = "São Paulo", Uf = "SP" };
+                foreach (string servico in new[] { "correios", "viacep", "postmon", "republicavirtual", "correiosmovel" })
+                    cep.Fora.Add(servico);
+
+                var erro = Assert.Throws<GoExceptionOperacional>(() => new CEP(false).BuscaCep(1310100));
+
+                Assert.StartsWith("Não foi possível efetuar a consulta do CEP.", erro.Message);
+            }
+        }
     }
 }
