@@ -45,10 +45,11 @@ public class Empresa_Contabilidade
         DbCommand Cmd = csDALTelmerix.Cria_Comando("CNDSP_EMPRESAS_CONTABILIDADE_LISTA");
         Cmd.CommandType = CommandType.StoredProcedure;
 
-        DbParameter[] param = new DbParameter[3];
+        DbParameter[] param = new DbParameter[4];
         param[0] = csDALTelmerix.Cria_Parametro("@p_CODIGO");
         param[1] = csDALTelmerix.Cria_Parametro("@p_NOME");
         param[2] = csDALTelmerix.Cria_Parametro("@p_CNPJ");
+        param[3] = csDALTelmerix.Cria_Parametro("@p_USERNAME");
 
         param[0].Value = codigo;
         // An empty name leaves @p_NOME unset (no name filter), but a null name fails this test and
@@ -56,9 +57,10 @@ public class Empresa_Contabilidade
         if (nome != string.Empty)
             param[1].Value = nome;
         param[2].Value = cnpj;
+        // Username stays empty only for an administrator, who gets the unfiltered list.
+        if (Username != string.Empty)
+            param[3].Value = Username;
 
-        // Username is computed above but never added as a parameter here, so this list is not
-        // narrowed by user.
         Cmd.Parameters.AddRange(param);
 
         try

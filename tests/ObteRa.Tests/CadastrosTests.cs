@@ -81,6 +81,25 @@ namespace ObteRa.Tests
         }
 
         [Fact]
+        public void Empresas_da_contabilidade_de_quem_nao_e_administrador_vem_filtradas_pelo_usuario()
+        {
+            PapeisTeste.Ativar();
+            MembrosTeste.Ativar("maria");
+            try
+            {
+                using (var amb = new Ambiente())
+                {
+                    new Empresa_Contabilidade().ListaEmpresas();
+                    Assert.Contains("EXEC CNDSP_EMPRESAS_CONTABILIDADE_LISTA | @p_CODIGO= | @p_NOME= | @p_CNPJ= | @p_USERNAME=maria", amb.Comandos());
+                }
+            }
+            finally
+            {
+                MembrosTeste.Desativar();
+            }
+        }
+
+        [Fact]
         public void Empresa_gerencial_nome_e_municipio()
         {
             using (var amb = new Ambiente())
