@@ -242,9 +242,9 @@ public class RetBradescoPEIdentificaProcess: IMultiplosRelatoriosProcess
                 }
                 else if (linha.Substring(0, 1) == "9")
                 {
-                    // The trailer is written only if something was written before it in the file,
-                    // so an empty output gets no trailer.
-                    if (_NovoRetorno.Length != 0)
+                    // The trailer is written only if its batch produced a header, so a batch
+                    // without matches leaves no trace.
+                    if (_HeaderEscrito)
                         _NovoRetorno.AppendLine(linha.ToString());
                 }
             }

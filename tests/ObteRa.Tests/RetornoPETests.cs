@@ -50,5 +50,26 @@ namespace ObteRa.Tests
                 Assert.Contains("EXEC SGLBSP_PESQ_LANCTO_PE | @p_Vencimento=2027-01-15 00:00:00 | @p_Valor=123.45 | @p_banco=237 | @p_Conta_Corrente=4321 | @P_banco_destino=237 | @P_agenc_destino=1234 | @p_conta_destino=000000001234567", amb.Comandos());
             }
         }
+
+        [Fact]
+        public void Lote_sem_detalhe_BW_nao_deixa_o_trailer_no_arquivo_refeito()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            using (var amb = new Ambiente())
+            {
+                string header1 = Linha((0, "0"), (1, "LOTE1"));
+                string detalhe = Linha((0, "1"), (119, "0000000000000000"), (204, "000000000012345"), (263, "04"), (265, "20270115"), (278, "BW"), (479, "0004321"));
+                string trailer1 = Linha((0, "9"), (1, "LOTE1"));
+                string header2 = Linha((0, "0"), (1, "LOTE2"));
+                string outro = Linha((0, "1"), (119, "0000000000000000"), (278, "AA"));
+                string trailer2 = Linha((0, "9"), (1, "LOTE2"));
+                string arquivo = string.Join("\r\n", header1, detalhe, trailer1, header2, outro, trailer2);
+
+                ArrayList lista = new RetBradescoPEIdentificaProcess(new RetBradescoPEIdentifica("RETPE.TXT", arquivo)).Imprimir();
+
+                string[] linhas = ((SyvaVia.TipoArquivo)lista[0]).Arquivo.ToString().Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(new[] { header1, detalhe, trailer1 }, linhas);
+            }
+        }
     }
 }
