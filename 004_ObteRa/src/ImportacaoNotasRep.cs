@@ -3511,7 +3511,7 @@ public class ImportacaoNotasRep
                         // When the first two digits are 8 and 5 and the four digits at index 15
                         // read 0185, modulo 11 is used. The string is reversed first, because the
                         // weights start from the rightmost digit.
-                        if (id.Substring(0, 1) == "8" && id.Substring(1, 1) == "5" && id.Substring(15, 4) == "0185")
+                        if (id.Substring(0, 1) == "8" && id.Substring(1, 1) == "5" && codigo_barras.Substring(15, 4) == "0185")
                         {
                             id = InverteString(id);
                             tipoDigVerificacao = "Mod11";

@@ -121,5 +121,20 @@ namespace ObteRa.Tests
                 Assert.Contains("@p_ld_campo_1=190.00009 | @p_ld_campo_2=1234.567004 | @p_ld_campo_3=0.001172 | @p_ld_campo_4= | @p_ld_dac=2 | @p_ld_valor=10000000010000", boleto);
             }
         }
+
+        [Fact]
+        public void Conta_de_concessionaria_da_empresa_0185_com_digito_modulo_11_vira_linha_digitavel()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            using (var amb = new Ambiente())
+            {
+                // Segmento 5, valor efetivo (6), empresa 0185 nas posições 16-19: o dígito geral é o do módulo 11 (6).
+                amb.Resposta("GLBSP_IMPORTACAO_GOREPOSITORIO_LISTA", Ambiente.Tabela("t", new[] { "linha_digital", "tipo_pagto" }, new object[] { "85660000001234501851234567890123456789012345", "C" }));
+                new ImportacaoNotasRep().atualizarCodBarras(503);
+
+                string gravado = Assert.Single(amb.Comandos(), c => c.StartsWith("EXEC GLBSP_RECEBIMENTO_CONTAS_OPERACAO"));
+                Assert.Contains("@p_ld_campo_1=856600.000016 | @p_ld_campo_2=234501.85123 | @p_ld_campo_3=456789.012341 | @p_ld_campo_4=567890.123457 | @p_ld_dac=6 |", gravado);
+            }
+        }
     }
 }
