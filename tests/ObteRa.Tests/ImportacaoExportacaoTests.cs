@@ -123,6 +123,23 @@ namespace ObteRa.Tests
         }
 
         [Fact]
+        public void Inclusao_de_conta_recebida_grava_codigo_de_pagamento_e_de_receita()
+        {
+            using (var amb = new Ambiente())
+            {
+                // Guia de tributo: 2100 é o código de pagamento, 1708 o de receita; os demais campos vão vazios.
+                amb.Resposta("GLBSP_IMPORTACAO_GOREPOSITORIO_LISTA", Ambiente.Tabela("t", new[] { "linha_digital", "tipo_pagto" }));
+                new ImportacaoNotasRep().InsereRecebimentoContas(2026, 3, 7, "Receita Federal", 150.25m, null, null, null, "DARF", null,
+                    null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null,
+                    null, null, null, null, null, null, null, null, null, null, null, null, null,
+                    amb.StringConexao, null, null, null, 2100, 1708, null, null, null, null, null, null, null, null);
+
+                string gravado = Assert.Single(amb.Comandos(), c => c.StartsWith("EXEC GLBSP_RECEBIMENTO_CONTAS_OPERACAO | @p_tp=I"));
+                Assert.Contains("| @p_cod_pagto=2100 | @p_cod_receita=1708 |", gravado);
+            }
+        }
+
+        [Fact]
         public void Conta_de_concessionaria_da_empresa_0185_com_digito_modulo_11_vira_linha_digitavel()
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
