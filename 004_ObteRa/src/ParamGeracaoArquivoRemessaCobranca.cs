@@ -42,14 +42,14 @@ public class ParamGeracaoArquivoRemessaCobranca
     }
 
     /// <summary>
-    /// Forwards only the cedente number with the bank and remittance; protest settings,
-    /// gravarProtesto and especie go as null.
+    /// Forwards the cedente number and gravarProtesto with the bank and remittance; protest
+    /// settings and especie go as null.
     /// </summary>
     public void OperacaoParamGeracaoArqRemessaCobranca(char operacao, int banco, Nullable<int> ultima_remessa, Nullable<decimal> nroCedente, string gravarProtesto)
     {
         try
         {
-            ExecutaConsultaOperacao(operacao, banco, ultima_remessa, null, null, nroCedente, null, null);
+            ExecutaConsultaOperacao(operacao, banco, ultima_remessa, null, null, nroCedente, gravarProtesto, null);
         }
         catch (GoException gx)
         {

@@ -100,6 +100,18 @@ namespace ObteRa.Tests
         }
 
         [Fact]
+        public void Parametros_da_remessa_de_cobranca_gravam_o_cedente_e_a_gravacao_do_protesto()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("CNDSP_GERACAO_REMESSA_COBRANCA_PARAMETROS", Ambiente.Tabela("t", new[] { "codigo" }));
+
+                new ParamGeracaoArquivoRemessaCobranca().OperacaoParamGeracaoArqRemessaCobranca('U', 341, 15, 123456m, "S");
+                Assert.Contains("EXEC CNDSP_GERACAO_REMESSA_COBRANCA_PARAMETROS | @p_Operacao=U | @p_Codigo=341 | @p_Remessa=15 | @p_Protesto= | @p_DiasProtesto= | @p_Nro_Cedente=123456 | @p_GravarProtesto=S | @p_Especie=", amb.Comandos());
+            }
+        }
+
+        [Fact]
         public void Empresa_gerencial_nome_e_municipio()
         {
             using (var amb = new Ambiente())
