@@ -106,9 +106,8 @@ public class RecuperarArquivoRetornoProcess : IMultiplosRelatoriosProcess
         {
             if ((this._Arquivo.ToString()).Trim() != "")
             {
-                // PathDiretorio is never set here and defaults to empty, so the path becomes
-                // "\\name", the root of the current drive.
-                System.IO.StreamWriter write = new System.IO.StreamWriter(PathDiretorio + "\\" + Arquivo);
+                // Written to the request's work directory, like the other processes' files.
+                System.IO.StreamWriter write = new System.IO.StreamWriter(this._RecuperarArquivoRetorno.DiretorioGerado + "\\" + Arquivo);
                 write.Write(this._Arquivo.ToString());
                 write.Close();
             }

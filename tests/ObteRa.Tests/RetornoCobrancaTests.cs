@@ -113,6 +113,26 @@ namespace ObteRa.Tests
             }
         }
 
+        [Fact]
+        public void Arquivo_recuperado_e_gravado_na_pasta_da_solicitacao()
+        {
+            using (var amb = new Ambiente())
+            {
+                var t = new DataTable("t");
+                t.Columns.Add("Conteudo_Arquivo", typeof(byte[]));
+                t.Columns.Add("Arquivo");
+                t.Rows.Add(System.Text.Encoding.ASCII.GetBytes(RetornoSafra()), "CB181201.RET");
+                amb.Resposta("sgArquivos_Retorno", t);
+                string pasta = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(amb.Pasta, "solicitacao")).FullName;
+
+                var processo = new RecuperarArquivoRetornoProcess(new RecuperarArquivoRetorno(77, "log") { DiretorioGerado = pasta }, amb.StringConexao);
+                processo.Imprimir();
+                processo.GeraArquivoZipado("CB181201.RET");
+
+                Assert.Equal(RetornoSafra(), System.IO.File.ReadAllText(System.IO.Path.Combine(pasta, "CB181201.RET")));
+            }
+        }
+
         // Retorno JSON do PJBank (banco 481) guardado no acompanhamento: os boletos pagos (valor original e pago) no resumo.
         [Fact]
         public void Retorno_json_do_pjbank_gera_o_resumo_dos_boletos_pagos()
