@@ -1659,19 +1659,23 @@ namespace TalsaRia
 
         /// <summary>
         /// Starts GoRelatorio.exe with positional, space-separated arguments, and does nothing when
-        /// the file is not in the startup folder. The title and Senha pass through EscaparArgumento
-        /// so that quotes inside them do not split the argument.
+        /// the file is not in the startup folder. The title passes through EscaparArgumento so that
+        /// quotes inside it do not split the argument. Senha goes to the editor in the
+        /// GORELATORIO_SENHA environment variable, not on the command line, where other local
+        /// processes could read it; its argument stays, empty.
         /// </summary>
         private void AbrirEditor(int id, bool permissaoEditar, string titulo)
         {
             if (File.Exists(this.PathVisualizador))
             {
-                System.Diagnostics.Process.Start(
+                System.Diagnostics.ProcessStartInfo inicio = new System.Diagnostics.ProcessStartInfo(
                 this.PathVisualizador, "SIGADMComplementos 0 " + " \"" + EscaparArgumento(titulo) + "\" " + "\"" + SyraNor.Parametros.Path_AdministracaoWeb + "\" \"" +
                 MDIPrincipal._Usuario + "\" " + permissaoEditar.ToString() + " " +
                 id.ToString() +
-                " \"" + EscaparArgumento(SyraNor.Parametros.Senha) + "\" \"" +
-                SyraNor.Parametros.ApplicationName + "\" \"" + SyraNor.Parametros.IdentifCliente + "\" ");
+                " \"\" \"" +
+                SyraNor.Parametros.ApplicationName + "\" \"" + SyraNor.Parametros.IdentifCliente + "\" ") { UseShellExecute = false };
+                inicio.EnvironmentVariables["GORELATORIO_SENHA"] = SyraNor.Parametros.Senha;
+                System.Diagnostics.Process.Start(inicio);
             }
         }
 

@@ -42,7 +42,7 @@ namespace GoRelatorio
                             array = new string[] { args[1], args[2], args[3], args[4], args[5], args[6] };
                             SyraNor.Parametros.Path_AdministracaoWeb = args[3];
                             SyraNor.Parametros.Usuario = args[4];
-                            SyraNor.Parametros.Senha = args[7];
+                            SyraNor.Parametros.Senha = args[7] != "" ? args[7] : Environment.GetEnvironmentVariable("GORELATORIO_SENHA");
                             SyraNor.Parametros.ApplicationName = args[8];
                             SyraNor.Parametros.IdentifCliente = args[9];
                             break;
@@ -51,7 +51,7 @@ namespace GoRelatorio
                             array = new string[] { args[1], args[2], args[3], args[4], args[5], args[6], args[7], args[8], args[9], args[10] };
                             SyraNor.Parametros.Path_AdministracaoWeb = args[3];
                             SyraNor.Parametros.Usuario = args[4];
-                            SyraNor.Parametros.Senha = args[11];
+                            SyraNor.Parametros.Senha = args[11] != "" ? args[11] : Environment.GetEnvironmentVariable("GORELATORIO_SENHA");
                             SyraNor.Parametros.ApplicationName = args[12];
                             SyraNor.Parametros.IdentifCliente = args[13];
                             break;

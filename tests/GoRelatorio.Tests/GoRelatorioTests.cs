@@ -141,7 +141,10 @@ namespace GoRelatorio.Tests
                 s.Resposta("GLBSP_REPORTS_OPERACAO", Servicos.Tabela("Retorno", new[] { "p_ID" }, new[] { typeof(int) }, new object[] { 42 }));
             }))
             {
-                Assert.Equal("Fichas de Pagamento", Executar(new[] { "SIGADMComplementos", "0", "Fichas de Pagamento", ws.Url, "joao", "True", "42", "segredo", "SIGADM", "cliente01" }, false));
+                // Started as TalsaRia starts it: the password in the environment, its argument empty.
+                Environment.SetEnvironmentVariable("GORELATORIO_SENHA", "segredo");
+                try { Assert.Equal("Fichas de Pagamento", Executar(new[] { "SIGADMComplementos", "0", "Fichas de Pagamento", ws.Url, "joao", "True", "42", "", "SIGADM", "cliente01" }, false)); }
+                finally { Environment.SetEnvironmentVariable("GORELATORIO_SENHA", null); }
 
                 string gravado = ws.Comandos().Split('\n').Single(l => l.Contains("EXEC GLBSP_REPORTS_OPERACAO"));
                 Assert.Contains(Hex("usr_Condominio,System.String"), gravado);
@@ -162,8 +165,15 @@ namespace GoRelatorio.Tests
                 s.Resposta("GLB_LOG_OPERACAO", Servicos.Tabela("Retorno", new[] { "p_ID" }, new[] { typeof(int) }, new object[] { 1 }));
             }))
             {
-                string titulo = Executar(new[] { "SIGADMComplementos", "1", "Modelo de Cheque", ws.Url, "joao", "true", "SIGADM",
-                    ws.Url + "wsTelmerixAutentica.asmx ", "341", "7", "False", "segredo", "SIGADM", "cliente01" }, true);
+                // Started as TalsaRia starts it: the password in the environment, its argument empty.
+                Environment.SetEnvironmentVariable("GORELATORIO_SENHA", "segredo");
+                string titulo;
+                try
+                {
+                    titulo = Executar(new[] { "SIGADMComplementos", "1", "Modelo de Cheque", ws.Url, "joao", "true", "SIGADM",
+                        ws.Url + "wsTelmerixAutentica.asmx ", "341", "7", "False", "", "SIGADM", "cliente01" }, true);
+                }
+                finally { Environment.SetEnvironmentVariable("GORELATORIO_SENHA", null); }
 
                 Assert.Equal("Modelo de Cheque", titulo);
                 string log = ws.Comandos();

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using TalsaRia.Global;
@@ -134,6 +135,31 @@ namespace TalsaRia.Tests
             string modelo = File.ReadAllText(Path.Combine(pasta, "itau.mrt"));
             Assert.Contains("VALOR {Cheque.valor}", modelo);
             Assert.Contains("ChequeItau", modelo);
+        }
+
+        [Fact]
+        public void Editor_do_modelo_do_banco_recebe_a_senha_pelo_ambiente()
+        {
+            // In place of GoRelatorio.exe: a script that writes the password it finds in its environment, then its arguments.
+            string editor = Path.Combine(pasta, "editor");
+            File.WriteAllText(editor, "#!/bin/sh\nprintf '%s\\n' \"$GORELATORIO_SENHA\" \"$@\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.out\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + editor).WaitForExit();
+
+            NaTela(new[] { "rgBancos" }, tela =>
+            {
+                typeof(frmModelosCheque).GetField("PathVisualizador", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tela, editor);
+                TelaUi.Clica(tela, "btnEditarBancoLaserJato");
+                TelaUi.Espera(() => File.Exists(editor + ".out") ? tela : null);
+            });
+
+            string[] linhas = File.ReadAllLines(editor + ".out");
+            Assert.Equal("segredo", linhas[0]);
+            // The 14 arguments by position: the password's is empty; the bank, account 0 and laser come before it.
+            string[] argumentos = linhas.Skip(1).ToArray();
+            Assert.Equal(14, argumentos.Length);
+            Assert.Equal(new[] { "SIGADMComplementos", "1", "341", "0", "False", "", "/sigadm", "cliente1" },
+                argumentos.Take(2).Concat(argumentos.Skip(8)));
+            Assert.DoesNotContain("segredo", argumentos);
         }
 
         [Fact]

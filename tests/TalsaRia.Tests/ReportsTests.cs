@@ -181,5 +181,28 @@ namespace TalsaRia.Tests
             Assert.Contains("usr_sindico", ServicoFalso.Parametro(logs[2], "Valor_anterior"));
             Assert.Contains("Condomínios com assinatura", ServicoFalso.Parametro(logs[3], "Valor_anterior"));
         }
+
+        [Fact]
+        public void Editar_abre_o_editor_com_a_senha_pelo_ambiente()
+        {
+            // In place of GoRelatorio.exe: a script that writes the password it finds in its environment, then its arguments.
+            string editor = Path.Combine(pasta, "editor");
+            File.WriteAllText(editor, "#!/bin/sh\nprintf '%s\\n' \"$GORELATORIO_SENHA\" \"$@\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.out\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + editor).WaitForExit();
+            servico.Resposta("GLBSP_REPORTS_LISTA", ServicoFalso.Tabela("Reports", "id:i,titulo,padrao:b", new object[] { 5, "Lista padrão", true }));
+            servico.Resposta("FOLSP_FuncaoPermitada_Bool", ServicoFalso.Tabela("Funcao", "permite:i", new object[] { 1 }));
+            servico.Resposta("GLBSP_REPORTS_VARIAVEIS_LISTA", ServicoFalso.Tabela("Variaveis", "id:i,nome,Valor_Padrao,Descricao,Tipo,Obrigatorio:b"));
+
+            frmReports tela = TelaUi.Abre(() => new frmReports("Relatórios de condomínios", Classe, 85, "~/Condominio/Relatorios/frmRelCondominios.aspx"));
+            Assert.Equal(new[] { "Lista padrão" }, Titulos(tela));
+            typeof(frmReports).GetField("PathVisualizador", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(tela, editor);
+            TelaUi.Clica(tela, "btnEditar");
+            TelaUi.Espera(() => File.Exists(editor + ".out") ? tela : null);
+
+            string[] linhas = File.ReadAllLines(editor + ".out");
+            Assert.Equal("segredo", linhas[0]);
+            // The 10 arguments by position, the password's empty.
+            Assert.Equal(new[] { "SIGADMComplementos", "0", "Lista padrão", servico.Endereco, "operador", "True", "5", "", "/sigadm", "cliente1" }, linhas.Skip(1));
+        }
     }
 }

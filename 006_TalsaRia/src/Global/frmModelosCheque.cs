@@ -710,15 +710,17 @@ namespace TalsaRia.Global
         /// The editor runs as a separate process and gets everything by position on its command
         /// line. Text values are wrapped in quotes so a title with spaces stays one argument.
         /// banco, conta and matricial go unquoted; matricial becomes "True" or "False", and conta 0
-        /// selects the bank's own template. If the executable is absent, nothing happens and no
-        /// message is shown.
+        /// selects the bank's own template. The password's argument is left empty: Senha goes in
+        /// the GORELATORIO_SENHA environment variable, out of sight of other local processes. If
+        /// the executable is absent, nothing happens and no message is shown.
         /// </summary>
         private void AbreEditor(string tituloJanela, int banco, int conta, bool matricial)
         {
             try
             {
                 if (File.Exists(PathVisualizador))
-                    Process.Start(PathVisualizador, "SIGADMComplementos 1 " +
+                {
+                    ProcessStartInfo inicio = new ProcessStartInfo(PathVisualizador, "SIGADMComplementos 1 " +
                                      @" """ + tituloJanela + @""" " +
                                      @""""+Parametros.Path_AdministracaoWeb + @""" " +
                                      @" """+MDIPrincipal._Usuario + @""" " +
@@ -726,9 +728,12 @@ namespace TalsaRia.Global
                                      @""""+MDIPrincipal._Application + @""" " +
                                      @""""+MDIPrincipal._WebService + @" "" " +
                                   banco.ToString() + " " + conta.ToString() + " " + matricial.ToString() + " " +
-                                  @"""" + Parametros.Senha + @""" " +
+                                  @""""" " +
                                      @" """ + Parametros.ApplicationName + @""" " +
-                                     @"""" + Parametros.IdentifCliente + @""" ");
+                                     @"""" + Parametros.IdentifCliente + @""" ") { UseShellExecute = false };
+                    inicio.EnvironmentVariables["GORELATORIO_SENHA"] = Parametros.Senha;
+                    Process.Start(inicio);
+                }
             }
             catch (Exception e)
             {
