@@ -650,9 +650,9 @@ namespace RenriRo
                         ex.Message.Contains("period of time,"))
                     {
                         if (processo.Ambiente_Reinf == Ambiente.Producao)
-                            this.wsProducaoEnvioOnline = false;
+                            this.wsProducaoConsultaOnline = false;
                         else
-                            this.wsTesteEnvioOnline = false;
+                            this.wsTesteConsultaOnline = false;
                     }
                     else if (ex.Message.Contains("SSL/TLS"))
                     {

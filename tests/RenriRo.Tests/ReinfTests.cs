@@ -207,6 +207,47 @@ namespace RenriRo.Tests
         }
 
         [Fact]
+        public void Fechamento_com_o_servico_fora_do_ar_marca_so_a_consulta_fora_do_ar()
+        {
+            using (var amb = new AmbienteReinf())
+            using (var fora = new System.Net.HttpListener())
+            {
+                var porta = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                porta.Start();
+                string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)porta.LocalEndpoint).Port + "/";
+                porta.Stop();
+                fora.Prefixes.Add(url);
+                fora.Start();
+                // O serviço de consultas responde com a falha de serviço fora do ar
+                System.Threading.Tasks.Task.Run(() =>
+                {
+                    var ctx = fora.GetContext();
+                    byte[] falha = System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
+                        + "<soap:Fault><faultcode>soap:Server</faultcode><faultstring>Serviço fora do ar para manutenção.</faultstring></soap:Fault></soap:Body></soap:Envelope>");
+                    ctx.Response.StatusCode = 500;
+                    ctx.Response.ContentType = "text/xml; charset=utf-8";
+                    ctx.Response.OutputStream.Write(falha, 0, falha.Length);
+                    ctx.Response.Close();
+                });
+
+                var processo = amb.Processo(3, 2099, null);
+                processo.Protocolo = "1.2.202404.0000001";
+                using (var com = new Comunicacao(Etapas.Consulta, Ambiente.Testes, new PriveLin.InfoCertificado()) { wsTesteEnvioOnline = true, wsTesteConsultaOnline = true })
+                {
+                    object ws = typeof(Comunicacao).GetField("_wsTesteConsulta", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(com);
+                    ws.GetType().GetProperty("Url").SetValue(ws, url);
+                    bool erroChaves = false, interromper = false;
+
+                    var ex = Assert.ThrowsAny<Exception>(() => com.ConsultarFechamento(processo, ref erroChaves, ref interromper));
+
+                    Assert.Contains(" fora do ar ", ex.Message);
+                    Assert.False(com.wsTesteConsultaOnline);
+                    Assert.True(com.wsTesteEnvioOnline);
+                }
+            }
+        }
+
+        [Fact]
         public void Integra_Gerar_enfileira_a_geracao_dos_eventos()
         {
             using (var amb = new AmbienteReinf())
