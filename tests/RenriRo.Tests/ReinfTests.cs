@@ -170,6 +170,19 @@ namespace RenriRo.Tests
         }
 
         [Fact]
+        public void IdentificaEvento_termina_com_ou_sem_o_no_do_evento()
+        {
+            foreach (string documento in new[] { "<Reinf xmlns=\"http://www.reinf.esocial.gov.br/schemas/evtServTom/v2_01_02\"><evtServTom id=\"ID1\"><perApur>2024-03</perApur></evtServTom></Reinf>", "<Reinf><outro>texto</outro></Reinf>" })
+            {
+                var xml = new XmlDocument();
+                xml.LoadXml(documento);
+                // Numa tarefa, para que um laço sem fim reprove o teste em vez de prendê-lo
+                var identificacao = System.Threading.Tasks.Task.Run(() => new ManipulaXml().IdentificaEvento(xml));
+                Assert.True(identificacao.Wait(TimeSpan.FromSeconds(30)), "IdentificaEvento não terminou: " + documento);
+            }
+        }
+
+        [Fact]
         public void Verifica_comunicacao_e_acesso_ao_web_service_do_sistema()
         {
             using (var amb = new AmbienteReinf())
