@@ -1042,8 +1042,11 @@ namespace SyraNor
             try
             {
 
-                // Uses the same account-then-bank lookup as Modelo_Cheque.
+                // Uses the same account-then-bank lookup as Modelo_Cheque. With neither template
+                // stored there is nothing to print with, and the user is told so.
                 byModelo = this.Modelo_Cheque(Banco, Conta, Matricial);
+                if (byModelo == null)
+                    throw new GoExceptionOperacional("Não foi encontrado modelo de cheque para o banco no tipo de impressora selecionada.");
 
                 #region Carrega o DataSet
 

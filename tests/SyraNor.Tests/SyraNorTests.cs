@@ -101,6 +101,23 @@ namespace SyraNor.Tests
         }
 
         [Fact]
+        public void ImprimirCheque_sem_modelo_da_conta_nem_do_banco_avisa_que_falta_o_modelo()
+        {
+            using (var ws = new Servicos())
+            {
+                ws.Conectar("joao", "SIGADM", "cliente01");
+                var cheques = new DataTable();
+                new GoCheque.Utility().CriaEstrutua_Tabela_Cheque(cheques);
+                new GoCheque.Utility().CriaValores_Previa_Tabela_Cheque(cheques);
+
+                var ex = Assert.ThrowsAny<Exception>(() => new Cheque("joao", "SIGADM", ws.Url + "wsTelmerixAutentica.asmx").ImprimirCheque(341, 7, false, cheques));
+
+                Assert.Equal("Não foi encontrado modelo de cheque para o banco no tipo de impressora selecionada.", ex.Message);
+                Assert.Contains("EXEC GLBSP_PARAMSISTEMA_VALOR_LISTA | @p_CODIGO=341 | @p_CHAVE=MODELOCHEQUE_BANCO", ws.Comandos());
+            }
+        }
+
+        [Fact]
         public void PegaUrlSAAS_resolve_o_endereco_do_cliente_pela_api()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
