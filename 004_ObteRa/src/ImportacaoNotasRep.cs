@@ -542,9 +542,8 @@ public class ImportacaoNotasRep
             string bloco = null;
             string observacoes = null;
 
-            // The two nulls after conf_duplicidade are cod_pagto and cod_receita. The null after
-            // vr_tributo is cod_fornecedor_log, which only deletion logging uses.
-            int? iRet = RecebimentoContas_Operacao(tp, id, ano, mes, condominio, razao_social, valor, vencimento, nro_banco, nro_boleto, produto, linha_digital, cnpj_fornecedor, cnpj_condominio, valor_total_nf, vr_irrf, vr_iss, vr_inss, vr_csll_pis_cofins, vr_desconto, data_emissao_nf, nro_nf, serie_nf, tipo_nf, desc_produto, csll, pis, cofins, nro_comprovante, identificador, cnpj_remetente, importar, data_insercao, nro_identificacao, consumo, tipo_inscr_condo, tipo_inscr_fornec, base_inss, base_inss2, base_inss3, base_inss4, base_irrf, base_iss, base_federais, tipo_pagto, ld_campo_1, ld_campo_2, ld_campo_3, ld_campo_4, ld_valor, ld_dac, _StringConexao, NfVenda, rejeitado, usuario, nfServico, alterar_tipo_pagto, favorecido, beneficiario, conf_duplicidade, null, null, link_pix_qrcode, vr_outros, vr_atual_monet, vr_tributo, null, indicaObra, tipoInscricao, nroInscricao, tipoEmpreitada, vr_bruto, bloco, dataPagto, observacoes, id_api_sl, AgruparPorEmail, IdAgrupamentoUpload);
+            // The null after vr_tributo is cod_fornecedor_log, which only deletion logging uses.
+            int? iRet = RecebimentoContas_Operacao(tp, id, ano, mes, condominio, razao_social, valor, vencimento, nro_banco, nro_boleto, produto, linha_digital, cnpj_fornecedor, cnpj_condominio, valor_total_nf, vr_irrf, vr_iss, vr_inss, vr_csll_pis_cofins, vr_desconto, data_emissao_nf, nro_nf, serie_nf, tipo_nf, desc_produto, csll, pis, cofins, nro_comprovante, identificador, cnpj_remetente, importar, data_insercao, nro_identificacao, consumo, tipo_inscr_condo, tipo_inscr_fornec, base_inss, base_inss2, base_inss3, base_inss4, base_irrf, base_iss, base_federais, tipo_pagto, ld_campo_1, ld_campo_2, ld_campo_3, ld_campo_4, ld_valor, ld_dac, _StringConexao, NfVenda, rejeitado, usuario, nfServico, alterar_tipo_pagto, favorecido, beneficiario, conf_duplicidade, cod_pagto, cod_receita, link_pix_qrcode, vr_outros, vr_atual_monet, vr_tributo, null, indicaObra, tipoInscricao, nroInscricao, tipoEmpreitada, vr_bruto, bloco, dataPagto, observacoes, id_api_sl, AgruparPorEmail, IdAgrupamentoUpload);
 
             
             return iRet;
@@ -3511,7 +3510,7 @@ public class ImportacaoNotasRep
                         // When the first two digits are 8 and 5 and the four digits at index 15
                         // read 0185, modulo 11 is used. The string is reversed first, because the
                         // weights start from the rightmost digit.
-                        if (id.Substring(0, 1) == "8" && id.Substring(1, 1) == "5" && id.Substring(15, 4) == "0185")
+                        if (id.Substring(0, 1) == "8" && id.Substring(1, 1) == "5" && codigo_barras.Substring(15, 4) == "0185")
                         {
                             id = InverteString(id);
                             tipoDigVerificacao = "Mod11";

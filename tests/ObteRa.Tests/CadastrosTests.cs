@@ -81,6 +81,37 @@ namespace ObteRa.Tests
         }
 
         [Fact]
+        public void Empresas_da_contabilidade_de_quem_nao_e_administrador_vem_filtradas_pelo_usuario()
+        {
+            PapeisTeste.Ativar();
+            MembrosTeste.Ativar("maria");
+            try
+            {
+                using (var amb = new Ambiente())
+                {
+                    new Empresa_Contabilidade().ListaEmpresas();
+                    Assert.Contains("EXEC CNDSP_EMPRESAS_CONTABILIDADE_LISTA | @p_CODIGO= | @p_NOME= | @p_CNPJ= | @p_USERNAME=maria", amb.Comandos());
+                }
+            }
+            finally
+            {
+                MembrosTeste.Desativar();
+            }
+        }
+
+        [Fact]
+        public void Parametros_da_remessa_de_cobranca_gravam_o_cedente_e_a_gravacao_do_protesto()
+        {
+            using (var amb = new Ambiente())
+            {
+                amb.Resposta("CNDSP_GERACAO_REMESSA_COBRANCA_PARAMETROS", Ambiente.Tabela("t", new[] { "codigo" }));
+
+                new ParamGeracaoArquivoRemessaCobranca().OperacaoParamGeracaoArqRemessaCobranca('U', 341, 15, 123456m, "S");
+                Assert.Contains("EXEC CNDSP_GERACAO_REMESSA_COBRANCA_PARAMETROS | @p_Operacao=U | @p_Codigo=341 | @p_Remessa=15 | @p_Protesto= | @p_DiasProtesto= | @p_Nro_Cedente=123456 | @p_GravarProtesto=S | @p_Especie=", amb.Comandos());
+            }
+        }
+
+        [Fact]
         public void Empresa_gerencial_nome_e_municipio()
         {
             using (var amb = new Ambiente())
