@@ -95,15 +95,15 @@ namespace ObteRa.Tests
     }
 
     /// <summary>
-    /// Provedor de usuários dos testes: qualquer nome é um usuário ativo. Ativar(usuario) põe o
-    /// provedor em Membership e um pedido com esse usuário logado em HttpContext.Current
-    /// (Membership.GetUser() lê o usuário do pedido); Desativar() tira o pedido.
+    /// Usuário logado dos testes: Ativar(usuario) põe em Membership o provedor MembrosMemoria (qualquer nome é
+    /// um usuário ativo) e um pedido com esse usuário logado em HttpContext.Current (Membership.GetUser() lê o
+    /// usuário do pedido); Desativar() tira o pedido.
     /// </summary>
-    public class MembrosTeste : System.Web.Security.MembershipProvider
+    public static class MembrosTeste
     {
         public static void Ativar(string usuario)
         {
-            var provedor = new MembrosTeste();
+            var provedor = new SyvaVia.Tests.MembrosMemoria();
             provedor.Initialize("MembrosTeste", new System.Collections.Specialized.NameValueCollection());
             typeof(System.Web.Security.Membership).GetField("provider", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, provedor);
             System.Web.HttpContext.Current = new System.Web.HttpContext(new System.Web.HttpRequest("", "http://localhost/", ""), new System.Web.HttpResponse(new System.IO.StringWriter()))
@@ -113,36 +113,5 @@ namespace ObteRa.Tests
         }
 
         public static void Desativar() { System.Web.HttpContext.Current = null; }
-
-        public override System.Web.Security.MembershipUser GetUser(string username, bool userIsOnline)
-        {
-            return string.IsNullOrEmpty(username) ? null : new System.Web.Security.MembershipUser(Name, username, username, "", "", "", true, false, DateTime.Today, DateTime.Now, DateTime.Now, DateTime.Today, DateTime.MinValue);
-        }
-        public override System.Web.Security.MembershipUser GetUser(object providerUserKey, bool userIsOnline) { return GetUser(providerUserKey as string, userIsOnline); }
-        public override string ApplicationName { get; set; } = "/";
-        public override bool EnablePasswordRetrieval => false;
-        public override bool EnablePasswordReset => false;
-        public override bool RequiresQuestionAndAnswer => false;
-        public override int MaxInvalidPasswordAttempts => 5;
-        public override int PasswordAttemptWindow => 10;
-        public override bool RequiresUniqueEmail => false;
-        public override System.Web.Security.MembershipPasswordFormat PasswordFormat => System.Web.Security.MembershipPasswordFormat.Hashed;
-        public override int MinRequiredPasswordLength => 1;
-        public override int MinRequiredNonAlphanumericCharacters => 0;
-        public override string PasswordStrengthRegularExpression => "";
-        public override bool ValidateUser(string username, string password) { return !string.IsNullOrEmpty(username); }
-        public override int GetNumberOfUsersOnline() { return 1; }
-        public override bool ChangePassword(string username, string oldPassword, string newPassword) { throw new NotSupportedException(); }
-        public override bool ChangePasswordQuestionAndAnswer(string username, string password, string newPasswordQuestion, string newPasswordAnswer) { throw new NotSupportedException(); }
-        public override System.Web.Security.MembershipUser CreateUser(string username, string password, string email, string passwordQuestion, string passwordAnswer, bool isApproved, object providerUserKey, out System.Web.Security.MembershipCreateStatus status) { throw new NotSupportedException(); }
-        public override bool DeleteUser(string username, bool deleteAllRelatedData) { throw new NotSupportedException(); }
-        public override System.Web.Security.MembershipUserCollection FindUsersByEmail(string emailToMatch, int pageIndex, int pageSize, out int totalRecords) { throw new NotSupportedException(); }
-        public override System.Web.Security.MembershipUserCollection FindUsersByName(string usernameToMatch, int pageIndex, int pageSize, out int totalRecords) { throw new NotSupportedException(); }
-        public override System.Web.Security.MembershipUserCollection GetAllUsers(int pageIndex, int pageSize, out int totalRecords) { throw new NotSupportedException(); }
-        public override string GetPassword(string username, string answer) { throw new NotSupportedException(); }
-        public override string GetUserNameByEmail(string email) { throw new NotSupportedException(); }
-        public override string ResetPassword(string username, string answer) { throw new NotSupportedException(); }
-        public override bool UnlockUser(string userName) { throw new NotSupportedException(); }
-        public override void UpdateUser(System.Web.Security.MembershipUser user) { throw new NotSupportedException(); }
     }
 }

@@ -100,11 +100,7 @@ namespace ObteRa.Tests
         {
             using (var amb = new Ambiente())
             {
-                var t = new DataTable("t");
-                t.Columns.Add("Conteudo_Arquivo", typeof(byte[]));
-                t.Columns.Add("Arquivo");
-                t.Rows.Add(System.Text.Encoding.ASCII.GetBytes(RetornoSafra()), "CB181201.RET");
-                amb.Resposta("sgArquivos_Retorno", t);
+                RespostaArquivoGuardado(amb);
 
                 SolicitacaoProcess processo = Fila.Executar(amb, new RecuperarArquivoRetorno(77, "log"), "CND@RecuperarArquivoRetorno");
 
@@ -113,16 +109,22 @@ namespace ObteRa.Tests
             }
         }
 
+        // O arquivo de retorno guardado (sgArquivos_Retorno) que a recuperação lê.
+        private static void RespostaArquivoGuardado(Ambiente amb)
+        {
+            var t = new DataTable("t");
+            t.Columns.Add("Conteudo_Arquivo", typeof(byte[]));
+            t.Columns.Add("Arquivo");
+            t.Rows.Add(System.Text.Encoding.ASCII.GetBytes(RetornoSafra()), "CB181201.RET");
+            amb.Resposta("sgArquivos_Retorno", t);
+        }
+
         [Fact]
         public void Arquivo_recuperado_e_gravado_na_pasta_da_solicitacao()
         {
             using (var amb = new Ambiente())
             {
-                var t = new DataTable("t");
-                t.Columns.Add("Conteudo_Arquivo", typeof(byte[]));
-                t.Columns.Add("Arquivo");
-                t.Rows.Add(System.Text.Encoding.ASCII.GetBytes(RetornoSafra()), "CB181201.RET");
-                amb.Resposta("sgArquivos_Retorno", t);
+                RespostaArquivoGuardado(amb);
                 string pasta = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(amb.Pasta, "solicitacao")).FullName;
 
                 var processo = new RecuperarArquivoRetornoProcess(new RecuperarArquivoRetorno(77, "log") { DiretorioGerado = pasta }, amb.StringConexao);
