@@ -351,13 +351,15 @@ using System.Net;
                     oWsBelemPA.Url = sWebSer;
                 }
 
-                oWsBelemPA.ClientCertificates.Add(_Certificado);
                 oWsBelemPA.Timeout = -1;
                 oWsBelemPA.CookieContainer = new CookieContainer();
                 oWsBelemPA.UserAgent = Guid.NewGuid().ToString();
                 oWsBelemPA.ConnectionGroupName = oWsBelemPA.UserAgent;
 
             }
+            // A status query may have created the client without the certificate.
+            if (oWsBelemPA.ClientCertificates.Count == 0)
+                oWsBelemPA.ClientCertificates.Add(_Certificado);
             try
             {
                 string sLote = sXml;
@@ -638,8 +640,8 @@ using System.Net;
             {
                 string NomeGrupoCon = Convert.ToString(Guid.NewGuid());
                 string sWebSer = RecuperarURL_WebService("WEBSERVICE_DSFBELEM");
-                // When the query creates the client, no client certificate is added, and the same
-                // GUID is used as both the connection group and the UserAgent.
+                // When the query creates the client, no client certificate is added (the send adds
+                // it), and the same GUID is used as both the connection group and the UserAgent.
                 this.oWsBelemPA = new GarviRix.wsBelemPA.LoteRpsService()
                 {
                     ConnectionGroupName = NomeGrupoCon,

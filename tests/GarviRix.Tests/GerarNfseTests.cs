@@ -195,6 +195,29 @@ namespace GarviRix.Tests
         }
 
         [Fact]
+        public void GerarNfse_DsfDepoisDeConsulta_ClienteLevaOCertificado()
+        {
+            foreach (int cidade in new[] { BelemDsf })
+                using (AmbienteNfse a = new AmbienteNfse())
+                {
+                    a.Empresa_(cidade);
+                    a.Notas(3, new[] { "201", "CLIENTE DOIS SA", "33444555000166", "1200,00", "Manutencao" });
+                    new GerarNfseTeste(a).ComCertificado(g => g.Gerar_Nfse());
+                    string protocolo = a.Servidor.Lotes.Values.Single().Protocolo;
+
+                    // The query creates the service client; the next lot sent on the same GerarNfse reuses it.
+                    GerarNfseTeste nfse = new GerarNfseTeste(a);
+                    nfse.ComCertificado(g => g.Consultar_InfoRps(protocolo));
+                    a.Notas(4, new[] { "202", "CLIENTE DOIS SA", "33444555000166", "300,00", "Manutencao" });
+                    nfse.ComCertificado(g => g.Gerar_Nfse());
+
+                    object cliente = typeof(GerarNfse).GetField(cidade == BelemDsf ? "oWsBelemPA" : "oWsSorocabaSP", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(nfse);
+                    X509CertificateCollection certificados = (X509CertificateCollection)cliente.GetType().GetProperty("ClientCertificates").GetValue(cliente);
+                    Assert.Equal(a.Certificado.Thumbprint, Assert.Single(certificados.Cast<X509Certificate>()).GetCertHashString());
+                }
+        }
+
+        [Fact]
         public void ConsultarRpsNfse_DevolveAsNfseDoLote()
         {
             foreach (int cidade in new[] { SaoCaetanoGinfes, FortalezaGinfes })
