@@ -409,13 +409,15 @@ using System.Net;
                     oWsSorocabaSP.Url = sWebSer;
                 }
 
-                oWsSorocabaSP.ClientCertificates.Add(_Certificado);
                 oWsSorocabaSP.Timeout = -1;
                 oWsSorocabaSP.CookieContainer = new CookieContainer();
                 oWsSorocabaSP.UserAgent = Guid.NewGuid().ToString();
                 oWsSorocabaSP.ConnectionGroupName = oWsSorocabaSP.UserAgent;
 
             }
+            // A status query may have created the client without the certificate.
+            if (oWsSorocabaSP.ClientCertificates.Count == 0)
+                oWsSorocabaSP.ClientCertificates.Add(_Certificado);
             try
             {
                 string sLote = sXml;

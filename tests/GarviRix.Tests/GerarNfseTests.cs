@@ -197,7 +197,7 @@ namespace GarviRix.Tests
         [Fact]
         public void GerarNfse_DsfDepoisDeConsulta_ClienteLevaOCertificado()
         {
-            foreach (int cidade in new[] { BelemDsf })
+            foreach (int cidade in new[] { BelemDsf, SorocabaDsf })
                 using (AmbienteNfse a = new AmbienteNfse())
                 {
                     a.Empresa_(cidade);
