@@ -649,11 +649,11 @@ namespace BancosTelmerix
 
 					if (tipo_registro == "06")
 					{
-						valortot = ((valor_titulo + VrJuros) - VrDesconto - VrAbatimento) / 100;
+						valortot = (valor_titulo + VrJuros) - VrDesconto - VrAbatimento;
 					}
 					else
 					{
-						valortot = valor_titulo / 100;
+						valortot = valor_titulo;
 					}
 
 					Totaliza_Transacoes(tipo_registro, valortot);
