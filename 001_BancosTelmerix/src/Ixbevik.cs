@@ -986,8 +986,8 @@ namespace BancosTelmerix {
                 if((perc_multa != 0 || perc_seguro != 0)) {
 					//é segmento opcional
 					_SequencialCobranca += 1;
-					// The bank code here is always 085, whatever the carteira.
-					_oRemessaCobranca.Append("085");
+					// The bank code follows the carteira, as in the other records.
+					_oRemessaCobranca.Append(_carteira == "18" ? "001" : "085");
 					_oRemessaCobranca.Append("0001");
 					_oRemessaCobranca.Append("3");
 					_oRemessaCobranca.Append(_SequencialCobranca.ToString().PadLeft(5, '0'));

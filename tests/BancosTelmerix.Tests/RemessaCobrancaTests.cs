@@ -160,5 +160,18 @@ namespace BancosTelmerix.Tests
             Assert.Equal(new[] { "0201", "00004521" }, recibos.Single().Take(2).ToArray());
             Assert.Equal("Maria Souza", recibos[0][5].Trim());
         }
+
+        [Fact]
+        public void Remessa_Ixbevik_carteira_18_com_multa_usa_o_mesmo_codigo_de_banco_em_todos_os_registros()
+        {
+            DataSet ds = Cobranca.Movimento(85);
+            ds.Tables["Headers"].Rows[0]["carteira"] = "18";
+
+            string[] linhas = Dados.Linhas(new Bancos().Montar_Arquivo_Cobranca(ds)[0].ToString());
+
+            // File header, batch header, P, Q, R (the fine), batch trailer, file trailer.
+            Assert.Equal("R", linhas[4].Campo(14, 14));
+            Assert.All(linhas, l => Assert.Equal("001", l.Campo(1, 3)));
+        }
     }
 }
