@@ -759,7 +759,7 @@ namespace BancosTelmerix
             // right-aligned in the last 14 columns, so tam_descr_verbas must be at least 14.
             foreach (DataRow linha in _odsRemessaCobranca.Tables["Mensagens"].Select("recibo = " + iRecibo.ToString() + "and tipo = 0 ", "nro_item"))
             {
-                EditaLinhaFrenteFlash(iVerboFal, iPosVerFal, linha["Msg"].ToString().Trim().PadRight(iTamVerFal, ' '));
+                EditaLinhaFrenteFlash(iVerboFal, iPosVerFal, linha["Msg"].ToString().Trim().PadRight(iTamVerFal, ' ').Substring(0, iTamVerFal));
                 iVerboFal++;
 
                 if (bTotaliza)
@@ -782,7 +782,7 @@ namespace BancosTelmerix
 
         /// <summary>
         /// Writes every message line for this recibo in nro_item order, with no tipo filter,
-        /// starting at linha_inicial_dem_processo. The lines are padded but not cut to
+        /// starting at linha_inicial_dem_processo. The lines are padded and cut to
         /// tamanho_dem_processo.
         /// </summary>
         private void Flash_MontaDemProcesso(DataRow oRecs)
@@ -802,7 +802,7 @@ namespace BancosTelmerix
 
             foreach (DataRow linha in _odsRemessaCobranca.Tables["Mensagens"].Select("recibo = " + iRecibo.ToString(), "nro_item"))
             {
-                EditaLinhaFrenteFlash(iDemProc, iPosDemProc, linha["Msg"].ToString().Trim().PadRight(iTamDemProc, ' '));
+                EditaLinhaFrenteFlash(iDemProc, iPosDemProc, linha["Msg"].ToString().Trim().PadRight(iTamDemProc, ' ').Substring(0, iTamDemProc));
                 iDemProc++;
             }
         }

@@ -173,5 +173,54 @@ namespace BancosTelmerix.Tests
             Assert.Equal("R", linhas[4].Campo(14, 14));
             Assert.All(linhas, l => Assert.Equal("001", l.Campo(1, 3)));
         }
+
+        [Fact]
+        public void Remessa_Itau_flash_corta_a_descricao_de_verba_mais_longa_que_a_largura()
+        {
+            // Carteira 112 with flash layout "XX1": the item breakdown starts on front line 2,
+            // column 55, 20 wide, on 80-column lines; no other field is placed.
+            DataSet ds = Cobranca.Movimento(341);
+            DataRow h = ds.Tables["Headers"].Rows[0];
+            h["carteira"] = "112";
+            h["codigo_layout"] = "XX1";
+            DataRow r = ds.Tables["Recibos"].Rows[0];
+            r["Carteira"] = "112";
+            foreach (string c in new[] { "conta_bancaria_condo", "origem", "param_especie", "instrucao_1", "instrucao_2", "codigo_layout",
+                "endereco_sacado_2", "aos_cuidados", "leg_condomino", "nome_benef", "endereco_benef", "cod_locatario", "nome_locatario", "cod_imovel",
+                "endereco_imovel", "mes_compet", "ano_compet" })
+                r.Table.Columns.Add(c);
+            r["conta_bancaria_condo"] = "10";
+            r["origem"] = "1";
+            ds.Tabela("Lotes").Linha("conta_bancaria", 10, "carteira", "112", "conta_bancaria_condo", 10, "cod_agencia_condo", "3069",
+                "cc_cad_condo", "12345", "agencia_cedente_condo", "3069", "conta_corrente_condo", "12345", "inscricao_cedente_condo", "11222333000181",
+                "Tipo_Insc_cedente_Condo", "02");
+            ds.Tabela("MsgFlash").Linha("tipo", "F", "mensagem", "");
+            ds.Tables["Mensagens"].Linha("recibo", 4521, "tipo", "0", "nro_item", 1, "msg", "TAXA CONDOMINIAL ORDINARIA DE DEZEMBRO");
+            DataTable layout = ds.Tabela("Layout");
+            layout.Columns.Add("codigo_flash");
+            foreach (string c in new[] { "qtde_linhas_frente", "tam_linhas_frente", "linha_inicial_verbas", "posicao_verbas", "tam_descr_verbas",
+                "titulo_verbas", "totalizar_verbas", "tam_ender_benef", "linha_inicial_mensagens", "linhas_msg_verso", "DADOS_LOCATARIO",
+                "DADOS_IMOVEL", "AOS_CUIDADOS", "ENDER_SACADO_2", "NOME_CONDOMINO", "RECIBO", "VENCIMENTO", "DATA_EMISSAO", "AGENCIA_CONTA",
+                "PAGADOR", "VALOR", "BENEF", "INSCR_BENEF", "ENDER_BENEF", "ENDER_SACADO", "CARTEIRA", "ESPECIE", "NRO_DOC", "ESPECIE_DOC",
+                "NOSSO_NUMERO", "ACEITE" })
+                foreach (string n in c == c.ToUpper() ? new[] { "LINHA_" + c, "POSICAO_" + c } : new[] { c })
+                    layout.Columns.Add(n, typeof(int));
+            DataRow l = layout.NewRow();
+            foreach (DataColumn c in layout.Columns)
+                l[c] = 0;
+            l["codigo_flash"] = "XX1";
+            l["qtde_linhas_frente"] = 4;
+            l["tam_linhas_frente"] = 80;
+            l["linha_inicial_verbas"] = 2;
+            l["posicao_verbas"] = 55;
+            l["tam_descr_verbas"] = 20;
+            layout.Rows.Add(l);
+
+            string[] linhas = Dados.Linhas(new Bancos().Montar_Arquivo_Cobranca(ds)[0].ToString());
+
+            // The front record carries line 2 ("02") with the description cut to its 20 columns.
+            string frente = linhas.Single(x => x.StartsWith("7XX1"));
+            Assert.Equal("02" + new string(' ', 54) + "TAXA CONDOMINIAL ORD", frente.Substring(4, 130).TrimEnd());
+        }
     }
 }
