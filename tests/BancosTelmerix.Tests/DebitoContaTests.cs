@@ -88,5 +88,25 @@ namespace BancosTelmerix.Tests
             Exception erro = Assert.ThrowsAny<Exception>(() => new Bancos().LerArquivo_DebitoCC(Dados.Fluxo(retorno)));
             Assert.Equal("O arquivo selecionado não é um arquivo de remessa.", erro.Message);
         }
+
+        [Fact]
+        public void Remessa_de_debito_em_conta_Caixa_traz_um_arquivo_por_conta_do_convenio()
+        {
+            // A second bank-104 account under the same agreement, with its own debit.
+            DataSet ds = Debitos(104);
+            ds.Tables["Contas"].Linha("codigo", 2, "cod_banco", 104, "conv_deb_aut", "00000012345678", "cod_agencia", "3069",
+                "nome_empresa", "Condominio Vizinho", "remessa", 43, "layout_cnab", "150");
+            ds.Tables["Debitos"].Linha("id", 2, "valor_recibo", 99.00m, "condominio", 13, "bloco", "B", "unidade", "202", "recibo", 4522,
+                "db_conta", "987654321", "db_dig_conta", "0", "db_agencia", "003069", "vencto", new DateTime(2026, 12, 20),
+                "conta_bancaria", 11, "tipo_pessoa", "F", "cnpj_cpf", "12345678909");
+
+            string[] linhas = Dados.Linhas(new Bancos().Montar_Arquivo_DebitoCC(ds, new DateTime(2026, 12, 18), "00000012345678", 1, 104).ToString());
+
+            Assert.Equal(6, linhas.Length);
+            Assert.Equal("20261218000042", linhas[0].Campo(66, 79));
+            Assert.Equal("20261218000043", linhas[3].Campo(66, 79));
+            Assert.Equal("Z00000300000000000009900", linhas[5].Substring(0, 24));
+            Assert.Empty(new Bancos().Montar_Arquivo_DebitoCC(ds, new DateTime(2026, 12, 18), "99999999999999", 1, 104).ToString());
+        }
     }
 }
