@@ -2552,7 +2552,7 @@ public class ImportacaoNotasRep
 
 
                         //se já tiver algum documento com o id_catalogo varificar se é um valor válido, envia ao catalogo principal;
-                        if (!string.IsNullOrEmpty(Row["id_catalogo"].ToString()))
+                        if (!string.IsNullOrEmpty(Row["id_catalogo"].ToString()) && Row["id_catalogo"].ToString() != "0")
                         {
                             catalogo = Convert.ToDecimal(Row["id_catalogo"].ToString());
                         }

@@ -140,6 +140,32 @@ namespace ObteRa.Tests
         }
 
         [Fact]
+        public void Paybox_com_id_catalogo_0_ganha_um_catalogo_novo()
+        {
+            MembrosTeste.Ativar("maria");
+            try
+            {
+                using (var amb = new Ambiente())
+                {
+                    // "0" é paybox ainda sem catálogo: o catálogo é criado (77) e o paybox e o documento vão para ele.
+                    amb.Resposta("GLBSP_IMPORTACAO_GOREPOSITORIO_URL_LISTA", Ambiente.Tabela("t", new[] { "id", "url", "extensao" }, new object[] { "31", "http://docs/nf.pdf", "pdf" }));
+                    amb.Resposta("GLBSP_CATALOGO_DOCUMENTOS_OPERACAO", Ambiente.Tabela("t", new[] { "p_ID_OUT", "p_TEMDOCTO_OUT" }, new object[] { "77", "0" }));
+                    DataTable merge = Ambiente.Tabela("m", new[] { "id", "idMerge", "id_catalogo", "LerUrls", "tipo_arquivo", "titulo", "nrolancto", "condominio" },
+                        new object[] { "5", "9", "0", "0", "3", "NF 123", "450", "12" });
+
+                    new ImportacaoNotasRep().CriarCatalogos_Lancamentos(merge, "P");
+
+                    Assert.Equal("77", merge.Rows[0]["id_catalogo"]);
+                    Assert.Contains(amb.Comandos(), c => c.StartsWith("SQL Update GlbRecebimentoContasUrl Set IdCatalogo") && c.Contains("@p_catalogo=77"));
+                }
+            }
+            finally
+            {
+                MembrosTeste.Desativar();
+            }
+        }
+
+        [Fact]
         public void Conta_de_concessionaria_da_empresa_0185_com_digito_modulo_11_vira_linha_digitavel()
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
