@@ -181,7 +181,8 @@ public class LeitArqExtContaBancariaProcess : IRelatorioObjProcess, IRelatoriosA
             return;
         }
 
-        csDALTelmerix oDAL = new csDALTelmerix();
+        // The connection is kept open between the line inserts, so they all run in one transaction.
+        csDALTelmerix oDAL = new csDALTelmerix(BaseUtility.Retorna_StringConexao(), "System.Data.SqlClient", true);
         DbCommand dbCommand = null;
 
         // The INSERT text is shared by every row; only the parameter values differ per command.
@@ -252,13 +253,24 @@ public class LeitArqExtContaBancariaProcess : IRelatorioObjProcess, IRelatoriosA
 
         try
         {
-            // Each line is inserted by its own call; nothing in this method groups them into one
-            // transaction, so a failure part-way leaves the earlier lines stored.
-            foreach (DbCommand dbComandoLinha in lstComandos)
+            // Each line is inserted by its own call, all in one transaction: a failure part-way
+            // undoes the earlier lines of the file.
+            DbTransaction dbTransacao = oDAL.BeginTransaction();
+            try
             {
-                dbCommand = dbComandoLinha;
-                oDAL.ExecuteNonQuery(ref dbCommand);
+                foreach (DbCommand dbComandoLinha in lstComandos)
+                {
+                    dbCommand = dbComandoLinha;
+                    dbCommand.Transaction = dbTransacao;
+                    oDAL.ExecuteNonQuery(ref dbCommand);
+                }
             }
+            catch
+            {
+                oDAL.Rollback();
+                throw;
+            }
+            oDAL.Commit();
             // Reconciliation runs only after every line of the file has been inserted, because the
             // procedure works from the stored lines of this file id.
             ProcessarConciliacao(Convert.ToInt32(id), Usuario);

@@ -104,5 +104,27 @@ namespace ObteRa.Tests
                 Assert.Contains(cmds, c => c.StartsWith("EXEC GLBSP_PROCESSA_CONCILIACAO | @p_Id=88 | @p_Chave="));
             }
         }
+
+        [Fact]
+        public void Linha_do_extrato_que_falha_desfaz_as_linhas_gravadas_e_nao_concilia()
+        {
+            using (var amb = new Ambiente())
+            {
+                // O banco recusa a gravação da linha (resposta ilegível do cblancto).
+                System.IO.File.WriteAllText(System.IO.Path.Combine(amb.Pasta, "cblancto.xml"), "recusado");
+                string[] colunas = { "BANCO", "AGENCIA", "DAC_AGENCIA", "CONTA_CORRENTE", "DAC_CONTA_CORRENTE", "NUMERO_ARQUIVO",
+                                     "TIPO_REGISTRO", "DATA", "VALOR", "SINAL", "CATEGORIA", "CODIGO", "HISTORICO", "DOCTO", "SEQ_REGISTRO" };
+                var extrato = Ambiente.Tabela("extrato", colunas,
+                    new object[] { "341", "1234", "5", "12345", "6", "77", "1", "28/11/2026", "1520,40", "C", "", "101", "DEPOSITO", "555", "1" });
+
+                Assert.ThrowsAny<Exception>(() => new LeitArqExtContaBancariaProcess().GravaDetalhes("88", extrato, "maria"));
+
+                string[] cmds = amb.Comandos();
+                int inicio = Array.IndexOf(cmds, "BEGIN TRANSACTION");
+                Assert.True(inicio >= 0 && inicio < Array.FindIndex(cmds, c => c.Contains("INSERT INTO cblancto")));
+                Assert.Equal("ROLLBACK", cmds.Last());
+                Assert.DoesNotContain(cmds, c => c.Contains("GLBSP_PROCESSA_CONCILIACAO"));
+            }
+        }
     }
 }
