@@ -570,9 +570,9 @@ namespace SyraNor
 
         public bool ExisteAcento(string valor)
         {
-            // The pattern is anchored, so the result is true only when every character after the
-            // fourth is accented.
-            Regex rg = new Regex("^[áéíóúâêîôûãõçàèìòùäëïöüÁÉÍÓÚÂÊÎÔÛÃÕÇÀÈÌÒÙÄËÏÖÜ]+$");
+            // True when any character after the fourth is accented. The first four characters are
+            // never checked, and a value shorter than four characters throws.
+            Regex rg = new Regex("[áéíóúâêîôûãõçàèìòùäëïöüÁÉÍÓÚÂÊÎÔÛÃÕÇÀÈÌÒÙÄËÏÖÜ]");
 
             if (rg.IsMatch(valor.Substring(4)))
                 return true;

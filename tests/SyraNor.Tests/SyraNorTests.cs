@@ -50,6 +50,12 @@ namespace SyraNor.Tests
         }
 
         [Fact]
+        public void ExisteAcento_acha_uma_letra_acentuada_entre_as_simples()
+        {
+            Assert.True(new Utility().ExisteAcento("Conceição"));
+        }
+
+        [Fact]
         public void ValidarCpfCnpj_confere_os_digitos_pelo_tipo_de_pessoa()
         {
             var u = new Utility();
