@@ -260,7 +260,7 @@ public class Dashboard
 
                     // If the system has no default layout yet, one is built from every card
                     // flagged PADRAO, stored, and then used in memory. Element 3 of the parameter
-                    // list holds the layout as ASCII bytes, which is why the list is padded with
+                    // list holds the layout as UTF-8 bytes, which is why the list is padded with
                     // three nulls.
                     if (listaDash == null || listaDash.Count == 0 || listaDash[3] == null || string.IsNullOrWhiteSpace(listaDash[3].ToString()))
                     {
@@ -284,9 +284,7 @@ public class Dashboard
                         dashboardsDef.Add(dashboardDef);
 
                         var values = JsonConvert.SerializeObject(dashboardsDef, BaseUtility.jsonSettings);
-                        // The layout is stored as ASCII, so any non-ASCII character in the JSON
-                        // becomes '?' when saved and read back.
-                        byte[] bytes = System.Text.Encoding.ASCII.GetBytes(values);
+                        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(values);
                         paramSistema.GravaParametros("U", BaseUtility.GetCodigoSistema(), "DASHBOARD_DEFAULT", null, bytes);
 
                         listaDash = new System.Collections.ArrayList(4);
@@ -314,7 +312,7 @@ public class Dashboard
                         // "data-" and "gs-" prefixes makes names such as "data-gs-x" match the
                         // JSON property names of GridStack. Any value that contains those
                         // substrings is changed as well.
-                        dashboards = (JsonConvert.DeserializeObject<List<Dashboard>>(System.Text.Encoding.ASCII.GetString((byte[])listaParam[3]).Replace("data-", "").Replace("gs-", ""), BaseUtility.jsonSettings));
+                        dashboards = (JsonConvert.DeserializeObject<List<Dashboard>>(System.Text.Encoding.UTF8.GetString((byte[])listaParam[3]).Replace("data-", "").Replace("gs-", ""), BaseUtility.jsonSettings));
 
                         if (divToggle != null)
                             divToggle.Visible = !ToggleDash;
@@ -493,7 +491,7 @@ public class Dashboard
             if (!ToggleDash && DashboardID != null && dashboards != null)
             {
                 var valuesParam = JsonConvert.SerializeObject(dashboards, BaseUtility.jsonSettings);
-                byte[] bytesParam = System.Text.Encoding.ASCII.GetBytes(valuesParam);
+                byte[] bytesParam = System.Text.Encoding.UTF8.GetBytes(valuesParam);
                 new ParamSistema().GravaParametros("U", BaseUtility.GetCodigoSistema(), "DASHBOARD_" + member.UserName, null, bytesParam);
             }
         }
@@ -542,7 +540,7 @@ public class Dashboard
 
                             if (listaDash != null && listaDash.Count > 3 && listaDash[3] != null && !string.IsNullOrWhiteSpace(listaDash[3].ToString()))
                             {
-                                var dashboards = (JsonConvert.DeserializeObject<List<Dashboard>>(System.Text.Encoding.ASCII.GetString((byte[])listaDash[3]).Replace("data-", "").Replace("gs-", ""), BaseUtility.jsonSettings));
+                                var dashboards = (JsonConvert.DeserializeObject<List<Dashboard>>(System.Text.Encoding.UTF8.GetString((byte[])listaDash[3]).Replace("data-", "").Replace("gs-", ""), BaseUtility.jsonSettings));
 
                                 if (dashboards != null && dashboards.Count > 0)
                                 {
