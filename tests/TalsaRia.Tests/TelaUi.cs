@@ -27,7 +27,11 @@ namespace TalsaRia.Tests
 
         public static T Form<T>(Func<T, bool> condicao = null) where T : Form
         {
-            return Espera(() => Application.OpenForms.Cast<Form>().OfType<T>().FirstOrDefault(f => f.Visible && (condicao == null || condicao(f))));
+            return Espera(() =>
+            {
+                try { return Application.OpenForms.Cast<Form>().OfType<T>().FirstOrDefault(f => f.Visible && (condicao == null || condicao(f))); }
+                catch (InvalidOperationException) { return null; } // the windows' thread opened or closed one meanwhile: look again
+            });
         }
 
         public static Control Controle(Form form, string nome)
