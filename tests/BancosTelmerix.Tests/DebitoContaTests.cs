@@ -61,13 +61,7 @@ namespace BancosTelmerix.Tests
         [Fact]
         public void Remessa_de_debito_em_conta_Itau_traz_um_arquivo_por_conta_do_convenio()
         {
-            // A second bank-341 account under the same agreement, with its own debit.
-            DataSet ds = Debitos(341);
-            ds.Tables["Contas"].Linha("codigo", 2, "cod_banco", 341, "conv_deb_aut", "00000012345678", "cod_agencia", "3069",
-                "nome_empresa", "Condominio Vizinho", "remessa", 43, "layout_cnab", "150");
-            ds.Tables["Debitos"].Linha("id", 2, "valor_recibo", 99.00m, "condominio", 13, "bloco", "B", "unidade", "202", "recibo", 4522,
-                "db_conta", "987654321", "db_dig_conta", "0", "db_agencia", "003069", "vencto", new DateTime(2026, 12, 20),
-                "conta_bancaria", 11, "tipo_pessoa", "F", "cnpj_cpf", "12345678909");
+            DataSet ds = DuasContas(341);
 
             StringBuilder remessa = new Bancos().Montar_Arquivo_DebitoCC(ds, new DateTime(2026, 12, 18), "00000012345678", 1, 341);
 
@@ -92,13 +86,7 @@ namespace BancosTelmerix.Tests
         [Fact]
         public void Remessa_de_debito_em_conta_Caixa_traz_um_arquivo_por_conta_do_convenio()
         {
-            // A second bank-104 account under the same agreement, with its own debit.
-            DataSet ds = Debitos(104);
-            ds.Tables["Contas"].Linha("codigo", 2, "cod_banco", 104, "conv_deb_aut", "00000012345678", "cod_agencia", "3069",
-                "nome_empresa", "Condominio Vizinho", "remessa", 43, "layout_cnab", "150");
-            ds.Tables["Debitos"].Linha("id", 2, "valor_recibo", 99.00m, "condominio", 13, "bloco", "B", "unidade", "202", "recibo", 4522,
-                "db_conta", "987654321", "db_dig_conta", "0", "db_agencia", "003069", "vencto", new DateTime(2026, 12, 20),
-                "conta_bancaria", 11, "tipo_pessoa", "F", "cnpj_cpf", "12345678909");
+            DataSet ds = DuasContas(104);
 
             string[] linhas = Dados.Linhas(new Bancos().Montar_Arquivo_DebitoCC(ds, new DateTime(2026, 12, 18), "00000012345678", 1, 104).ToString());
 
@@ -107,6 +95,18 @@ namespace BancosTelmerix.Tests
             Assert.Equal("20261218000043", linhas[3].Campo(66, 79));
             Assert.Equal("Z00000300000000000009900", linhas[5].Substring(0, 24));
             Assert.Empty(new Bancos().Montar_Arquivo_DebitoCC(ds, new DateTime(2026, 12, 18), "99999999999999", 1, 104).ToString());
+        }
+
+        /// <summary>The debits of <see cref="Debitos"/> and a second account of the bank under the same agreement, with its own debit.</summary>
+        private static DataSet DuasContas(int banco)
+        {
+            DataSet ds = Debitos(banco);
+            ds.Tables["Contas"].Linha("codigo", 2, "cod_banco", banco, "conv_deb_aut", "00000012345678", "cod_agencia", "3069",
+                "nome_empresa", "Condominio Vizinho", "remessa", 43, "layout_cnab", "150");
+            ds.Tables["Debitos"].Linha("id", 2, "valor_recibo", 99.00m, "condominio", 13, "bloco", "B", "unidade", "202", "recibo", 4522,
+                "db_conta", "987654321", "db_dig_conta", "0", "db_agencia", "003069", "vencto", new DateTime(2026, 12, 20),
+                "conta_bancaria", 11, "tipo_pessoa", "F", "cnpj_cpf", "12345678909");
+            return ds;
         }
     }
 }

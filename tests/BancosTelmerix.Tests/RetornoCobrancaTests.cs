@@ -96,6 +96,8 @@ namespace BancosTelmerix.Tests
             Assert.Equal(150.75m, baixa["Valor"]);
             Assert.Equal("123456", baixa["Conta_Corrente"]);
             Assert.Equal(152.75m, ds.Tables["Resumo"].Rows[0]["Valor_Liquidacoes"]);
+            // The settlement total of occurrence 06 is in reais, as the summary and the row are.
+            Assert.Equal(152.75m, ds.Tables["Ocorrencias"].Rows.Cast<DataRow>().Single(r => (int)r["codigo"] == 6)["Valor"]);
         }
 
         [Fact]
@@ -153,22 +155,6 @@ namespace BancosTelmerix.Tests
 
             Assert.Equal(1, resumo["Qtde_Entradas"]);
             Assert.Equal(150.75m, resumo["Valor_Entradas"]);
-        }
-
-        [Fact]
-        public void Retorno_Safra_em_linhas_ja_lidas_ocorrencia_em_reais()
-        {
-            Bancos bancos = new Bancos();
-            Assert.True(bancos.ValidaRetornoCobranca(RetornoSafra()));
-            DataTable linhas = new DataTable();
-            linhas.Linha("identificacao", "06", "valor_titulo", "150,75", "valor_tarifa", "2,50", "nr_carteira", "1", "nr_boleto", "000123456",
-                "uso_empresa", "000004521", "data_pagamento", "18/12/2026", "data_credito", "19/12/2026", "conta", "12345", "conta_digito", "6",
-                "valor_Desconto", "0", "valor_abatimento", "0", "Valor_Juros", "2,00");
-
-            DataSet ds = bancos.LerRetornoCobranca(linhas.Select());
-
-            // The settlement total of occurrence 06 is in reais, as the summary and the row are.
-            Assert.Equal(152.75m, ds.Tables["Ocorrencias"].Rows.Cast<DataRow>().Single(r => (int)r["codigo"] == 6)["Valor"]);
         }
     }
 }
